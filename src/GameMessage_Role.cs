@@ -1,0 +1,218 @@
+using System;
+
+//请求修改角色名
+public class GameMsg_C2S_ChangeRoleName : GameMsgBase
+{
+    public string m_strRoleName;
+
+    public GameMsg_C2S_ChangeRoleName()
+        : base((int)NetMsgID.MSG_ChangeRoleName)
+    {
+        m_strRoleName = string.Empty;
+    }
+
+    /// <summary>
+    /// Sends the name as given; any length or character checks happen elsewhere.
+    /// </summary>
+    public override bool doEncode(NetWriteBuffer DataOut)
+    {
+        DataOut.PutString(m_strRoleName);
+        return true;
+    }
+}
+
+//修改角色名结果
+public class GameMsg_S2C_ChangeRoleName : GameMsgBase
+{
+    public byte m_nRes;
+    public UInt32 m_nRoleId;
+    public string m_str;
+
+    public GameMsg_S2C_ChangeRoleName()
+        : base((int)NetMsgID.MSG_ChangeRoleNameResult)
+    {
+        m_nRes = 0;
+        m_nRoleId = 0;
+        m_str = string.Empty;
+    }
+
+    /// <summary>
+    /// Field order is result byte, role ID, text; the server must send them in this same order.
+    /// </summary>
+    public override bool doDecode(NetReadBuffer DataIn)
+    {
+        m_nRes = DataIn.GetByte();
+        m_nRoleId = DataIn.GetUInt();
+        m_str = DataIn.GetPerfixString();
+        return true;
+    }
+
+    static public GameMsgBase CreateMsg()
+    {
+        return new GameMsg_S2C_ChangeRoleName();
+    }
+}
+
+//请求修改签名
+public class GameMsg_C2S_ChangeSignature : GameMsgBase
+{
+    public string m_strChangeSignature;
+
+    public GameMsg_C2S_ChangeSignature()
+        : base((int)NetMsgID.MSG_ChangeSignature)
+    {
+        m_strChangeSignature = string.Empty;
+    }
+
+    public override bool doEncode(NetWriteBuffer DataOut)
+    {
+        DataOut.PutString(m_strChangeSignature);
+        return true;
+    }
+}
+
+//修改签名结果
+public class GameMsg_S2C_ChangeSignature : GameMsgBase
+{
+    public byte m_nRes;
+    public string m_str;
+
+    public GameMsg_S2C_ChangeSignature()
+        : base((int)NetMsgID.MSG_ChangeSignatureResult)
+    {
+        m_nRes = 0;
+        m_str = string.Empty;
+    }
+
+    static public GameMsgBase CreateMsg()
+    {
+        return new GameMsg_S2C_ChangeSignature();
+    }
+
+    /// <summary>
+    /// Layout is a result byte followed by a length-prefixed string.
+    /// </summary>
+    public override bool doDecode(NetReadBuffer DataIn)
+    {
+        m_nRes = DataIn.GetByte();
+        m_str = DataIn.GetPerfixString();
+        return true;
+    }
+}
+
+//玩家移动
+public class GameMsg_C2S_PlayerMoveTo : GameMsgBase
+{
+    public UInt16 m_SceneId;
+    public float m_fOrient;
+    public float m_fDirectionX;
+    public float m_fDirectionZ;
+    public float m_fPosX;
+    public float m_fPosY;
+    public float m_fPosZ;
+
+    public GameMsg_C2S_PlayerMoveTo()
+        : base((int)NetMsgID.MSG_C2S_PlayerMoveTo)
+    {
+    }
+
+    /// <summary>
+    /// Wire order is scene, orientation, direction X/Z, then position X/Y/Z, each float four bytes:
+    /// 2 + 6×4 = 26 bytes.
+    /// </summary>
+    public override bool doEncode(NetWriteBuffer DataOut)
+    {
+        DataOut.PutUShort(m_SceneId);
+        DataOut.PutFloat(m_fOrient);
+        DataOut.PutFloat(m_fDirectionX);
+        DataOut.PutFloat(m_fDirectionZ);
+        DataOut.PutFloat(m_fPosX);
+        DataOut.PutFloat(m_fPosY);
+        DataOut.PutFloat(m_fPosZ);
+        return true;
+    }
+}
+
+public class GameMsg_S2C_PlayerMoveTo : GameMsgBase
+{
+    public UInt16 m_nSceneID;
+    public UInt32 m_nRoleID;
+    public float m_fDirectionX;
+    public float m_fDirectionZ;
+    public float m_fPosX;
+    public float m_fPosY;
+    public float m_fPosZ;
+
+    public GameMsg_S2C_PlayerMoveTo()
+        : base((int)NetMsgID.MSG_S2C_PlayerMoveTo)
+    {
+    }
+
+    /// <summary>
+    /// Unlike the outgoing move message there is no orientation field, and the role ID follows the
+    /// scene ID.
+    /// </summary>
+    public override bool doDecode(NetReadBuffer DataIn)
+    {
+        m_nSceneID = DataIn.GetUShort();
+        m_nRoleID = DataIn.GetUInt();
+        m_fDirectionX = DataIn.GetFloat();
+        m_fDirectionZ = DataIn.GetFloat();
+        m_fPosX = DataIn.GetFloat();
+        m_fPosY = DataIn.GetFloat();
+        m_fPosZ = DataIn.GetFloat();
+        return true;
+    }
+
+    static public GameMsgBase CreateMsg()
+    {
+        return new GameMsg_S2C_PlayerMoveTo();
+    }
+}
+
+//玩家移动方式
+public class GameMsg_C2S_PlayerMoveType : GameMsgBase
+{
+    public UInt16 m_nSceneID;
+    public byte m_nMoveType;
+
+    public GameMsg_C2S_PlayerMoveType()
+        : base((int)NetMsgID.MSG_C2S_PlayerMoveType)
+    {
+    }
+
+    public override bool doEncode(NetWriteBuffer DataOut)
+    {
+        DataOut.PutUShort(m_nSceneID);
+        DataOut.PutByte(m_nMoveType);
+        return true;
+    }
+}
+
+public class GameMsg_S2C_PlayerMoveType : GameMsgBase
+{
+    public UInt16 m_nSceneID;
+    public UInt32 m_nRoleID;
+    public byte m_nMoveType;
+
+    public GameMsg_S2C_PlayerMoveType()
+        : base((int)NetMsgID.MSG_S2C_PlayerMoveType)
+    {
+    }
+
+    /// <summary>
+    /// Mirrors the outgoing message, with the mover's role ID inserted between scene and move type.
+    /// </summary>
+    public override bool doDecode(NetReadBuffer DataIn)
+    {
+        m_nSceneID = DataIn.GetUShort();
+        m_nRoleID = DataIn.GetUInt();
+        m_nMoveType = DataIn.GetByte();
+        return true;
+    }
+
+    static public GameMsgBase CreateMsg()
+    {
+        return new GameMsg_S2C_PlayerMoveType();
+    }
+}

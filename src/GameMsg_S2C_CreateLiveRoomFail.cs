@@ -1,0 +1,19 @@
+/// <summary>
+/// Failure reply to creating a room, holding the error text.
+/// </summary>
+public class GameMsg_S2C_CreateLiveRoomFail : GameMsgBase
+{
+	public string mErrorString = string.Empty;
+	public GameMsg_S2C_CreateLiveRoomFail() : base(7688)
+	{
+	}
+	public override bool doDecode(NetReadBuffer DataIn)
+	{
+		this.mErrorString = DataIn.GetPerfixString();
+		return true;
+	}
+	public static GameMsgBase CreateMsg()
+	{
+		return new GameMsg_S2C_CreateLiveRoomFail();
+	}
+}

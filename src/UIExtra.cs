@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class UIExtra : MonoBehaviour
+{
+	[SerializeField]
+	private TipsBoxControl m_TipsBox;
+}

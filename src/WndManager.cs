@@ -1,0 +1,171 @@
+using UnityEngine;
+
+/// <summary>
+/// No member except the first gives a value, so each one is numbered by declaration order from 0.
+/// Inserting or reordering renumbers every later member, so new flags belong at the end.
+/// </summary>
+public enum UIFlag
+{
+	UIFLAG_LOGIN = 0,		// 输入帐号密码登录页面
+	UIFLAG_DISCLAIMER,		// 免责声明
+	UIFLAG_MAIN,			// 主页UI
+
+	UIFLAG_SELECT_SERVER,	// 选服UI
+  	UIFLAG_SELECT_ROLE,		// 选角
+  	UIFLAG_CREATE_ROLE_GUIDE,// 创角
+  	UIFLAG_CREATE_NAME,		// 选角名字
+  	UIFLAG_CREATE_ASSIGN_ATTRI,	// 分配属性
+
+	UIFLAG_XINSHOUYINDAO,			// 新手引导UI
+	UIFLAG_JIEXIANYINDAO,			// 解锁新功能引导UI
+	UIFLAG_FENGHUOYUETAI,			// 烽火悦台
+	UIFLAG_GUANGSHIANGCHANG,		// 光时昂场
+	
+	// BLOOD UIFlags
+	UIFLAG_MAIN_BLOOD, 		
+	UIFLAG_MAIN_SKILL, 		
+
+	// ENERGY UIFlags
+	UIFLAG_MAIN_ENERGY,
+	UIFLAG_MAIN_ENERGY_TWO,
+		
+	// Bottom UIFlags
+	UIFLAG_BOTTOMMENU,
+	UIFLAG_BOTTOM_SPELL_SKILL,
+		
+	// SHOP UIFlags
+	UIFLAG_PACKAGE,
+	UIFLAG_ITEMATTRI,
+			
+	// BATTLE UIFlags
+	UIFLAG_JUMPBTN_NB,
+	UIFLAG_JUMPBTN_PVP,
+	UIFLAG_NMLATKBTN_NB,
+	UIFLAG_PVP_BIGICON,
+	UIFLAG_JUMP_RETURN, 		
+	UIFLAG_TREAS_TIPS,		
+			
+	// WANTED UIFlags
+	UIFLAG_WANTED,
+	UIFLAG_BUTTONHINT,
+	UIFLAG_TINY_NEW_MAP,		
+	UIFLAG_SET,			
+		
+	// UI PANEL FOR GAME
+	UIFLAG_SHOP,
+	UIFLAG_CHARACTER,
+	UIFLAG_MARKET,
+	UIFLAG_FRIEND,
+	UIFLAG_STORE,
+	UIFLAG_SMELT,
+	UIFLAG_GETITEM,
+    UIFLAG_MEDAL,
+    UIFLAG_MEDALLIST, 
+    UIFLAG_MEDALINFO,
+    UIFLAG_LINGHUN,
+    UIFLAG_SKILL_TREE,
+    UIFLAG_VIP,
+    UIFLAG_ENTERVIP,
+    UIFLAG_ENTERPUTONG,
+    UIFLAG_ENTERKUNNAN,
+	
+	// Render UIFlags
+	UIFLAG_RENDER_HP,
+ 	UIFLAG_RENDER_MAGIC,
+	// PK UIFlags
+	UIFLAG_INVITE_PVP,
+	// Daily Reward UIFlags
+	UIFLAG_DAILY_OPEN ,
+	// Help UIFlags
+	UIFLAG_HELP,
+	UIFLAG_HELP_TIPS,
+	
+	// Exit UIFlags
+	UIFLAG_MESSAGE_BOX,
+	UIFLAG_SWITCH_ACCOUNT,
+	
+	// TloBox UIFlags
+	UIFLAG_TLOBOX,
+	
+	UIFLAG_RENDER_NOTICE,
+	UIFLAG_EFANNOUNCE,
+	
+	// StrengthenBoss UIFlags
+	UIFLAG_BOSS_COUNTDOWN,
+	
+	UIFLAG_EQUIP_STRENGTHEN,
+		
+	UIFLAG_EQUIP_UPGRADE,
+	// EquipSynthsis
+	UIFLAG_EQUIP_SYN,
+	// CombatCount
+	UIFLAG_CHALLENGE,
+	
+	// Referee
+	UIFLAG_REFEREE,
+	
+	UIFLAG_TCOP_PVP,
+	
+	UIFLAG_TASK_LIST,
+	UIFLAG_TASK_ACCEPT_DIALOG,
+	UIFLAG_TALK,
+	UIFLAG_FABAO,
+	UIFLAG_FABAO_ZHUANGHUN,
+	UIFLAG_FABAO_ZHENFA,
+
+	UIFLAG_CHUANYING_BOAT_MALL,
+	UIFLAG_CHUANYING_INSTANCE_STRUCT,
+
+	UIFLAG_PARTNERNPC_DIALOG,
+	UIFLAG_TREAS_HUNT,
+	UIFLAG_TREAS_HUNT_TIPS,
+	UIFLAG_CHAT,
+	UIFLAG_FORGE_FLAME,
+    UIFLAG_ACTIVITY,
+    UIFLAG_DUANWU,
+    UIFLAG_WINDOW,
+	UIFLAG_TEXT,
+    UIFLAG_BUYYUNYOU,
+    UIFLAG_VIPUPGRADE,
+    UIFLAG_VIPMAIN,
+    UIFLAG_SOUL,
+    UIFLAG_SOULBAG,
+	UIFLAG_SUPPER,
+	UIFLAG_MALL_PHONE,
+    UFLAG_VIP_GIFT,
+    UFLAG_TEN_PLAY,
+    UFLAG_OFFLINE,
+	UIFLAG_RENDER_HIDE,
+	UIFLAG_RENDER_VIP,
+	UIFLAG_MAP_SIDEMENU,
+	UIFLAG_COMPOSE,
+	UIFLAG_COMPOSE_INFO,
+	UIFLAG_BUFF_EXP_TIME,
+	UIFLAG_SUPERVIP_GIFT,
+	UIFLAG_MAIN_REMIND_BTN_ON,
+	UIFLAG_MAIN_REMIND_BTN_OFF,
+};
+
+/// <summary>
+/// Pairs a window flag with extra data for that window.
+/// </summary>
+public  class WndData
+{
+	private UIFlag m_UIID; // 哪一个界面
+	/// <summary>
+	/// This is held as object, so the receiving window must cast it back to whatever type the
+	/// caller passed.
+	/// </summary>
+	private object m_ExData;  // 根据需求扩展的数据
+	
+	public WndData( UIFlag uiID, object exData )
+	{
+		m_UIID = uiID;
+		m_ExData = exData;
+	}
+	
+	public object ExData
+	{
+		get { return m_ExData; }
+	}
+}
