@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GF;
 
 public class AmusementUI_Control : UIWnd
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using PlayerInfo;
 using System.Collections.Generic;
 
 public class CMatchLeadDance

@@ -1,7 +1,4 @@
 using UnityEngine;
-using HeroFairy;
-using ncmd_cs;
-using UnityWeb;
 
 
     /// <summary>

@@ -1,11 +1,6 @@
-using ASGame;
 using UnityEngine;
 using System;
-using ASUtils;
-using ProtoBuf;
 using System.IO;
-using ncmd_cs;
-using HeroFairy;
 
 
 /// <summary>

@@ -1,11 +1,5 @@
-using HeroFairy;
-using ncmd_cs;
-using ProtoBuf;
 using UnityEngine;
 using LuaInterface;
-using ASUtils;
-using ASGame;
-using UnityWeb;
 /// <summary>
 /// 功能名称：星座
 /// </summary>

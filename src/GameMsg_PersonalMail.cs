@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using DataCenter;
 
 // 领取邮箱
 public class GameMsg_C2S_GetMailBox : GameMsgBase

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using DataCenter;
 
 //////////////////// 获取 商品 /////
 public class GameMsg_C2S_MallGoodsInfo : GameMsgBase

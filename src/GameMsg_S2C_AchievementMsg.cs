@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using magicdb;
 
 // 成就记录数据持久化
 public class AchieveItemInfo

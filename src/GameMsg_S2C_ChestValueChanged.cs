@@ -1,4 +1,3 @@
-using magicdb;
 
 public class GameMsg_C2S_ItemAward : GameMsgBase
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using magicdb;
 
 /// <summary>
 /// The hour and minute each come from a single byte. The reward list is appended to without being

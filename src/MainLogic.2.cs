@@ -1,9 +1,6 @@
 using UnityEngine;
-using Module.Log;
 using HSGameAssetManager;
-using NorsaRa;
 using HutongGames.PlayMaker;
-using DataProvider;
 
 /// <summary>
 /// 游戏主Network消息分发管理

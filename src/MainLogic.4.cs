@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using Mogo.Util;
 
 public partial class MainLogic : NetMonoBehaviour
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using DB;
 
 public partial class MainLogic : NetMonoBehaviour
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DataTable;
 
 /// <summary>
 /// Scrollable list of group logo choices; each grid cell receives the controller and drag panel as

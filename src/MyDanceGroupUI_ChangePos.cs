@@ -1,5 +1,4 @@
 using UnityEngine;
-using DataTable;
 
 /// <summary>
 /// Rank change dialog for one member; the chosen rank is only sent on confirm.

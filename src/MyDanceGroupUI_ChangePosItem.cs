@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using DataTable;
 
 /// <summary>
 /// Grid cell for one rank; m_Position and m_Title are read by the dialog when the cell is clicked.

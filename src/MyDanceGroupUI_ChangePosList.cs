@@ -1,5 +1,4 @@
 using UnityEngine;
-using DataTable;
 
 /// <summary>
 /// Rank list; cells are created with this dialog and drag panel as attach data.

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using DataTable;
 
 /// <summary>
 /// Donation form for three resource items, with each amount clamped to what the player owns.

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using DanceGroup;
 
 public class MyDanceGroupUI_Control : UIWnd
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Engine;
 
 /// <summary>
 /// Top-bar personal panel. It keeps the player's name, level, experience bar and exp-buff icon in

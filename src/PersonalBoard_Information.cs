@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Engine;
-using Engine.Utility;
 
 /// <summary>
 /// Detailed personal info view. It is filled by InitInfo when the control opens it, and routes its

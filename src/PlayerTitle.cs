@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Games.GlobeDefine;
 
 public class PlayerTitle : MonoBehaviour
 {

@@ -1,8 +1,6 @@
-using Common_Data;
 using NetMessage;
 using System;
 using System.Collections.Generic;
-using U3D_Render.EffectSystem;
 using UnityEngine;
 
 /// <summary>

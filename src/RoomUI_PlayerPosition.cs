@@ -1,4 +1,3 @@
-using Common_Data;
 using UnityEngine;
 
 /// <summary>

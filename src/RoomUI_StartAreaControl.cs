@@ -1,5 +1,3 @@
-using Common_Data;
-using U3D_Render.EffectSystem;
 using UnityEngine;
 
 public class RoomUI_StartAreaControl : MonoBehaviour

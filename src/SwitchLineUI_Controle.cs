@@ -1,4 +1,3 @@
-using ClientMgr.Game;
 using UnityEngine;
 
 /// <summary>

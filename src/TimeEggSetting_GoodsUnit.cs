@@ -1,4 +1,3 @@
-using hunqi;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

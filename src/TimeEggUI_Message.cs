@@ -1,4 +1,3 @@
-using VelbeNix;
 using UnityEngine;
 
 /// <summary>
