@@ -1,3 +1,4 @@
+#if DUPLICATE_COPY // an older copy of the class; ActivityUI_PictureItem.2.cs is built (it holds HotActivityInfo, as AllActivityData does)
 using UnityEngine;
 
 public class ActivityUI_PictureItem : MonoBehaviour {
@@ -25,3 +26,4 @@ public class ActivityUI_PictureItem : MonoBehaviour {
         }
     }
 }
+#endif

@@ -1,3 +1,4 @@
+#if DUPLICATE_COPY // an older copy of the class; ActivityUI_PictureList.2.cs is built (it holds HotActivityInfo, as AllActivityData does)
 using System;
 using UnityEngine;
 using System.Collections.Generic;
@@ -116,3 +117,4 @@ public class ActivityUI_PictureList : MonoBehaviour {
 
     }
 }
+#endif

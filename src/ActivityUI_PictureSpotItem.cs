@@ -1,3 +1,4 @@
+#if DUPLICATE_COPY // an older copy of the class; ActivityUI_PictureSpotItem.2.cs is built (it holds HotActivityInfo, as AllActivityData does)
 using System;
 using UnityEngine;
 
@@ -31,3 +32,4 @@ public class ActivityUI_PictureSpotItem : MonoBehaviour {
         }
     }
 }
+#endif

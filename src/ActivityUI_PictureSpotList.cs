@@ -1,3 +1,4 @@
+#if DUPLICATE_COPY // an older copy of the class; ActivityUI_PictureSpotList.2.cs is built (it holds HotActivityInfo, as AllActivityData does)
 using System;
 using UnityEngine;
 
@@ -47,3 +48,4 @@ public class ActivityUI_PictureSpotList : MonoBehaviour {
         }
     }
 }
+#endif

@@ -684,13 +684,13 @@ public class CHeartBeatMatch : CMatchBase
         }
         // The effect follows the team that is currently leading. When TRA is not the winner, it
         // falls back to TG.
-        if (RoomData.IsHeartBeatWinner((byte)HeartBeatTeam.TRA))
+        if (RoomData.IsHeartBeatWinner((byte)HeartBeatTeam.LEFT))
         {
-            m_EffectControl.OnShowTimeBegin((int)HeartBeatTeam.TRA);
+            m_EffectControl.OnShowTimeBegin((int)HeartBeatTeam.LEFT);
         }
         else
         {
-            m_EffectControl.OnShowTimeBegin((int)HeartBeatTeam.TG);
+            m_EffectControl.OnShowTimeBegin((int)HeartBeatTeam.RIGHT);
         }
         for (int i = 0; i < (int)Pos.Max; ++i)
         {

@@ -60,7 +60,7 @@ public class CMatchLeadDance
 		RoomDanceMode danceMode = RoomData.DanceMode;
 		switch(danceMode)
 		{
-		case RoomDanceMode.SOLO:
+		case RoomDanceMode.SINGLE:
 		{
 			if(mValid)
 			{

@@ -238,7 +238,7 @@ public class COsuMatch : CMatchBase {
                     bool bWin = false;
                     RoomPlayer rp = RoomData.GetPlayerInfoByPos(RoleRoomType.Dancer, index);
                     RoomDanceMode danceMode = RoomData.DanceMode;
-                    if (danceMode == RoomDanceMode.DANCE_MODE_Single) {
+                    if (danceMode == RoomDanceMode.SINGLE) {
                         if (rp != null && rp.MarkInfo.Place == 1) {
                             bWin = true;
                         }

@@ -151,7 +151,7 @@ public class CRhythmMatch : CMatchBase
                     bool bIsWinner = false;
                     RoomPlayer info = RoomData.GetPlayerInfoByPos(RoleRoomType.Dancer, i);
                     RoomDanceMode eMode = RoomData.DanceMode;
-                    if (eMode == RoomDanceMode.Single)
+                    if (eMode == RoomDanceMode.SINGLE)
                     {
                         if (info != null && info.MarkInfo.Place == 1)
                         {
@@ -366,7 +366,7 @@ public class CRhythmMatch : CMatchBase
                                 // The last valid ball of the round is the key ball.
                                 bLastBallIsKeyBall = (nBallCountLoop == nBallCountTotal) ? true : false;
                             }
-                            else if (RhythmBallType.Empty == oNoteType)
+                            else if (RhythmBallType.Begin == oNoteType)
                             {
                                 nBallCount++;
                             }

@@ -324,7 +324,7 @@ public class CTranditionalMatch : CMatchBase
 
                     switch ( mode )
                     {
-                        case RoomDanceMode.Single:
+                        case RoomDanceMode.SINGLE:
                             if ( roomPlayer != null && roomPlayer.MarkInfo.Place == 1 )
                             {
                                 bWinner = true;

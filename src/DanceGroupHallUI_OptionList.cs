@@ -17,7 +17,7 @@ public class DanceGroupHallUI_OptionList : MonoBehaviour {
     /// </summary>
     public void ShowOptionList(Transform targetTran, OptionListType type, System.Object data)
     {
-        if (type == OptionListType.DanceGroupHall)
+        if (type == OptionListType.DanceGroupHallOption)
         {
             DanceGroupInfo info = (DanceGroupInfo)data;
             if (info != null)

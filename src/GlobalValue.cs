@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 
+#if DUPLICATE_COPY // Platform_Type, Version_Type and Package_Type are built from LitJson/Def.cs
 public enum Platform_Type
 {
 	Internal = 0,
@@ -30,6 +31,7 @@ public enum Package_Type
     New = 1,
     Old = 2,
 }
+#endif
 
 public class GlobalValue
 {
@@ -192,7 +194,7 @@ public class GlobalValue
             // This is resolved only once from IsNewPackage. Setting the value back to Invalid
             // forces a fresh lookup on the next read.
             if(Package_Type.Invalid == sPackageType){
-                sPackageType = (GlobalFunc.IsNewPackage())?Package_Type.New:Package_Type.Old;
+                sPackageType = (GlobalFunc.IsNewPackage())?Package_Type.New:Package_Type.All;
             }
 
             return sPackageType;

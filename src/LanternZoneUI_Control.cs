@@ -90,19 +90,19 @@ public class LanternZoneUI_Control : UIWnd
         m_StagePageList.InitStagePageList(m_WndParam.m_CurStage, m_WndParam);
         // After a match or a crystal trade the earned stars are animated and the next stage is
         // unlocked, optionally opening it automatically.
-        if (m_WndParam.m_EnterZoneType == (int)LanternZoneWndParam.EnterZoneType.LanternMatchReSult
-            || m_WndParam.m_EnterZoneType == (int)LanternZoneWndParam.EnterZoneType.CrystalTrade)
+        if (m_WndParam.m_EnterZoneType == (int)LanternEnterZoneType.StageWin
+            || m_WndParam.m_EnterZoneType == (int)LanternEnterZoneType.StageLose)
         {
             m_StagePageList.ShowStageEffect(m_WndParam.m_StarCount, m_WndParam.m_CurStage, m_WndParam.m_NextStage, m_WndParam.m_AutoStart);
         }
-        else if (m_WndParam.m_EnterZoneType == (int)LanternZoneWndParam.EnterZoneType.SDEvent)
+        else if (m_WndParam.m_EnterZoneType == (int)LanternEnterZoneType.AfterStory)
         {
             // Coming back from a story: the stage is selected directly, and the detail request
             // follows without any effect.
             LanternData.m_ChoosedStage = m_WndParam.m_CurStage;
             this.RequestStageInfo();
         }
-        else if (m_WndParam.m_EnterZoneType == (int)LanternZoneWndParam.EnterZoneType.OtherUI
+        else if (m_WndParam.m_EnterZoneType == (int)LanternEnterZoneType.Normal
                 && m_WndParam.m_OpenDust)
         {
             this.OpenStarDust();
@@ -156,12 +156,12 @@ public class LanternZoneUI_Control : UIWnd
         Param.m_NextStage = Msg.m_StageID;
         if (Msg.m_StoryType == (byte)LanternStory_Control.LanternStroyType.LST_AfterMatch)
         {
-            Param.m_EnterZoneType = (int)LanternZoneWndParam.EnterZoneType.SDEvent;
+            Param.m_EnterZoneType = (int)LanternEnterZoneType.AfterStory;
             Param.m_AutoStart = true;
         }
         else if (Msg.m_StoryType == (byte)LanternStory_Control.LanternStroyType.LST_FinishLantern)
         {
-            Param.m_EnterZoneType = (int)LanternZoneWndParam.EnterZoneType.OtherUI;
+            Param.m_EnterZoneType = (int)LanternEnterZoneType.Normal;
             Param.m_AutoStart = false;
         }
 

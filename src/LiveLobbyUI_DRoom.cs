@@ -63,8 +63,8 @@ public class LiveLobbyUI_DRoomItem : MonoBehaviour
 
     void SetStatus(LiveRoomStatus status)
     {
-        // Relies on the enum order: EndWait and every later status show the end marker.
-        if (status >= LiveRoomStatus.EndWait)
+        // Relies on the enum order: Ending and every later status show the end marker.
+        if (status >= LiveRoomStatus.Ending)
         {
             m_RoomStatus.gameObject.SetActive(false);
             mEndBtn.gameObject.SetActive(true);

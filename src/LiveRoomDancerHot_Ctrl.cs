@@ -28,7 +28,7 @@ public class LiveRoomDancerHot_Ctrl : UIWnd
     private int m_LastPage = 0;
 
     private LiveRoomDancerHotUnit mHotUnit;
-    private HotType m_HotType = HotType.Popular;
+    private HotType m_HotType = HotType.AllServer;
 
     #region system function
     void Start()

@@ -109,13 +109,13 @@ public class LiveRoomStatusBtn_Ctrl : MonoBehaviour {
         m_SongName.text = name;
 
         string strMode = string.Empty;
-        if (mode == SongMode.All)
+        if (mode == SongMode.None)
         {
             strMode = SystemTips.GetTipsContent("Room_ModeAll");
         }
         else
         {
-            // Any mode other than All is looked up by its byte value as a model ID; an unknown ID
+            // Any mode other than None is looked up by its byte value as a model ID; an unknown ID
             // leaves the label empty.
             CModelInfo modelInfo = StaticData.ModelDataMgr.GetModelByID((byte)mode);
             if (modelInfo != null)

@@ -129,7 +129,7 @@ public class LobbyUI_Ctrl : UIWnd
 		MsgBoxUI_BoxCtrl.DettachMsgBox();
 		
 		// The guide is hidden for any active step, not only the one this window started.
-		if (MainLogic.ProcGuideStep != ProcGuide.Null)
+		if (MainLogic.ProcGuideStep != ProcGuide.None)
         {
             ProcGuideControl.HideGuide();
         }

@@ -33,7 +33,7 @@ public class LobbyUI_DCreateRoom : MonoBehaviour {
 
     void OnDisable()
     {
-		if (MainLogic.ProcGuideStep != ProcGuide.Null)
+		if (MainLogic.ProcGuideStep != ProcGuide.None)
         {
             ProcGuideControl.HideGuide();
         }

@@ -606,7 +606,7 @@ public partial class MainLogic : NetMonoBehaviour
         SceneMove smove = (SceneMove)PMotion.m_nSceneID;
         NewPlayer player = null;
         //分场景玩家
-        if (smove == SceneMove.Wedding)
+        if (smove == SceneMove.WeddingOut)
         {
             //婚礼
             player = MyWeddingRoomData.GetWeddingPlayerById(PMotion.m_nRoleID);
@@ -646,7 +646,7 @@ public partial class MainLogic : NetMonoBehaviour
         SceneMove smove = (SceneMove)PMotion.m_nSceneID;
         //分场景玩家
         NewPlayer player = null;
-        if (smove == SceneMove.Wedding)
+        if (smove == SceneMove.WeddingOut)
         {
             player = MyWeddingRoomData.GetWeddingPlayerById(PMotion.m_nRoleID);
         }

@@ -390,11 +390,11 @@ public partial class MainLogic : NetMonoBehaviour
             {
                 // A self-opened egg shows its reward at once, while an egg opened with a partner
                 // first plays the open animation and shows the reward from its callback.
-                if (al.m_bOpenType == (byte)OpenEggType.Self)
+                if (al.m_bOpenType == (byte)OpenEggType.OpenAlone)
                 {
                     OnShowTimeEggReward(al);
                 }
-                else if (al.m_bOpenType == (byte)OpenEggType.Other)
+                else if (al.m_bOpenType == (byte)OpenEggType.Together)
                 {
                     List<uint> infos = AmusementData.GetOtherPlayerOnItem(AmusementData.m_MeItemIndex, al.m_nSelfID);
                     if (infos.Count > 0)
@@ -525,7 +525,7 @@ public partial class MainLogic : NetMonoBehaviour
         RecruitData.UpdateRewardInfo(type, info.m_nLevel, RecruitRewardFlag.HaveReward);
         // The tip differs for accumulate and cycle rewards, and both show m_Cmulation as the
         // second argument.
-        if (type == RecruitRewardType.Accumulate)
+        if (type == RecruitRewardType.Acclumulate)
         {
             TipsBoxControl.ShowOKTipsBox(SystemTips.GetTipsContent("Recruit_InviteRewardContent_Accumulate",new string[]{string.Empty,info.m_Cmulation.ToString()}));
         }

@@ -86,7 +86,7 @@ public class MainPlayerItem : PlayerItem
             // UpdateBody compares old against new.
             CItemBase oldItem = GetItemByPos(column, rMsg.nIndex);
             UpdateItem(column, rMsg.nIndex, rMsg.m_aItem);
-            if (column == Item_Column.ItemBagColumn_ClothBody)
+            if (column == Item_Column.ItemBagColumn_ClothCapsule)
             {
                 UpdateBody((CEquipItem)oldItem, (CEquipItem)rMsg.m_aItem);
             }
@@ -171,7 +171,7 @@ public class MainPlayerItem : PlayerItem
     /// </summary>
     public override void UpdateItem(Item_Column column, ushort grid, CItemBase itemBase)
     {
-        if (column == Item_Column.ItemBagColumn_ClothBody)
+        if (column == Item_Column.ItemBagColumn_ClothCapsule)
         {
             //背包中装备的装备修改之后，穿戴中的装备一起被修改
             CEquipItem oldEquipItem = (CEquipItem)(m_AllItem[(int)(column)][(int)grid]);
@@ -181,13 +181,13 @@ public class MainPlayerItem : PlayerItem
 
             if (oldEquipItem != null && oldEquipItem.IsEquiped)
             {
-                m_AllItem[(int)(Item_Column.ItemBagColumn_EquipBody)][oldEquipItem.GetClothPos()] = null;
+                m_AllItem[(int)(Item_Column.ItemPlayerColumn_ClothCapsule)][oldEquipItem.GetClothPos()] = null;
                 // Slots outside the unequip types may not stay empty, so they fall back to the
                 // default equip.
                 if (!GlobalFunc.InUnequipType((ItemCloth_Type)oldEquipItem.GetClothPos()))
                 {
                     CEquipItem def = NewPlayer.MainPlayer.RoleItem.GetDefaultEquip((ItemCloth_Type)oldEquipItem.GetClothPos());
-                    m_AllItem[(int)(Item_Column.ItemBagColumn_EquipBody)][oldEquipItem.GetClothPos()] = def;
+                    m_AllItem[(int)(Item_Column.ItemPlayerColumn_ClothCapsule)][oldEquipItem.GetClothPos()] = def;
                 }
             }
 
@@ -195,7 +195,7 @@ public class MainPlayerItem : PlayerItem
 
             if (newEquipItem != null && newEquipItem.IsEquiped)
             {
-                m_AllItem[(int)(Item_Column.ItemBagColumn_EquipBody)][newEquipItem.GetClothPos()] = newEquipItem;
+                m_AllItem[(int)(Item_Column.ItemPlayerColumn_ClothCapsule)][newEquipItem.GetClothPos()] = newEquipItem;
             }
         }
         else

@@ -627,7 +627,7 @@ public class MallFitting
             return null;
         }
 
-        Sex_Type sexType = CurrentPlayer.RoleAttr.IsBoy ? Sex_Type.Sex_Boy : Sex_Type.Sex_Girl;
+        Sex_Type sexType = CurrentPlayer.RoleAttr.IsBoy ? Sex_Type.Male : Sex_Type.Female;
         // The index is stored per player, so switching players keeps each one's place in the
         // recommendation list.
         return CMallCommendData.GetNextHotCommend(sexType, ref m_CurFitting.m_uiHotCommendIndex);

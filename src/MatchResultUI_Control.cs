@@ -98,7 +98,7 @@ public class MatchResultUI_Control : UIWnd
             RoomDanceMode danceMode = RoomData.DanceMode;
             switch (danceMode)
             {
-                case RoomDanceMode.ALONE:
+                case RoomDanceMode.SINGLE:
                     for (int i = 0; i < 4; i++)
                     {
                         RoomPlayer player = RoomData.GetPlayerInfoByPos(RoleRoomType.Dancer, i);

@@ -34,7 +34,7 @@ internal class NoviceTeachData
         NovicePlayer player = new NovicePlayer();
         player.m_RoleId = NewPlayer.MainPlayer.RoleAttr.RoleID;
         player.m_RoleName = string.Empty;
-        Sex_Type data = NewPlayer.MainPlayer.RoleAttr.IsBoy ? Sex_Type.ST_Boy : Sex_Type.ST_Girl;
+        Sex_Type data = NewPlayer.MainPlayer.RoleAttr.IsBoy ? Sex_Type.Male : Sex_Type.Female;
         player.m_IsBoy = NewPlayer.MainPlayer.RoleAttr.IsBoy;
         NewPlayer pc = NewPlayer.CreateLogic(player.GetBriefAttr(), true, null, null);
         player.m_Player = pc;

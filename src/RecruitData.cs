@@ -58,7 +58,7 @@ public class RecruitData
     public static void UpdateRewardInfo(RecruitRewardType type, byte level, RecruitRewardFlag recivedFlag)
     {
         BindInvCodeRewardInfo rewardInfo = null;
-        if (type == RecruitRewardType.Accumulate)
+        if (type == RecruitRewardType.Acclumulate)
         {
             if (m_AcculumateRewardDic.ContainsKey(level))
             {

@@ -71,7 +71,7 @@ public class RecruitUI_RewardItem : MonoBehaviour
             m_RewardBtnLabel.text = SystemTips.GetTipsContent("Recruit_Reward_Button_Reward");
             m_RewardBtn.isEnabled = false;
         }
-        else if (flag == RecruitRewardFlag.CanReceive)
+        else if (flag == RecruitRewardFlag.UnReward)
         {
             m_RewardBtnLabel.text = SystemTips.GetTipsContent("Recruit_Reward_Button_Reward");
             m_RewardBtn.isEnabled = true;

@@ -18,14 +18,14 @@ public class RhythmShowPanelCtrl : MonoBehaviour
     {
         if(m_Panel != null)
         {
-            // On Output, clipping is turned on only for ball types ordered at or after LogPress in
+            // On Press, clipping is turned on only for ball types ordered at or after LongPress in
             // the enum, and only if it is not already on.
-            if(opType == RhythmOperatorType.Output)
+            if(opType == RhythmOperatorType.Press)
             {
                 //This Kind of Ball can't move ,need sliped
                 if (m_Panel.clipping != UIDrawCall.Clipping.SoftClip)
                 {
-                    if (ballRhythm.BallType >= RhythmBallType.LogPress)
+                    if (ballRhythm.BallType >= RhythmBallType.LongPress)
                     {
                         m_Panel.clipping = UIDrawCall.Clipping.SoftClip; 
                     }

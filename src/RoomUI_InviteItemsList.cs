@@ -122,7 +122,7 @@ public class RoomUI_InviteItemsList : MonoBehaviour
 			bool flag = true;
 			// For this invitee type, friends already in this room are skipped, since their room ID
 			// equals RoomData.RoomID.
-			if (inviteeType == InviteeType.INVITEE_ONLINEFROMLINE)
+			if (inviteeType == InviteeType.Room)
 			{
 				flag = (friendInfo.m_nRoomID != (long)((ulong)RoomData.RoomID));
 			}

@@ -21,13 +21,13 @@ public class RoomUI_StageInfomation : MonoBehaviour
 	private GameObject m_LabelGroup;
 
 	/// <summary>
-	/// DE_NULL means any mode. An unknown mode ID leaves the mode label empty.
+	/// None means any mode. An unknown mode ID leaves the mode label empty.
 	/// </summary>
 	public void UpdateStageInfo(string name, SongMode mode, SongLevel level)
 	{
 		this.m_SongName.text = name;
 		string text = string.Empty;
-		if (mode == SongMode.DE_NULL)
+		if (mode == SongMode.None)
 		{
 			text = SystemTips.GetTipsContent("Room_ModeAll");
 		}

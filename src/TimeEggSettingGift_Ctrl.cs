@@ -59,7 +59,7 @@ public class TimeEggSettingGift_Ctrl : MonoBehaviour
 				if(mallGood != null) 
 				{
 					//性别过滤
-					if(mallGood.m_ItemInfo.m_SexNeed == Sex_Type.Sex_Null || mallGood.m_ItemInfo.m_SexNeed == sex)
+					if(mallGood.m_ItemInfo.m_SexNeed == Sex_Type.None || mallGood.m_ItemInfo.m_SexNeed == sex)
 					{
 						recommendList.Add(mallGood);
 					}

@@ -9,7 +9,7 @@ public class EggParam
 {
 	public uint m_nRoleID = 0;
 	public bool m_bIsInviter = false;
-	public Sex_Type m_CoupleSex = Sex_Type.Sex_Null;
+	public Sex_Type m_CoupleSex = Sex_Type.None;
 	public string m_CoupleName = string.Empty;
 }
 

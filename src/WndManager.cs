@@ -1,5 +1,6 @@
 using UnityEngine;
 
+#if DUPLICATE_COPY // UIFlag is built from LitJson/Def.cs (the UI_* members the windows use)
 /// <summary>
 /// No member except the first gives a value, so each one is numbered by declaration order from 0.
 /// Inserting or reordering renumbers every later member, so new flags belong at the end.
@@ -145,6 +146,7 @@ public enum UIFlag
 	UIFLAG_MAIN_REMIND_BTN_ON,
 	UIFLAG_MAIN_REMIND_BTN_OFF,
 };
+#endif
 
 /// <summary>
 /// Pairs a window flag with extra data for that window.

@@ -832,6 +832,7 @@ public enum Quest_Complete_Type
     Music_Complete_MissMax = 65,
     Music_Complete_Model = 66,
     Music_Complete_MusicMax = 67,
+    Quest_Complete_NumMax = 68,
 }
 
 public enum Quest_Condition_Type

@@ -362,7 +362,7 @@ namespace QuestEditor.LogicScripts
             string rewardString = string.Empty;
             foreach (var item in m_Reward)
             {
-                if (item.Value.RewardType != Quest_Reward_Type.Quest_None && item.Value.RewardType != Quest_Reward_Type.Quest_Reward_Item)
+                if (item.Value.RewardType != Quest_Reward_Type.Quest_Reward_None && item.Value.RewardType != Quest_Reward_Type.Quest_Reward_Item)
                 {
                     rewardString += item.Value.GetRewardString()+ CompleteString.Instance.cs_End;
                 }
