@@ -169,40 +169,40 @@ public class ActivityCenterUI_Control : UIWnd
     {
         // Handlers are registered in Start, which Unity calls once per component, so showing the
         // window again does not add them again.
-        NetObserver.AddNetMsgProcessor(MsgType.Msg_S2C_GetAllActivitiesInfo_Suc,
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_S2C_GetAllActivitiesInfo_Suc,
                                        new NetMsgProcessor(OnGetActiveDataSuc));
 
-        NetObserver.AddNetMsgProcessor(MsgType.Msg_S2C_GetAllActivitiesInfo_Fail,
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_S2C_GetAllActivitiesInfo_Fail,
                                        new NetMsgProcessor(OnGetActiveDataFail));
 
-        NetObserver.AddNetMsgProcessor(MsgType.Msg_S2C_ItemAwardSuc,
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_S2C_ItemAwardSuc,
                                        new NetMsgProcessor(GetAwardSuc));
 
-        NetObserver.AddNetMsgProcessor(MsgType.Msg_S2C_ItemAwardFail,
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_S2C_ItemAwardFail,
                                       new NetMsgProcessor(GetAwardFail));
 
-        NetObserver.AddNetMsgProcessor(MsgType.Msg_S2C_GetCumulativeRechargeRewardSuc,
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_S2C_GetCumulativeRechargeRewardSuc,
                                        new NetMsgProcessor(OnGetChargeRewardSuc));
 
-        NetObserver.AddNetMsgProcessor(MsgType.Msg_S2C_GetCumulativeRechargeRewardFail,
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_S2C_GetCumulativeRechargeRewardFail,
                                        new NetMsgProcessor(OnGetChargeRewardFail));
 
-        NetObserver.AddNetMsgProcessor(MsgType.Msg_S2C_ChangeCgTotal,
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_S2C_ChangeCgTotal,
                                        new NetMsgProcessor(OnChangeChargeGroundTotal));
 
-        NetObserver.AddNetMsgProcessor(MsgType.Msg_S2C_ExchangeItemSuc,
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_S2C_ExchangeItemSuc,
                                       new NetMsgProcessor(OnGetItemRewardSuc));
 
-        NetObserver.AddNetMsgProcessor(MsgType.Msg_S2C_ExchangeItemFail,
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_S2C_ExchangeItemFail,
                                       new NetMsgProcessor(OnGetItemRewardFail));
 
-        NetObserver.AddNetMsgProcessor(MsgType.Msg_S2C_GetOnlineRewardSuc,
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_S2C_GetOnlineRewardSuc,
                                        new NetMsgProcessor(OnGetRewardSuc));
 
-        NetObserver.AddNetMsgProcessor(MsgType.Msg_S2C_GetOnlineRewardFail,
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_S2C_GetOnlineRewardFail,
                                       new NetMsgProcessor(OnGetRewardFail));
 
-        NetObserver.AddNetMsgProcessor(MsgType.Msg_MSG_BindInvitationInfoSuc,
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_MSG_BindInvitationInfoSuc,
                                       new NetMsgProcessor(OnBindInvitationInfoSuc));
     }
 

@@ -47,7 +47,7 @@ public class ChatBubble : NetMonoBehaviour
     {
         // Registered on the client-to-server chat command id while the cast below expects
         // GameMsg_S2C_Chat, so both must keep describing the same message.
-        NetObserver.AddNetMsgProcessor((int)emGameMsgCmd.GAMEMSG_C2S_CHAT, OnRecvChat);
+        NetObserver.AddNetMsgProcessor((int)GameMsgType.GAMEMSG_C2S_CHAT, OnRecvChat);
         // The content item stays hidden until a message arrives and is hidden again by
         // OnWaitingContinue.
         m_ChatItem.gameObject.SetActive(false);
@@ -98,7 +98,7 @@ public class ChatBubble : NetMonoBehaviour
     {
         GameMsg_S2C_Chat pCmd = (GameMsg_S2C_Chat)pMsg;
         // RoleAttr is not null-checked here, only RoleStyle is.
-        if (pCmd.m_nChannel == (int)emChatChannel.Personal && 
+        if (pCmd.m_nChannel == (int)ChatChannel.Current && 
             m_OwnPlayer != null && m_OwnPlayer.RoleStyle != null && 
             m_OwnPlayer.RoleStyle.NeedChatBubble && 
             m_OwnPlayer.RoleAttr.RoleID == pCmd.m_nSenderRoleID)

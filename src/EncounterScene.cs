@@ -331,9 +331,9 @@ public class EncounterScene : MonoBehaviour
                 // 替换.
                 Transform standTran = null;
 
-                if (guest.m_RoleSex == (int)(UserSex.Girl))
+                if (guest.m_RoleSex == (int)(Sex_Type.Female))
                     standTran = m_Scene.StandGirlPlayer;
-                else if (guest.m_RoleSex == (int)(UserSex.Boy))
+                else if (guest.m_RoleSex == (int)(Sex_Type.Male))
                     standTran = m_Scene.StandBoyPlayer;
 
                 if (bNewStyle)

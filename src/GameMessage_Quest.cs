@@ -45,7 +45,7 @@ public class CQuestState
 public class GameMsg_C2S_GetQuestList : GameMsgBase
 {
     public GameMsg_C2S_GetQuestList()
-        : base((int)NetMsgID.MSG_GetQuestList)
+        : base((int)GameMsgType.MSG_GetQuestList)
     {
     }
 
@@ -61,7 +61,7 @@ public class GameMsg_C2S_GetQuestList : GameMsgBase
 public class GameMsg_C2S_AcceptQuest : GameMsgBase
 {
     public GameMsg_C2S_AcceptQuest()
-        : base((int)NetMsgID.MSG_AcceptQuest)
+        : base((int)GameMsgType.MSG_AcceptQuest)
     {
     }
     public UInt16 m_nQuestID;
@@ -77,7 +77,7 @@ public class GameMsg_C2S_AcceptQuest : GameMsgBase
 public class GameMsg_C2S_GetReward : GameMsgBase
 {
     public GameMsg_C2S_GetReward()
-        : base((int)NetMsgID.MSG_GetQuestReward)
+        : base((int)GameMsgType.MSG_GetQuestReward)
     {
     }
     public UInt16 m_nQuestID;
@@ -97,7 +97,7 @@ public class GameMsg_C2S_GetReward : GameMsgBase
 public class GameMsg_C2S_HasReadQuest : GameMsgBase
 {
     public GameMsg_C2S_HasReadQuest()
-        : base((int)NetMsgID.MSG_C2S_HasReadQuest)
+        : base((int)GameMsgType.MSG_C2S_HasReadQuest)
     {
     }
     public UInt16 m_nQuestID;
@@ -143,7 +143,7 @@ public class GameMsg_S2C_GetQuestList : GameMsgBase
     public UInt16 m_nCount;
     public List<QuestInfo> m_questList = new List<QuestInfo>();
     public GameMsg_S2C_GetQuestList()
-        : base((int)NetMsgID.MSG_SendQuestList)
+        : base((int)GameMsgType.MSG_SendQuestList)
     {
 
     }
@@ -219,7 +219,7 @@ public class GameMsg_S2C_AcceptQuestResult : GameMsgBase
     public List<QuestTargetSend> m_listTarget = new List<QuestTargetSend>();
     //目标列表 
     public GameMsg_S2C_AcceptQuestResult()
-        : base((int)NetMsgID.MSG_AcceptQuestResult)
+        : base((int)GameMsgType.MSG_AcceptQuestResult)
     {
         
     }
@@ -277,7 +277,7 @@ public class GameMsg_S2C_GetQuestRewardResult : GameMsgBase
     public string m_str;
 
     public GameMsg_S2C_GetQuestRewardResult()
-        : base((int)NetMsgID.MSG_SEND_QUEST_REWARD_RESTULT)
+        : base((int)GameMsgType.MSG_SEND_QUEST_REWARD_RESTULT)
     {
         
     }
@@ -307,7 +307,7 @@ public class GameMsg_S2C_QuestStateChange : GameMsgBase
     public byte m_nState;
     public List<QuestTargetSend> m_QuestTargetSend = new List<QuestTargetSend>();
     public GameMsg_S2C_QuestStateChange()
-        : base((int)NetMsgID.MSG_QUEST_QUEST_STATE_CHANGE)
+        : base((int)GameMsgType.MSG_QUEST_QUEST_STATE_CHANGE)
     {
         
     }
@@ -345,7 +345,7 @@ public class GameMsg_S2C_QuestStateChange : GameMsgBase
 public class GameMsg_S2C_SendQuestStaticBinData : GameMsgBase
 {
     public GameMsg_S2C_SendQuestStaticBinData()
-        : base((int)NetMsgID.MSG_SEND_CLIENT_STATIC_BIN_DATA)
+        : base((int)GameMsgType.MSG_SEND_CLIENT_STATIC_BIN_DATA)
     {
 
     }
@@ -370,7 +370,7 @@ public class GameMsg_S2C_SendQuestStaticBinData : GameMsgBase
 public class GameMsg_S2C_SendQuestNewStaticBinData : GameMsgBase
 {
     public GameMsg_S2C_SendQuestNewStaticBinData()
-        : base((int)NetMsgID.MSG_SEND_NEW_CLIENT_STATIC_QUEST_DATA)
+        : base((int)GameMsgType.MSG_SEND_NEW_CLIENT_STATIC_QUEST_DATA)
     {
 
     }
@@ -399,7 +399,7 @@ public class GameMsg_C2S_ClientCompleteQuest : GameMsgBase
     public Quest_Complete_Type m_QuestType = Quest_Complete_Type.Music_Complete_None;
 
     public GameMsg_C2S_ClientCompleteQuest()
-        : base((int)NetMsgID.MSG_C2S_CLIENT_COMPLETE_QUEST)
+        : base((int)GameMsgType.MSG_C2S_CLIENT_COMPLETE_QUEST)
     {
     }
 
@@ -427,7 +427,7 @@ public class GameMsg_S2C_AutoPushQuest : GameMsgBase
     public UInt16 m_nNewQuestCount;
 
     public GameMsg_S2C_AutoPushQuest()
-        : base((int)NetMsgID.MSG_S2C_AUTOPUSHQUEST)
+        : base((int)GameMsgType.MSG_S2C_AUTOPUSHQUEST)
     {
         
     }
@@ -452,7 +452,7 @@ public class GameMsg_S2C_UnRewardQuest : GameMsgBase
 
     public List<UInt16> idList = new List<UInt16>();
     public GameMsg_S2C_UnRewardQuest()
-        :base((int)NetMsgID.MSG_SEND_UNREWARD_QUEST)
+        :base((int)GameMsgType.MSG_SEND_UNREWARD_QUEST)
     {
     }
 

@@ -6,7 +6,7 @@ public class GameMsg_C2S_ChangeRoleName : GameMsgBase
     public string m_strRoleName;
 
     public GameMsg_C2S_ChangeRoleName()
-        : base((int)NetMsgID.MSG_ChangeRoleName)
+        : base((int)GameMsgType.MSG_ChangeRoleName)
     {
         m_strRoleName = string.Empty;
     }
@@ -29,7 +29,7 @@ public class GameMsg_S2C_ChangeRoleName : GameMsgBase
     public string m_str;
 
     public GameMsg_S2C_ChangeRoleName()
-        : base((int)NetMsgID.MSG_ChangeRoleNameResult)
+        : base((int)GameMsgType.MSG_ChangeRoleNameResult)
     {
         m_nRes = 0;
         m_nRoleId = 0;
@@ -59,7 +59,7 @@ public class GameMsg_C2S_ChangeSignature : GameMsgBase
     public string m_strChangeSignature;
 
     public GameMsg_C2S_ChangeSignature()
-        : base((int)NetMsgID.MSG_ChangeSignature)
+        : base((int)GameMsgType.MSG_ChangeSignature)
     {
         m_strChangeSignature = string.Empty;
     }
@@ -78,7 +78,7 @@ public class GameMsg_S2C_ChangeSignature : GameMsgBase
     public string m_str;
 
     public GameMsg_S2C_ChangeSignature()
-        : base((int)NetMsgID.MSG_ChangeSignatureResult)
+        : base((int)GameMsgType.MSG_ChangeSignatureResult)
     {
         m_nRes = 0;
         m_str = string.Empty;
@@ -112,7 +112,7 @@ public class GameMsg_C2S_PlayerMoveTo : GameMsgBase
     public float m_fPosZ;
 
     public GameMsg_C2S_PlayerMoveTo()
-        : base((int)NetMsgID.MSG_C2S_PlayerMoveTo)
+        : base((int)GameMsgType.MSG_C2S_PlayerMoveTo)
     {
     }
 
@@ -144,7 +144,7 @@ public class GameMsg_S2C_PlayerMoveTo : GameMsgBase
     public float m_fPosZ;
 
     public GameMsg_S2C_PlayerMoveTo()
-        : base((int)NetMsgID.MSG_S2C_PlayerMoveTo)
+        : base((int)GameMsgType.MSG_S2C_PlayerMoveTo)
     {
     }
 
@@ -177,7 +177,7 @@ public class GameMsg_C2S_PlayerMoveType : GameMsgBase
     public byte m_nMoveType;
 
     public GameMsg_C2S_PlayerMoveType()
-        : base((int)NetMsgID.MSG_C2S_PlayerMoveType)
+        : base((int)GameMsgType.MSG_C2S_PlayerMoveType)
     {
     }
 
@@ -196,7 +196,7 @@ public class GameMsg_S2C_PlayerMoveType : GameMsgBase
     public byte m_nMoveType;
 
     public GameMsg_S2C_PlayerMoveType()
-        : base((int)NetMsgID.MSG_S2C_PlayerMoveType)
+        : base((int)GameMsgType.MSG_S2C_PlayerMoveType)
     {
     }
 

@@ -6,7 +6,7 @@ using System;
 public class GameMsg_C2S_StartRoom : GameMsgBase
 {
     public GameMsg_C2S_StartRoom()
-        : base((int)NetMsgID.MSG_HOST_START_ROOM)
+        : base((int)GameMsgType.MSG_HOST_START_ROOM)
     {
     }
     /// <summary>
@@ -23,7 +23,7 @@ public class GameMsg_C2S_StartRoom : GameMsgBase
 public class GameMsg_C2S_ReadyRoom : GameMsgBase
 {
     public GameMsg_C2S_ReadyRoom()
-        : base((int)NetMsgID.MSG_PLAYER_READY_ROOM)
+        : base((int)GameMsgType.MSG_PLAYER_READY_ROOM)
     {
     }
     public Byte m_nRoomType = (Byte)gameUseRoomType.DouGeRoomType;//默认斗歌房间
@@ -39,7 +39,7 @@ public class GameMsg_C2S_ReadyRoom : GameMsgBase
 public class GameMsg_S2C_PrepareRoom : GameMsgBase
 {
     public GameMsg_S2C_PrepareRoom()
-        : base((int)NetMsgID.MSG_PREPARE_ROOM)
+        : base((int)GameMsgType.MSG_PREPARE_ROOM)
     {
     }
 
@@ -80,7 +80,7 @@ public class GameMsg_S2C_PrepareRoom : GameMsgBase
 public class GameMsg_S2C_StartRoomSuc : GameMsgBase
 {
     public GameMsg_S2C_StartRoomSuc()
-        : base((int)NetMsgID.MSG_START_ROOM_SUC)
+        : base((int)GameMsgType.MSG_START_ROOM_SUC)
     {
     }
     /// <summary>
@@ -99,7 +99,7 @@ public class GameMsg_S2C_StartRoomFail : GameMsgBase
 {
     public string m_strError = string.Empty;
     public GameMsg_S2C_StartRoomFail()
-        : base((int)NetMsgID.MSG_START_ROOM_FAIL)
+        : base((int)GameMsgType.MSG_START_ROOM_FAIL)
     {
     }
     override public bool doDecode(NetReadBuffer DataIn)
@@ -118,7 +118,7 @@ public class GameMsg_S2C_StartRoomFail : GameMsgBase
 public class GameMsg_C2S_EndRoom : GameMsgBase
 {
     public GameMsg_C2S_EndRoom()
-        : base((int)NetMsgID.MSG_END_ROOM)
+        : base((int)GameMsgType.MSG_END_ROOM)
     {
     }
     /// <summary>

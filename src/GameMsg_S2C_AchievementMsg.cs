@@ -34,7 +34,7 @@ public class AchieveListInfo
 public class GameMsg_C2S_GetAchieveList : GameMsgBase
 {
     public GameMsg_C2S_GetAchieveList()
-        : base((ushort)GameMsgID.GM_GET_ACHIEVE_LIST)
+        : base((ushort)GameMsgType.GM_GET_ACHIEVE_LIST)
     {
     }
 
@@ -48,7 +48,7 @@ public class GameMsg_C2S_GetAchieveReward : GameMsgBase
 {
     public ushort m_nAchieveID = 0;
     public GameMsg_C2S_GetAchieveReward()
-        : base((ushort)GameMsgID.GM_GET_ACHIEVE_REWARD)
+        : base((ushort)GameMsgType.GM_GET_ACHIEVE_REWARD)
     {
     }
 
@@ -67,7 +67,7 @@ public class GameMsg_S2C_GetAchieveRewardResult : GameMsgBase
     /// </summary>
     public byte m_nRes;	// 是否成功领取成就奖励,为1失败
 
-    public GameMsg_S2C_GetAchieveRewardResult() : base((ushort)GameMsgID.GM_GET_ACHIEVE_REWARD_RESULT) { }
+    public GameMsg_S2C_GetAchieveRewardResult() : base((ushort)GameMsgType.GM_GET_ACHIEVE_REWARD_RESULT) { }
 
     public static GameMsgBase CreateMsg()
     {
@@ -88,7 +88,7 @@ public class GameMsg_S2C_AchievementCompleted : GameMsgBase
     public ushort m_nID;		// 成就ID
     public uint m_nCompleteTime;	// 成就完成时间
 
-    public GameMsg_S2C_AchievementCompleted() : base((ushort)GameMsgID.GM_ACHIEVEMENT_COMPLETED) { }
+    public GameMsg_S2C_AchievementCompleted() : base((ushort)GameMsgType.GM_ACHIEVEMENT_COMPLETED) { }
 
     public override bool doDecode(NetReadBuffer DataIn)
     {
@@ -112,7 +112,7 @@ public class GameMsg_S2C_GetAchieveList : GameMsgBase
 {
     public List<AchieveItemInfo> m_AchieveList = new List<AchieveItemInfo>();	// 成就所有信息	
 
-    public GameMsg_S2C_GetAchieveList() : base((ushort)GameMsgID.GM_GET_ACHIEVE_LIST_RESULT) { }
+    public GameMsg_S2C_GetAchieveList() : base((ushort)GameMsgType.GM_GET_ACHIEVE_LIST_RESULT) { }
 
     public override bool doDecode(NetReadBuffer DataIn)
     {

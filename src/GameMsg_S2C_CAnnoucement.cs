@@ -8,7 +8,7 @@ public class GameMsg_C2S_GetAnnouncement : GameMsgBase
 	/// </summary>
 	public int				m_AnnounceVersion = 0;
 
-	public GameMsg_C2S_GetAnnouncement() : base((ushort)GameMsgID.GM_GET_ANNOUNCEMENT) { }
+	public GameMsg_C2S_GetAnnouncement() : base((ushort)GameMsgType.GM_GET_ANNOUNCEMENT) { }
 
 	public override bool doEncode(NetWriteBuffer DataOut)
 	{
@@ -22,7 +22,7 @@ public class GameMsg_S2C_UpdateAnnouncement : GameMsgBase
 	public int m_AnnounceVersion	= 0;
 	public List<CAnnounceInfo> m_AnnounceList = new List<CAnnounceInfo>();
 
-	public GameMsg_S2C_UpdateAnnouncement() : base((ushort)GameMsgID.GM_UPDATE_ANNOUNCEMENT) { }
+	public GameMsg_S2C_UpdateAnnouncement() : base((ushort)GameMsgType.GM_UPDATE_ANNOUNCEMENT) { }
 
 	public override bool doDecode(NetReadBuffer DataIn)
 	{
@@ -81,7 +81,7 @@ public class GameMsg_S2C_UpdateAnnouncement : GameMsgBase
 /// </summary>
 public class GameMsg_S2C_AnnoucementUpdated : GameMsgBase
 {
-	public GameMsg_S2C_AnnoucementUpdated() : base((ushort)GameMsgID.GM_ANNOUNCEMENT_UPDATED) { }
+	public GameMsg_S2C_AnnoucementUpdated() : base((ushort)GameMsgType.GM_ANNOUNCEMENT_UPDATED) { }
 
 	public override bool doDecode(NetReadBuffer DataIn)
 	{

@@ -6,7 +6,7 @@ public class GameMsg_C2S_ItemAward : GameMsgBase
     /// </summary>
     public string m_strAwardCode = string.Empty;
 
-    public GameMsg_C2S_ItemAward() : base((ushort)GameMsgID.GM_ITEM_AWARD) { }
+    public GameMsg_C2S_ItemAward() : base((ushort)GameMsgType.GM_ITEM_AWARD) { }
 
     public override bool doEncode(NetWriteBuffer DataOut)
     {
@@ -20,7 +20,7 @@ public class GameMsg_S2C_ItemAwardSuc : GameMsgBase
     public int	m_nItemID;
     public int	m_nItemCount;
 
-    public GameMsg_S2C_ItemAwardSuc() : base((ushort)GameMsgID.GM_ITEM_AWARD_SUC) { }
+    public GameMsg_S2C_ItemAwardSuc() : base((ushort)GameMsgType.GM_ITEM_AWARD_SUC) { }
 
     public override bool doDecode(NetReadBuffer DataIn)
     {
@@ -43,7 +43,7 @@ public class GameMsg_S2C_ItemAwardFail : GameMsgBase
     /// </summary>
     public string m_strError = string.Empty;	// 错误原因
 
-    public GameMsg_S2C_ItemAwardFail() : base((ushort)GameMsgID.GM_ITEM_AWARD_FAIL) { }
+    public GameMsg_S2C_ItemAwardFail() : base((ushort)GameMsgType.GM_ITEM_AWARD_FAIL) { }
 
     public override bool doDecode(NetReadBuffer DataIn)
     {

@@ -11,7 +11,7 @@ public class GameMsg_S2C_InTimeOnlineReward : GameMsgBase
 	public int m_nRewardMoney;
 	public List<RewardItemElem> m_RewardItemList = new List<RewardItemElem>();
 
-	public GameMsg_S2C_InTimeOnlineReward() : base((ushort)GameMsgID.GM_IN_TIME_ONLINE_REWARD){}
+	public GameMsg_S2C_InTimeOnlineReward() : base((ushort)GameMsgType.GM_IN_TIME_ONLINE_REWARD){}
 	public override bool doDecode(NetReadBuffer DataIn)
 	{
 		m_nRewardHour = DataIn.GetByte();
@@ -50,7 +50,7 @@ public class GameMsg_S2C_UpdateExtraExpActivityState : GameMsgBase
 	/// </summary>
 	public ushort m_nRewardExpRate;		// 在线额外exp获取倍率
 
-	public GameMsg_S2C_UpdateExtraExpActivityState() : base((ushort)GameMsgID.GM_UPDATE_EXTRA_EXP_ACTIVITY_STATE){}
+	public GameMsg_S2C_UpdateExtraExpActivityState() : base((ushort)GameMsgType.GM_UPDATE_EXTRA_EXP_ACTIVITY_STATE){}
 	public override bool doDecode(NetReadBuffer DataIn)
 	{
 		m_nActivityID = DataIn.GetInt();
@@ -89,7 +89,7 @@ public class OnLineRewardInfo
 
 public class GameMsg_C2S_GetOnlineReward : GameMsgBase
 {
-	public GameMsg_C2S_GetOnlineReward() : base((ushort)GameMsgID.GM_GET_ONLINE_REWARD){}
+	public GameMsg_C2S_GetOnlineReward() : base((ushort)GameMsgType.GM_GET_ONLINE_REWARD){}
 	public override bool doEncode(NetWriteBuffer DataOut)
 	{
 		return true;
@@ -101,7 +101,7 @@ public class GameMsg_S2C_GetOnlineRewardSuc : GameMsgBase
 	public ushort m_CurIndex;
 	public OnLineRewardInfo m_NextInfo = new OnLineRewardInfo();
 	
-	public GameMsg_S2C_GetOnlineRewardSuc() : base((ushort)GameMsgID.GM_GET_ONLINE_REWARD_SUC){}
+	public GameMsg_S2C_GetOnlineRewardSuc() : base((ushort)GameMsgType.GM_GET_ONLINE_REWARD_SUC){}
 	public override bool doDecode(NetReadBuffer DataIn)
 	{
 		// The current index comes before the next-reward block, and the order must match the
@@ -124,7 +124,7 @@ public class GameMsg_S2C_GetOnlineRewardFail : GameMsgBase
 {
 	public string m_strErr = string.Empty;
 	
-	public GameMsg_S2C_GetOnlineRewardFail() : base((ushort)GameMsgID.GM_GET_ONLINE_REWARD_FAIL){}
+	public GameMsg_S2C_GetOnlineRewardFail() : base((ushort)GameMsgType.GM_GET_ONLINE_REWARD_FAIL){}
 	public override bool doDecode(NetReadBuffer DataIn)
 	{
 		m_strErr = DataIn.GetPerfixString();
@@ -144,7 +144,7 @@ public class GameMsg_S2C_UpdateOnlineRewardInfo : GameMsgBase
 {
 	public OnLineRewardInfo m_NewInfo = new OnLineRewardInfo();
 	
-	public GameMsg_S2C_UpdateOnlineRewardInfo() : base((ushort)GameMsgID.GM_UPDATE_ONLINE_REWARD_INFO) {}
+	public GameMsg_S2C_UpdateOnlineRewardInfo() : base((ushort)GameMsgType.GM_UPDATE_ONLINE_REWARD_INFO) {}
 	public override bool doDecode(NetReadBuffer DataIn)
 	{
 		m_NewInfo.doDecode(DataIn);
@@ -167,7 +167,7 @@ public class GameMsg_S2C_LevelUpRewardInfo : GameMsgBase
 	public int m_nNextMoney;
 	public List<RewardItemElem> m_NextRewardList = new List<RewardItemElem>();
 	
-	public GameMsg_S2C_LevelUpRewardInfo() : base((ushort)GameMsgID.GM_GET_LEVEL_UP_REWARD_INFO) {}
+	public GameMsg_S2C_LevelUpRewardInfo() : base((ushort)GameMsgType.GM_GET_LEVEL_UP_REWARD_INFO) {}
 	/// <summary>
 	/// The current and next reward blocks have the same layout (level, money, item list). Both
 	/// lists are cleared first, so re-decoding replaces them.
@@ -211,7 +211,7 @@ public class GameMsg_S2C_LevelUpRewardInfo : GameMsgBase
 /// </summary>
 public class GameMsg_S2C_UpgradeInstanller: GameMsgBase
 {
-	public GameMsg_S2C_UpgradeInstanller() : base((ushort)GameMsgID.GM_UPGRADE_INSTALLER) {}
+	public GameMsg_S2C_UpgradeInstanller() : base((ushort)GameMsgType.GM_UPGRADE_INSTALLER) {}
 	public override bool doDecode(NetReadBuffer DataIn)
 	{
 		return true; 
@@ -231,7 +231,7 @@ public class GameMsg_S2C_SendGift : GameMsgBase
     public string m_strMessage = string.Empty;
 	public List<RewardItemElem>	m_RewardList = new List<RewardItemElem>();
 	 
-    public GameMsg_S2C_SendGift() : base((ushort)GameMsgID.GM_SEND_GIFT){}
+    public GameMsg_S2C_SendGift() : base((ushort)GameMsgType.GM_SEND_GIFT){}
  
 	public override bool doDecode(NetReadBuffer DataIn)
 	{
@@ -272,7 +272,7 @@ public class GameMsg_S2C_UpdateGiftInfo : GameMsgBase
     
     public List<RewardItemElem>	m_RewardList = new List<RewardItemElem>();
     
-    public GameMsg_S2C_UpdateGiftInfo() : base((ushort)GameMsgID.GM_UPDATE_GIFT_INFO){}
+    public GameMsg_S2C_UpdateGiftInfo() : base((ushort)GameMsgType.GM_UPDATE_GIFT_INFO){}
 
 	public override bool doDecode(NetReadBuffer DataIn)
 	{
@@ -306,7 +306,7 @@ public class GameMsg_C2S_GetGift : GameMsgBase
 	/// </summary>
 	public int		m_nIndex;
 
-	public GameMsg_C2S_GetGift() : base((ushort)GameMsgID.GM_GET_GIFT){}
+	public GameMsg_C2S_GetGift() : base((ushort)GameMsgType.GM_GET_GIFT){}
 	public override bool doEncode(NetWriteBuffer DataOut)
 	{
 		DataOut.PutInt(m_nIndex);
@@ -324,7 +324,7 @@ public class GameMsg_S2C_GetGiftResult : GameMsgBase
 	/// </summary>
 	public int				m_nResult;			//领取结果，0表示成功领取；1 表示领取出现错误；2 表示要领取的礼包不存在；3礼包已过期，领取失败；4 表示礼包已经发送完毕。
 
-	public GameMsg_S2C_GetGiftResult() : base((ushort)GameMsgID.GM_GET_GIFT_RESULT){}
+	public GameMsg_S2C_GetGiftResult() : base((ushort)GameMsgType.GM_GET_GIFT_RESULT){}
 	public override bool doDecode(NetReadBuffer DataIn)
 	{
 		m_nIndexID = DataIn.GetInt();

@@ -1,7 +1,7 @@
 
 public class GameMsg_C2S_GetAllActivitiesInfo : GameMsgBase
 {
-	public GameMsg_C2S_GetAllActivitiesInfo() : base((ushort)GameMsgID.GM_GET_ALL_ACTIVITIES_INFO){}
+	public GameMsg_C2S_GetAllActivitiesInfo() : base((ushort)GameMsgType.GM_GET_ALL_ACTIVITIES_INFO){}
 	public override bool doEncode(NetWriteBuffer DataOut)
 	{
 		return true;
@@ -20,7 +20,7 @@ public class GameMsg_S2C_GetAllActivitiesInfoSuc : GameMsgBase
 	public FresherRewardData m_FresherRewardDataInfo = new FresherRewardData();					// 长久运营活动
 	public CMallShareActivityInfo m_MallShareActivityInfo = new CMallShareActivityInfo();		// 商城分享活动
 	
-	public GameMsg_S2C_GetAllActivitiesInfoSuc() : base((ushort)GameMsgID.GM_GET_ALL_ACTIVITIES_INFO_SUC){}
+	public GameMsg_S2C_GetAllActivitiesInfoSuc() : base((ushort)GameMsgType.GM_GET_ALL_ACTIVITIES_INFO_SUC){}
 	/// <summary>
 	/// The sub-blocks sit back-to-back with no length prefix. Each one must be decoded in exactly
 	/// this order, or every later block will misread.
@@ -49,7 +49,7 @@ public class GameMsg_S2C_GetAllActivitiesInfoSuc : GameMsgBase
 public class GameMsg_S2C_GetAllActivitiesInfoFail : GameMsgBase
 {
 	public string m_strError = string.Empty;
-	public GameMsg_S2C_GetAllActivitiesInfoFail() : base((ushort)GameMsgID.GM_GET_ALL_ACTIVITIES_INFO_FAIL){}
+	public GameMsg_S2C_GetAllActivitiesInfoFail() : base((ushort)GameMsgType.GM_GET_ALL_ACTIVITIES_INFO_FAIL){}
 	public override bool doDecode(NetReadBuffer DataIn)
 	{
 		m_strError = DataIn.GetPerfixString();
@@ -73,7 +73,7 @@ public class GameMsg_S2C_UpdateCumulativeActivityState : GameMsgBase
 	/// </summary>
 	public ChargeRewardActivityInfo m_ChargeReward=new ChargeRewardActivityInfo();// 累积返利缓存
 	
-	public GameMsg_S2C_UpdateCumulativeActivityState() : base((ushort)GameMsgID.GM_UPDATA_CUMULATIVEACTIVITYSTATE) {}
+	public GameMsg_S2C_UpdateCumulativeActivityState() : base((ushort)GameMsgType.GM_UPDATA_CUMULATIVEACTIVITYSTATE) {}
 	public override bool doDecode(NetReadBuffer DataIn)
 	{
 		 m_ChargeReward.doDecode(DataIn);
@@ -95,7 +95,7 @@ public class GameMsg_C2S_GetCumulativeRechargeReward : GameMsgBase
     /// </summary>
     public 	byte 	m_nLevel;
 
-    public GameMsg_C2S_GetCumulativeRechargeReward() : base((ushort)GameMsgID.GM_GET_CUMULATIVERECHARGE_REWARD){}
+    public GameMsg_C2S_GetCumulativeRechargeReward() : base((ushort)GameMsgType.GM_GET_CUMULATIVERECHARGE_REWARD){}
     public override bool doEncode(NetWriteBuffer DataOut)
     {
         DataOut.PutByte(m_nLevel);
@@ -111,7 +111,7 @@ public class GameMsg_S2C_GetCumulativeRechargeRewardSuc : GameMsgBase
     /// </summary>
     public byte n_nLevel;	//领取点数品的等级
 
-    public GameMsg_S2C_GetCumulativeRechargeRewardSuc() : base((ushort)GameMsgID.GM_GET_CUMULATIVERECHARGE_REWARD_SUC){}
+    public GameMsg_S2C_GetCumulativeRechargeRewardSuc() : base((ushort)GameMsgType.GM_GET_CUMULATIVERECHARGE_REWARD_SUC){}
     public override bool doDecode(NetReadBuffer DataIn)
     {
         n_nLevel = DataIn.GetByte();
@@ -129,7 +129,7 @@ public class GameMsg_S2C_GetCumulativeRechargeRewardSuc : GameMsgBase
 public class GameMsg_S2C_GetCumulativeRechargeRewardFail : GameMsgBase
 {
     public string m_strError = string.Empty;
-    public GameMsg_S2C_GetCumulativeRechargeRewardFail() : base((ushort)GameMsgID.GM_GET_CUMULATIVERECHARGE_REWARD_FAIL){}
+    public GameMsg_S2C_GetCumulativeRechargeRewardFail() : base((ushort)GameMsgType.GM_GET_CUMULATIVERECHARGE_REWARD_FAIL){}
     public override bool doDecode(NetReadBuffer DataIn)
     {
         m_strError = DataIn.GetPerfixString();
@@ -152,7 +152,7 @@ public class GameMsg_S2C_UpdateCumulativeRechargeNum : GameMsgBase
     /// </summary>
     public  int	n_nRechargeCount;
 
-    public GameMsg_S2C_UpdateCumulativeRechargeNum() : base((ushort)GameMsgID.GM_UPDATE_CUMULATIVERECHARGE_NUM) {}
+    public GameMsg_S2C_UpdateCumulativeRechargeNum() : base((ushort)GameMsgType.GM_UPDATE_CUMULATIVERECHARGE_NUM) {}
     public override bool doDecode(NetReadBuffer DataIn)
     {
         n_nRechargeCount = DataIn.GetInt();
@@ -173,7 +173,7 @@ public class GameMsg_C2S_ExchangeItem: GameMsgBase
     /// </summary>
     public 	byte 	m_nLevel;
 
-    public GameMsg_C2S_ExchangeItem() : base((ushort)GameMsgID.GM_EXCHANGE_ITEM) { }
+    public GameMsg_C2S_ExchangeItem() : base((ushort)GameMsgType.GM_EXCHANGE_ITEM) { }
     public override bool doEncode(NetWriteBuffer DataOut)
     {
         DataOut.PutByte(m_nLevel);
@@ -186,7 +186,7 @@ public class GameMsg_S2C_ExchangeItemSuc : GameMsgBase
 {
     public byte n_nLevel;	//领取点数品的等级
 
-    public GameMsg_S2C_ExchangeItemSuc() : base((ushort)GameMsgID.GM_EXCHANGE_ITEM_SUC) { }
+    public GameMsg_S2C_ExchangeItemSuc() : base((ushort)GameMsgType.GM_EXCHANGE_ITEM_SUC) { }
     public override bool doDecode(NetReadBuffer DataIn)
     {
         n_nLevel = DataIn.GetByte();
@@ -204,7 +204,7 @@ public class GameMsg_S2C_ExchangeItemSuc : GameMsgBase
 public class GameMsg_S2C_ExchangeItemFail : GameMsgBase
 {
     public string m_strError = string.Empty;
-    public GameMsg_S2C_ExchangeItemFail() : base((ushort)GameMsgID.GM_EXCHANGE_ITEM_FAIL) { }
+    public GameMsg_S2C_ExchangeItemFail() : base((ushort)GameMsgType.GM_EXCHANGE_ITEM_FAIL) { }
     public override bool doDecode(NetReadBuffer DataIn)
     {
         m_strError = DataIn.GetPerfixString();
@@ -221,7 +221,7 @@ public class GameMsg_S2C_ExchangeItemFail : GameMsgBase
 //节日免费礼品获取
 public class GameMsg_C2S_GetFestivalFreeGiftInfo : GameMsgBase
 {
-    public GameMsg_C2S_GetFestivalFreeGiftInfo() : base((ushort)GameMsgID.GM_GET_FREE_GIFT_INFO) { }
+    public GameMsg_C2S_GetFestivalFreeGiftInfo() : base((ushort)GameMsgType.GM_GET_FREE_GIFT_INFO) { }
     public override bool doEncode(NetWriteBuffer DataOut)
     {
         return true; 
@@ -232,7 +232,7 @@ public class GameMsg_S2C_GetFestivalFreeGiftInfoSuc : GameMsgBase
 {
     public FestivalFreeGiftInfo m_FreeGift = new FestivalFreeGiftInfo();
 
-    public GameMsg_S2C_GetFestivalFreeGiftInfoSuc() : base((ushort)GameMsgID.GM_GET_FREE_GIFT_INFO_SUC) { }
+    public GameMsg_S2C_GetFestivalFreeGiftInfoSuc() : base((ushort)GameMsgType.GM_GET_FREE_GIFT_INFO_SUC) { }
     public override bool doDecode(NetReadBuffer DataIn)
     {
         m_FreeGift.doDecode(DataIn);
@@ -250,7 +250,7 @@ public class GameMsg_S2C_GetFestivalFreeGiftInfoSuc : GameMsgBase
 
 public class GameMsg_C2S_GetFestivalWishInfo : GameMsgBase
 {
-    public GameMsg_C2S_GetFestivalWishInfo() : base((ushort)GameMsgID.GM_GET_WISH_INFO) { }
+    public GameMsg_C2S_GetFestivalWishInfo() : base((ushort)GameMsgType.GM_GET_WISH_INFO) { }
     public override bool doEncode(NetWriteBuffer DataOut)
     {
         return true; 
@@ -260,7 +260,7 @@ public class GameMsg_C2S_GetFestivalWishInfo : GameMsgBase
 public class GameMsg_S2C_GetFestivalWishInfoSuc : GameMsgBase
 {
     public FestivalWishInfo m_Wish = new FestivalWishInfo();
-    public GameMsg_S2C_GetFestivalWishInfoSuc() : base((ushort)GameMsgID.GM_GET_WISH_INFO_SUC) { }
+    public GameMsg_S2C_GetFestivalWishInfoSuc() : base((ushort)GameMsgType.GM_GET_WISH_INFO_SUC) { }
     public override bool doDecode(NetReadBuffer DataIn)
     {
         m_Wish.doDecode(DataIn);
@@ -277,7 +277,7 @@ public class GameMsg_S2C_GetFestivalWishInfoSuc : GameMsgBase
 
 public class GameMsg_C2S_GetFestivalBlessInfo : GameMsgBase
 {
-    public GameMsg_C2S_GetFestivalBlessInfo() : base((ushort)GameMsgID.GM_GET_BLESS_INFO) { }
+    public GameMsg_C2S_GetFestivalBlessInfo() : base((ushort)GameMsgType.GM_GET_BLESS_INFO) { }
     public override bool doEncode(NetWriteBuffer DataOut)
     {
         return true; 
@@ -287,7 +287,7 @@ public class GameMsg_C2S_GetFestivalBlessInfo : GameMsgBase
 public class GameMsg_S2C_GetFestivalBlessInfoSuc : GameMsgBase
 {
     public FestivalBlessInfo m_Bless = new FestivalBlessInfo();
-    public GameMsg_S2C_GetFestivalBlessInfoSuc() : base((ushort)GameMsgID.GM_GET_BLESS_INFO_SUC) { }
+    public GameMsg_S2C_GetFestivalBlessInfoSuc() : base((ushort)GameMsgType.GM_GET_BLESS_INFO_SUC) { }
     public override bool doDecode(NetReadBuffer DataIn)
     {
         m_Bless.doDecode(DataIn);
@@ -310,7 +310,7 @@ public class GameMsg_C2S_GetFestivalGift : GameMsgBase
     /// </summary>
     public 	byte 	m_Index;
 
-    public GameMsg_C2S_GetFestivalGift() : base((ushort)GameMsgID.GM_GET_FESTVAL_GIFT) { }
+    public GameMsg_C2S_GetFestivalGift() : base((ushort)GameMsgType.GM_GET_FESTVAL_GIFT) { }
     public override bool doEncode(NetWriteBuffer DataOut)
     {
         DataOut.PutByte(m_Index);

@@ -137,11 +137,11 @@ public class GoodsCategory
         }
         // REBATE only for M-only goods below full price; RECOMMEND only for gold-only rush-buy
         // goods. A good never gets both.
-        if (goods.m_nPayType == (byte)Mall_Pay_Type.Mall_Pay_Type_OnlyM && goods.m_nDiscount < 100)
+        if (goods.m_nPayType == (byte)Pay_Type.MB && goods.m_nDiscount < 100)
         {
             goodsTypeList.Add(GoodsType.REBATE);
         }
-        else if (goods.m_nPayType == (byte)Mall_Pay_Type.Mall_Pay_Type_OnlyGlod && goods.m_nRushBuy > 0)
+        else if (goods.m_nPayType == (byte)Pay_Type.GlodCoin && goods.m_nRushBuy > 0)
         {
             goodsTypeList.Add(GoodsType.RECOMMEND);
         }

@@ -40,8 +40,8 @@ public class LanternBoardUI_Control : UIWnd {
     void Start()
     {
         // Registered in Start; replies are handled for as long as the object lives.
-        NetObserver.AddNetMsgProcessor(NetMsgType.PlayerLanternRank, OnRefreshMyLanternRank);
-        NetObserver.AddNetMsgProcessor(NetMsgType.FriendLanternRank, OnSearchResponse);
+        NetObserver.AddNetMsgProcessor(GameMsgType.PlayerLanternRank, OnRefreshMyLanternRank);
+        NetObserver.AddNetMsgProcessor(GameMsgType.FriendLanternRank, OnSearchResponse);
     }
 
     private void InitMyRankInfo() 

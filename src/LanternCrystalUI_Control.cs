@@ -20,8 +20,8 @@ public class LanternCrystalUI_Control : UIWnd {
 
     void Start()
     {
-        NetObserver.AddNetMsgProcessor(NetMsgType.BuyCrystalSuc, OnBuyCrystalSuc);
-        NetObserver.AddNetMsgProcessor(NetMsgType.BuyCrystalFail, OnBuyCrystalFail);
+        NetObserver.AddNetMsgProcessor(GameMsgType.BuyCrystalSuc, OnBuyCrystalSuc);
+        NetObserver.AddNetMsgProcessor(GameMsgType.BuyCrystalFail, OnBuyCrystalFail);
     }
 
     void OnClickCloseBtn()

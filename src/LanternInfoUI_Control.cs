@@ -153,7 +153,7 @@ public class LanternInfoUI_Control : NetMonoBehaviour
             if (LanternData.m_StarDustStroy)
             {
                 GameMsg_C2S_RequestLanternStory msg = new GameMsg_C2S_RequestLanternStory();
-                msg.m_StoryType = (byte)StoryType.DUSTCOLLECT_STORYFILM;
+                msg.m_StoryType = (byte)LanternStroyType.StarDust;
                 MainLogic.SendMsg(msg);
                 // Waits for either the story reply or its failure message.
                 MsgWaitControl.StartWaiting(GameMsgType.MSG_S2C_RequestLanternStoryRes,

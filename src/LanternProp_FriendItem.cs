@@ -33,7 +33,7 @@ public class LanternProp_FriendItem : MonoBehaviour
         }
         m_CheckBox.radioButtonRoot = control.transform;
 
-        bool isBoy = (info.m_nSex == (byte)Genders.boy) ? true : false;
+        bool isBoy = (info.m_nSex == (byte)Sex_Type.Male) ? true : false;
         m_BoyIcon.gameObject.SetActive(isBoy);
         m_GirlIcon.gameObject.SetActive(!isBoy);
 

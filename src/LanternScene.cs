@@ -95,7 +95,7 @@ public class LanternScene : MonoBehaviour
             {
                 // 已经过通挑战, 可以观看.
                 GameMsg_C2S_RequestLanternStory req = new GameMsg_C2S_RequestLanternStory();
-                req.m_StoryType = (int)(LanternStoryType.Zone); 
+                req.m_StoryType = (int)(LanternStroyType.ZoneEnter); 
                 req.m_ZoneID = zoneindex;
 
                 MainLogic.SendMsg(req);

@@ -62,7 +62,7 @@ public class LanternZoneUI_Control : UIWnd
             if (info.m_HasStory)
             {
                 GameMsg_C2S_RequestLanternStory msg = new GameMsg_C2S_RequestLanternStory();
-                msg.m_StoryType = (byte)LanternStory_Control.LanternStroyType.LST_AfterMatch;
+                msg.m_StoryType = (byte)LanternStroyType.StageEnd;
                 msg.m_ZoneID = LanternData.m_CurZoneInfo.m_ZoneIndex;
                 msg.m_StageID = LanternData.m_ChoosedStage;
                 MainLogic.SendMsg(msg);
@@ -154,12 +154,12 @@ public class LanternZoneUI_Control : UIWnd
         LanternZoneWndParam Param = new LanternZoneWndParam();
         Param.m_CurStage = Msg.m_StageID;
         Param.m_NextStage = Msg.m_StageID;
-        if (Msg.m_StoryType == (byte)LanternStory_Control.LanternStroyType.LST_AfterMatch)
+        if (Msg.m_StoryType == (byte)LanternStroyType.StageEnd)
         {
             Param.m_EnterZoneType = (int)LanternEnterZoneType.AfterStory;
             Param.m_AutoStart = true;
         }
-        else if (Msg.m_StoryType == (byte)LanternStory_Control.LanternStroyType.LST_FinishLantern)
+        else if (Msg.m_StoryType == (byte)LanternStroyType.StarDust)
         {
             Param.m_EnterZoneType = (int)LanternEnterZoneType.Normal;
             Param.m_AutoStart = false;
@@ -176,14 +176,14 @@ public class LanternZoneUI_Control : UIWnd
 
         // When the story is missing after a match, the same stage info request as RequestStageInfo
         // is sent so the player still reaches the details.
-        if (Msg.m_StoryType == (byte)LanternStory_Control.LanternStroyType.LST_AfterMatch)
+        if (Msg.m_StoryType == (byte)LanternStroyType.StageEnd)
         {
             GameMsg_C2S_RequestZoneStageInfo msg2 = new GameMsg_C2S_RequestZoneStageInfo();
             msg2.m_StageIndex = LanternData.m_ChoosedStage;
             MainLogic.SendMsg(msg2);
             MsgWaitControl.StartWaiting(GameMsgType.MSG_S2C_SendZoneStageInfo, GameMsgType.MSG_S2C_SendZoneStageInfoFail);
         }
-        else if (Msg.m_StoryType == (byte)LanternStory_Control.LanternStroyType.LST_FinishLantern)
+        else if (Msg.m_StoryType == (byte)LanternStroyType.StarDust)
         {
             // The flag is cleared before the dust panel opens, so a finish story that failed is
             // not asked for again.

@@ -62,7 +62,7 @@ public partial class MainLogic : NetMonoBehaviour
         GameMsg_S2C_SendFresherQuest result = msg as GameMsg_S2C_SendFresherQuest;
         FresherQuestData.AddQuest(result);
     }
-    private void OnGetFresherQuestRewardSuc(NetHelper.GameMsgBase msg)
+    private void OnGetFresherQuestRewardSuc(GameMsgBase msg)
     {
         GameMsg_S2C_GetFresherQuestRewardSuc result = msg as GameMsg_S2C_GetFresherQuestRewardSuc;
 
@@ -329,7 +329,7 @@ public partial class MainLogic : NetMonoBehaviour
     }
     private void OnRechargeRewardEnableSuc(GameMsgBase bMsg)
     {
-        NetHelper.GameMsg_S2C_RechargeRewardsEnableSuc Msg = (NetHelper.GameMsg_S2C_RechargeRewardsEnableSuc)bMsg;
+        GameMsg_S2C_RechargeRewardsEnableSuc Msg = (GameMsg_S2C_RechargeRewardsEnableSuc)bMsg;
         ChargeData.UpdateRewardOpenFlag(Msg.m_bRewardOpenFlag);
 
         // When recharge rewards are open, the rule list is fetched once from the server; later
@@ -338,11 +338,11 @@ public partial class MainLogic : NetMonoBehaviour
         {
             if (!ChargeData.InitRewardRuleFlag)
             {
-                NetHelper.GameMsg_C2S_GetRechargeRewardsRules Msg2 = new NetHelper.GameMsg_C2S_GetRechargeRewardsRules();
+                GameMsg_C2S_GetRechargeRewardsRules Msg2 = new GameMsg_C2S_GetRechargeRewardsRules();
                 SendMsg(Msg2);
                 // The wait is cleared by the rules reply, which then opens the recharge window in
                 // OnRechargeRewardsRulesSuc.
-                MsgWaitControl.StartWaiting(NetHelper.GameMsgType.MSG_S2C_GetRechargeRewardsRulesSuc);
+                MsgWaitControl.StartWaiting(GameMsgType.MSG_S2C_GetRechargeRewardsRulesSuc);
             }
             else
             {
@@ -356,7 +356,7 @@ public partial class MainLogic : NetMonoBehaviour
     }
     private void OnRechargeRewardsRulesSuc(GameMsgBase bMsg)
     {
-        NetHelper.GameMsg_S2C_GetRechargeRewardsRulesSuc Msg = (NetHelper.GameMsg_S2C_GetRechargeRewardsRulesSuc)bMsg;
+        GameMsg_S2C_GetRechargeRewardsRulesSuc Msg = (GameMsg_S2C_GetRechargeRewardsRulesSuc)bMsg;
         ChargeData.SerializeChargeRewardRules(Msg.m_RuleList);
 
         UIMgr.ShowUISync(UIFlag.UI_ReCharge, ChargeData.ChargeRewardRuleList);
@@ -403,19 +403,19 @@ public partial class MainLogic : NetMonoBehaviour
     }
     private void OnGetNearbyPlayers(GameMsgBase msg)
     {
-        NetHelper.GameMsg_S2C_NearbyPlayers Msg = msg as NetHelper.GameMsg_S2C_NearbyPlayers;
+        GameMsg_S2C_NearbyPlayers Msg = msg as GameMsg_S2C_NearbyPlayers;
         FriendData.m_nearbyPlayerList = Msg.m_NearbyPlayers;
     }
     private void OnFirstPaymentStateChange(GameMsgBase bMsg)
     {
-        NetHelper.GameMsg_S2C_FirstPaymentStateChange Msg = (NetHelper.GameMsg_S2C_FirstPaymentStateChange)bMsg;
+        GameMsg_S2C_FirstPaymentStateChange Msg = (GameMsg_S2C_FirstPaymentStateChange)bMsg;
         // The flag is inverted: the first-payment reward being open means the player has not yet
         // made a first recharge.
         NewPlayer.MainPlayer.RoleAttr.HasFirstReCharge = !Msg.m_bFirstPaymentRewardsIsOpen;
     }
     private void OnGetFirstRechargeRewards(GameMsgBase bMsg)
     {
-        NetHelper.GameMsg_S2C_GetFirstPaymentRewardsRes Msg = (NetHelper.GameMsg_S2C_GetFirstPaymentRewardsRes)bMsg;
+        GameMsg_S2C_GetFirstPaymentRewardsRes Msg = (GameMsg_S2C_GetFirstPaymentRewardsRes)bMsg;
         ChargeData.SerializeFirstChargeRewardRules(Msg.m_RuleList);
         ChargeData.FirstChargeRewardsList.Clear();
         // The old list is cleared and then replaced by the message's list rather than copied into

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Protocol;
 
 //游戏主体逻辑，以及客户端和服务器关键交互流程处理
 public partial class MainLogic : NetMonoBehaviour

@@ -298,8 +298,8 @@ public partial class MainLogic : NetMonoBehaviour
 			if (s_MainLogic.m_NetConn.IsConnected) {
 				s_MainLogic.m_NetConn.SendMessage(msg);
 			} else {
-				if (msg.getMsgType () == (short)MsgType.EMSG_LOGIN
-                    || msg.getMsgType() == (short)MsgType.EMSG_ENTER_WORLD)
+				if (msg.getMsgType () == (short)GameMsgType.EMSG_LOGIN
+                    || msg.getMsgType() == (short)GameMsgType.EMSG_ENTER_WORLD)
 					{
 					s_MainLogic.m_NetConn.Connect(ServerSetting.ServerIP, ServerSetting.ServerPort);
 					s_MainLogic.m_LoginMsg = msg;

@@ -119,7 +119,7 @@ public class MallGoodsData
         }
         // With no gender filter the full category list is returned as is, so the coin type filter
         // does not apply.
-        if (MallGenderFilter.GenderFilter != GenderFilterMode.NONE)
+        if (MallGenderFilter.GenderFilter != Sex_Type.None)
         {
             List<MallGood> newlist = new List<MallGood>();
             foreach (MallGood good in list)

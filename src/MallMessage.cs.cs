@@ -25,7 +25,7 @@ public class GameMsg_S2C_MallMallBeAskedFor : GameMsgBase		//向玩家推送代�
     public XQHashtable	aGoodMap = new XQHashtable();           //商品信息
 
     public GameMsg_S2C_MallMallBeAskedFor()
-        : base((int)NetMsgID.MSG_MALL_FOR_SHOW)
+        : base((int)GameMsgType.MSG_MALL_FOR_SHOW)
     {
         strAskForRoleName = string.Empty;
         nAskForRoleID   = 0;
@@ -93,7 +93,7 @@ public class GameMsg_C2S_MallDesire : GameMsgBase
     public UInt16 nTypeID;
 
     public GameMsg_C2S_MallDesire()
-        : base((int)NetMsgID.MSG_MALL_DESIRE)
+        : base((int)GameMsgType.MSG_MALL_DESIRE)
     {
         nTypeID = 0;
     }
@@ -122,7 +122,7 @@ public class GameMsg_S2C_MallDesireResult : GameMsgBase
     public string strReturn;
 
     public GameMsg_S2C_MallDesireResult()
-        : base((int)NetMsgID.MSG_MALL_DESIRE_RESULT)
+        : base((int)GameMsgType.MSG_MALL_DESIRE_RESULT)
     {
         nResult             = 0;
         strReturn           = string.Empty;
@@ -149,7 +149,7 @@ public class GameMsg_S2C_MallDesireResult : GameMsgBase
 public class GameMsg_C2S_RemoveDesireItem : GameMsgBase
 {
     public GameMsg_C2S_RemoveDesireItem()
-        : base((int)NetMsgID.MSG_MALL_REMOVEDESIRE)
+        : base((int)GameMsgType.MSG_MALL_REMOVEDESIRE)
     {
     }
 
@@ -173,7 +173,7 @@ public class GameMsg_C2S_RemoveDesireItem : GameMsgBase
 public class GameMsg_S2C_RemoveDesireItemFail : GameMsgBase
 {
     public GameMsg_S2C_RemoveDesireItemFail()
-        : base((int)NetMsgID.MSG_MALL_REMOVEDESIREFAIL)
+        : base((int)GameMsgType.MSG_MALL_REMOVEDESIREFAIL)
     {
     }
 
@@ -207,7 +207,7 @@ public class GameMSG_C2S_MALL_BEASKED_SEND: GameMsgBase
     /// </summary>
     public XQHashtable	aGoodMap = new XQHashtable();           //购物单信息
 
-    public GameMSG_C2S_MALL_BEASKED_SEND() : base((int)NetMsgID.MSG_MALL_BEASKED_SEND)
+    public GameMSG_C2S_MALL_BEASKED_SEND() : base((int)GameMsgType.MSG_MALL_BEASKED_SEND)
     {
         nDestRoleID     = 0;
         nbFirstUseChange = 0;
@@ -277,7 +277,7 @@ public class GameMSG_S2C_MALL_BEASKED_SENDRESULT: GameMsgBase
     public byte nResult;
     public string strReturn;
 
-    public GameMSG_S2C_MALL_BEASKED_SENDRESULT() : base((int)NetMsgID.MSG_MALL_BEASKED_SENDRESULT)
+    public GameMSG_S2C_MALL_BEASKED_SENDRESULT() : base((int)GameMsgType.MSG_MALL_BEASKED_SENDRESULT)
     {
         nResult         = 0;
         strReturn       = string.Empty;
@@ -306,7 +306,7 @@ public class GameMSG_S2C_MALL_BEASKED_SENDRESULT: GameMsgBase
 public class GameMsg_C2S_EnterMall : GameMsgBase
 {
     public GameMsg_C2S_EnterMall()
-        : base((int)NetMsgID.MSG_ENTER_MALL)
+        : base((int)GameMsgType.MSG_ENTER_MALL)
     {
 
     }
@@ -324,7 +324,7 @@ public class GameMsg_C2S_EnterMall : GameMsgBase
 public class GameMsg_S2C_EnterMallRes : GameMsgBase
 {
     public GameMsg_S2C_EnterMallRes()
-        : base((int)NetMsgID.MSG_ENTER_MALL_RES)
+        : base((int)GameMsgType.MSG_ENTER_MALL_RES)
     {
         
     }

@@ -207,7 +207,7 @@ public class MallUtil
                 aPeddleGood.m_nType = aGood.m_nType;
                 aPeddleGood.m_nPayType = aGood.m_nPayType;
                 aPeddleGood.m_nSelIndex = aGood.m_nIndexInMap;
-                if (aPeddleGood.m_nPayType == (byte)MallControl.PayType.coupon)
+                if (aPeddleGood.m_nPayType == (byte)Pay_Type.MBbindAndGlodCoinPencent)
                 {
                     if (aPeddleGood.m_nSelIndex == 1)
                         aPeddleGood.m_nCost = aGood.m_nPrice1;
@@ -439,22 +439,22 @@ public class MallUtil
     }
     public static bool IsOnlyM(MallGood goods)
     {
-        return (MallControl.PayType)goods.m_nPayType == MallControl.PayType.onlyMB;
+        return (Pay_Type)goods.m_nPayType == Pay_Type.MB;
     }
 
     public static bool IsCoupon(MallGood goods)
     {
-        return (MallControl.PayType)goods.m_nPayType == MallControl.PayType.coupon;
+        return (Pay_Type)goods.m_nPayType == Pay_Type.MBbindAndGlodCoinPencent;
     }
 
     public static bool CanUseAllGoldCoin(MallGood goods)
     {
-        return (MallControl.PayType)goods.m_nPayType == MallControl.PayType.goldCanAll;
+        return (Pay_Type)goods.m_nPayType == Pay_Type.GlodCoin;
     }
 
     public static bool CanUseAllMBbind(MallGood goods)
     {
-        return (MallControl.PayType)goods.m_nPayType == MallControl.PayType.mbBindCanAll;
+        return (Pay_Type)goods.m_nPayType == Pay_Type.MBbind;
     }
 
     public static void SetTagIconForGoods(MallGood goods, UISprite tagIcon, bool inMall)

@@ -68,8 +68,7 @@ public class MatchWaitControl : NetMonoBehaviour
     }
 
     /// <summary>
-    /// Clears every registered net processor before adding its own, so any other handler registered
-    /// through NetObserver is dropped while waiting.
+    /// Clears this control's own net processors before adding the ones for this wait.
     /// </summary>
     private void ToWait(GameMsgType[] arMsgWaiting)
     {
@@ -90,7 +89,7 @@ public class MatchWaitControl : NetMonoBehaviour
 
     private void NoWait()
     {
-        // Clears all processors, not just those added by ToWait.
+        // Clears this control's processors, those added by ToWait.
         NetObserver.ClearNetMsgProcessor();
         m_bAreaShow = false;
         m_fCountdown = 0f;

@@ -796,7 +796,7 @@ public class MsgBoxData
             foreach (QuestItem item in quest)
             {
                 // Any single successful quest is enough to raise the completion notice.
-                if (item.m_nState == (uint)QUEST_STATE.QS_Success)//成功
+                if (item.m_nState == (uint)QuestState.UnAward)//成功
                 {
                     return true;
                 }
@@ -807,7 +807,7 @@ public class MsgBoxData
             List<QuestItem> quest = QuestData.GetQuests();
             foreach (QuestItem item in quest)
             {
-                if (item.m_nState == (uint)QUEST_STATE.QS_Add)//刷新
+                if (item.m_nState == (uint)QuestState.UnRead)//刷新
                 {
                     return true;
                 }

@@ -76,8 +76,7 @@ public class MsgWaitControl : NetMonoBehaviour
 		if (arMsgWaiting != null)
 		{
 
-			// Clears every registered message processor, not only this control's, so other
-			// listeners must register again after a wait.
+			// Clears this control's own processors; other behaviours keep theirs.
 			NetObserver.ClearNetMsgProcessor();
 
 			foreach (GameMsgType msg in arMsgWaiting)

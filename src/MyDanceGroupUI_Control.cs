@@ -175,7 +175,7 @@ public class MyDanceGroupUI_Control : UIWnd
     {
         GameMsg_C2S_UnlockDanceGroupTuanhui inputData = new GameMsg_C2S_UnlockDanceGroupTuanhui();
         // Unlock requests from this method always carry the effect type.
-        inputData.m_nTye = (ushort)DanceGroupTuanhuiType.DG_EFFECT;
+        inputData.m_nTye = (ushort)eTuanhuiItemType.ETuanhuiItem_Effect;
         inputData.m_nUnlockId = nEffectId;
         MainLogic.SendMsg(inputData);
     }
@@ -239,48 +239,48 @@ public class MyDanceGroupUI_Control : UIWnd
     /// </summary>
     private void Start()
     {
-        NetObserver.AddNetMsgProcessor((uint)EClientMsg.Msg_S2C_ExitDanceGroupResult, OnQuitGroupRes);
-        NetObserver.AddNetMsgProcessor((uint)EClientMsg.Msg_S2C_DismissDanceGroupResult, OnDismissGroupRes);
-        NetObserver.AddNetMsgProcessor((uint)EClientMsg.Msg_S2C_CancelDismissDanceGroupResult, OnCancelDismissGroupRes);
-        NetObserver.AddNetMsgProcessor((uint)EClientMsg.Msg_S2C_UpdateDanceGroupColorResult, OnChangeNameColorRes);
-        NetObserver.AddNetMsgProcessor((uint)EClientMsg.Msg_S2C_UpdateDanceGroupBadgeResult, OnChangeLogoRes);
-        NetObserver.AddNetMsgProcessor((uint)EClientMsg.Msg_S2C_UpdateDanceGroupTitleNameResult, OnChangePosTitleRes);
-        NetObserver.AddNetMsgProcessor((uint)EClientMsg.Msg_S2C_UpdateDanceGroupProfileResult, OnChangeIntroRes);
-        NetObserver.AddNetMsgProcessor((uint)EClientMsg.Msg_S2C_UpdateDanceGroupAnnouncementResult, OnChangeBriefRes);
-        NetObserver.AddNetMsgProcessor((uint)EClientMsg.Msg_S2C_ChangeDanceGroupTitleResult, OnChangePosRes);
-        NetObserver.AddNetMsgProcessor((uint)EClientMsg.Msg_S2C_KickOutDanceGroupMemberResult, OnKickOutRes);
-        NetObserver.AddNetMsgProcessor((uint)EClientMsg.Msg_S2C_ChangeDanceGroupLeaderResult, OnChangeLeaderRes);
-        NetObserver.AddNetMsgProcessor((uint)EClientMsg.Msg_S2C_ReplyRequestEnterDanceGroupResult, OnGetApplyRes);
-        NetObserver.AddNetMsgProcessor((uint)EClientMsg.Msg_S2C_RequestChangeDanceGroupNameResult, OnChangeNameRes);
-        NetObserver.AddNetMsgProcessor((uint)EClientMsg.Msg_S2C_RequestContributeResult, OnContributeRes);
-        NetObserver.AddNetMsgProcessor((uint)EClientMsg.Msg_S2C_RequestUpgradeGroupResult, OnUpgradeRes);
+        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_ExitDanceGroupResult, OnQuitGroupRes);
+        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_DismissDanceGroupResult, OnDismissGroupRes);
+        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_CancelDismissDanceGroupResult, OnCancelDismissGroupRes);
+        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_UpdateDanceGroupColorResult, OnChangeNameColorRes);
+        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_UpdateDanceGroupBadgeResult, OnChangeLogoRes);
+        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_UpdateDanceGroupTitleNameResult, OnChangePosTitleRes);
+        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_UpdateDanceGroupProfileResult, OnChangeIntroRes);
+        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_UpdateDanceGroupAnnouncementResult, OnChangeBriefRes);
+        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_ChangeDanceGroupTitleResult, OnChangePosRes);
+        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_KickOutDanceGroupMemberResult, OnKickOutRes);
+        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_ChangeDanceGroupLeaderResult, OnChangeLeaderRes);
+        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_ReplyRequestEnterDanceGroupResult, OnGetApplyRes);
+        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_RequestChangeDanceGroupNameResult, OnChangeNameRes);
+        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_RequestContributeResult, OnContributeRes);
+        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_RequestUpgradeGroupResult, OnUpgradeRes);
         // Both deletion and dismissal of the group close this window.
-        NetObserver.AddNetMsgProcessor((uint)EClientMsg.Msg_S2C_DeleteDanceGroup, DanceGroupRemoved);
-        NetObserver.AddNetMsgProcessor((uint)EClientMsg.Msg_S2C_DismissDanceGroup, DanceGroupRemoved);
-        NetObserver.AddNetMsgProcessor((uint)EClientMsg.Msg_S2C_UpdateDanceGroup, UpdateMyDanceGroupInfo);
-        NetObserver.AddNetMsgProcessor((uint)EClientMsg.Msg_S2C_GetDanceGroupMemberListResult, UpdateGroupMemberList);
-        NetObserver.AddNetMsgProcessor((uint)EClientMsg.Msg_S2C_UpdateDanceGroupMember, UpdateGroupMemberListInfo);
+        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_DeleteDanceGroup, DanceGroupRemoved);
+        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_DismissDanceGroup, DanceGroupRemoved);
+        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_UpdateDanceGroup, UpdateMyDanceGroupInfo);
+        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_GetDanceGroupMemberListResult, UpdateGroupMemberList);
+        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_UpdateDanceGroupMember, UpdateGroupMemberListInfo);
         // The apply-list reply is routed through the member-list refresh, not the apply-list
         // refresh.
-        NetObserver.AddNetMsgProcessor((uint)EClientMsg.Msg_S2C_GetDanceGroupApplyMemberList, UpdateGroupMemberList);
-        NetObserver.AddNetMsgProcessor((uint)EClientMsg.Msg_S2C_UpdateDanceGroupApplyMember, UpdateApplyMemberList);
-        NetObserver.AddNetMsgProcessor((uint)EClientMsg.Msg_S2C_NotifyRemoveDanceGroupApplyMember, UpdateApplyMemberList);
-        NetObserver.AddNetMsgProcessor((uint)EClientMsg.Msg_S2C_UpdateDanceGroupAnnouncement, UpdateDanceGroupAnnounce);
-        NetObserver.AddNetMsgProcessor((uint)EClientMsg.Msg_S2C_UpdateDanceGroupProfile, UpdateDanceGroupProfile);
-        NetObserver.AddNetMsgProcessor((uint)EClientMsg.Msg_S2C_SelectDanceGroupTuanhuiResult, SelectDanceGroupTuanhuiResult);
-        NetObserver.AddNetMsgProcessor((uint)EClientMsg.Msg_S2C_UnlockDanceGroupTuanhuiResult, UnlockDanceGroupTuanhuiResult);
-        NetObserver.AddNetMsgProcessor((uint)EClientMsg.Msg_S2C_SaveDanceGroupTuanhuiResult, SaveDanceGroupTuanhuiResult);
-        NetObserver.AddNetMsgProcessor((uint)EClientMsg.Msg_S2C_DanceGroupActivityStarGetInfoResult, DanceGroupActivityStarGetInfo);
-        NetObserver.AddNetMsgProcessor((uint)EClientMsg.Msg_S2C_DanceGroupActivityStarGetPowerInfoResult, DanceGroupActivityStarGetPowerInfo);
-        NetObserver.AddNetMsgProcessor((uint)EClientMsg.Msg_S2C_DanceGroupActivityStarAddPowerResult, DanceGroupActivityAddPower);
-        NetObserver.AddNetMsgProcessor((uint)EClientMsg.Msg_S2C_DanceGroupActivityStarAddPowerMCoin2MoneyResult, DanceGroupActivityAddPowerMCoin2MoneyResult);
-        NetObserver.AddNetMsgProcessor((uint)EClientMsg.Msg_S2C_DanceGroupActivityStarAddPowerNotify, DanceGroupActivityAddPowerNotify);
-        NetObserver.AddNetMsgProcessor((uint)EClientMsg.Msg_S2C_DanceGroupActivityStarOpenPacketResult, DanceGroupActivityStarOpenPacketResult);
-        NetObserver.AddNetMsgProcessor((uint)EClientMsg.Msg_S2C_DanceGroupActivityReset, DanceGroupActivityReset);
-        NetObserver.AddNetMsgProcessor((uint)EClientMsg.Msg_S2C_DanceGroupShopGetInfoResult, DanceGroupShopGetInfoResult);
-        NetObserver.AddNetMsgProcessor((uint)EClientMsg.Msg_S2C_DanceGroupShopExchangeResult, DanceGroupShopExchangeResult);
-        NetObserver.AddNetMsgProcessor((uint)EClientMsg.Msg_S2C_DanceGroupGetRecordsResult, DanceGroupGetRecordsResult);
-        NetObserver.AddNetMsgProcessor((uint)EClientMsg.Msg_S2C_ReplyRequestListEnterDanceGroupResult, OnGetListApplyRes);
+        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_GetDanceGroupApplyMemberList, UpdateGroupMemberList);
+        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_UpdateDanceGroupApplyMember, UpdateApplyMemberList);
+        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_NotifyRemoveDanceGroupApplyMember, UpdateApplyMemberList);
+        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_UpdateDanceGroupAnnouncement, UpdateDanceGroupAnnounce);
+        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_UpdateDanceGroupProfile, UpdateDanceGroupProfile);
+        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_SelectDanceGroupTuanhuiResult, SelectDanceGroupTuanhuiResult);
+        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_UnlockDanceGroupTuanhuiResult, UnlockDanceGroupTuanhuiResult);
+        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_SaveDanceGroupTuanhuiResult, SaveDanceGroupTuanhuiResult);
+        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_DanceGroupActivityStarGetInfoResult, DanceGroupActivityStarGetInfo);
+        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_DanceGroupActivityStarGetPowerInfoResult, DanceGroupActivityStarGetPowerInfo);
+        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_DanceGroupActivityStarAddPowerResult, DanceGroupActivityAddPower);
+        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_DanceGroupActivityStarAddPowerMCoin2MoneyResult, DanceGroupActivityAddPowerMCoin2MoneyResult);
+        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_DanceGroupActivityStarAddPowerNotify, DanceGroupActivityAddPowerNotify);
+        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_DanceGroupActivityStarOpenPacketResult, DanceGroupActivityStarOpenPacketResult);
+        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_DanceGroupActivityReset, DanceGroupActivityReset);
+        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_DanceGroupShopGetInfoResult, DanceGroupShopGetInfoResult);
+        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_DanceGroupShopExchangeResult, DanceGroupShopExchangeResult);
+        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_DanceGroupGetRecordsResult, DanceGroupGetRecordsResult);
+        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_ReplyRequestListEnterDanceGroupResult, OnGetListApplyRes);
     }
 
     /// <summary>
@@ -759,7 +759,7 @@ public class MyDanceGroupUI_Control : UIWnd
             {
                 // On success the custom view is reopened. On failure the dialog closes with no
                 // tip.
-                m_ChangeTuanhui.ShowTuanhuiInfo((int)DanceGroupTuanhuiType.DG_CUSTOM, true);
+                m_ChangeTuanhui.ShowTuanhuiInfo((int)eTuanhuiItemType.ETuanhuiItem_Badge, true);
             }
             else
             {
@@ -776,13 +776,13 @@ public class MyDanceGroupUI_Control : UIWnd
             if (resultData.m_nErrorCode == 0)
             {
                 // Any type other than custom is shown as the effect view.
-                if (resultData.m_nType == (ushort)DanceGroupTuanhuiType.DG_CUSTOM)
+                if (resultData.m_nType == (ushort)eTuanhuiItemType.ETuanhuiItem_Badge)
                 {
-                    m_ChangeTuanhui.ShowTuanhuiInfo((int)DanceGroupTuanhuiType.DG_CUSTOM, false);
+                    m_ChangeTuanhui.ShowTuanhuiInfo((int)eTuanhuiItemType.ETuanhuiItem_Badge, false);
                 }
                 else
                 {
-                    m_ChangeTuanhui.ShowTuanhuiInfo((int)DanceGroupTuanhuiType.DG_EFFECT, false);
+                    m_ChangeTuanhui.ShowTuanhuiInfo((int)eTuanhuiItemType.ETuanhuiItem_Effect, false);
                 }
             }
             else

@@ -44,7 +44,7 @@ public class MyDanceGroupUI_Manage_ApplyItem : MonoBehaviour
 	private void SetMemberInfo( ApplyMemberInfo info )
 	{
 		// Any sex value other than ESex_Man shows the girl icon.
-		bool isBoy = (info.m_nSex == (byte)ESex.ESex_Man) ? true : false;
+		bool isBoy = (info.m_nSex == (byte)Sex_Type.Male) ? true : false;
 		m_GirlIcon.gameObject.SetActive(!isBoy);
 		m_BoyIcon.gameObject.SetActive(isBoy);
 

@@ -5,7 +5,7 @@ public class GameMSG_S2C_SendPlayerSetting : GameMsgBase
     public CGameSettingData m_data = new CGameSettingData();
 
     public GameMSG_S2C_SendPlayerSetting()
-        : base((int)NetMsgID.MSG_OptionSetting_Send)
+        : base((int)GameMsgType.MSG_OptionSetting_Send)
     {
     }
     /// <summary>
@@ -28,7 +28,7 @@ public class GameMSG_C2S_OptionSetting : GameMsgBase
     public Int32 m_bState;
 
     public GameMSG_C2S_OptionSetting()
-        : base((int)NetMsgID.MSG_OptionSetting)
+        : base((int)GameMsgType.MSG_OptionSetting)
     {
     }
 
@@ -49,7 +49,7 @@ public class GameMSG_S2C_OptionSettingSuc : GameMsgBase
     public Int32 m_bState;
 
     public GameMSG_S2C_OptionSettingSuc()
-        : base((int)NetMsgID.MSG_OptionSettingSuc)
+        : base((int)GameMsgType.MSG_OptionSettingSuc)
     {
     }
     override public bool doDecode(NetReadBuffer DataIn)
@@ -70,7 +70,7 @@ public class GameMSG_S2C_OptionSettingFail : GameMsgBase
     public string m_strErr = String.Empty;
 
     public GameMSG_S2C_OptionSettingFail()
-        : base((int)NetMsgID.MSG_OptionSettingFail)
+        : base((int)GameMsgType.MSG_OptionSettingFail)
     {
     }
     /// <summary>

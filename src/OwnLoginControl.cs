@@ -24,13 +24,13 @@ public class OwnLoginControl : UIWnd
     void Start()
     {
         //连接服务器响应
-        NetObserver.AddNetMsgProcessor(NetMsgID.MSG_SYSTEM_CONNECT, OnConnectRes);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_SYSTEM_CONNECT, OnConnectRes);
         //注册账户响应
-        NetObserver.AddNetMsgProcessor(NetMsgID.MSG_ACCOUNT_CreateAccountRes, OnCreateAccountRes);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_ACCOUNT_CreateAccountRes, OnCreateAccountRes);
         //角色登录响应（基本的账户名，密码等认证结果）
-        NetObserver.AddNetMsgProcessor(NetMsgID.MSG_RoleLoginResult, OnRoleLoginRes);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_RoleLoginResult, OnRoleLoginRes);
         //请求创建角色响应
-        NetObserver.AddNetMsgProcessor(NetMsgID.MSG_REQUIRE_ROLE, OnRequireRole);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_REQUIRE_ROLE, OnRequireRole);
     }
 
     public override void OnAwake()
@@ -75,7 +75,7 @@ public class OwnLoginControl : UIWnd
                 MainLogic.SendMsg(new GameMsg_C2S_Login
                 {
                     m_strAccountName = m_InputAccount.text,
-                    m_nPID = (uint)PLATFORM.NORMAL_LOGIN,
+                    m_nPID = (uint)LoginPlatform.NORMAL_LOGIN,
                     m_nPUID = string.Empty,
                     m_strToken = string.Empty,
                     m_arPwd = XQMD5.getMd5Hash(m_InputPwd.text)

@@ -8,7 +8,7 @@ public class GameMsg_S2C_SyncPuzzleData : GameMsgBase
     public List<PuzzleInfo> m_PuzzleList = new List<PuzzleInfo>();
 
     public GameMsg_S2C_SyncPuzzleData()
-        : base((int)NetMsgID.MSG_SyncPuzzleData)
+        : base((int)GameMsgType.MSG_SyncPuzzleData)
     {
     }
 
@@ -46,7 +46,7 @@ public class GameMsg_C2S_FillPuzzle : GameMsgBase
     public bool m_IsUniversal;
 
     public GameMsg_C2S_FillPuzzle()
-        : base((int)NetMsgID.MSG_C2S_FillPuzzle)
+        : base((int)GameMsgType.MSG_C2S_FillPuzzle)
     {
     }
 
@@ -69,7 +69,7 @@ public class GameMsg_S2C_FillPuzzleSuc : GameMsgBase
     public int m_CompleteTime;
 
     public GameMsg_S2C_FillPuzzleSuc()
-        : base((int)NetMsgID.MSG_S2C_FillPuzzleSuc)
+        : base((int)GameMsgType.MSG_S2C_FillPuzzleSuc)
     {
     }
 
@@ -96,7 +96,7 @@ public class GameMsg_S2C_FillPuzzleFail : GameMsgBase
     public byte m_ErrorType;
 
     public GameMsg_S2C_FillPuzzleFail()
-        : base((int)NetMsgID.MSG_S2C_FillPuzzleFail)
+        : base((int)GameMsgType.MSG_S2C_FillPuzzleFail)
     {
     }
 

@@ -93,8 +93,8 @@ public class PuzzleUI_Control : UIWnd
 	{
 		// Handlers are registered once in Start, so pieces opened while the window is hidden still
 		// reach this object if it stays alive.
-		NetObserver.AddNetMsgProcessor(GAME_MSG.MSG_S2C_FILL_PUZZLE_SUC,OnOpenPieceSuc);
-		NetObserver.AddNetMsgProcessor(GAME_MSG.MSG_S2C_FILL_PUZZLE_FAIL,OnOpenPieceFail);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_FILL_PUZZLE_SUC,OnOpenPieceSuc);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_FILL_PUZZLE_FAIL,OnOpenPieceFail);
 	}
 	
 	private void SetPuzzleInfo()

@@ -44,8 +44,8 @@ public class TimeEggSetting_Ctrl : UIWnd
 
 	void Start()
 	{
-		NetObserver.AddNetMsgProcessor((int)GameMsgID.S2C_DoActionSuc, OnDoActionSuc);
-		NetObserver.AddNetMsgProcessor((int)GameMsgID.S2C_QuitAmusementPlayer, OnPlayerQuitAmusement);
+		NetObserver.AddNetMsgProcessor((int)GameMsgType.S2C_DoActionSuc, OnDoActionSuc);
+		NetObserver.AddNetMsgProcessor((int)GameMsgType.S2C_QuitAmusementPlayer, OnPlayerQuitAmusement);
 	}
 
 	public override void OnShowWnd(WndData wndData)
@@ -124,16 +124,16 @@ public class TimeEggSetting_Ctrl : UIWnd
 	{
 		GameMsg_S2C_DoAmusementActionSuc ret = (GameMsg_S2C_DoAmusementActionSuc)msg;
 		//得到时间性扭蛋赠礼列表
-		if (ret.m_ActionType == (int)AmusementActionType.GetTimeEggGiftList)
+		if (ret.m_ActionType == (int)AmuseActionType.GetTimeEggGiftList)
 		{
 			InitGift();
 		}
-		else if(ret.m_ActionType == (int)AmusementActionType.StopUse)
+		else if(ret.m_ActionType == (int)AmuseActionType.StopUseItem)
 		{
 			AmusementActionParam_StopUseItem param = (AmusementActionParam_StopUseItem)ret.m_Param;
 			LeavePlayer(param.m_RoleID);
 		}
-		else if (ret.m_ActionType == (int)AmusementActionType.CommitEggInfo)
+		else if (ret.m_ActionType == (int)AmuseActionType.CommitTimeEggInfo)
 		{
 			AmusementActionParam_CommitTimeEggInfo param = (AmusementActionParam_CommitTimeEggInfo)ret.m_Param;
 			// The partner's commit marks them ready. The local player's own commit disables
@@ -150,7 +150,7 @@ public class TimeEggSetting_Ctrl : UIWnd
 				SetOwnStatus(true);
 			}
 		}
-		else if (ret.m_ActionType == (int)AmusementActionType.CreateEgg)
+		else if (ret.m_ActionType == (int)AmuseActionType.CreateEgg)
 		{
 			OnQuitBk();
 		}

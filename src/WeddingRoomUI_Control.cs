@@ -106,24 +106,24 @@ public class WeddingRoomUI_Control : UIWnd
 
     void Start()
     {
-        NetObserver.AddNetMsgProcessor((int)Client_MsgType.SC_StartWeddingFail, OnStartWeddingFail);
-        NetObserver.AddNetMsgProcessor((int)Client_MsgType.SC_AutoStartMarryFail, OnAutoWeddingFail);
-        NetObserver.AddNetMsgProcessor((int)Client_MsgType.SC_QuitWeddingRoomFail, OnQuitRoomFail);
+        NetObserver.AddNetMsgProcessor((int)GameMsgType.SC_StartWeddingFail, OnStartWeddingFail);
+        NetObserver.AddNetMsgProcessor((int)GameMsgType.SC_AutoStartMarryFail, OnAutoWeddingFail);
+        NetObserver.AddNetMsgProcessor((int)GameMsgType.SC_QuitWeddingRoomFail, OnQuitRoomFail);
 
-        NetObserver.AddNetMsgProcessor((int)Client_MsgType.SC_EnterWeddingPlayer, OnPlayerEnter);
-        NetObserver.AddNetMsgProcessor((int)Client_MsgType.SC_QuitWeddingPlayer, OnPlayerQuit);
-        NetObserver.AddNetMsgProcessor((int)Client_MsgType.SC_ChangeWeddingRoomPwdSuc, OnChangePwdSuc);
-        NetObserver.AddNetMsgProcessor((int)Client_MsgType.SC_ChangeWeddingRoomPwdFail, OnChangePwdFail);
+        NetObserver.AddNetMsgProcessor((int)GameMsgType.SC_EnterWeddingPlayer, OnPlayerEnter);
+        NetObserver.AddNetMsgProcessor((int)GameMsgType.SC_QuitWeddingPlayer, OnPlayerQuit);
+        NetObserver.AddNetMsgProcessor((int)GameMsgType.SC_ChangeWeddingRoomPwdSuc, OnChangePwdSuc);
+        NetObserver.AddNetMsgProcessor((int)GameMsgType.SC_ChangeWeddingRoomPwdFail, OnChangePwdFail);
 
-        NetObserver.AddNetMsgProcessor((int)Client_MsgType.SC_SetWeddingPlayerTypeSuc, OnSetPlayerType);
-        NetObserver.AddNetMsgProcessor((int)Client_MsgType.SC_SetWeddingPlayerTypeFail, OnSetPlayerTypeFail);
+        NetObserver.AddNetMsgProcessor((int)GameMsgType.SC_SetWeddingPlayerTypeSuc, OnSetPlayerType);
+        NetObserver.AddNetMsgProcessor((int)GameMsgType.SC_SetWeddingPlayerTypeFail, OnSetPlayerTypeFail);
         // The update and the success message share one handler, since both just redraw the guest
         // list.
-        NetObserver.AddNetMsgProcessor((int)Client_MsgType.SC_UpdateWeddingPlayerType, OnSetPlayerType);
-        NetObserver.AddNetMsgProcessor((int)Client_MsgType.SC_KickWeddingPlayerSuc, OnKickPlayerSuc);
-        NetObserver.AddNetMsgProcessor((int)Client_MsgType.SC_KickWeddingPlayerFail, OnKickPlayerFail);
-        NetObserver.AddNetMsgProcessor((int)Client_MsgType.SC_WeddingRoomStateChange, WeddingRoomStateChange);
-        NetObserver.AddNetMsgProcessor((int)Client_MsgType.SC_ChangeName, OnChangeName);
+        NetObserver.AddNetMsgProcessor((int)GameMsgType.SC_UpdateWeddingPlayerType, OnSetPlayerType);
+        NetObserver.AddNetMsgProcessor((int)GameMsgType.SC_KickWeddingPlayerSuc, OnKickPlayerSuc);
+        NetObserver.AddNetMsgProcessor((int)GameMsgType.SC_KickWeddingPlayerFail, OnKickPlayerFail);
+        NetObserver.AddNetMsgProcessor((int)GameMsgType.SC_WeddingRoomStateChange, WeddingRoomStateChange);
+        NetObserver.AddNetMsgProcessor((int)GameMsgType.SC_ChangeName, OnChangeName);
     }
 
     void Update()
@@ -584,7 +584,7 @@ public class WeddingRoomUI_OptionList : MonoBehaviour
 
         // The best-man role is offered to anyone not already best man and not female. The
         // bridesmaid check below mirrors this with male.
-        if (player.m_PlayerType != (byte)WeddingRoomPlayerType.BESTMAN && player.m_RoleSex != (byte)PlayerSex.Female)
+        if (player.m_PlayerType != (byte)WeddingRoomPlayerType.BESTMAN && player.m_RoleSex != (byte)Sex_Type.Female)
         {
             m_BestManBtn.isEnabled = true;
             m_BestManLabel.color = m_BtnColor;
@@ -595,7 +595,7 @@ public class WeddingRoomUI_OptionList : MonoBehaviour
             m_BestManLabel.color = Color.white;
         }
 
-        if (player.m_PlayerType != (byte)WeddingRoomPlayerType.BRIDESMAID && player.m_RoleSex != (byte)PlayerSex.Male)
+        if (player.m_PlayerType != (byte)WeddingRoomPlayerType.BRIDESMAID && player.m_RoleSex != (byte)Sex_Type.Male)
         {
             m_BridesMaidBtn.isEnabled = true;
             m_BridesMaidLabel.color = m_BtnColor;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using XQFramework;
-using GameData;
 
 namespace QuestEditor.LogicScripts.CalvatiaWorld
 {
