@@ -104,7 +104,7 @@ public class DanceGroupHallUI_Infomation : UIWnd
         request.m_nGroupID = m_DanceGroupInfo.m_nGroupID;
         MainLogic.SendMsg(request);
         // Notifies the quest system that the group function was used; no listener is required.
-        Messenger<ushort>.Broadcast("QuestFunction", (ushort)QuestManager.QuestFunction.DanceGroup,
+        Messenger<ushort>.Broadcast("QuestFunction", (ushort)GameFunctionType.GFT_JoinDanceGroup,
                 MessengerMode.DONT_REQUIRE_LISTENER);
         UIMgr.HideUI(UIID);
     }

@@ -823,7 +823,7 @@ public partial class MainLogic : NetMonoBehaviour
 		GameMsg_S2C_CheckResult pMsg = (GameMsg_S2C_CheckResult)msg;
 		SigninData.GetSigninRes(pMsg);
 
-		Messenger<ushort>.Broadcast("QuestFunction", (ushort)Questionnaire.QUEST_SIGNIN, MessengerMode.DONT_REQUIRE_LISTENER);
+		Messenger<ushort>.Broadcast("QuestFunction", (ushort)CompleteUseFunction.UF_RewardCheckIn, MessengerMode.DONT_REQUIRE_LISTENER);
 	}
 
 	void OnGetReSigninRes(GameMsgBase msg)

@@ -221,7 +221,7 @@ public class PhotoCaptureControl : NetMonoBehaviour
 
 		// DONT_REQUIRE_LISTENER lets the broadcast go out even when no quest listener is
 		// registered.
-		Messenger<ushort>.Broadcast("QuestFunction", (ushort)QuestFunctionType.SOCIAL_SHARE, MessengerMode.DONT_REQUIRE_LISTENER);
+		Messenger<ushort>.Broadcast("QuestFunction", (ushort)CompleteUseFunction.UF_SharePhoto, MessengerMode.DONT_REQUIRE_LISTENER);
     }
 
     void OnAutoPhoto( UIFlag nextToUI )

@@ -1,0 +1,5 @@
+public enum AmusePartnerType
+{
+    None = 0,
+    Lover = 1,
+}

@@ -1,0 +1,4 @@
+public enum AmusementSceneItemType
+{
+    AmusementSceneItemType_TimeEgg = 1,
+}

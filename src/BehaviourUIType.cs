@@ -1,0 +1,6 @@
+public enum BehaviourUIType
+{
+    None,
+    OnDeviceUI,
+    OneShotAniUI,
+}

@@ -1,0 +1,6 @@
+public enum ChatType
+{
+    Top = 0,
+    Up = 1,
+    Down = 2,
+}

@@ -1,0 +1,4 @@
+public enum DanceGroupPosition
+{
+    None = 0,
+}

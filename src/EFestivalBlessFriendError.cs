@@ -1,0 +1,4 @@
+public enum EFestivalBlessFriendError
+{
+    EFBFE_NoChance = 1,
+}

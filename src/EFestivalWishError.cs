@@ -1,0 +1,4 @@
+public enum EFestivalWishError
+{
+    EFWE_NoWish = 1,
+}

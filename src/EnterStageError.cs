@@ -1,0 +1,4 @@
+public enum EnterStageError
+{
+    Error_InviteRefuse = 1,
+}

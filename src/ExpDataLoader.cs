@@ -1,0 +1,23 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// Reads the experience per level from the static data folder,
+/// the outer copy first, then the packaged one.
+/// </summary>
+public class ExpDataLoader
+{
+    public IEnumerator Load(string strFileName)
+    {
+        XQFileStream file = new XQFileStream();
+        if (file.Open(GlobalValue.s_StaDataDir + strFileName) || file.Open(GlobalValue.s_InStaDataDir + strFileName))
+        {
+            StaticData.ExpInfoMgr.Load(file);
+        }
+        else
+        {
+            Debug.LogWarning("No exist " + strFileName + " file.");
+        }
+        yield return null;
+    }
+}

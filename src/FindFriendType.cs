@@ -1,0 +1,5 @@
+public enum FindFriendType
+{
+    Name = 0,
+    RoleID = 1,
+}

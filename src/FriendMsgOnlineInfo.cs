@@ -1,0 +1,41 @@
+using System;
+
+/// <summary>
+/// A friend entry with where the player is: the line (-1 when offline), its name, the room and
+/// the state there.
+/// </summary>
+public class FriendMsgOnlineInfo
+{
+    public uint m_nRoleID;
+    public string m_strName = string.Empty;
+    public string m_strNotes = string.Empty;
+    public ushort m_nLevel;
+    public byte m_nSex;
+    public int m_nLine;
+    public string m_strLineName = string.Empty;
+    public uint m_nRoomID;
+    public byte m_bState;
+    public byte m_nRelationType;
+    public byte m_bCallBy;
+    public byte m_bCallTo;
+    public bool m_bIsVIP;
+    public UInt16 m_nVIPLevel;
+
+    public void doDecode(NetReadBuffer DataIn)
+    {
+        m_nRoleID = DataIn.GetUInt();
+        m_strName = DataIn.GetPerfixString();
+        m_strNotes = DataIn.GetPerfixString();
+        m_nLevel = DataIn.GetUShort();
+        m_nSex = DataIn.GetByte();
+        m_nLine = DataIn.GetInt();
+        m_strLineName = DataIn.GetPerfixString();
+        m_nRoomID = DataIn.GetUInt();
+        m_bState = DataIn.GetByte();
+        m_nRelationType = DataIn.GetByte();
+        m_bCallBy = DataIn.GetByte();
+        m_bCallTo = DataIn.GetByte();
+        m_bIsVIP = DataIn.GetBool();
+        m_nVIPLevel = DataIn.GetUShort();
+    }
+}

@@ -1,0 +1,4 @@
+public enum FriendRelationType
+{
+    Neither = 0,
+}

@@ -1,0 +1,4 @@
+public enum FriendState
+{
+    Gaming = 2,
+}

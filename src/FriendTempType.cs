@@ -1,0 +1,8 @@
+/// <summary>
+/// List type byte of the temporary friend lists.
+/// </summary>
+public enum FriendTempType
+{
+    ChatMate = 1,
+    PlayMate = 2,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// "QuestFunction" ids beyond CompleteUseFunction.
+/// </summary>
+public enum GameFunctionType : ushort
+{
+    GFT_JoinDanceGroup = 22,
+}

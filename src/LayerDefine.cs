@@ -1,0 +1,4 @@
+public class LayerDefine
+{
+    public const int LAYER_UI = (int)GameLayer.UI;
+}

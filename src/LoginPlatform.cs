@@ -1,0 +1,42 @@
+/// <summary>
+/// The account platform a login comes from, sent as the login's platform id. NORMAL_LOGIN is the
+/// game's own account.
+/// </summary>
+public enum LoginPlatform
+{
+    NORMAL_LOGIN = 0,
+    DANGDANGHUI_Platform = 1,
+    UCWEB_Platform = 2,
+    WL91_Platform = 3,
+    MIUI_Platform = 4,
+    TENCENT_Platform = 5,
+    ANZHUO_Platform = 6,
+    BAIDU_Platform = 7,
+    KUWO_Platform = 8,
+    PARTNER_Platform = 9,
+    KINGSOFT_Platform = 10,
+    PPS_PLATFORM = 11,
+    TTDT_Platform = 12,
+    VIETNAM_Platform = 13,
+    EFUN_Platform = 14,
+    DIANDIANLE_Platform = 15,
+    OPPO_Platform = 16,
+    ITOOLS_PLATFORM = 17,
+    WDJ_PLATFORM = 18,
+    KUAIYONG_Platform = 19,
+    TBT_PLATFORM = 20,
+    ANZHISHENGTANG_PLATFORM = 21,
+    PP_LENOVO_PLATFORM = 22,
+    ALIBABA_OCEAN_PLATFORM = 23,
+    YINGYONGHUI_PLATFORM = 24,
+    VIVO_PLATFORM = 25,
+    XUNLEI_Platform = 26,
+    SY37_Platform = 27,
+    HUAWEI_Platform = 28,
+    MMY_Platform = 29,
+    KUGOU_Platform = 30,
+    TONGBUTUI_Platform = 31,
+    PPW_Platform = 32,
+    AISI_Platform = 33,
+    YYGAME_Platform = 34,
+}

@@ -1,0 +1,4 @@
+public enum ServerErrorType
+{
+    InMatching = 1,
+}

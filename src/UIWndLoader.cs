@@ -1,0 +1,150 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+
+/// <summary>
+/// Loads the window prefabs (".uiw", one a UIFlag, named after it), the UI root they hang under and
+/// the loose UI textures (".uit"). Each file is read from the external UI folder when it is there,
+/// else from the bundled one. Window prefabs stay loaded; textures are counted and dropped by the
+/// last ReleaseTexture.
+/// </summary>
+public class UIWndLoader
+{
+	private static Dictionary<string, UnityEngine.Object> s_Wnds = new Dictionary<string, UnityEngine.Object>();
+	private static Dictionary<string, UnityEngine.Object> s_Textures = new Dictionary<string, UnityEngine.Object>();
+	private static Dictionary<string, int> s_TextureRefs = new Dictionary<string, int>();
+	private static GameObject s_UIRoot = null;
+
+	public static GameObject UIRoot
+	{
+		get { return s_UIRoot; }
+	}
+
+	/// <summary>
+	/// Loads every window prefab, so UIMgr.ShowUISync can build any window at once.
+	/// </summary>
+	public static IEnumerator PrepareUI()
+	{
+		foreach (UIFlag flag in Enum.GetValues(typeof(UIFlag)))
+		{
+			if (flag != UIFlag.None)
+			{
+				IEnumerator itor = LoadWndAsync(flag.ToString());
+				while (itor.MoveNext())
+				{
+					yield return null;
+				}
+			}
+		}
+	}
+
+	/// <summary>
+	/// Builds the UI root, with its camera, that every window is put under; it outlives scene loads.
+	/// </summary>
+	public static IEnumerator LoadMainWndAsync()
+	{
+		if (s_UIRoot == null)
+		{
+			IEnumerator itor = LoadWndAsync("UIRoot");
+			while (itor.MoveNext())
+			{
+				yield return null;
+			}
+
+			GameObject prefab = GetWnd("UIRoot");
+			if (prefab != null)
+			{
+				s_UIRoot = (GameObject)UnityEngine.Object.Instantiate(prefab);
+				UnityEngine.Object.DontDestroyOnLoad(s_UIRoot);
+			}
+		}
+	}
+
+	public static IEnumerator LoadWndAsync(string wndName)
+	{
+		if (!s_Wnds.ContainsKey(wndName))
+		{
+			IEnumerator itor = LoadAsset(wndName, ".uiw", GlobalValue.s_UIWndWWWDir, GlobalValue.s_UIWndDir, GlobalValue.s_InUIWndWWWDir, s_Wnds);
+			while (itor.MoveNext())
+			{
+				yield return null;
+			}
+		}
+	}
+
+	public static GameObject GetWnd(string wndName)
+	{
+		UnityEngine.Object wnd = null;
+		s_Wnds.TryGetValue(wndName, out wnd);
+		return wnd as GameObject;
+	}
+
+	public static IEnumerator LoadTexture(string texName)
+	{
+		int count = 0;
+		s_TextureRefs.TryGetValue(texName, out count);
+		s_TextureRefs[texName] = count + 1;
+
+		if (!s_Textures.ContainsKey(texName))
+		{
+			IEnumerator itor = LoadAsset(texName, ".uit", GlobalValue.s_UITextureWWWDir, GlobalValue.s_UITextureDir, GlobalValue.s_InUITextureWWWDir, s_Textures);
+			while (itor.MoveNext())
+			{
+				yield return null;
+			}
+		}
+	}
+
+	public static Texture GetTexture(string texName)
+	{
+		UnityEngine.Object tex = null;
+		s_Textures.TryGetValue(texName, out tex);
+		return tex as Texture;
+	}
+
+	public static void ReleaseTexture(string texName)
+	{
+		int count = 0;
+		if (s_TextureRefs.TryGetValue(texName, out count))
+		{
+			if (count > 1)
+			{
+				s_TextureRefs[texName] = count - 1;
+			}
+			else
+			{
+				s_TextureRefs.Remove(texName);
+				s_Textures.Remove(texName);
+			}
+		}
+	}
+
+	private static IEnumerator LoadAsset(string assetName, string ext, string wwwDir, string dir, string inWWWDir, Dictionary<string, UnityEngine.Object> assets)
+	{
+		string fileName = assetName + ext;
+		string url = wwwDir + fileName;
+		if (!File.Exists(dir + fileName))
+		{
+			url = inWWWDir + fileName;
+		}
+
+		WWW www = new WWW(url);
+		while (!www.isDone)
+		{
+			yield return null;
+		}
+
+		if (www.error == null)
+		{
+			AssetBundle bundle = www.assetBundle;
+			assets[assetName] = bundle.mainAsset;
+			bundle.Unload(false);
+		}
+		else
+		{
+			Debug.LogError("asset load error: " + url + " -- " + www.error);
+		}
+	}
+}

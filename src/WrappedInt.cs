@@ -1,0 +1,7 @@
+/// <summary>
+/// An int passed by reference between a match and its score handlers.
+/// </summary>
+public class WrappedInt
+{
+    public int Value;
+}
