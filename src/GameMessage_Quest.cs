@@ -477,3 +477,65 @@ public class GameMsg_S2C_UnRewardQuest : GameMsgBase
         return new GameMsg_S2C_UnRewardQuest();
     }
 }
+
+public class GameMsg_C2S_GetFresherQuestReward : GameMsgBase
+{
+    public GameMsg_C2S_GetFresherQuestReward() : base( 1555 )
+    {
+    }
+}
+
+public class GameMsg_C2S_SendFresherQuest : GameMsgBase
+{
+    public GameMsg_C2S_SendFresherQuest() : base( 1550 )
+    {
+    }
+}
+
+public class GameMsg_S2C_GetFresherQuestRewardFail : GameMsgBase
+{
+    public GameMsg_S2C_GetFresherQuestRewardFail() : base( 1552 )
+    {
+    }
+
+    public static GameMsgBase CreateMsg()
+    {
+        return new GameMsg_S2C_GetFresherQuestRewardFail();
+    }
+}
+
+public class GameMsg_S2C_GetFresherQuestRewardSuc : GameMsgBase
+{
+    public GameMsg_S2C_GetFresherQuestRewardSuc() : base( 1551 )
+    {
+    }
+
+    public static GameMsgBase CreateMsg()
+    {
+        return new GameMsg_S2C_GetFresherQuestRewardSuc();
+    }
+}
+
+public class GameMsg_S2C_SendFresherQuest : GameMsgBase
+{
+    public GameMsg_S2C_SendFresherQuest() : base( 1549 )
+    {
+    }
+
+    public static GameMsgBase CreateMsg()
+    {
+        return new GameMsg_S2C_SendFresherQuest();
+    }
+}
+
+public class GameMsg_S2C_UnRewardFresherQuest : GameMsgBase
+{
+    public GameMsg_S2C_UnRewardFresherQuest() : base( 1553 )
+    {
+    }
+
+    public static GameMsgBase CreateMsg()
+    {
+        return new GameMsg_S2C_UnRewardFresherQuest();
+    }
+}

@@ -216,3 +216,156 @@ public class GameMsg_S2C_PlayerMoveType : GameMsgBase
         return new GameMsg_S2C_PlayerMoveType();
     }
 }
+
+public class GameMsg_C2S_AskPlayerInfo : GameMsgBase
+{
+    public GameMsg_C2S_AskPlayerInfo() : base( 1307 )
+    {
+    }
+}
+
+public class GameMsg_C2S_CreateRole : GameMsgBase
+{
+    public GameMsg_C2S_CreateRole() : base( 1281 )
+    {
+    }
+}
+
+public class GameMsg_C2S_UpdateLBSPositon : GameMsgBase
+{
+    public GameMsg_C2S_UpdateLBSPositon() : base( 1416 )
+    {
+    }
+}
+
+public class GameMsg_S2C_AskPlayInfo : GameMsgBase
+{
+    public GameMsg_S2C_AskPlayInfo() : base( 1308 )
+    {
+    }
+
+    public static GameMsgBase CreateMsg()
+    {
+        return new GameMsg_S2C_AskPlayInfo();
+    }
+}
+
+public class GameMsg_S2C_CreateRoleFail : GameMsgBase
+{
+    public GameMsg_S2C_CreateRoleFail() : base( 1283 )
+    {
+    }
+
+    public static GameMsgBase CreateMsg()
+    {
+        return new GameMsg_S2C_CreateRoleFail();
+    }
+}
+
+public class GameMsg_S2C_CreateRoleSuc : GameMsgBase
+{
+    public GameMsg_S2C_CreateRoleSuc() : base( 1282 )
+    {
+    }
+
+    public static GameMsgBase CreateMsg()
+    {
+        return new GameMsg_S2C_CreateRoleSuc();
+    }
+}
+
+public class GameMsg_S2C_RefreshChange : GameMsgBase
+{
+    public GameMsg_S2C_RefreshChange() : base( 1310 )
+    {
+    }
+
+    public static GameMsgBase CreateMsg()
+    {
+        return new GameMsg_S2C_RefreshChange();
+    }
+}
+
+public class GameMsg_S2C_RefreshExp : GameMsgBase
+{
+    public GameMsg_S2C_RefreshExp() : base( 1316 )
+    {
+    }
+
+    public static GameMsgBase CreateMsg()
+    {
+        return new GameMsg_S2C_RefreshExp();
+    }
+}
+
+public class GameMsg_S2C_RefreshHot : GameMsgBase
+{
+    public GameMsg_S2C_RefreshHot() : base( 1351 )
+    {
+    }
+
+    public static GameMsgBase CreateMsg()
+    {
+        return new GameMsg_S2C_RefreshHot();
+    }
+}
+
+public class GameMsg_S2C_RefreshLevel : GameMsgBase
+{
+    public GameMsg_S2C_RefreshLevel() : base( 1317 )
+    {
+    }
+
+    public static GameMsgBase CreateMsg()
+    {
+        return new GameMsg_S2C_RefreshLevel();
+    }
+}
+
+public class GameMsg_S2C_RefreshMoney : GameMsgBase
+{
+    public GameMsg_S2C_RefreshMoney() : base( 1315 )
+    {
+    }
+
+    public static GameMsgBase CreateMsg()
+    {
+        return new GameMsg_S2C_RefreshMoney();
+    }
+}
+
+public class GameMsg_S2C_RefreshPt : GameMsgBase
+{
+    public GameMsg_S2C_RefreshPt() : base( 1309 )
+    {
+    }
+
+    public static GameMsgBase CreateMsg()
+    {
+        return new GameMsg_S2C_RefreshPt();
+    }
+}
+
+public class GameMsg_S2C_RefreshPtBind : GameMsgBase
+{
+    public GameMsg_S2C_RefreshPtBind() : base( 1418 )
+    {
+    }
+
+    public static GameMsgBase CreateMsg()
+    {
+        return new GameMsg_S2C_RefreshPtBind();
+    }
+}
+
+public class GameMsg_S2C_RefreshTransformID : GameMsgBase
+{
+    public GameMsg_S2C_RefreshTransformID() : base( (int)GameMsg.MSG_SERVER_TO_CLIENT_REFRESH_TRANSFORM_ID )
+    {
+    }
+
+    public static GameMsgBase CreateMsg()
+    {
+        return new GameMsg_S2C_RefreshTransformID();
+    }
+}

@@ -240,3 +240,15 @@ public class GameMsg_S2C_DoLuckExchangeSuc : GameMsgBase
         return new GameMsg_S2C_DoLuckExchangeSuc();
     }
 }
+
+public class GameMsg_S2C_DoLuckExchangeFail : GameMsgBase
+{
+    public GameMsg_S2C_DoLuckExchangeFail() : base( 1390 )
+    {
+    }
+
+    public static GameMsgBase CreateMsg()
+    {
+        return new GameMsg_S2C_DoLuckExchangeFail();
+    }
+}

@@ -59,12 +59,12 @@ public class TipsBoxControl : MonoBehaviour
 		Show(content, false, yesText, yesCB, noCB, null, null, null, null);
 	}
 
-	public static void ShowYesNoTipsBox(string content, CallBKWithData yesCB, object yesData)
+	public static void ShowYesNoTipsBox(string content, CallBKWithData yesCB, object yesData, CallBKWithData noCB = null, object noData = null)
 	{
-		Show(content, false, null, null, null, yesCB, yesData, null, null);
+		Show(content, false, null, null, null, yesCB, yesData, noCB, noData);
 	}
 
-	public static void ShowYesNoTipsBox(string content, string yesText, CallBKWithData yesCB, object yesData, CallBKWithData noCB = null, object noData = null)
+	public static void ShowYesNoTipsBox(string content, string yesText, CallBKWithData yesCB, object yesData = null, CallBKWithData noCB = null, object noData = null)
 	{
 		Show(content, false, yesText, null, null, yesCB, yesData, noCB, noData);
 	}

@@ -5,8 +5,9 @@ using UnityEngine;
 
 /// <summary>
 /// Loads UI atlases (".uia", a prefab carrying the UIAtlas) from the external atlas folder when the
-/// file is there, else from the bundled one. Each load is counted and the last ReleaseUIAtlas drops
-/// the atlas; the chat motion atlases stay until ReleaseAllAtlas.
+/// file is there, else from the bundled one, else from the built-in resources. Each load is
+/// counted and the last ReleaseUIAtlas drops the atlas; the chat motion atlases stay until
+/// ReleaseAllAtlas.
 /// </summary>
 public class UIAtlasLoader
 {
@@ -22,31 +23,40 @@ public class UIAtlasLoader
 		if (!s_Atlases.ContainsKey(atlasName))
 		{
 			string fileName = atlasName + ".uia";
-			string url = GlobalValue.s_UIAtlasWWWDir + fileName;
-			if (!File.Exists(GlobalValue.s_UIAtlasDir + fileName))
+			string path = GlobalValue.s_UIAtlasDir + fileName;
+			if (!File.Exists(path))
 			{
-				url = GlobalValue.s_InUIAtlasWWWDir + fileName;
+				path = GlobalValue.s_InUIAtlasDir + fileName;
 			}
 
-			WWW www = new WWW(url);
-			while (!www.isDone)
+			GameObject atlasObj = null;
+			if (File.Exists(path))
 			{
-				yield return null;
-			}
-
-			if (www.error == null)
-			{
-				AssetBundle bundle = www.assetBundle;
-				GameObject atlasObj = bundle.mainAsset as GameObject;
-				if (atlasObj != null)
+				WWW www = new WWW("file://" + path);
+				while (!www.isDone)
 				{
-					s_Atlases[atlasName] = atlasObj.GetComponent<UIAtlas>();
+					yield return null;
 				}
-				bundle.Unload(false);
+
+				if (www.error == null)
+				{
+					AssetBundle bundle = www.assetBundle;
+					atlasObj = bundle.mainAsset as GameObject;
+					bundle.Unload(false);
+				}
+				else
+				{
+					Debug.LogError("atlas load error: " + path + " -- " + www.error);
+				}
 			}
 			else
 			{
-				Debug.LogError("atlas load error: " + url + " -- " + www.error);
+				atlasObj = Resources.Load("UI/Atlas/" + atlasName) as GameObject;
+			}
+
+			if (atlasObj != null)
+			{
+				s_Atlases[atlasName] = atlasObj.GetComponent<UIAtlas>();
 			}
 		}
 	}

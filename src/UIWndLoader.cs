@@ -7,8 +7,8 @@ using UnityEngine;
 /// <summary>
 /// Loads the window prefabs (".uiw", one a UIFlag, named after it), the UI root they hang under and
 /// the loose UI textures (".uit"). Each file is read from the external UI folder when it is there,
-/// else from the bundled one. Window prefabs stay loaded; textures are counted and dropped by the
-/// last ReleaseTexture.
+/// else from the bundled one, else from the built-in resources. Window prefabs stay loaded;
+/// textures are counted and dropped by the last ReleaseTexture.
 /// </summary>
 public class UIWndLoader
 {
@@ -66,7 +66,7 @@ public class UIWndLoader
 	{
 		if (!s_Wnds.ContainsKey(wndName))
 		{
-			IEnumerator itor = LoadAsset(wndName, ".uiw", GlobalValue.s_UIWndWWWDir, GlobalValue.s_UIWndDir, GlobalValue.s_InUIWndWWWDir, s_Wnds);
+			IEnumerator itor = LoadAsset(wndName, ".uiw", "UI/Wnd/", GlobalValue.s_UIWndDir, GlobalValue.s_InUIWndDir, s_Wnds);
 			while (itor.MoveNext())
 			{
 				yield return null;
@@ -89,7 +89,7 @@ public class UIWndLoader
 
 		if (!s_Textures.ContainsKey(texName))
 		{
-			IEnumerator itor = LoadAsset(texName, ".uit", GlobalValue.s_UITextureWWWDir, GlobalValue.s_UITextureDir, GlobalValue.s_InUITextureWWWDir, s_Textures);
+			IEnumerator itor = LoadAsset(texName, ".uit", "UI/Texture/", GlobalValue.s_UITextureDir, GlobalValue.s_InUITextureDir, s_Textures);
 			while (itor.MoveNext())
 			{
 				yield return null;
@@ -121,16 +121,24 @@ public class UIWndLoader
 		}
 	}
 
-	private static IEnumerator LoadAsset(string assetName, string ext, string wwwDir, string dir, string inWWWDir, Dictionary<string, UnityEngine.Object> assets)
+	/// <summary>
+	/// A file in neither folder is taken from the built-in resources, under resDir.
+	/// </summary>
+	private static IEnumerator LoadAsset(string assetName, string ext, string resDir, string dir, string inDir, Dictionary<string, UnityEngine.Object> assets)
 	{
 		string fileName = assetName + ext;
-		string url = wwwDir + fileName;
-		if (!File.Exists(dir + fileName))
+		string path = dir + fileName;
+		if (!File.Exists(path))
 		{
-			url = inWWWDir + fileName;
+			path = inDir + fileName;
+			if (!File.Exists(path))
+			{
+				assets[assetName] = Resources.Load(resDir + assetName);
+				yield break;
+			}
 		}
 
-		WWW www = new WWW(url);
+		WWW www = new WWW("file://" + path);
 		while (!www.isDone)
 		{
 			yield return null;
@@ -144,7 +152,7 @@ public class UIWndLoader
 		}
 		else
 		{
-			Debug.LogError("asset load error: " + url + " -- " + www.error);
+			Debug.LogError("asset load error: " + path + " -- " + www.error);
 		}
 	}
 }

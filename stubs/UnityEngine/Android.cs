@@ -1,4 +1,5 @@
 // Stand-in for the Unity engine: the Android JNI classes; off Android they do nothing and return defaults.
+#pragma warning disable CS8981 // jvalue is the engine's own name
 using System;
 
 namespace UnityEngine

@@ -78,13 +78,22 @@ namespace UnityEngine
 			}
 		}
 
+		// Each coroutine moves at most once a phase; one waiting on another that ends in the phase moves in it too.
 		private static void StepCoroutines(bool endOfFrame)
 		{
-			foreach (Coroutine c in s_coroutines.ToArray())
+			HashSet<Coroutine> moved = new HashSet<Coroutine>();
+			bool again = true;
+			while (again)
 			{
-				if (c.IsReady(endOfFrame))
+				again = false;
+				foreach (Coroutine c in s_coroutines.ToArray())
 				{
-					c.Advance();
+					if (!moved.Contains(c) && c.IsReady(endOfFrame))
+					{
+						moved.Add(c);
+						c.Advance();
+						again = true;
+					}
 				}
 			}
 		}

@@ -295,6 +295,16 @@ namespace UnityEngine
 
 		public Component GetComponentInChildren(Type type)
 		{
+			Component c = FindInChildren(type);
+			if (c == null && m_placeholder)
+			{
+				c = GetComponent(type);
+			}
+			return c;
+		}
+
+		private Component FindInChildren(Type type)
+		{
 			if (activeInHierarchy || m_isAsset)
 			{
 				Component c = FindComponent(type);
@@ -305,15 +315,11 @@ namespace UnityEngine
 			}
 			for (int i = 0; i < m_transform.childCount; i++)
 			{
-				Component c = m_transform.GetChild(i).gameObject.GetComponentInChildren(type);
+				Component c = m_transform.GetChild(i).gameObject.FindInChildren(type);
 				if (c != null)
 				{
 					return c;
 				}
-			}
-			if (m_placeholder)
-			{
-				return GetComponent(type);
 			}
 			return null;
 		}
