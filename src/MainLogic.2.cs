@@ -1,5 +1,4 @@
 using UnityEngine;
-using HSGameAssetManager;
 using HutongGames.PlayMaker;
 
 /// <summary>

@@ -53,6 +53,7 @@ public class NewPlayer : MonoBehaviour
     public static NewPlayer MainPlayer
     {
         get { return s_MainPlayer; }
+        set { s_MainPlayer = value; }
     }
 
     public PlayerAttr RoleAttr
@@ -701,7 +702,7 @@ public class NewPlayer : MonoBehaviour
     /// <summary>
     /// Takes the cloth off a part; with bRevertDefault the part's default cloth comes back.
     /// </summary>
-    public IEnumerator UnloadBodyPartAsync(ItemCloth_Type partType, bool bRevertDefault, bool bShowLoading)
+    public IEnumerator UnloadBodyPartAsync(ItemCloth_Type partType, bool bRevertDefault, bool bShowLoading = false)
     {
         RemovePart(partType);
         if (bRevertDefault)
@@ -781,12 +782,59 @@ public class NewPlayer : MonoBehaviour
         StartCoroutine(LoadAllBodyParts(change && m_RoleAttr.TransformID != 0));
     }
 
+    /// <summary>
+    /// The transform look changed: it is shown, or the worn clothes come back when it is 0.
+    /// </summary>
+    public void OnRefreshTransformID(int nTransformID)
+    {
+        m_RoleAttr.TransformID = nTransformID;
+        if (m_bBodyCreated)
+        {
+            StartCoroutine(RevertBodyAsync(false));
+        }
+    }
+
+    /// <summary>
+    /// The cloth effect level setting changed: the clothes are put on again with it.
+    /// </summary>
+    public void ChangeClothEffect()
+    {
+        if (m_bBodyCreated)
+        {
+            StartCoroutine(RevertBodyAsync(false));
+        }
+    }
+
     public void ChangeSkinByAttr(byte nSkinColor)
     {
         m_RoleAttr.SkinColor = nSkinColor;
         if (m_bBodyCreated)
         {
             StartCoroutine(LoadAllBodyParts(false));
+        }
+    }
+    #endregion
+
+    #region vip
+    public void SetRoleAttrVIPInfo(bool bIsVIP, ushort nVIPLevel)
+    {
+        m_RoleAttr.IsVIP = bIsVIP;
+        m_RoleAttr.VIPLevel = nVIPLevel;
+    }
+
+    public void RefreshVIPIcon()
+    {
+        if (m_RoleTitle != null)
+        {
+            m_RoleTitle.SetVIPIcon(m_RoleAttr.IsVIP, m_RoleAttr.VIPLevel);
+        }
+    }
+
+    public void RefreshVIPAnimation()
+    {
+        if (m_RoleStyle != null && m_bBodyCreated)
+        {
+            m_RoleStyle.RefreshVIPAnimation();
         }
     }
     #endregion

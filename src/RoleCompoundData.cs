@@ -82,7 +82,7 @@ public class RoleCompoundData  {
 		l.renderMode = LightRenderMode.ForcePixel;
 		// The light only reaches the player's layer, so the rest of the scene keeps its lighting
 		// in the photo.
-		l.cullingMask = 1 << NewPlayer.MainPlayer.m_CurrentPlayerLayer;
+		l.cullingMask = 1 << (int)NewPlayer.MainPlayer.m_CurrentPlayerLayer;
 		l.transform.parent = roleCamera.transform;
 		l.transform.localRotation = Quaternion.Euler(13.7f, 327.7f, 334.3f);
 
@@ -140,7 +140,7 @@ public class RoleCompoundData  {
 			roleCamera.rect = rect;
 		roleCamera.clearFlags = CameraClearFlags.Depth;
 		roleCamera.orthographic = true;
-		roleCamera.cullingMask = 1 << player.m_CurrentPlayerLayer;
+		roleCamera.cullingMask = 1 << (int)player.m_CurrentPlayerLayer;
 		roleCamera.orthographicSize = 1.1f;
 		roleCamera.depth = cameraDepth;
 		return roleCamera;

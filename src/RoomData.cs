@@ -563,6 +563,23 @@ public class RoomData
     }
 
     /// <summary>
+    /// The clothes a live room dresses its dancers in when it uses default clothes.
+    /// </summary>
+    public static List<CEquipItem> GetDefaultCloth(bool isBoy)
+    {
+        List<CEquipItem> clothList = new List<CEquipItem>();
+        foreach (ushort type in isBoy ? s_MaleDefaultCloth : s_FemaleDefaultCloth)
+        {
+            CEquipItem cloth = CItemBase.CreateItem(type) as CEquipItem;
+            if (cloth != null)
+            {
+                clothList.Add(cloth);
+            }
+        }
+        return clothList;
+    }
+
+    /// <summary>
     /// Sets what is played next. A matched room (chooseMusic) also takes it as its chosen music;
     /// every dancer starts the match with no marks.
     /// </summary>

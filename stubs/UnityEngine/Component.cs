@@ -35,11 +35,6 @@ namespace UnityEngine
 			set { m_gameObject.tag = value; }
 		}
 
-		public bool CompareTag(string tag)
-		{
-			return m_gameObject.CompareTag(tag);
-		}
-
 		#region Components
 		public Component GetComponent(Type type)
 		{
@@ -94,16 +89,6 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
 		{
 			return m_gameObject.GetComponentsInChildren<T>(includeInactive);
-		}
-
-		public Component GetComponentInParent(Type type)
-		{
-			return m_gameObject.GetComponentInParent(type);
-		}
-
-		public T GetComponentInParent<T>()
-		{
-			return m_gameObject.GetComponentInParent<T>();
 		}
 
 		public Collider collider
@@ -232,11 +217,6 @@ namespace UnityEngine
 					}
 				}
 			}
-		}
-
-		public bool isActiveAndEnabled
-		{
-			get { return m_enabled && m_gameObject != null && m_gameObject.activeInHierarchy; }
 		}
 	}
 }

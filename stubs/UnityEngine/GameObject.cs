@@ -19,7 +19,6 @@ namespace UnityEngine
 
 		public int layer;
 		public string tag = "Untagged";
-		public bool isStatic;
 
 		public GameObject() : this("New Game Object")
 		{
@@ -129,11 +128,6 @@ namespace UnityEngine
 			{
 				m_transform.GetChild(i).gameObject.RefreshActive();
 			}
-		}
-
-		public bool CompareTag(string tag)
-		{
-			return this.tag == tag;
 		}
 
 		#region Components
@@ -364,24 +358,6 @@ namespace UnityEngine
 			}
 		}
 
-		public Component GetComponentInParent(Type type)
-		{
-			for (Transform t = m_transform; t != null; t = t.parent)
-			{
-				Component c = t.gameObject.FindComponent(type);
-				if (c != null)
-				{
-					return c;
-				}
-			}
-			return null;
-		}
-
-		public T GetComponentInParent<T>()
-		{
-			return (T)(object)GetComponentInParent(typeof(T));
-		}
-
 		public Collider collider
 		{
 			get { return GetComponent<Collider>(); }
@@ -555,22 +531,6 @@ namespace UnityEngine
 				}
 			}
 			return null;
-		}
-
-		public static GameObject FindWithTag(string tag)
-		{
-			return FindGameObjectWithTag(tag);
-		}
-
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			GameObject[] all = FindGameObjectsWithTag(tag);
-			return all.Length > 0 ? all[0] : null;
-		}
-
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			return EngineLoop.s_gameObjects.FindAll(go => go.tag == tag && go.activeInHierarchy).ToArray();
 		}
 		#endregion
 	}

@@ -161,11 +161,6 @@ namespace UnityEngine
 			return StartCoroutine(routine, methodName);
 		}
 
-		public Coroutine StartCoroutine_Auto(IEnumerator routine)
-		{
-			return StartCoroutine(routine, null);
-		}
-
 		private Coroutine StartCoroutine(IEnumerator routine, string methodName)
 		{
 			if (routine == null)

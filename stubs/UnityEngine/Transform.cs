@@ -4,12 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum Space
-	{
-		World = 0,
-		Self = 1
-	}
-
 	public class Transform : Component, IEnumerable
 	{
 		private readonly List<Transform> m_children = new List<Transform>();
@@ -101,26 +95,6 @@ namespace UnityEngine
 			return b == 0f ? a : a / b;
 		}
 
-		public void DetachChildren()
-		{
-			foreach (Transform child in GetChildren())
-			{
-				child.SetParent(null, true);
-			}
-		}
-
-		public bool IsChildOf(Transform parent)
-		{
-			for (Transform t = this; t != null; t = t.m_parent)
-			{
-				if (t == parent)
-				{
-					return true;
-				}
-			}
-			return false;
-		}
-
 		public Transform Find(string name)
 		{
 			Transform t = this;
@@ -146,35 +120,6 @@ namespace UnityEngine
 				t = next;
 			}
 			return t;
-		}
-
-		public Transform FindChild(string name)
-		{
-			return Find(name);
-		}
-
-		public int GetSiblingIndex()
-		{
-			return m_parent == null ? 0 : m_parent.m_children.IndexOf(this);
-		}
-
-		public void SetSiblingIndex(int index)
-		{
-			if (m_parent != null)
-			{
-				m_parent.m_children.Remove(this);
-				m_parent.m_children.Insert(Mathf.Clamp(index, 0, m_parent.m_children.Count), this);
-			}
-		}
-
-		public void SetAsFirstSibling()
-		{
-			SetSiblingIndex(0);
-		}
-
-		public void SetAsLastSibling()
-		{
-			SetSiblingIndex(int.MaxValue);
 		}
 		#endregion
 
@@ -217,13 +162,11 @@ namespace UnityEngine
 		public Vector3 right
 		{
 			get { return rotation * Vector3.right; }
-			set { rotation = Quaternion.FromToRotation(Vector3.right, value); }
 		}
 
 		public Vector3 up
 		{
 			get { return rotation * Vector3.up; }
-			set { rotation = Quaternion.FromToRotation(Vector3.up, value); }
 		}
 
 		public Vector3 TransformPoint(Vector3 position)
@@ -232,95 +175,11 @@ namespace UnityEngine
 			return m_parent == null ? p : m_parent.TransformPoint(p);
 		}
 
-		public Vector3 TransformPoint(float x, float y, float z)
-		{
-			return TransformPoint(new Vector3(x, y, z));
-		}
-
 		public Vector3 InverseTransformPoint(Vector3 position)
 		{
 			Vector3 p = m_parent == null ? position : m_parent.InverseTransformPoint(position);
 			p = Quaternion.Inverse(localRotation) * (p - localPosition);
 			return new Vector3(Divide(p.x, localScale.x), Divide(p.y, localScale.y), Divide(p.z, localScale.z));
-		}
-
-		public Vector3 InverseTransformPoint(float x, float y, float z)
-		{
-			return InverseTransformPoint(new Vector3(x, y, z));
-		}
-
-		public Vector3 TransformDirection(Vector3 direction)
-		{
-			return rotation * direction;
-		}
-
-		public Vector3 TransformDirection(float x, float y, float z)
-		{
-			return TransformDirection(new Vector3(x, y, z));
-		}
-
-		public Vector3 InverseTransformDirection(Vector3 direction)
-		{
-			return Quaternion.Inverse(rotation) * direction;
-		}
-
-		public void Translate(Vector3 translation)
-		{
-			Translate(translation, Space.Self);
-		}
-
-		public void Translate(Vector3 translation, Space relativeTo)
-		{
-			position += relativeTo == Space.World ? translation : TransformDirection(translation);
-		}
-
-		public void Translate(float x, float y, float z)
-		{
-			Translate(new Vector3(x, y, z), Space.Self);
-		}
-
-		public void Translate(float x, float y, float z, Space relativeTo)
-		{
-			Translate(new Vector3(x, y, z), relativeTo);
-		}
-
-		public void Rotate(Vector3 eulerAngles)
-		{
-			Rotate(eulerAngles, Space.Self);
-		}
-
-		public void Rotate(Vector3 eulerAngles, Space relativeTo)
-		{
-			Quaternion q = Quaternion.Euler(eulerAngles);
-			if (relativeTo == Space.Self)
-			{
-				localRotation = localRotation * q;
-			}
-			else
-			{
-				rotation = q * rotation;
-			}
-		}
-
-		public void Rotate(float xAngle, float yAngle, float zAngle)
-		{
-			Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self);
-		}
-
-		public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo)
-		{
-			Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo);
-		}
-
-		public void Rotate(Vector3 axis, float angle)
-		{
-			Rotate(axis, angle, Space.Self);
-		}
-
-		public void Rotate(Vector3 axis, float angle, Space relativeTo)
-		{
-			Quaternion q = Quaternion.AngleAxis(angle, relativeTo == Space.Self ? TransformDirection(axis) : axis);
-			rotation = q * rotation;
 		}
 
 		public void RotateAround(Vector3 point, Vector3 axis, float angle)

@@ -87,26 +87,6 @@ namespace UnityEngine
 			return m <= maxDistanceDelta || m == 0f ? target : current + d / m * maxDistanceDelta;
 		}
 
-		public static Vector2 Scale(Vector2 a, Vector2 b)
-		{
-			return new Vector2(a.x * b.x, a.y * b.y);
-		}
-
-		public static Vector2 Min(Vector2 a, Vector2 b)
-		{
-			return new Vector2(Math.Min(a.x, b.x), Math.Min(a.y, b.y));
-		}
-
-		public static Vector2 Max(Vector2 a, Vector2 b)
-		{
-			return new Vector2(Math.Max(a.x, b.x), Math.Max(a.y, b.y));
-		}
-
-		public static Vector2 ClampMagnitude(Vector2 vector, float maxLength)
-		{
-			return vector.sqrMagnitude > maxLength * maxLength ? vector.normalized * maxLength : vector;
-		}
-
 		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
 		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
 		public static Vector2 operator -(Vector2 a) { return new Vector2(-a.x, -a.y); }
@@ -223,16 +203,6 @@ namespace UnityEngine
 			return (a - b).magnitude;
 		}
 
-		public static float Magnitude(Vector3 a)
-		{
-			return a.magnitude;
-		}
-
-		public static float SqrMagnitude(Vector3 a)
-		{
-			return a.sqrMagnitude;
-		}
-
 		public static float Angle(Vector3 from, Vector3 to)
 		{
 			return (float)Math.Acos(Mathf.Clamp(Dot(from.normalized, to.normalized), -1f, 1f)) * Mathf.Rad2Deg;
@@ -240,30 +210,8 @@ namespace UnityEngine
 
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
 		{
-			return LerpUnclamped(a, b, Mathf.Clamp01(t));
-		}
-
-		public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t)
-		{
-			return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
-		}
-
-		public static Vector3 Slerp(Vector3 a, Vector3 b, float t)
-		{
 			t = Mathf.Clamp01(t);
-			float ma = a.magnitude;
-			float mb = b.magnitude;
-			if (ma < kEpsilon || mb < kEpsilon)
-			{
-				return Lerp(a, b, t);
-			}
-			Vector3 axis = Cross(a, b);
-			float angle = Angle(a, b);
-			if (axis.sqrMagnitude < kEpsilon)
-			{
-				return Lerp(a, b, t);
-			}
-			return Quaternion.AngleAxis(angle * t, axis) * (a / ma) * (ma + (mb - ma) * t);
+			return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
 		}
 
 		public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
@@ -296,25 +244,10 @@ namespace UnityEngine
 			return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 		}
 
-		public void Scale(Vector3 scale)
-		{
-			this = Scale(this, scale);
-		}
-
 		public static Vector3 Project(Vector3 vector, Vector3 onNormal)
 		{
 			float d = Dot(onNormal, onNormal);
 			return d < Mathf.Epsilon ? zero : onNormal * Dot(vector, onNormal) / d;
-		}
-
-		public static Vector3 ProjectOnPlane(Vector3 vector, Vector3 planeNormal)
-		{
-			return vector - Project(vector, planeNormal);
-		}
-
-		public static Vector3 Reflect(Vector3 inDirection, Vector3 inNormal)
-		{
-			return -2f * Dot(inNormal, inDirection) * inNormal + inDirection;
 		}
 
 		public static Vector3 Min(Vector3 a, Vector3 b)
@@ -325,11 +258,6 @@ namespace UnityEngine
 		public static Vector3 Max(Vector3 a, Vector3 b)
 		{
 			return new Vector3(Math.Max(a.x, b.x), Math.Max(a.y, b.y), Math.Max(a.z, b.z));
-		}
-
-		public static Vector3 ClampMagnitude(Vector3 vector, float maxLength)
-		{
-			return vector.sqrMagnitude > maxLength * maxLength ? vector.normalized * maxLength : vector;
 		}
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }

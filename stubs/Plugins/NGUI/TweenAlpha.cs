@@ -13,7 +13,7 @@ public class TweenAlpha : UITweener
 		get
 		{
 			UIWidget widget = GetComponentInChildren<UIWidget>();
-			return widget != null ? widget.color.a : m_Alpha;
+			return widget != null ? widget.alpha : m_Alpha;
 		}
 		set
 		{
@@ -21,11 +21,34 @@ public class TweenAlpha : UITweener
 			UIWidget widget = GetComponentInChildren<UIWidget>();
 			if (widget != null)
 			{
-				Color c = widget.color;
-				c.a = value;
-				widget.color = c;
+				widget.alpha = value;
 			}
 		}
+	}
+
+	// Starts a fade of go from its current alpha to alpha; with no duration it lands at once.
+	public static TweenAlpha Begin(GameObject go, float duration, float alpha)
+	{
+		TweenAlpha comp = go.GetComponent<TweenAlpha>();
+		if (comp == null)
+		{
+			comp = go.AddComponent<TweenAlpha>();
+		}
+		comp.duration = duration;
+		comp.from = comp.alpha;
+		comp.to = alpha;
+		comp.eventReceiver = null;
+		comp.callWhenFinished = null;
+		if (duration <= 0f)
+		{
+			comp.alpha = alpha;
+			comp.enabled = false;
+		}
+		else
+		{
+			comp.Play(true, 0f);
+		}
+		return comp;
 	}
 
 	protected override void OnUpdate(float factor)

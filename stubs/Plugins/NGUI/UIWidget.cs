@@ -27,6 +27,12 @@ public class UIWidget : MonoBehaviour
 		set { m_Color = value; }
 	}
 
+	public float alpha
+	{
+		get { return m_Color.a; }
+		set { m_Color.a = value; }
+	}
+
 	public Pivot pivot
 	{
 		get { return m_Pivot; }
