@@ -772,7 +772,7 @@ public class AmusementData
     /// Like DoActionUseItem, but without the same-item check and with a caller-chosen state and
     /// finish callback; it is sent as "DoState".
     /// </summary>
-    public static void DoActionChangeState(uint roleID, int itemIndex, byte relationType, float duration, AmuseActionState state, SceneBehaviourParam.OnFinished finish, object finishData)
+    public static void DoActionChangeState(uint roleID, int itemIndex, byte relationType, float duration, AmuseActionState state, SceneBehaviourParam.OnFinished finish, object finishData = null)
     {
         AmusementPlayer guest = GetAmusementGuestById(roleID);
         if (guest != null)

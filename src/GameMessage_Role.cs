@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 //请求修改角色名
 public class GameMsg_C2S_ChangeRoleName : GameMsgBase
@@ -217,154 +218,365 @@ public class GameMsg_S2C_PlayerMoveType : GameMsgBase
     }
 }
 
+//请求查看玩家资料卡
 public class GameMsg_C2S_AskPlayerInfo : GameMsgBase
 {
-    public GameMsg_C2S_AskPlayerInfo() : base( 1307 )
+    public uint m_nRoleID;
+
+    public GameMsg_C2S_AskPlayerInfo()
+        : base(1307)
     {
+    }
+
+    public override bool doEncode(NetWriteBuffer DataOut)
+    {
+        DataOut.PutUInt(m_nRoleID);
+        return true;
     }
 }
 
-public class GameMsg_C2S_CreateRole : GameMsgBase
-{
-    public GameMsg_C2S_CreateRole() : base( 1281 )
-    {
-    }
-}
-
-public class GameMsg_C2S_UpdateLBSPositon : GameMsgBase
-{
-    public GameMsg_C2S_UpdateLBSPositon() : base( 1416 )
-    {
-    }
-}
-
+//玩家资料卡，角色ID为0表示玩家不存在或不在线
 public class GameMsg_S2C_AskPlayInfo : GameMsgBase
 {
-    public GameMsg_S2C_AskPlayInfo() : base( 1308 )
+    public PlayerCardInfo pPlayerCardInfo = new PlayerCardInfo();
+
+    public GameMsg_S2C_AskPlayInfo()
+        : base(1308)
     {
     }
 
-    public static GameMsgBase CreateMsg()
+    public override bool doDecode(NetReadBuffer DataIn)
+    {
+        PlayerCardInfo info = pPlayerCardInfo;
+        info.m_nRoleID = DataIn.GetUInt();
+        info.m_strName = DataIn.GetPerfixString();
+        info.m_nSex = DataIn.GetByte();
+        info.m_bSkin = DataIn.GetByte();
+        info.m_nLev = DataIn.GetUShort();
+        info.m_nExp = DataIn.GetUInt();
+        info.m_strBirthDay = DataIn.GetPerfixString();
+        info.m_nConstellation = DataIn.GetByte();
+        info.m_strSign = DataIn.GetPerfixString();
+        info.m_nRenQi = DataIn.GetUInt();
+        info.m_nTitle = DataIn.GetUShort();
+        info.m_nSocial = DataIn.GetUInt();
+        info.m_bVip = DataIn.GetByte();
+        info.m_nVipLev = DataIn.GetByte();
+        info.m_nIntegral = DataIn.GetUInt();
+        info.m_nMoney = DataIn.GetUInt();
+        info.m_nLineId = DataIn.GetInt();
+        info.m_strLineName = DataIn.GetPerfixString();
+        info.m_nRoomId = DataIn.GetUShort();
+        info.m_nState = DataIn.GetByte();
+        info.m_nDanceGroupId = DataIn.GetUInt();
+        info.m_strDanceGroup = DataIn.GetPerfixString();
+        info.m_nCoupleRoleId = DataIn.GetUInt();
+        info.m_strCoupleRoleName = DataIn.GetPerfixString();
+        info.m_nCoupleDate = DataIn.GetUInt();
+        info.m_nWeddingDate = DataIn.GetUInt();
+
+        ushort nCount = DataIn.GetUShort();
+        for (int i = 0; i < nCount; ++i)
+        {
+            info.m_ListAch.Add(DataIn.GetUInt());
+        }
+        nCount = DataIn.GetUShort();
+        for (int i = 0; i < nCount; ++i)
+        {
+            info.m_ListEquip.Add(DataIn.GetUShort());
+        }
+        nCount = DataIn.GetUShort();
+        for (int i = 0; i < nCount; ++i)
+        {
+            info.m_ListDesire.Add(DataIn.GetUShort());
+        }
+        info.m_ItemPacket = new NetReadBuffer(DataIn.GetFixLenBytes());
+        info.m_GenePacket = new NetReadBuffer(DataIn.GetFixLenBytes());
+        return true;
+    }
+
+    static public GameMsgBase CreateMsg()
     {
         return new GameMsg_S2C_AskPlayInfo();
     }
 }
 
-public class GameMsg_S2C_CreateRoleFail : GameMsgBase
+//请求创建角色
+public class GameMsg_C2S_CreateRole : GameMsgBase
 {
-    public GameMsg_S2C_CreateRoleFail() : base( 1283 )
+    public string m_strName = string.Empty;
+    public string m_strSignature = string.Empty;
+    public Sex_Type m_nSex;
+    public byte m_nSkin;
+    public string m_strYear = string.Empty;
+    public string m_strMon = string.Empty;
+    public string m_strDay = string.Empty;
+
+    public GameMsg_C2S_CreateRole()
+        : base(1281)
     {
     }
 
-    public static GameMsgBase CreateMsg()
+    public override bool doEncode(NetWriteBuffer DataOut)
     {
-        return new GameMsg_S2C_CreateRoleFail();
+        DataOut.PutString(m_strName);
+        DataOut.PutString(m_strSignature);
+        DataOut.PutByte((byte)m_nSex);
+        DataOut.PutByte(m_nSkin);
+        DataOut.PutString(m_strYear);
+        DataOut.PutString(m_strMon);
+        DataOut.PutString(m_strDay);
+        return true;
     }
 }
 
+//创建角色（或登录已有角色）成功：支付串和按名字打包的角色数据
 public class GameMsg_S2C_CreateRoleSuc : GameMsgBase
 {
-    public GameMsg_S2C_CreateRoleSuc() : base( 1282 )
+    public string m_strPayment = string.Empty;
+    Dictionary<string, byte[]> m_Packets = new Dictionary<string, byte[]>();
+
+    public GameMsg_S2C_CreateRoleSuc()
+        : base(1282)
     {
     }
 
-    public static GameMsgBase CreateMsg()
+    public override bool doDecode(NetReadBuffer DataIn)
+    {
+        m_strPayment = DataIn.GetPerfixString();
+        ushort nCount = DataIn.GetUShort();
+        for (int i = 0; i < nCount; ++i)
+        {
+            string strName = DataIn.GetPerfixString();
+            m_Packets[strName] = DataIn.GetFixLenBytes();
+        }
+        return true;
+    }
+
+    /// <summary>
+    /// A fresh reader over the named packet, or null when the server sent none by that name.
+    /// </summary>
+    public NetReadBuffer GetPacketBuffer(string strName)
+    {
+        byte[] data;
+        if (m_Packets.TryGetValue(strName, out data))
+        {
+            return new NetReadBuffer(data);
+        }
+        return null;
+    }
+
+    static public GameMsgBase CreateMsg()
     {
         return new GameMsg_S2C_CreateRoleSuc();
     }
 }
 
-public class GameMsg_S2C_RefreshChange : GameMsgBase
+//创建角色失败
+public class GameMsg_S2C_CreateRoleFail : GameMsgBase
 {
-    public GameMsg_S2C_RefreshChange() : base( 1310 )
+    public string m_strError = string.Empty;
+
+    public GameMsg_S2C_CreateRoleFail()
+        : base(1283)
     {
     }
 
-    public static GameMsgBase CreateMsg()
+    public override bool doDecode(NetReadBuffer DataIn)
     {
-        return new GameMsg_S2C_RefreshChange();
+        m_strError = DataIn.GetPerfixString();
+        return true;
+    }
+
+    static public GameMsgBase CreateMsg()
+    {
+        return new GameMsg_S2C_CreateRoleFail();
     }
 }
 
-public class GameMsg_S2C_RefreshExp : GameMsgBase
+//上报自己的地理位置
+public class GameMsg_C2S_UpdateLBSPositon : GameMsgBase
 {
-    public GameMsg_S2C_RefreshExp() : base( 1316 )
+    public float m_fX;
+    public float m_fY;
+
+    public GameMsg_C2S_UpdateLBSPositon()
+        : base(1416)
     {
     }
 
-    public static GameMsgBase CreateMsg()
+    public override bool doEncode(NetWriteBuffer DataOut)
     {
-        return new GameMsg_S2C_RefreshExp();
+        DataOut.PutFloat(m_fX);
+        DataOut.PutFloat(m_fY);
+        return true;
     }
 }
 
-public class GameMsg_S2C_RefreshHot : GameMsgBase
-{
-    public GameMsg_S2C_RefreshHot() : base( 1351 )
-    {
-    }
-
-    public static GameMsgBase CreateMsg()
-    {
-        return new GameMsg_S2C_RefreshHot();
-    }
-}
-
-public class GameMsg_S2C_RefreshLevel : GameMsgBase
-{
-    public GameMsg_S2C_RefreshLevel() : base( 1317 )
-    {
-    }
-
-    public static GameMsgBase CreateMsg()
-    {
-        return new GameMsg_S2C_RefreshLevel();
-    }
-}
-
-public class GameMsg_S2C_RefreshMoney : GameMsgBase
-{
-    public GameMsg_S2C_RefreshMoney() : base( 1315 )
-    {
-    }
-
-    public static GameMsgBase CreateMsg()
-    {
-        return new GameMsg_S2C_RefreshMoney();
-    }
-}
-
+//刷新点券
 public class GameMsg_S2C_RefreshPt : GameMsgBase
 {
-    public GameMsg_S2C_RefreshPt() : base( 1309 )
+    public int nPt;
+
+    public GameMsg_S2C_RefreshPt()
+        : base(1309)
     {
     }
 
-    public static GameMsgBase CreateMsg()
+    public override bool doDecode(NetReadBuffer DataIn)
+    {
+        nPt = DataIn.GetInt();
+        return true;
+    }
+
+    static public GameMsgBase CreateMsg()
     {
         return new GameMsg_S2C_RefreshPt();
     }
 }
 
+//刷新绑定点券
 public class GameMsg_S2C_RefreshPtBind : GameMsgBase
 {
-    public GameMsg_S2C_RefreshPtBind() : base( 1418 )
+    public int nPtBind;
+
+    public GameMsg_S2C_RefreshPtBind()
+        : base(1418)
     {
     }
 
-    public static GameMsgBase CreateMsg()
+    public override bool doDecode(NetReadBuffer DataIn)
+    {
+        nPtBind = DataIn.GetInt();
+        return true;
+    }
+
+    static public GameMsgBase CreateMsg()
     {
         return new GameMsg_S2C_RefreshPtBind();
     }
 }
 
-public class GameMsg_S2C_RefreshTransformID : GameMsgBase
+//刷新金币
+public class GameMsg_S2C_RefreshMoney : GameMsgBase
 {
-    public GameMsg_S2C_RefreshTransformID() : base( (int)GameMsg.MSG_SERVER_TO_CLIENT_REFRESH_TRANSFORM_ID )
+    public int nMoney;
+
+    public GameMsg_S2C_RefreshMoney()
+        : base(1315)
     {
     }
 
-    public static GameMsgBase CreateMsg()
+    public override bool doDecode(NetReadBuffer DataIn)
+    {
+        nMoney = DataIn.GetInt();
+        return true;
+    }
+
+    static public GameMsgBase CreateMsg()
+    {
+        return new GameMsg_S2C_RefreshMoney();
+    }
+}
+
+//刷新兑换币
+public class GameMsg_S2C_RefreshChange : GameMsgBase
+{
+    public int nChange;
+
+    public GameMsg_S2C_RefreshChange()
+        : base(1310)
+    {
+    }
+
+    public override bool doDecode(NetReadBuffer DataIn)
+    {
+        nChange = DataIn.GetInt();
+        return true;
+    }
+
+    static public GameMsgBase CreateMsg()
+    {
+        return new GameMsg_S2C_RefreshChange();
+    }
+}
+
+//刷新经验
+public class GameMsg_S2C_RefreshExp : GameMsgBase
+{
+    public uint nExp;
+
+    public GameMsg_S2C_RefreshExp()
+        : base(1316)
+    {
+    }
+
+    public override bool doDecode(NetReadBuffer DataIn)
+    {
+        nExp = DataIn.GetUInt();
+        return true;
+    }
+
+    static public GameMsgBase CreateMsg()
+    {
+        return new GameMsg_S2C_RefreshExp();
+    }
+}
+
+//刷新等级和经验
+public class GameMsg_S2C_RefreshLevel : GameMsgBase
+{
+    public ushort nLevel;
+    public uint nExp;
+
+    public GameMsg_S2C_RefreshLevel()
+        : base(1317)
+    {
+    }
+
+    public override bool doDecode(NetReadBuffer DataIn)
+    {
+        nLevel = DataIn.GetUShort();
+        nExp = DataIn.GetUInt();
+        return true;
+    }
+
+    static public GameMsgBase CreateMsg()
+    {
+        return new GameMsg_S2C_RefreshLevel();
+    }
+}
+
+public class GameMsg_S2C_RefreshHot : GameMsgBase
+{
+    public GameMsg_S2C_RefreshHot()
+        : base(1351)
+    {
+    }
+
+    static public GameMsgBase CreateMsg()
+    {
+        return new GameMsg_S2C_RefreshHot();
+    }
+}
+
+//刷新变身ID
+public class GameMsg_S2C_RefreshTransformID : GameMsgBase
+{
+    public int m_TransformID;
+
+    public GameMsg_S2C_RefreshTransformID()
+        : base((int)GameMsg.MSG_SERVER_TO_CLIENT_REFRESH_TRANSFORM_ID)
+    {
+    }
+
+    public override bool doDecode(NetReadBuffer DataIn)
+    {
+        m_TransformID = DataIn.GetInt();
+        return true;
+    }
+
+    static public GameMsgBase CreateMsg()
     {
         return new GameMsg_S2C_RefreshTransformID();
     }

@@ -6,7 +6,7 @@ using UnityEngine;
 /// of grids. The main player keeps its whole bag (MainPlayerItem); other players only what they wear
 /// (OtherPlayerItem).
 /// </summary>
-public class PlayerItem : MonoBehaviour
+public class PlayerItem : NetMonoBehaviour
 {
     protected CItemBase[][] m_AllItem = new CItemBase[(int)Item_Column.ItemColumn_MaxNumber][];
 

@@ -30,7 +30,6 @@ namespace UnityEngine
 	{
 		// Seconds; 0 for a clip whose data is absent (a Once play ends on the next frame).
 		public float length { get; set; }
-		public float frameRate = 30f;
 		public WrapMode wrapMode;
 		internal readonly List<AnimationEvent> m_events = new List<AnimationEvent>();
 
@@ -44,9 +43,7 @@ namespace UnityEngine
 	{
 		public string functionName = "";
 		public string stringParameter = "";
-		public float floatParameter;
 		public int intParameter;
-		public Object objectReference;
 		public float time;
 		public SendMessageOptions messageOptions;
 	}
@@ -69,12 +66,6 @@ namespace UnityEngine
 		{
 			get { return clip != null ? clip.length : 0f; }
 		}
-
-		public float normalizedTime
-		{
-			get { return length > 0f ? time / length : 0f; }
-			set { time = value * length; }
-		}
 	}
 
 	public sealed class Animation : Behaviour, IEnumerable
@@ -86,7 +77,6 @@ namespace UnityEngine
 
 		public AnimationClip clip;
 		public WrapMode wrapMode;
-		public bool playAutomatically = true;
 
 		public Animation()
 		{
@@ -101,11 +91,6 @@ namespace UnityEngine
 		public IEnumerator GetEnumerator()
 		{
 			return m_states.ToArray().GetEnumerator();
-		}
-
-		public int GetClipCount()
-		{
-			return m_states.Count;
 		}
 
 		public void AddClip(AnimationClip clip, string newName)

@@ -73,12 +73,8 @@ namespace UnityEngine
 	{
 		public Vector3 velocity;
 		public Vector3 angularVelocity;
-		public float mass = 1f;
 		public float drag;
-		public float angularDrag = 0.05f;
 		public bool useGravity = true;
-		public bool isKinematic;
-		public bool freezeRotation;
 		public RigidbodyConstraints constraints;
 
 		public void AddForce(Vector3 force, ForceMode mode)

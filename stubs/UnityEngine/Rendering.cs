@@ -53,7 +53,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float fieldOfView = 60f;
-		public float nearClipPlane = 0.3f;
 		public float farClipPlane = 1000f;
 		public bool orthographic;
 		public float orthographicSize = 5f;
@@ -144,10 +143,7 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public bool enabled = true;
-		public Material material;
-		public Material sharedMaterial;
-		public Material[] materials = new Material[0];
-		public Material[] sharedMaterials = new Material[0];
+		public Material material = new Material();
 	}
 
 	public class MeshRenderer : Renderer
@@ -156,12 +152,6 @@ namespace UnityEngine
 
 	public class Shader : Object
 	{
-		public static Shader Find(string name)
-		{
-			Shader s = new Shader();
-			s.name = name;
-			return s;
-		}
 	}
 
 	public class Material : Object
@@ -171,19 +161,6 @@ namespace UnityEngine
 		public Texture mainTexture;
 
 		private readonly Dictionary<string, Color> m_colors = new Dictionary<string, Color>();
-
-		public Material(Shader shader)
-		{
-			this.shader = shader;
-		}
-
-		public Material(Material source)
-		{
-			shader = source.shader;
-			color = source.color;
-			mainTexture = source.mainTexture;
-			m_colors = new Dictionary<string, Color>(source.m_colors);
-		}
 
 		public Color GetColor(string propertyName)
 		{
@@ -197,6 +174,14 @@ namespace UnityEngine
 			if (propertyName == "_Color")
 			{
 				this.color = color;
+			}
+		}
+
+		public void SetTexture(string propertyName, Texture texture)
+		{
+			if (propertyName == "_MainTex")
+			{
+				mainTexture = texture;
 			}
 		}
 	}
@@ -217,7 +202,7 @@ namespace UnityEngine
 
 	public sealed class Texture2D : Texture
 	{
-		private Color[] m_pixels;
+		private byte[] m_image;
 
 		public TextureFormat format;
 
@@ -230,17 +215,6 @@ namespace UnityEngine
 			this.width = width;
 			this.height = height;
 			this.format = format;
-			m_pixels = new Color[width * height];
-		}
-
-		public void SetPixels(Color[] colors)
-		{
-			m_pixels = (Color[])colors.Clone();
-		}
-
-		public Color[] GetPixels()
-		{
-			return (Color[])m_pixels.Clone();
 		}
 
 		public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps)
@@ -255,14 +229,26 @@ namespace UnityEngine
 		{
 		}
 
+		// The bytes given to LoadImage come back; a texture filled by drawing has no image bytes here.
 		public byte[] EncodeToPNG()
 		{
-			return new byte[0];
+			return m_image ?? new byte[0];
 		}
 
+		// Keeps the bytes; a PNG's header gives the size.
 		public bool LoadImage(byte[] data)
 		{
-			return data != null && data.Length > 0;
+			if (data == null || data.Length == 0)
+			{
+				return false;
+			}
+			m_image = data;
+			if (data.Length >= 24 && data[1] == 'P' && data[2] == 'N' && data[3] == 'G')
+			{
+				width = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
+				height = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
+			}
+			return true;
 		}
 	}
 

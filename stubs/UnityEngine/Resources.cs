@@ -46,6 +46,11 @@ namespace UnityEngine
 		public string url { get; private set; }
 		public string error { get; private set; }
 
+		// Posting goes nowhere here: only file:// URLs are read, so a post to a server ends with an error.
+		public WWW(string url, byte[] postData) : this(url)
+		{
+		}
+
 		public WWW(string url)
 		{
 			this.url = url;
@@ -71,6 +76,11 @@ namespace UnityEngine
 		}
 
 		public float progress
+		{
+			get { return 1f; }
+		}
+
+		public float uploadProgress
 		{
 			get { return 1f; }
 		}

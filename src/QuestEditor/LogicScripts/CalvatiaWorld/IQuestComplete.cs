@@ -16,7 +16,14 @@ namespace QuestEditor.LogicScripts.CalvatiaWorld
 
         public abstract void Save(XQFileStream xFs);
 
-        public abstract object Value { get; set; }
+        /// <summary>
+        /// The goal's one value; a goal made of several values has none.
+        /// </summary>
+        public virtual object Value
+        {
+            get { return null; }
+            set { }
+        }
 
         public abstract string GetCompleteString(QuestItem quest);
 
