@@ -107,7 +107,7 @@ public class CommunitySharingUI_Ctrl : UIWnd
     {
         // Closing either hides this window or opens the UI stored in the capture data in its
         // place.
-        if(m_CommunitySharingData.m_NextShowUI == UIID.None)
+        if(m_CommunitySharingData.m_NextShowUI == UIFlag.None)
         {
             UIMgr.HideUI(UIID);
         }

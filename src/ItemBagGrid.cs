@@ -51,7 +51,7 @@ public class ItemBagGrid : MonoBehaviour
 	/// Skips the rebuild when the filter has not changed, unless bViolent forces it. A reset also
 	/// scrolls the panel back to the top.
 	/// </summary>
-	public void ResetFilter(ItemBagFilter filterType, bool bViolent)
+	public void ResetFilter(ItemBagFilter filterType, bool bViolent = false)
 	{
 		if(m_CurFilterType != filterType || bViolent)
 		{

@@ -42,7 +42,7 @@ public class LanternScene : MonoBehaviour
 
     public IEnumerator InBuilding(UIFlag uiGo, object ob)
     {
-        if(uiGo != UIFlag.UI_None)
+        if(uiGo != UIFlag.None)
         {
             // Showing any screen other than the world view counts as inside a building.
             if (uiGo == UIFlag.UI_LanternWorld)

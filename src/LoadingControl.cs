@@ -20,11 +20,11 @@ public class LoadingControl : MonoBehaviour
 
 	private static LoadingControl 				s_LoadingControl = null;
 
-	public static void ShowLoading(bool bShow)
+	public static void ShowLoading(bool show)
 	{
 		if (s_LoadingControl != null) 
 		{
-			if (bShow)
+			if (show)
 				s_LoadingControl.ShowOne ();
 			else
 				s_LoadingControl.HideOne ();

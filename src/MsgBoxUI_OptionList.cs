@@ -69,7 +69,7 @@ public class MsgBoxUI_OptionList : MonoBehaviour {
 		{
 			MsgBoxInfo msgBoxInfo = m_CurMsgBoxItem.CurMsgBoxInfo;
 			m_ItemList.RefreshItemWhenOpen(msgBoxInfo, msgBoxInfo.m_Type);
-			if (msgBoxInfo.m_UIFlag == UIFlag.UI_None && msgBoxInfo.m_Target != null)
+			if (msgBoxInfo.m_UIFlag == UIFlag.None && msgBoxInfo.m_Target != null)
 			{
 				msgBoxInfo.m_Target.SendMessage(msgBoxInfo.m_FunctionName, msgBoxInfo.m_WndData, SendMessageOptions.DontRequireReceiver);
 			}

@@ -54,7 +54,7 @@ public class MsgWaitControl : NetMonoBehaviour
 		StartWaiting (new GameMsgType[] { msgWaiting });
 	}
 
-	public static void StartWaiting(GameMsgType[] arMsgWaiting)
+	public static void StartWaiting(params GameMsgType[] arMsgWaiting)
 	{
 		if (s_MsgWaitControl != null) 
 		{

@@ -13,7 +13,7 @@ public class SystemTips
         return SystemTipsMgr.GetSysTip(id);
     }
 
-    public static string GetTipsContent(string id, string[] arParam)
+    public static string GetTipsContent(string id, params string[] arParam)
     {
         string sContent = SystemTipsMgr.GetSysTip(id);
 
