@@ -51,7 +51,7 @@ public class SceneEvent_UnderseaBoat : MonoBehaviour {
     {
         // The item indexes of the boat's SceneItem children are cached here. The local player
         // counts as riding when their item index is one of them.
-        SceneEventItem si = CSceneBehaviour.Current.GetSceneEventItemByID((int)EventType.E_Undersea);
+        SceneEventItem si = CSceneBehaviour.Current.GetSceneEventItemByID((int)AmusementEventType.UnderseaBoat);
         if (si != null)
         {
             m_UnderseaBoatAni = si.gameObject.GetComponent<Animation>();

@@ -483,9 +483,14 @@ namespace UnityEngine
 			return received;
 		}
 
+		// As in Unity, an inactive object gets no messages (disabled behaviours on an active one do).
 		private bool Deliver(string methodName, object value)
 		{
 			bool received = false;
+			if (!m_activeCached)
+			{
+				return false;
+			}
 			foreach (Component c in m_components.ToArray())
 			{
 				MonoBehaviour mb = c as MonoBehaviour;
