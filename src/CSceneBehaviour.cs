@@ -78,9 +78,14 @@ public class CSceneBehaviour : MonoBehaviour
             }
         }
 
+        if (m_WorldSceneFSM == null)
+        {
+            m_WorldSceneFSM = BlankPoint("WorldSceneFSM").gameObject.AddComponent<PlayMakerFSM>();
+        }
+
         if (m_DanceEffect == null || m_DanceEffect.Length == 0)
         {
-            m_DanceEffect = new PlayMakerFSM[] { gameObject.AddComponent<PlayMakerFSM>() };
+            m_DanceEffect = new PlayMakerFSM[] { BlankPoint("DanceEffect").gameObject.AddComponent<PlayMakerFSM>() };
         }
 
         foreach (SceneItem item in GetComponentsInChildren<SceneItem>())
@@ -114,6 +119,13 @@ public class CSceneBehaviour : MonoBehaviour
             points[i] = pointObj.transform;
         }
         return points;
+    }
+
+    protected Transform BlankPoint(string pointName)
+    {
+        GameObject pointObj = new GameObject(pointName);
+        pointObj.transform.parent = transform;
+        return pointObj.transform;
     }
 
     public SceneItem GetSceneObjByIndex(int nIndex)

@@ -1,34 +1,99 @@
 using System;
 using System.Collections.Generic;
 
+/// <summary>
+/// 把申请者永久拉黑
+/// </summary>
 public class GameMsg_C2S_AddBlackFriend : GameMsgBase
 {
+	public uint m_nRoleID;
+
 	public GameMsg_C2S_AddBlackFriend() : base( 2301 )
 	{
 	}
+
+	public override bool doEncode( NetWriteBuffer DataOut )
+	{
+		DataOut.PutUInt(m_nRoleID);
+		return true;
+	}
 };
 
+/// <summary>
+/// 屏蔽玩家
+/// </summary>
 public class GameMsg_C2S_AddBlackList : GameMsgBase
 {
+	public uint m_nRoleId;
+
 	public GameMsg_C2S_AddBlackList() : base( 2302 )
 	{
 	}
-};
 
-public class GameMsg_C2S_BlessFriend : GameMsgBase
-{
-	public GameMsg_C2S_BlessFriend() : base( 6695 )
+	public override bool doEncode( NetWriteBuffer DataOut )
 	{
+		DataOut.PutUInt(m_nRoleId);
+		return true;
 	}
 };
 
-public class GameMsg_C2S_FindPlayer : GameMsgBase
+/// <summary>
+/// 移出黑名单
+/// </summary>
+public class GameMsg_C2S_RemoveBlackList : GameMsgBase
 {
-	public GameMsg_C2S_FindPlayer() : base( 2308 )
+	public uint m_nRoleId;
+
+	public GameMsg_C2S_RemoveBlackList() : base( 2303 )
 	{
+	}
+
+	public override bool doEncode( NetWriteBuffer DataOut )
+	{
+		DataOut.PutUInt(m_nRoleId);
+		return true;
 	}
 };
 
+/// <summary>
+/// 删除好友
+/// </summary>
+public class GameMsg_C2S_RemoveFriend : GameMsgBase
+{
+	public uint m_nRoleId;
+
+	public GameMsg_C2S_RemoveFriend() : base( 2304 )
+	{
+	}
+
+	public override bool doEncode( NetWriteBuffer DataOut )
+	{
+		DataOut.PutUInt(m_nRoleId);
+		return true;
+	}
+};
+
+/// <summary>
+/// 拒绝好友申请
+/// </summary>
+public class GameMsg_C2S_RefuseApplication : GameMsgBase
+{
+	public uint m_nRoleId;
+
+	public GameMsg_C2S_RefuseApplication() : base( 2305 )
+	{
+	}
+
+	public override bool doEncode( NetWriteBuffer DataOut )
+	{
+		DataOut.PutUInt(m_nRoleId);
+		return true;
+	}
+};
+
+/// <summary>
+/// 请求黑名单在线信息
+/// </summary>
 public class GameMsg_C2S_GetBlackListOnlineInfo : GameMsgBase
 {
 	public GameMsg_C2S_GetBlackListOnlineInfo() : base( 2306 )
@@ -36,191 +101,107 @@ public class GameMsg_C2S_GetBlackListOnlineInfo : GameMsgBase
 	}
 };
 
-public class GameMsg_C2S_GetNearbyPlayers : GameMsgBase
-{
-	public GameMsg_C2S_GetNearbyPlayers() : base( 1412 )
-	{
-	}
-};
-
+/// <summary>
+/// 请求临时玩家列表（消息好友、玩伴）在线信息
+/// </summary>
 public class GameMsg_C2S_GetTempListPlayerOnlineInfo : GameMsgBase
 {
+	public byte m_nListType;
+
 	public GameMsg_C2S_GetTempListPlayerOnlineInfo() : base( 2307 )
 	{
 	}
-};
 
-public class GameMsg_C2S_RefuseApplication : GameMsgBase
-{
-	public GameMsg_C2S_RefuseApplication() : base( 2305 )
+	public override bool doEncode( NetWriteBuffer DataOut )
 	{
+		DataOut.PutByte(m_nListType);
+		return true;
 	}
 };
 
-public class GameMsg_C2S_RemoveBlackList : GameMsgBase
+/// <summary>
+/// 找人：按角色ID，或按名字加四个筛选条件
+/// </summary>
+public class GameMsg_C2S_FindPlayer : GameMsgBase
 {
-	public GameMsg_C2S_RemoveBlackList() : base( 2303 )
+	public byte m_nFindFriendTypeIndex;
+	public uint m_nFindRoleID;
+	public string m_strFindRoleName = string.Empty;
+	public byte m_nFindLevelIndex;
+	public byte m_nFindSexIndex;
+	public byte m_nFindAgeIndex;
+	public byte m_nFindConstellationIndex;
+
+	public GameMsg_C2S_FindPlayer() : base( 2308 )
 	{
+	}
+
+	public override bool doEncode( NetWriteBuffer DataOut )
+	{
+		DataOut.PutByte(m_nFindFriendTypeIndex);
+		DataOut.PutUInt(m_nFindRoleID);
+		DataOut.PutString(m_strFindRoleName);
+		DataOut.PutByte(m_nFindLevelIndex);
+		DataOut.PutByte(m_nFindSexIndex);
+		DataOut.PutByte(m_nFindAgeIndex);
+		DataOut.PutByte(m_nFindConstellationIndex);
+		return true;
 	}
 };
 
-public class GameMsg_C2S_RemoveFriend : GameMsgBase
-{
-	public GameMsg_C2S_RemoveFriend() : base( 2304 )
-	{
-	}
-};
-
+/// <summary>
+/// 修改好友备注
+/// </summary>
 public class GameMsg_C2S_ReworkFriendNotes : GameMsgBase
 {
+	public uint m_nSelectRoleID;
+	public string m_strNotes = string.Empty;
+
 	public GameMsg_C2S_ReworkFriendNotes() : base( 2309 )
 	{
 	}
+
+	public override bool doEncode( NetWriteBuffer DataOut )
+	{
+		DataOut.PutUInt(m_nSelectRoleID);
+		DataOut.PutString(m_strNotes);
+		return true;
+	}
 };
 
-public class GameMsg_C2S_SendFriendDesire : GameMsgBase
+/// <summary>
+/// 请求附近玩家
+/// </summary>
+public class GameMsg_C2S_GetNearbyPlayers : GameMsgBase
 {
-	public GameMsg_C2S_SendFriendDesire() : base( 4887 )
+	public byte m_LBSGetInfoType;
+
+	public GameMsg_C2S_GetNearbyPlayers() : base( 1412 )
 	{
+	}
+
+	public override bool doEncode( NetWriteBuffer DataOut )
+	{
+		DataOut.PutByte(m_LBSGetInfoType);
+		return true;
 	}
 };
 
-public class GameMsg_S2C_AcceptApplicationFail : GameMsgBase
-{
-	public GameMsg_S2C_AcceptApplicationFail() : base( 2321 )
-	{
-	}
-
-	public static GameMsgBase CreateMsg()
-	{
-		return new GameMsg_S2C_AcceptApplicationFail();
-	}
-};
-
-public class GameMsg_S2C_AcceptApplicationSuc : GameMsgBase
-{
-	public GameMsg_S2C_AcceptApplicationSuc() : base( 2320 )
-	{
-	}
-
-	public static GameMsgBase CreateMsg()
-	{
-		return new GameMsg_S2C_AcceptApplicationSuc();
-	}
-};
-
-public class GameMsg_S2C_AddBlackFriendFail : GameMsgBase
-{
-	public GameMsg_S2C_AddBlackFriendFail() : base( 2319 )
-	{
-	}
-
-	public static GameMsgBase CreateMsg()
-	{
-		return new GameMsg_S2C_AddBlackFriendFail();
-	}
-};
-
-public class GameMsg_S2C_AddBlackListFail : GameMsgBase
-{
-	public GameMsg_S2C_AddBlackListFail() : base( 2328 )
-	{
-	}
-
-	public static GameMsgBase CreateMsg()
-	{
-		return new GameMsg_S2C_AddBlackListFail();
-	}
-};
-
-public class GameMsg_S2C_AddBlackListSuc : GameMsgBase
-{
-	public GameMsg_S2C_AddBlackListSuc() : base( 2327 )
-	{
-	}
-
-	public static GameMsgBase CreateMsg()
-	{
-		return new GameMsg_S2C_AddBlackListSuc();
-	}
-};
-
-public class GameMsg_S2C_BlackList : GameMsgBase
-{
-	public GameMsg_S2C_BlackList() : base( 2339 )
-	{
-	}
-
-	public static GameMsgBase CreateMsg()
-	{
-		return new GameMsg_S2C_BlackList();
-	}
-};
-
-public class GameMsg_S2C_BlessFriendFail : GameMsgBase
-{
-	public GameMsg_S2C_BlessFriendFail() : base( 6697 )
-	{
-	}
-
-	public static GameMsgBase CreateMsg()
-	{
-		return new GameMsg_S2C_BlessFriendFail();
-	}
-};
-
-public class GameMsg_S2C_BlessFriendSuc : GameMsgBase
-{
-	public GameMsg_S2C_BlessFriendSuc() : base( 6696 )
-	{
-	}
-
-	public static GameMsgBase CreateMsg()
-	{
-		return new GameMsg_S2C_BlessFriendSuc();
-	}
-};
-
-public class GameMsg_S2C_FindPlayer : GameMsgBase
-{
-	public GameMsg_S2C_FindPlayer() : base( (int)GameMsg.MSG_SERVER_TO_CLIENT_FIND_PLAYER )
-	{
-	}
-
-	public static GameMsgBase CreateMsg()
-	{
-		return new GameMsg_S2C_FindPlayer();
-	}
-};
-
-public class GameMsg_S2C_FindPlayerFail : GameMsgBase
-{
-	public GameMsg_S2C_FindPlayerFail() : base( 2341 )
-	{
-	}
-
-	public static GameMsgBase CreateMsg()
-	{
-		return new GameMsg_S2C_FindPlayerFail();
-	}
-};
-
-public class GameMsg_S2C_FindPlayerResult : GameMsgBase
-{
-	public GameMsg_S2C_FindPlayerResult() : base( 2340 )
-	{
-	}
-
-	public static GameMsgBase CreateMsg()
-	{
-		return new GameMsg_S2C_FindPlayerResult();
-	}
-};
-
+/// <summary>
+/// 收到好友申请
+/// </summary>
 public class GameMsg_S2C_FriendApplication : GameMsgBase
 {
+	public FriendMsgInfo m_FriendInfo = new FriendMsgInfo();
+
 	public GameMsg_S2C_FriendApplication() : base( 2316 )
 	{
+	}
+
+	public override bool doDecode( NetReadBuffer DataIn )
+	{
+		m_FriendInfo.doDecode(DataIn);
+		return true;
 	}
 
 	public static GameMsgBase CreateMsg()
@@ -229,10 +210,462 @@ public class GameMsg_S2C_FriendApplication : GameMsgBase
 	}
 };
 
+/// <summary>
+/// 好友申请已发出
+/// </summary>
+public class GameMsg_S2C_SendFriendApplySuc : GameMsgBase
+{
+	public string m_strName = string.Empty;
+
+	public GameMsg_S2C_SendFriendApplySuc() : base( 2317 )
+	{
+	}
+
+	public override bool doDecode( NetReadBuffer DataIn )
+	{
+		m_strName = DataIn.GetPerfixString();
+		return true;
+	}
+
+	public static GameMsgBase CreateMsg()
+	{
+		return new GameMsg_S2C_SendFriendApplySuc();
+	}
+};
+
+public class GameMsg_S2C_SendFriendApplyFail : GameMsgBase
+{
+	public string m_strError = string.Empty;
+
+	public GameMsg_S2C_SendFriendApplyFail() : base( 2318 )
+	{
+	}
+
+	public override bool doDecode( NetReadBuffer DataIn )
+	{
+		m_strError = DataIn.GetPerfixString();
+		return true;
+	}
+
+	public static GameMsgBase CreateMsg()
+	{
+		return new GameMsg_S2C_SendFriendApplyFail();
+	}
+};
+
+public class GameMsg_S2C_AddBlackFriendFail : GameMsgBase
+{
+	public string m_strError = string.Empty;
+
+	public GameMsg_S2C_AddBlackFriendFail() : base( 2319 )
+	{
+	}
+
+	public override bool doDecode( NetReadBuffer DataIn )
+	{
+		m_strError = DataIn.GetPerfixString();
+		return true;
+	}
+
+	public static GameMsgBase CreateMsg()
+	{
+		return new GameMsg_S2C_AddBlackFriendFail();
+	}
+};
+
+/// <summary>
+/// 接受好友申请成功
+/// </summary>
+public class GameMsg_S2C_AcceptApplicationSuc : GameMsgBase
+{
+	public FriendMsgInfo m_FriendInfo = new FriendMsgInfo();
+
+	public GameMsg_S2C_AcceptApplicationSuc() : base( 2320 )
+	{
+	}
+
+	public override bool doDecode( NetReadBuffer DataIn )
+	{
+		m_FriendInfo.doDecode(DataIn);
+		return true;
+	}
+
+	public static GameMsgBase CreateMsg()
+	{
+		return new GameMsg_S2C_AcceptApplicationSuc();
+	}
+};
+
+public class GameMsg_S2C_AcceptApplicationFail : GameMsgBase
+{
+	public string m_strError = string.Empty;
+
+	public GameMsg_S2C_AcceptApplicationFail() : base( 2321 )
+	{
+	}
+
+	public override bool doDecode( NetReadBuffer DataIn )
+	{
+		m_strError = DataIn.GetPerfixString();
+		return true;
+	}
+
+	public static GameMsgBase CreateMsg()
+	{
+		return new GameMsg_S2C_AcceptApplicationFail();
+	}
+};
+
+public class GameMsg_S2C_RefuseApplicaionSuc : GameMsgBase
+{
+	public GameMsg_S2C_RefuseApplicaionSuc() : base( 2322 )
+	{
+	}
+
+	public static GameMsgBase CreateMsg()
+	{
+		return new GameMsg_S2C_RefuseApplicaionSuc();
+	}
+};
+
+public class GameMsg_S2C_RefuseApplicaionFail : GameMsgBase
+{
+	public string m_strError = string.Empty;
+
+	public GameMsg_S2C_RefuseApplicaionFail() : base( 2323 )
+	{
+	}
+
+	public override bool doDecode( NetReadBuffer DataIn )
+	{
+		m_strError = DataIn.GetPerfixString();
+		return true;
+	}
+
+	public static GameMsgBase CreateMsg()
+	{
+		return new GameMsg_S2C_RefuseApplicaionFail();
+	}
+};
+
+/// <summary>
+/// 好友列表及在线信息
+/// </summary>
+public class GameMsg_S2C_GetFrindInfoListResult : GameMsgBase
+{
+	public List<FriendMsgOnlineInfo> m_FriendList = new List<FriendMsgOnlineInfo>();
+
+	public GameMsg_S2C_GetFrindInfoListResult() : base( 2324 )
+	{
+	}
+
+	public override bool doDecode( NetReadBuffer DataIn )
+	{
+		ushort nCount = DataIn.GetUShort();
+		for (int i = 0; i < nCount; ++i)
+		{
+			FriendMsgOnlineInfo info = new FriendMsgOnlineInfo();
+			info.doDecode(DataIn);
+			m_FriendList.Add(info);
+		}
+		return true;
+	}
+
+	public static GameMsgBase CreateMsg()
+	{
+		return new GameMsg_S2C_GetFrindInfoListResult();
+	}
+};
+
+public class GameMsg_S2C_RemoveFriendSuc : GameMsgBase
+{
+	public uint m_nRoleId;
+
+	public GameMsg_S2C_RemoveFriendSuc() : base( 2325 )
+	{
+	}
+
+	public override bool doDecode( NetReadBuffer DataIn )
+	{
+		m_nRoleId = DataIn.GetUInt();
+		return true;
+	}
+
+	public static GameMsgBase CreateMsg()
+	{
+		return new GameMsg_S2C_RemoveFriendSuc();
+	}
+};
+
+public class GameMsg_S2C_RemoveFriendFail : GameMsgBase
+{
+	public string m_strError = string.Empty;
+
+	public GameMsg_S2C_RemoveFriendFail() : base( 2326 )
+	{
+	}
+
+	public override bool doDecode( NetReadBuffer DataIn )
+	{
+		m_strError = DataIn.GetPerfixString();
+		return true;
+	}
+
+	public static GameMsgBase CreateMsg()
+	{
+		return new GameMsg_S2C_RemoveFriendFail();
+	}
+};
+
+/// <summary>
+/// 屏蔽成功
+/// </summary>
+public class GameMsg_S2C_AddBlackListSuc : GameMsgBase
+{
+	public FriendMsgInfo m_FriendInfo = new FriendMsgInfo();
+
+	public GameMsg_S2C_AddBlackListSuc() : base( 2327 )
+	{
+	}
+
+	public override bool doDecode( NetReadBuffer DataIn )
+	{
+		m_FriendInfo.doDecode(DataIn);
+		return true;
+	}
+
+	public static GameMsgBase CreateMsg()
+	{
+		return new GameMsg_S2C_AddBlackListSuc();
+	}
+};
+
+public class GameMsg_S2C_AddBlackListFail : GameMsgBase
+{
+	public string m_strError = string.Empty;
+
+	public GameMsg_S2C_AddBlackListFail() : base( 2328 )
+	{
+	}
+
+	public override bool doDecode( NetReadBuffer DataIn )
+	{
+		m_strError = DataIn.GetPerfixString();
+		return true;
+	}
+
+	public static GameMsgBase CreateMsg()
+	{
+		return new GameMsg_S2C_AddBlackListFail();
+	}
+};
+
+public class GameMsg_S2C_RemoveBlackListSuc : GameMsgBase
+{
+	public uint m_nRoleId;
+
+	public GameMsg_S2C_RemoveBlackListSuc() : base( 2329 )
+	{
+	}
+
+	public override bool doDecode( NetReadBuffer DataIn )
+	{
+		m_nRoleId = DataIn.GetUInt();
+		return true;
+	}
+
+	public static GameMsgBase CreateMsg()
+	{
+		return new GameMsg_S2C_RemoveBlackListSuc();
+	}
+};
+
+public class GameMsg_S2C_RemoveBlackListFail : GameMsgBase
+{
+	public string m_strError = string.Empty;
+
+	public GameMsg_S2C_RemoveBlackListFail() : base( 2330 )
+	{
+	}
+
+	public override bool doDecode( NetReadBuffer DataIn )
+	{
+		m_strError = DataIn.GetPerfixString();
+		return true;
+	}
+
+	public static GameMsgBase CreateMsg()
+	{
+		return new GameMsg_S2C_RemoveBlackListFail();
+	}
+};
+
+/// <summary>
+/// 好友信息变化
+/// </summary>
+public class GameMsg_S2C_UpdateFriendInfo : GameMsgBase
+{
+	public FriendMsgOnlineInfo m_FriendInfo = new FriendMsgOnlineInfo();
+
+	public GameMsg_S2C_UpdateFriendInfo() : base( 2331 )
+	{
+	}
+
+	public override bool doDecode( NetReadBuffer DataIn )
+	{
+		m_FriendInfo.doDecode(DataIn);
+		return true;
+	}
+
+	public static GameMsgBase CreateMsg()
+	{
+		return new GameMsg_S2C_UpdateFriendInfo();
+	}
+};
+
+/// <summary>
+/// 自己的好友申请被对方接受
+/// </summary>
+public class GameMsg_S2C_NotifyHasBeenAccepted : GameMsgBase
+{
+	public FriendMsgInfo m_FriendInfo = new FriendMsgInfo();
+
+	public GameMsg_S2C_NotifyHasBeenAccepted() : base( 2332 )
+	{
+	}
+
+	public override bool doDecode( NetReadBuffer DataIn )
+	{
+		m_FriendInfo.doDecode(DataIn);
+		return true;
+	}
+
+	public static GameMsgBase CreateMsg()
+	{
+		return new GameMsg_S2C_NotifyHasBeenAccepted();
+	}
+};
+
+/// <summary>
+/// 被对方删除好友
+/// </summary>
+public class GameMsg_S2C_HasBeenRemovedFriend : GameMsgBase
+{
+	public uint m_nRoleId;
+
+	public GameMsg_S2C_HasBeenRemovedFriend() : base( 2333 )
+	{
+	}
+
+	public override bool doDecode( NetReadBuffer DataIn )
+	{
+		m_nRoleId = DataIn.GetUInt();
+		return true;
+	}
+
+	public static GameMsgBase CreateMsg()
+	{
+		return new GameMsg_S2C_HasBeenRemovedFriend();
+	}
+};
+
+/// <summary>
+/// 被对方移出黑名单
+/// </summary>
+public class GameMsg_S2C_HasBeenRemovedBlackList : GameMsgBase
+{
+	public uint m_nRoleId;
+
+	public GameMsg_S2C_HasBeenRemovedBlackList() : base( 2334 )
+	{
+	}
+
+	public override bool doDecode( NetReadBuffer DataIn )
+	{
+		m_nRoleId = DataIn.GetUInt();
+		return true;
+	}
+
+	public static GameMsgBase CreateMsg()
+	{
+		return new GameMsg_S2C_HasBeenRemovedBlackList();
+	}
+};
+
+/// <summary>
+/// 临时玩家列表在线信息
+/// </summary>
+public class GameMsg_S2C_GetTempListPlayerOnlineInfoSuc : GameMsgBase
+{
+	public byte m_nListType;
+	public ushort m_Count;
+	public List<FriendMsgOnlineInfo> list = new List<FriendMsgOnlineInfo>();
+
+	public GameMsg_S2C_GetTempListPlayerOnlineInfoSuc() : base( 2335 )
+	{
+	}
+
+	public override bool doDecode( NetReadBuffer DataIn )
+	{
+		m_nListType = DataIn.GetByte();
+		m_Count = DataIn.GetUShort();
+		for (int i = 0; i < m_Count; ++i)
+		{
+			FriendMsgOnlineInfo info = new FriendMsgOnlineInfo();
+			info.doDecode(DataIn);
+			list.Add(info);
+		}
+		return true;
+	}
+
+	public static GameMsgBase CreateMsg()
+	{
+		return new GameMsg_S2C_GetTempListPlayerOnlineInfoSuc();
+	}
+};
+
+public class GameMsg_S2C_GetTempListPlayerOnlineInfoFail : GameMsgBase
+{
+	public byte m_nListType;
+
+	public GameMsg_S2C_GetTempListPlayerOnlineInfoFail() : base( 2336 )
+	{
+	}
+
+	public override bool doDecode( NetReadBuffer DataIn )
+	{
+		m_nListType = DataIn.GetByte();
+		return true;
+	}
+
+	public static GameMsgBase CreateMsg()
+	{
+		return new GameMsg_S2C_GetTempListPlayerOnlineInfoFail();
+	}
+};
+
+/// <summary>
+/// 黑名单在线信息
+/// </summary>
 public class GameMsg_S2C_GetBlackListOnlineInfoSuc : GameMsgBase
 {
+	public ushort m_Count;
+	public List<FriendMsgOnlineInfo> list = new List<FriendMsgOnlineInfo>();
+
 	public GameMsg_S2C_GetBlackListOnlineInfoSuc() : base( 2337 )
 	{
+	}
+
+	public override bool doDecode( NetReadBuffer DataIn )
+	{
+		m_Count = DataIn.GetUShort();
+		for (int i = 0; i < m_Count; ++i)
+		{
+			FriendMsgOnlineInfo info = new FriendMsgOnlineInfo();
+			info.doDecode(DataIn);
+			list.Add(info);
+		}
+		return true;
 	}
 
 	public static GameMsgBase CreateMsg()
@@ -253,82 +686,83 @@ public class GameMsg_S2C_GetBlackOnlineInfoFai : GameMsgBase
 	}
 };
 
-public class GameMsg_S2C_GetBlessFromFriend : GameMsgBase
+/// <summary>
+/// 找人结果
+/// </summary>
+public class GameMsg_S2C_FindPlayerResult : GameMsgBase
 {
-	public GameMsg_S2C_GetBlessFromFriend() : base( 6698 )
+	public List<PlayerInfo> list = new List<PlayerInfo>();
+
+	public GameMsg_S2C_FindPlayerResult() : base( 2340 )
 	{
+	}
+
+	public override bool doDecode( NetReadBuffer DataIn )
+	{
+		ushort nCount = DataIn.GetUShort();
+		for (int i = 0; i < nCount; ++i)
+		{
+			PlayerInfo info = new PlayerInfo();
+			info.doDecode(DataIn);
+			list.Add(info);
+		}
+		return true;
 	}
 
 	public static GameMsgBase CreateMsg()
 	{
-		return new GameMsg_S2C_GetBlessFromFriend();
+		return new GameMsg_S2C_FindPlayerResult();
 	}
 };
 
-public class GameMsg_S2C_GetFrindInfoListResult : GameMsgBase
+/// <summary>
+/// 找人失败；冷却中时带剩余秒数
+/// </summary>
+public class GameMsg_S2C_FindPlayerFail : GameMsgBase
 {
-	public GameMsg_S2C_GetFrindInfoListResult() : base( 2324 )
+	public string m_strError = string.Empty;
+	public int m_coolTime;
+
+	public GameMsg_S2C_FindPlayerFail() : base( 2341 )
 	{
+	}
+
+	public override bool doDecode( NetReadBuffer DataIn )
+	{
+		m_strError = DataIn.GetPerfixString();
+		m_coolTime = DataIn.GetInt();
+		return true;
 	}
 
 	public static GameMsgBase CreateMsg()
 	{
-		return new GameMsg_S2C_GetFrindInfoListResult();
+		return new GameMsg_S2C_FindPlayerFail();
 	}
 };
 
-public class GameMsg_S2C_GetTempListPlayerOnlineInfoFail : GameMsgBase
-{
-	public GameMsg_S2C_GetTempListPlayerOnlineInfoFail() : base( 2336 )
-	{
-	}
-
-	public static GameMsgBase CreateMsg()
-	{
-		return new GameMsg_S2C_GetTempListPlayerOnlineInfoFail();
-	}
-};
-
-public class GameMsg_S2C_GetTempListPlayerOnlineInfoSuc : GameMsgBase
-{
-	public GameMsg_S2C_GetTempListPlayerOnlineInfoSuc() : base( 2335 )
-	{
-	}
-
-	public static GameMsgBase CreateMsg()
-	{
-		return new GameMsg_S2C_GetTempListPlayerOnlineInfoSuc();
-	}
-};
-
-public class GameMsg_S2C_HasBeenRemovedBlackList : GameMsgBase
-{
-	public GameMsg_S2C_HasBeenRemovedBlackList() : base( 2334 )
-	{
-	}
-
-	public static GameMsgBase CreateMsg()
-	{
-		return new GameMsg_S2C_HasBeenRemovedBlackList();
-	}
-};
-
-public class GameMsg_S2C_HasBeenRemovedFriend : GameMsgBase
-{
-	public GameMsg_S2C_HasBeenRemovedFriend() : base( 2333 )
-	{
-	}
-
-	public static GameMsgBase CreateMsg()
-	{
-		return new GameMsg_S2C_HasBeenRemovedFriend();
-	}
-};
-
+/// <summary>
+/// 附近玩家
+/// </summary>
 public class GameMsg_S2C_NearbyPlayers : GameMsgBase
 {
+	public byte m_LBSGetInfoType;
+	public List<NearbyPlayer> m_NearbyPlayers = new List<NearbyPlayer>();
+
 	public GameMsg_S2C_NearbyPlayers() : base( 1413 )
 	{
+	}
+
+	public override bool doDecode( NetReadBuffer DataIn )
+	{
+		m_LBSGetInfoType = DataIn.GetByte();
+		ushort nCount = DataIn.GetUShort();
+		for (int i = 0; i < nCount; ++i)
+		{
+			NearbyPlayer info = new NearbyPlayer();
+			info.doDecode(DataIn);
+			m_NearbyPlayers.Add(info);
+		}
+		return true;
 	}
 
 	public static GameMsgBase CreateMsg()
@@ -337,130 +771,23 @@ public class GameMsg_S2C_NearbyPlayers : GameMsgBase
 	}
 };
 
-public class GameMsg_S2C_NotifyHasBeenAccepted : GameMsgBase
-{
-	public GameMsg_S2C_NotifyHasBeenAccepted() : base( 2332 )
-	{
-	}
-
-	public static GameMsgBase CreateMsg()
-	{
-		return new GameMsg_S2C_NotifyHasBeenAccepted();
-	}
-};
-
-public class GameMsg_S2C_RefuseApplicaionFail : GameMsgBase
-{
-	public GameMsg_S2C_RefuseApplicaionFail() : base( 2323 )
-	{
-	}
-
-	public static GameMsgBase CreateMsg()
-	{
-		return new GameMsg_S2C_RefuseApplicaionFail();
-	}
-};
-
-public class GameMsg_S2C_RefuseApplicaionSuc : GameMsgBase
-{
-	public GameMsg_S2C_RefuseApplicaionSuc() : base( 2322 )
-	{
-	}
-
-	public static GameMsgBase CreateMsg()
-	{
-		return new GameMsg_S2C_RefuseApplicaionSuc();
-	}
-};
-
-public class GameMsg_S2C_RemoveBlackListFail : GameMsgBase
-{
-	public GameMsg_S2C_RemoveBlackListFail() : base( 2330 )
-	{
-	}
-
-	public static GameMsgBase CreateMsg()
-	{
-		return new GameMsg_S2C_RemoveBlackListFail();
-	}
-};
-
-public class GameMsg_S2C_RemoveBlackListSuc : GameMsgBase
-{
-	public GameMsg_S2C_RemoveBlackListSuc() : base( 2329 )
-	{
-	}
-
-	public static GameMsgBase CreateMsg()
-	{
-		return new GameMsg_S2C_RemoveBlackListSuc();
-	}
-};
-
-public class GameMsg_S2C_RemoveFriendFail : GameMsgBase
-{
-	public GameMsg_S2C_RemoveFriendFail() : base( 2326 )
-	{
-	}
-
-	public static GameMsgBase CreateMsg()
-	{
-		return new GameMsg_S2C_RemoveFriendFail();
-	}
-};
-
-public class GameMsg_S2C_RemoveFriendSuc : GameMsgBase
-{
-	public GameMsg_S2C_RemoveFriendSuc() : base( 2325 )
-	{
-	}
-
-	public static GameMsgBase CreateMsg()
-	{
-		return new GameMsg_S2C_RemoveFriendSuc();
-	}
-};
-
-public class GameMsg_S2C_SendFriendApplyFail : GameMsgBase
-{
-	public GameMsg_S2C_SendFriendApplyFail() : base( 2318 )
-	{
-	}
-
-	public static GameMsgBase CreateMsg()
-	{
-		return new GameMsg_S2C_SendFriendApplyFail();
-	}
-};
-
-public class GameMsg_S2C_SendFriendApplySuc : GameMsgBase
-{
-	public GameMsg_S2C_SendFriendApplySuc() : base( 2317 )
-	{
-	}
-
-	public static GameMsgBase CreateMsg()
-	{
-		return new GameMsg_S2C_SendFriendApplySuc();
-	}
-};
-
-public class GameMsg_S2C_SendFriendDesireFail : GameMsgBase
-{
-	public GameMsg_S2C_SendFriendDesireFail() : base( 4884 )
-	{
-	}
-
-	public static GameMsgBase CreateMsg()
-	{
-		return new GameMsg_S2C_SendFriendDesireFail();
-	}
-};
-
+/// <summary>
+/// 送出好友心愿物品成功
+/// </summary>
 public class GameMsg_S2C_SendFriendDesireSec : GameMsgBase
 {
+	public uint m_nRoleID;
+	public ushort m_nItemID;
+
 	public GameMsg_S2C_SendFriendDesireSec() : base( 4883 )
 	{
+	}
+
+	public override bool doDecode( NetReadBuffer DataIn )
+	{
+		m_nRoleID = DataIn.GetUInt();
+		m_nItemID = DataIn.GetUShort();
+		return true;
 	}
 
 	public static GameMsgBase CreateMsg()
@@ -469,14 +796,155 @@ public class GameMsg_S2C_SendFriendDesireSec : GameMsgBase
 	}
 };
 
-public class GameMsg_S2C_UpdateFriendInfo : GameMsgBase
+public class GameMsg_S2C_SendFriendDesireFail : GameMsgBase
 {
-	public GameMsg_S2C_UpdateFriendInfo() : base( 2331 )
+	public string m_strError = string.Empty;
+
+	public GameMsg_S2C_SendFriendDesireFail() : base( 4884 )
 	{
+	}
+
+	public override bool doDecode( NetReadBuffer DataIn )
+	{
+		m_strError = DataIn.GetPerfixString();
+		return true;
 	}
 
 	public static GameMsgBase CreateMsg()
 	{
-		return new GameMsg_S2C_UpdateFriendInfo();
+		return new GameMsg_S2C_SendFriendDesireFail();
+	}
+};
+
+
+/// <summary>
+/// 找人的筛选条件：第一级条件和每个条件的可选项
+/// </summary>
+public class GameMsg_S2C_FindPlayer : GameMsgBase
+{
+	public List<SearchItemInfo> m_SearchFirst = new List<SearchItemInfo>();
+	public Dictionary<FindFriendNameType, List<SearchItemInfo>> m_DicSearchSecondLevel = new Dictionary<FindFriendNameType, List<SearchItemInfo>>();
+
+	public GameMsg_S2C_FindPlayer() : base( (int)GameMsg.MSG_SERVER_TO_CLIENT_FIND_PLAYER )
+	{
+	}
+
+	public override bool doDecode( NetReadBuffer DataIn )
+	{
+		ushort nCount = DataIn.GetUShort();
+		for (int i = 0; i < nCount; ++i)
+		{
+			SearchItemInfo info = new SearchItemInfo();
+			info.doDecode(DataIn);
+			m_SearchFirst.Add(info);
+		}
+		ushort nTypeCount = DataIn.GetUShort();
+		for (int i = 0; i < nTypeCount; ++i)
+		{
+			FindFriendNameType nType = (FindFriendNameType)DataIn.GetByte();
+			List<SearchItemInfo> items = new List<SearchItemInfo>();
+			nCount = DataIn.GetUShort();
+			for (int j = 0; j < nCount; ++j)
+			{
+				SearchItemInfo info = new SearchItemInfo();
+				info.doDecode(DataIn);
+				items.Add(info);
+			}
+			m_DicSearchSecondLevel[nType] = items;
+		}
+		return true;
+	}
+
+	public static GameMsgBase CreateMsg()
+	{
+		return new GameMsg_S2C_FindPlayer();
+	}
+};
+
+/// <summary>
+/// 找人结果中的一个玩家
+/// </summary>
+public class PlayerInfo
+{
+	public uint m_nRoleID;
+	public string m_strName = string.Empty;
+	public ushort m_nLevel;
+	public byte m_nSex;
+	public byte m_nConstellation;
+	public ushort m_nVIPLevel;
+
+	public void doDecode( NetReadBuffer DataIn )
+	{
+		m_nRoleID = DataIn.GetUInt();
+		m_strName = DataIn.GetPerfixString();
+		m_nLevel = DataIn.GetUShort();
+		m_nSex = DataIn.GetByte();
+		m_nConstellation = DataIn.GetByte();
+		m_nVIPLevel = DataIn.GetUShort();
+	}
+};
+
+/// <summary>
+/// 送出好友心愿物品
+/// </summary>
+public class GameMsg_C2S_SendFriendDesire : GameMsgBase
+{
+	public uint m_nFriendRoleID;
+	public List<PeddleGood> m_Goods = new List<PeddleGood>();
+	public string m_strInfo = string.Empty;
+
+	public GameMsg_C2S_SendFriendDesire() : base( 4887 )
+	{
+	}
+
+	public void AddGood( PeddleGood aGood )
+	{
+		if (aGood != null)
+		{
+			m_Goods.Add(aGood);
+		}
+	}
+
+	public override bool doEncode( NetWriteBuffer DataOut )
+	{
+		DataOut.PutUInt(m_nFriendRoleID);
+		DataOut.PutUShort((ushort)m_Goods.Count);
+		for (int i = 0; i < m_Goods.Count; ++i)
+		{
+			m_Goods[i].doEncode(DataOut);
+		}
+		DataOut.PutString(m_strInfo);
+		return true;
+	}
+};
+
+/// <summary>
+/// 黑名单
+/// </summary>
+public class GameMsg_S2C_BlackList : GameMsgBase
+{
+	public List<FriendInfo> m_BlackList = new List<FriendInfo>();
+
+	public GameMsg_S2C_BlackList() : base( 2339 )
+	{
+	}
+
+	public override bool doDecode( NetReadBuffer DataIn )
+	{
+		ushort nCount = DataIn.GetUShort();
+		for (int i = 0; i < nCount; ++i)
+		{
+			FriendMsgInfo msgInfo = new FriendMsgInfo();
+			msgInfo.doDecode(DataIn);
+			FriendInfo info = new FriendInfo();
+			info.SetFriendMsgInfo(msgInfo);
+			m_BlackList.Add(info);
+		}
+		return true;
+	}
+
+	public static GameMsgBase CreateMsg()
+	{
+		return new GameMsg_S2C_BlackList();
 	}
 };

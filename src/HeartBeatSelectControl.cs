@@ -116,7 +116,7 @@ public class HeartBeatSelectControl : MonoBehaviour
 				// Random.Range on ints excludes the upper bound, so this is 0 or 1. Both members
 				// get the same value and play the same variant.
 				int num2 = Random.Range(0, 2);
-				uint[] teamMember = item.m_TeamMember;
+				uint[] teamMember = item.m_TeamMember.ToArray();
 				foreach (uint roleid in teamMember)
 				{
 					NewPlayer roomPlayerByID = RoomData.GetRoomPlayerByID(roleid);

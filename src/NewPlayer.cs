@@ -851,7 +851,7 @@ public class NewPlayer : MonoBehaviour
     }
 
     /// <summary>
-    /// A gene's effect on the avatar; the gene's first parameter names the effect.
+    /// A gene's effect on the avatar, kept by gene id; the gene's first parameter is the effect id.
     /// </summary>
     public IEnumerator LoadEffectPartAsync(ushort nGeneID, int nParam1, int nParam2, bool bShowLoading = false)
     {
@@ -864,23 +864,7 @@ public class NewPlayer : MonoBehaviour
         EffectElem effect = new EffectElem();
         effect.GeneID = nGeneID;
         effect.EffectID = nParam1;
-        effect.EffectName = "effect_" + nParam1;
         m_EffectParts[nGeneID] = effect;
-
-        itor = EffectLoader.LoadEffectAsync(effect.EffectName);
-        while (itor.MoveNext())
-        {
-            yield return null;
-        }
-
-        GameObject effectRes = EffectLoader.GetEffectSource(effect.EffectName);
-        if (effectRes != null && m_RoleBody != null && m_EffectParts.ContainsKey(nGeneID))
-        {
-            effect.EffectMain = (GameObject)Instantiate(effectRes);
-            effect.EffectMain.transform.parent = m_RoleBody.transform;
-            effect.EffectMain.transform.localPosition = Vector3.zero;
-            GlobalFunc.SetLayer(effect.EffectMain, m_CurrentPlayerLayer, true);
-        }
     }
 
     public IEnumerator UnloadEffectPartAsync(ushort nGeneID, bool bShowLoading = false)
@@ -892,7 +876,6 @@ public class NewPlayer : MonoBehaviour
             {
                 Destroy(effect.EffectMain);
             }
-            EffectLoader.ReleaseEffect(effect.EffectName);
             m_EffectParts.Remove(nGeneID);
         }
         yield break;

@@ -26,6 +26,19 @@ public class PlayerStageStyle : PlayerStyle
         OwnerPlayer.AttachDefaultEffectForStage();
     }
 
+    /// <summary>
+    /// The match is over; there are no win or lose clips here, so the dancer stands.
+    /// </summary>
+    private void OnEndAction(bool bIsWinner)
+    {
+        PlayMoveAnimation(AniMoveState.Stand);
+    }
+
+    private void OnEndShowTime()
+    {
+        PlayMoveAnimation(AniMoveState.Stand);
+    }
+
     public override void BeRemoved()
     {
         if (OwnerAni != null)

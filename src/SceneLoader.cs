@@ -87,11 +87,20 @@ public class SceneLoader
         yield return null;
     }
 
+    /// <summary>
+    /// The root is a plain object holding the loaded scene content, so that asking it for a
+    /// feature scene (RoomScene, StageScene...) finds only what was put on it.
+    /// </summary>
     private static GameObject CreateSceneRoot(string sceneName)
     {
+        GameObject sceneRoot = new GameObject(sceneName);
         GameObject sceneRes = Loader.GetMainAsset(sceneName) as GameObject;
-        GameObject sceneRoot = (sceneRes != null) ? (GameObject)Object.Instantiate(sceneRes) : new GameObject();
-        sceneRoot.name = sceneName;
+        if (sceneRes != null)
+        {
+            GameObject content = (GameObject)Object.Instantiate(sceneRes);
+            content.name = sceneName + "_Content";
+            content.transform.parent = sceneRoot.transform;
+        }
         return sceneRoot;
     }
 

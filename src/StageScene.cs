@@ -9,6 +9,7 @@ public class StageScene : MonoBehaviour
     private CSceneBehaviour m_SceneBehaviour = null;
     private int[] m_StagePos = new int[(int)Pos.Max];
     private int m_DancerCount = 0;
+    private bool m_bInShowTime = false;
 
     public int DancerCount
     {
@@ -39,6 +40,21 @@ public class StageScene : MonoBehaviour
                 m_DancerCount++;
             }
         }
+    }
+
+    /// <summary>
+    /// Show time: the camera stays on the stage until it ends.
+    /// </summary>
+    private void OnBeginShowTime()
+    {
+        m_bInShowTime = true;
+        m_SceneBehaviour.CameraFixed(true);
+    }
+
+    private void OnEndShowTime()
+    {
+        m_bInShowTime = false;
+        m_SceneBehaviour.CameraFixed(PlayerSetting.FixedCamera);
     }
 
     /// <summary>
