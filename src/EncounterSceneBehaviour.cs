@@ -18,6 +18,31 @@ public class EncounterSceneBehaviour : CSceneBehaviour
     public PlayMakerFSM EncounterCtrlFSM { get { return m_EncounterCtrlFSM; } }
     public AudioSource Audio { get { return m_Audio; } }
 
+    protected override void Awake()
+    {
+        base.Awake();
+        if (m_StandBoyPlayer == null)
+        {
+            m_StandBoyPlayer = BlankPoint("StandBoyPlayer");
+        }
+        if (m_StandGirlPlayer == null)
+        {
+            m_StandGirlPlayer = BlankPoint("StandGirlPlayer");
+        }
+        if (m_UIRoot == null)
+        {
+            m_UIRoot = BlankPoint("UIRoot").gameObject;
+        }
+        if (m_EncounterCtrlFSM == null)
+        {
+            m_EncounterCtrlFSM = BlankPoint("EncounterCtrlFSM").gameObject.AddComponent<PlayMakerFSM>();
+        }
+        if (m_Audio == null)
+        {
+            m_Audio = gameObject.AddComponent<AudioSource>();
+        }
+    }
+
     public void StartEncounter()
     {
         m_EncounterCtrlFSM.enabled = true;

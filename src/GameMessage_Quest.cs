@@ -478,64 +478,165 @@ public class GameMsg_S2C_UnRewardQuest : GameMsgBase
     }
 }
 
-public class GameMsg_C2S_GetFresherQuestReward : GameMsgBase
-{
-    public GameMsg_C2S_GetFresherQuestReward() : base( 1555 )
-    {
-    }
-}
-
+/// <summary>
+/// 请求新手任务
+/// </summary>
 public class GameMsg_C2S_SendFresherQuest : GameMsgBase
 {
-    public GameMsg_C2S_SendFresherQuest() : base( 1550 )
+    public GameMsg_C2S_SendFresherQuest()
+        : base(1550)
     {
     }
 }
 
-public class GameMsg_S2C_GetFresherQuestRewardFail : GameMsgBase
+/// <summary>
+/// 领取新手任务奖励
+/// </summary>
+public class GameMsg_C2S_GetFresherQuestReward : GameMsgBase
 {
-    public GameMsg_S2C_GetFresherQuestRewardFail() : base( 1552 )
+    public ushort m_nQuestID;
+
+    public GameMsg_C2S_GetFresherQuestReward()
+        : base(1555)
     {
     }
 
-    public static GameMsgBase CreateMsg()
+    public override bool doEncode(NetWriteBuffer DataOut)
     {
-        return new GameMsg_S2C_GetFresherQuestRewardFail();
+        DataOut.PutUShort(m_nQuestID);
+        return true;
     }
 }
 
 public class GameMsg_S2C_GetFresherQuestRewardSuc : GameMsgBase
 {
-    public GameMsg_S2C_GetFresherQuestRewardSuc() : base( 1551 )
+    public ushort m_nQuestID;
+
+    public GameMsg_S2C_GetFresherQuestRewardSuc()
+        : base(1551)
     {
     }
 
-    public static GameMsgBase CreateMsg()
+    public override bool doDecode(NetReadBuffer DataIn)
+    {
+        m_nQuestID = DataIn.GetUShort();
+        return true;
+    }
+
+    static public GameMsgBase CreateMsg()
     {
         return new GameMsg_S2C_GetFresherQuestRewardSuc();
     }
 }
 
-public class GameMsg_S2C_SendFresherQuest : GameMsgBase
+public class GameMsg_S2C_GetFresherQuestRewardFail : GameMsgBase
 {
-    public GameMsg_S2C_SendFresherQuest() : base( 1549 )
+    public string m_strError = string.Empty;
+
+    public GameMsg_S2C_GetFresherQuestRewardFail()
+        : base(1552)
     {
     }
 
-    public static GameMsgBase CreateMsg()
+    public override bool doDecode(NetReadBuffer DataIn)
     {
-        return new GameMsg_S2C_SendFresherQuest();
+        m_strError = DataIn.GetPerfixString();
+        return true;
+    }
+
+    static public GameMsgBase CreateMsg()
+    {
+        return new GameMsg_S2C_GetFresherQuestRewardFail();
     }
 }
 
+/// <summary>
+/// 新手任务进度和状态变化
+/// </summary>
 public class GameMsg_S2C_UnRewardFresherQuest : GameMsgBase
 {
-    public GameMsg_S2C_UnRewardFresherQuest() : base( 1553 )
+    public ushort m_nQuestID;
+    public int nCompleteCount;
+    public byte m_nQuestState;
+
+    public GameMsg_S2C_UnRewardFresherQuest()
+        : base(1553)
     {
     }
 
-    public static GameMsgBase CreateMsg()
+    public override bool doDecode(NetReadBuffer DataIn)
+    {
+        m_nQuestID = DataIn.GetUShort();
+        nCompleteCount = DataIn.GetInt();
+        m_nQuestState = DataIn.GetByte();
+        return true;
+    }
+
+    static public GameMsgBase CreateMsg()
     {
         return new GameMsg_S2C_UnRewardFresherQuest();
+    }
+}
+
+
+//新手任务列表
+public class GameMsg_S2C_SendFresherQuest : GameMsgBase
+{
+    public bool m_bIsOpen;
+    public string m_strError = string.Empty;
+    public UInt16 m_bCurrentQuestID;
+    public List<QuestInfo> m_questList = new List<QuestInfo>();
+    public List<CFresherQuestDoc> mListQuestDoc = new List<CFresherQuestDoc>();
+
+    public GameMsg_S2C_SendFresherQuest()
+        : base(1549)
+    {
+    }
+
+    /// <summary>
+    /// Each quest: ID, type, name, state, description, byte target count and the targets, money,
+    /// exp. Then the quest docs.
+    /// </summary>
+    public override bool doDecode(NetReadBuffer DataIn)
+    {
+        m_bIsOpen = DataIn.GetBool();
+        m_strError = DataIn.GetPerfixString();
+        m_bCurrentQuestID = DataIn.GetUShort();
+        ushort nCount = DataIn.GetUShort();
+        for (int i = 0; i < nCount; i++)
+        {
+            QuestInfo info = new QuestInfo();
+            info.m_nQuestID = DataIn.GetUShort();
+            info.m_nType = DataIn.GetByte();
+            info.m_strName = DataIn.GetPerfixString();
+            info.m_nState = DataIn.GetByte();
+            info.m_strDes = DataIn.GetPerfixString();
+            info.m_nTargetCount = DataIn.GetByte();
+            for (int j = 0; j < info.m_nTargetCount; j++)
+            {
+                QuestTargetSend target = new QuestTargetSend();
+                target.m_ntype = DataIn.GetByte();
+                target.m_nItem = DataIn.GetUShort();
+                target.m_nRequireCount = DataIn.GetUInt();
+                target.m_nCompleteCount = DataIn.GetUInt();
+                info.m_listTarget.Add(target);
+            }
+            info.m_nMoney = DataIn.GetUInt();
+            info.m_nExp = DataIn.GetUInt();
+            m_questList.Add(info);
+        }
+        nCount = DataIn.GetUShort();
+        for (int i = 0; i < nCount; i++)
+        {
+            CFresherQuestDoc doc = new CFresherQuestDoc();
+            doc.doDecode(DataIn);
+            mListQuestDoc.Add(doc);
+        }
+        return true;
+    }
+
+    static public GameMsgBase CreateMsg()
+    {
+        return new GameMsg_S2C_SendFresherQuest();
     }
 }

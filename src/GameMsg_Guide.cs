@@ -1,30 +1,61 @@
 using System;
 using System.Collections.Generic;
 
-public class GameMsg_C2S_CompleteDanceAni : GameMsgBase
-{
-	public GameMsg_C2S_CompleteDanceAni() : base( 1407 )
-	{
-	}
-};
-
-public class GameMsg_C2S_CompleteProcGuide : GameMsgBase
-{
-	public GameMsg_C2S_CompleteProcGuide() : base( 1367 )
-	{
-	}
-};
-
+/// <summary>
+/// 新手选择风格
+/// </summary>
 public class GameMsg_C2S_SelectFace : GameMsgBase
 {
+	public byte m_style;
+
 	public GameMsg_C2S_SelectFace() : base( 1419 )
 	{
 	}
+
+	public override bool doEncode( NetWriteBuffer DataOut )
+	{
+		DataOut.PutByte(m_style);
+		return true;
+	}
 };
 
-public class GameMsg_C2S_SendAnswer : GameMsgBase
+/// <summary>
+/// 选择风格结果，1为成功，带奖励的衣服
+/// </summary>
+public class GameMsg_S2C_SelectFaceRes : GameMsgBase
 {
-	public GameMsg_C2S_SendAnswer() : base( 1421 )
+	public byte m_result;
+	public List<RewardItemElem> allRewarldItems = new List<RewardItemElem>();
+
+	public GameMsg_S2C_SelectFaceRes() : base( 1403 )
+	{
+	}
+
+	public override bool doDecode( NetReadBuffer DataIn )
+	{
+		m_result = DataIn.GetByte();
+		ushort nCount = DataIn.GetUShort();
+		for (int i = 0; i < nCount; ++i)
+		{
+			RewardItemElem info = new RewardItemElem();
+			info.doDecode(DataIn);
+			allRewarldItems.Add(info);
+		}
+		return true;
+	}
+
+	public static GameMsgBase CreateMsg()
+	{
+		return new GameMsg_S2C_SelectFaceRes();
+	}
+};
+
+/// <summary>
+/// 完成开场动画
+/// </summary>
+public class GameMsg_C2S_CompleteDanceAni : GameMsgBase
+{
+	public GameMsg_C2S_CompleteDanceAni() : base( 1407 )
 	{
 	}
 };
@@ -38,6 +69,24 @@ public class GameMsg_S2C_CompleteDanceAniSuc : GameMsgBase
 	public static GameMsgBase CreateMsg()
 	{
 		return new GameMsg_S2C_CompleteDanceAniSuc();
+	}
+};
+
+/// <summary>
+/// 上报流程引导进度
+/// </summary>
+public class GameMsg_C2S_CompleteProcGuide : GameMsgBase
+{
+	public byte m_nProcGuideStep;
+
+	public GameMsg_C2S_CompleteProcGuide() : base( 1367 )
+	{
+	}
+
+	public override bool doEncode( NetWriteBuffer DataOut )
+	{
+		DataOut.PutByte(m_nProcGuideStep);
+		return true;
 	}
 };
 
@@ -62,17 +111,5 @@ public class GameMsg_S2C_CompleteTeachGuideSec : GameMsgBase
 	public static GameMsgBase CreateMsg()
 	{
 		return new GameMsg_S2C_CompleteTeachGuideSec();
-	}
-};
-
-public class GameMsg_S2C_SelectFaceRes : GameMsgBase
-{
-	public GameMsg_S2C_SelectFaceRes() : base( 1403 )
-	{
-	}
-
-	public static GameMsgBase CreateMsg()
-	{
-		return new GameMsg_S2C_SelectFaceRes();
 	}
 };

@@ -241,13 +241,25 @@ public class GameMsg_S2C_DoLuckExchangeSuc : GameMsgBase
     }
 }
 
+/// <summary>
+/// 兑换失败
+/// </summary>
 public class GameMsg_S2C_DoLuckExchangeFail : GameMsgBase
 {
-    public GameMsg_S2C_DoLuckExchangeFail() : base( 1390 )
+    public string m_strError = string.Empty;
+
+    public GameMsg_S2C_DoLuckExchangeFail()
+        : base(1390)
     {
     }
 
-    public static GameMsgBase CreateMsg()
+    public override bool doDecode(NetReadBuffer DataIn)
+    {
+        m_strError = DataIn.GetPerfixString();
+        return true;
+    }
+
+    static public GameMsgBase CreateMsg()
     {
         return new GameMsg_S2C_DoLuckExchangeFail();
     }

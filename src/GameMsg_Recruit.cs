@@ -1,36 +1,21 @@
 using System;
 using System.Collections.Generic;
 
+/// <summary>
+/// 绑定邀请码
+/// </summary>
 public class GameMsg_C2S_BindInvitationCode : GameMsgBase
 {
+	public string m_strInvitationCode = string.Empty;
+
 	public GameMsg_C2S_BindInvitationCode() : base( 6703 )
 	{
 	}
-};
 
-public class GameMsg_C2S_GetInvitationInviterInfo : GameMsgBase
-{
-	public GameMsg_C2S_GetInvitationInviterInfo() : base( 6706 )
+	public override bool doEncode( NetWriteBuffer DataOut )
 	{
-	}
-};
-
-public class GameMsg_C2S_GetInvitationInviterReward : GameMsgBase
-{
-	public GameMsg_C2S_GetInvitationInviterReward() : base( 6709 )
-	{
-	}
-};
-
-public class GameMsg_S2C_BindInvitationCodeFail : GameMsgBase
-{
-	public GameMsg_S2C_BindInvitationCodeFail() : base( 6705 )
-	{
-	}
-
-	public static GameMsgBase CreateMsg()
-	{
-		return new GameMsg_S2C_BindInvitationCodeFail();
+		DataOut.PutString(m_strInvitationCode);
+		return true;
 	}
 };
 
@@ -46,22 +31,65 @@ public class GameMsg_S2C_BindInvitationCodeSuc : GameMsgBase
 	}
 };
 
-public class GameMsg_S2C_GetInvitationInviterInfoFail : GameMsgBase
+public class GameMsg_S2C_BindInvitationCodeFail : GameMsgBase
 {
-	public GameMsg_S2C_GetInvitationInviterInfoFail() : base( 6708 )
+	public string m_strError = string.Empty;
+
+	public GameMsg_S2C_BindInvitationCodeFail() : base( 6705 )
 	{
+	}
+
+	public override bool doDecode( NetReadBuffer DataIn )
+	{
+		m_strError = DataIn.GetPerfixString();
+		return true;
 	}
 
 	public static GameMsgBase CreateMsg()
 	{
-		return new GameMsg_S2C_GetInvitationInviterInfoFail();
+		return new GameMsg_S2C_BindInvitationCodeFail();
 	}
 };
 
+/// <summary>
+/// 请求自己作为邀请人的信息
+/// </summary>
+public class GameMsg_C2S_GetInvitationInviterInfo : GameMsgBase
+{
+	public GameMsg_C2S_GetInvitationInviterInfo() : base( 6706 )
+	{
+	}
+};
+
+/// <summary>
+/// 邀请人信息：累计邀请人数、规则、邀请码、累计奖励
+/// </summary>
 public class GameMsg_S2C_GetInvitationInviterInfoSuc : GameMsgBase
 {
+	public int m_nCumulation;
+	public string m_strInviteRule = string.Empty;
+	public string m_strInvitationCode = string.Empty;
+	public List<BindInvCodeRewardInfo> m_AccumulateRewardList = new List<BindInvCodeRewardInfo>();
+	public string m_AniName = string.Empty;
+
 	public GameMsg_S2C_GetInvitationInviterInfoSuc() : base( 6707 )
 	{
+	}
+
+	public override bool doDecode( NetReadBuffer DataIn )
+	{
+		m_nCumulation = DataIn.GetInt();
+		m_strInviteRule = DataIn.GetPerfixString();
+		m_strInvitationCode = DataIn.GetPerfixString();
+		ushort nCount = DataIn.GetUShort();
+		for (int i = 0; i < nCount; ++i)
+		{
+			BindInvCodeRewardInfo info = new BindInvCodeRewardInfo();
+			info.doDecode(DataIn);
+			m_AccumulateRewardList.Add(info);
+		}
+		m_AniName = DataIn.GetPerfixString();
+		return true;
 	}
 
 	public static GameMsgBase CreateMsg()
@@ -70,26 +98,86 @@ public class GameMsg_S2C_GetInvitationInviterInfoSuc : GameMsgBase
 	}
 };
 
-public class GameMsg_S2C_GetInvitationInviterRewardFail : GameMsgBase
+public class GameMsg_S2C_GetInvitationInviterInfoFail : GameMsgBase
 {
-	public GameMsg_S2C_GetInvitationInviterRewardFail() : base( 6711 )
+	public string m_strError = string.Empty;
+
+	public GameMsg_S2C_GetInvitationInviterInfoFail() : base( 6708 )
 	{
+	}
+
+	public override bool doDecode( NetReadBuffer DataIn )
+	{
+		m_strError = DataIn.GetPerfixString();
+		return true;
 	}
 
 	public static GameMsgBase CreateMsg()
 	{
-		return new GameMsg_S2C_GetInvitationInviterRewardFail();
+		return new GameMsg_S2C_GetInvitationInviterInfoFail();
+	}
+};
+
+/// <summary>
+/// 领取邀请奖励
+/// </summary>
+public class GameMsg_C2S_GetInvitationInviterReward : GameMsgBase
+{
+	public byte m_nType;
+	public byte m_nLevel;
+
+	public GameMsg_C2S_GetInvitationInviterReward() : base( 6709 )
+	{
+	}
+
+	public override bool doEncode( NetWriteBuffer DataOut )
+	{
+		DataOut.PutByte(m_nType);
+		DataOut.PutByte(m_nLevel);
+		return true;
 	}
 };
 
 public class GameMsg_S2C_GetInvitationInviterRewardSuc : GameMsgBase
 {
+	public byte m_nType;
+	public byte m_nLevel;
+	public int m_Cmulation;
+
 	public GameMsg_S2C_GetInvitationInviterRewardSuc() : base( 6710 )
 	{
+	}
+
+	public override bool doDecode( NetReadBuffer DataIn )
+	{
+		m_nType = DataIn.GetByte();
+		m_nLevel = DataIn.GetByte();
+		m_Cmulation = DataIn.GetInt();
+		return true;
 	}
 
 	public static GameMsgBase CreateMsg()
 	{
 		return new GameMsg_S2C_GetInvitationInviterRewardSuc();
+	}
+};
+
+public class GameMsg_S2C_GetInvitationInviterRewardFail : GameMsgBase
+{
+	public string m_strError = string.Empty;
+
+	public GameMsg_S2C_GetInvitationInviterRewardFail() : base( 6711 )
+	{
+	}
+
+	public override bool doDecode( NetReadBuffer DataIn )
+	{
+		m_strError = DataIn.GetPerfixString();
+		return true;
+	}
+
+	public static GameMsgBase CreateMsg()
+	{
+		return new GameMsg_S2C_GetInvitationInviterRewardFail();
 	}
 };

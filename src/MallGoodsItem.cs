@@ -397,7 +397,7 @@ public class MallGoodsItem : MonoBehaviour
             pos.y = m_iconMB.transform.parent.localPosition.y;
             m_labelValue2.transform.localPosition = pos;
         }
-        else if (m_mallGood.m_nPayType == (int)MonBySome_Type.MonBySome_Query)  // 金币
+        else if (m_mallGood.m_nPayType == (int)Pay_Type.MBbindAndGlodCoinPencent)  // 金币
         {
             m_iconGlodCoin.SetActive(true);
             Vector3 posIconGlodCoin = m_iconGlodCoin.transform.localPosition;
@@ -422,15 +422,15 @@ public class MallGoodsItem : MonoBehaviour
         else
         {
             //总是影响第一个价格标签的计算
-            if (m_mallGood.m_nPayType == (int)MonBySome_Type.MonBySome_Integral) // 积分
+            if (m_mallGood.m_nPayType == (int)Pay_Type.MB) // 积分
             {
                 m_iconMB.SetActive(true);
             }
-            else if (m_mallGood.m_nPayType == (int)MonBySome_Type.MonBySome_Gold)
+            else if (m_mallGood.m_nPayType == (int)Pay_Type.GlodCoin)
             {
                 m_iconGlodCoin.SetActive(true);
             }
-            else if (m_mallGood.m_nPayType == (int)MonBySome_Type.MonBySome_Bind)
+            else if (m_mallGood.m_nPayType == (int)Pay_Type.MBbind)
             {
                 m_iconMBind.SetActive(true);
             }

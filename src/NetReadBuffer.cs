@@ -69,6 +69,11 @@ public class NetReadBuffer
 		return BitConverter.ToUInt32(Take(4), 0);
 	}
 
+	public long GetInt64()
+	{
+		return BitConverter.ToInt64(Take(8), 0);
+	}
+
 	public float GetFloat()
 	{
 		return BitConverter.ToSingle(Take(4), 0);

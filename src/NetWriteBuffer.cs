@@ -49,6 +49,11 @@ public class NetWriteBuffer
 		Put(BitConverter.GetBytes(value));
 	}
 
+	public void PutInt64(long value)
+	{
+		Put(BitConverter.GetBytes(value));
+	}
+
 	public void PutFloat(float value)
 	{
 		Put(BitConverter.GetBytes(value));

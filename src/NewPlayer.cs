@@ -40,6 +40,7 @@ public class NewPlayer : MonoBehaviour
     private Dictionary<ItemCloth_Type, string> m_NpcCloths = null;
     // Gene effects on the avatar, by gene id.
     private Dictionary<ushort, EffectElem> m_EffectParts = new Dictionary<ushort, EffectElem>();
+    private GameObject m_Skin = null;
     private GameObject m_StageEffect = null;
     private GameObject m_VIPEnterRoomEffect = null;
     private string m_VIPEnterRoomEffectName = string.Empty;
@@ -219,7 +220,7 @@ public class NewPlayer : MonoBehaviour
     /// </summary>
     public static NewPlayer CopyLogic(NewPlayer srcPlayer, GameObject targetObj)
     {
-        NewPlayer player = CreateLogicOn(targetObj, srcPlayer.RoleAttr, true, null, null);
+        NewPlayer player = CreateLogicOn(targetObj, srcPlayer.RoleAttr.Copy(), true, null, null);
         player.CopyDress(srcPlayer);
         return player;
     }
@@ -231,7 +232,7 @@ public class NewPlayer : MonoBehaviour
     {
         GameObject playerObj = new GameObject("Player_" + srcPlayer.RoleAttr.RoleName);
         DontDestroyOnLoad(playerObj);
-        NewPlayer player = CreateLogicOn(playerObj, srcPlayer.RoleAttr, true, null, null);
+        NewPlayer player = CreateLogicOn(playerObj, srcPlayer.RoleAttr.Copy(), true, null, null);
         player.CopyDress(srcPlayer);
         if (!bWithGene)
         {
@@ -353,6 +354,7 @@ public class NewPlayer : MonoBehaviour
             m_RoleBone.m_RootBone = rootBone.transform;
         }
 
+        CreateSkin();
         IEnumerator itor = LoadAllBodyParts(false);
         while (itor.MoveNext())
         {
@@ -384,6 +386,24 @@ public class NewPlayer : MonoBehaviour
         {
             m_RoleStyle.OnBodyCreated();
         }
+    }
+
+    /// <summary>
+    /// The bare skin under the clothes, of the player's sex.
+    /// </summary>
+    private void CreateSkin()
+    {
+        if (m_Skin != null)
+        {
+            Destroy(m_Skin);
+        }
+        GameObject skinRes = SkinnLoader.GetDefaultSkin(m_RoleAttr.IsBoy);
+        m_Skin = (skinRes != null) ? (GameObject)Instantiate(skinRes) : new GameObject();
+        m_Skin.name = "Skin" + m_RoleAttr.SkinColor;
+        m_Skin.transform.parent = m_RoleBody.transform;
+        m_Skin.transform.localPosition = Vector3.zero;
+        m_Skin.transform.localRotation = Quaternion.identity;
+        m_Skin.transform.localScale = Vector3.one;
     }
 
     private void CreateTitle()
@@ -469,6 +489,7 @@ public class NewPlayer : MonoBehaviour
             m_RoleBody = null;
         }
         m_RoleBone = null;
+        m_Skin = null;
         m_bBodyCreated = false;
     }
 
@@ -810,7 +831,7 @@ public class NewPlayer : MonoBehaviour
         m_RoleAttr.SkinColor = nSkinColor;
         if (m_bBodyCreated)
         {
-            StartCoroutine(LoadAllBodyParts(false));
+            CreateSkin();
         }
     }
     #endregion

@@ -23,6 +23,22 @@ public class NoviceTeachSceneBehaviour : CSceneBehaviour
     protected override void Awake()
     {
         base.Awake();
+        if (m_StandMainPlayer == null)
+        {
+            m_StandMainPlayer = BlankPoint("StandMainPlayer");
+        }
+        if (m_NoviceTeachCtrlFsm == null)
+        {
+            m_NoviceTeachCtrlFsm = BlankPoint("NoviceTeachCtrlFsm").gameObject.AddComponent<PlayMakerFSM>();
+        }
+        if (m_NameFSM == null)
+        {
+            m_NameFSM = BlankPoint("NameFSM").gameObject.AddComponent<PlayMakerFSM>();
+        }
+        if (m_UIObject == null)
+        {
+            m_UIObject = BlankPoint("UIObject").gameObject;
+        }
         if (m_StandNpcPlayer.Length == 0)
         {
             // The teacher and three dance partners.

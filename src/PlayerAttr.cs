@@ -56,6 +56,11 @@ public class PlayerAttr
         VIPLevel = brief.m_nVIPLevel;
     }
 
+    public PlayerAttr Copy()
+    {
+        return (PlayerAttr)MemberwiseClone();
+    }
+
     public void doDecode(NetReadBuffer DataIn)
     {
         RoleID = DataIn.GetUInt();

@@ -26,11 +26,6 @@ public class SceneLoader
         }
     }
 
-    public static string CurSceneName
-    {
-        get { return s_CurSceneName; }
-    }
-
     /// <summary>
     /// The scene that stays for the whole run (lights and cameras shared by every stage).
     /// </summary>

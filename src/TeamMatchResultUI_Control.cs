@@ -36,7 +36,7 @@ public class TeamMatchResultUI_Control : MonoBehaviour
     public void ShowTeamInfo()
     {
         // Not a team match, so the whole panel is hidden.
-        if (RoomData.DanceMode == EDanceMode.NONE)
+        if (RoomData.DanceMode == RoomDanceMode.SINGLE)
         {
             gameObject.SetActive(false);
             return;

@@ -22,6 +22,26 @@ public class WeddingSceneBehaviour : CSceneBehaviour
     protected override void Awake()
     {
         base.Awake();
+        if (m_StandBridePlayer == null)
+        {
+            m_StandBridePlayer = BlankPoint("StandBridePlayer");
+        }
+        if (m_StandGroomPlayer == null)
+        {
+            m_StandGroomPlayer = BlankPoint("StandGroomPlayer");
+        }
+        if (m_StandMinisterPlayer == null)
+        {
+            m_StandMinisterPlayer = BlankPoint("StandMinisterPlayer");
+        }
+        if (m_NameFSM == null)
+        {
+            m_NameFSM = BlankPoint("NameFSM").gameObject.AddComponent<PlayMakerFSM>();
+        }
+        if (m_Audio == null)
+        {
+            m_Audio = gameObject.AddComponent<AudioSource>();
+        }
         if (m_StandAudiencePlayer.Length == 0)
         {
             m_StandAudiencePlayer = BlankPoints("StandAudiencePlayer", 12);

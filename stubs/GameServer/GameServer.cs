@@ -1,0 +1,433 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+
+/// <summary>
+/// A stand-in for the game server, not the real one. It serves one client at a time on 127.0.0.1
+/// in the client's own framing, records every request, answers the login sequence (account,
+/// server lines, role creation and the role data the world entry waits for) from the requests' own
+/// fields, and sends whatever replies its driver queues with Send. No game rules: every feature
+/// is off and every list empty; platform sign-in is taken on trust and nothing is ever paid.
+/// </summary>
+public class GameServer
+{
+	private const int LineId = 1;
+	private const string LineName = "Line 1";
+	private const int LineLimit = 1000;
+
+	private static readonly ushort s_MsgLogin = new GameMsg_C2S_Login().getMsgType();
+	private static readonly ushort s_MsgCreateAccount = new GameMsg_C2S_CreateAccount().getMsgType();
+	private static readonly ushort s_MsgGetServers = new GameMsg_Account_C2S_GetGameServersInfo().getMsgType();
+	private static readonly ushort s_MsgCreateRole = new GameMsg_C2S_CreateRole().getMsgType();
+
+	private TcpListener m_Listener;
+	private Thread m_AcceptThread;
+	private TcpClient m_Client;
+	private volatile bool m_bRunning;
+
+	private List<GameServerRequest> m_Requests = new List<GameServerRequest>();
+	// Frames queued while no client is connected, written when the next one connects.
+	private Queue<byte[]> m_PendingFrames = new Queue<byte[]>();
+
+	// Password hashes of the accounts registered here; the roles made here, by account.
+	private Dictionary<string, byte[]> m_Passwords = new Dictionary<string, byte[]>();
+	private Dictionary<string, PlayerAttr> m_Roles = new Dictionary<string, PlayerAttr>();
+	private string m_strAccount = null;
+
+	public int Port
+	{
+		get { return ((IPEndPoint)m_Listener.LocalEndpoint).Port; }
+	}
+
+	/// <summary>
+	/// Every request received so far, in order.
+	/// </summary>
+	public List<GameServerRequest> Requests
+	{
+		get
+		{
+			lock (m_Requests)
+			{
+				return new List<GameServerRequest>(m_Requests);
+			}
+		}
+	}
+
+	public void Start(int nPort)
+	{
+		m_Listener = new TcpListener(IPAddress.Loopback, nPort);
+		m_Listener.Start();
+		m_bRunning = true;
+		m_AcceptThread = new Thread(AcceptLoop);
+		m_AcceptThread.IsBackground = true;
+		m_AcceptThread.Start();
+	}
+
+	public void Stop()
+	{
+		m_bRunning = false;
+		m_Listener.Stop();
+		lock (m_PendingFrames)
+		{
+			if (m_Client != null)
+			{
+				m_Client.Close();
+			}
+		}
+		m_AcceptThread.Join();
+	}
+
+	public void Send(GameMsgBase msg)
+	{
+		SendFrame(ServerConnect.EncodeFrame(msg));
+	}
+
+	public void Send(ushort nMsgType, byte[] body)
+	{
+		SendFrame(ServerConnect.EncodeFrame(nMsgType, body));
+	}
+
+	private void SendFrame(byte[] frame)
+	{
+		lock (m_PendingFrames)
+		{
+			if (m_Client == null)
+			{
+				m_PendingFrames.Enqueue(frame);
+				return;
+			}
+			try
+			{
+				m_Client.GetStream().Write(frame, 0, frame.Length);
+			}
+			catch (Exception e)
+			{
+				Console.WriteLine("GameServer: send failed: " + e.Message);
+			}
+		}
+	}
+
+	private void AcceptLoop()
+	{
+		while (m_bRunning)
+		{
+			TcpClient client;
+			try
+			{
+				client = m_Listener.AcceptTcpClient();
+			}
+			catch (Exception)
+			{
+				// Stop closed the listener.
+				return;
+			}
+			client.NoDelay = true;
+			lock (m_PendingFrames)
+			{
+				m_Client = client;
+				m_strAccount = null;
+				while (m_PendingFrames.Count > 0)
+				{
+					byte[] frame = m_PendingFrames.Dequeue();
+					client.GetStream().Write(frame, 0, frame.Length);
+				}
+			}
+
+			try
+			{
+				ushort nMsgType;
+				byte[] body;
+				while (ServerConnect.ReadFrame(client.GetStream(), out nMsgType, out body))
+				{
+					GameServerRequest request = new GameServerRequest(nMsgType, body);
+					lock (m_Requests)
+					{
+						m_Requests.Add(request);
+					}
+					Answer(request);
+				}
+			}
+			catch (Exception e)
+			{
+				Console.WriteLine("GameServer: connection ended: " + e.Message);
+			}
+
+			lock (m_PendingFrames)
+			{
+				m_Client = null;
+			}
+			client.Close();
+		}
+	}
+
+	#region login sequence
+	private void Answer(GameServerRequest request)
+	{
+		if (request.m_nMsgType == s_MsgLogin)
+		{
+			OnLogin(request.Reader());
+		}
+		else if (request.m_nMsgType == s_MsgCreateAccount)
+		{
+			OnCreateAccount(request.Reader());
+		}
+		else if (request.m_nMsgType == s_MsgGetServers)
+		{
+			OnGetServers();
+		}
+		else if (request.m_nMsgType == s_MsgCreateRole)
+		{
+			OnCreateRole(request.Reader());
+		}
+	}
+
+	/// <summary>
+	/// An account registered here must give its password; any other name (a platform sign-in)
+	/// is taken as given. A known role gets its data at once, a new account is asked to make one.
+	/// </summary>
+	private void OnLogin(NetReadBuffer DataIn)
+	{
+		string strAccount = DataIn.GetPerfixString();
+		byte[] arPwd = DataIn.GetFixLenBytes();
+
+		byte[] arKnownPwd;
+		NetWriteBuffer result = new NetWriteBuffer();
+		if (m_Passwords.TryGetValue(strAccount, out arKnownPwd) && !arKnownPwd.SequenceEqual(arPwd))
+		{
+			result.PutByte(1);
+			result.PutString("Login_WrongPwd");
+			Send((ushort)GameMsgType.MSG_ACCOUNT_LoginResult, result.ToArray());
+			return;
+		}
+		result.PutByte(0);
+		result.PutString(string.Empty);
+		Send((ushort)GameMsgType.MSG_ACCOUNT_LoginResult, result.ToArray());
+
+		EnterAccount(strAccount);
+	}
+
+	private void OnCreateAccount(NetReadBuffer DataIn)
+	{
+		string strAccount = DataIn.GetPerfixString();
+		byte[] arPwd = DataIn.GetFixLenBytes();
+
+		NetWriteBuffer result = new NetWriteBuffer();
+		if (m_Passwords.ContainsKey(strAccount))
+		{
+			result.PutByte(0);
+			result.PutString("Login_RegAccExist");
+			Send((ushort)GameMsgType.MSG_ACCOUNT_CreateAccountRes, result.ToArray());
+			return;
+		}
+		m_Passwords[strAccount] = arPwd;
+		result.PutByte(1);
+		result.PutString(string.Empty);
+		Send((ushort)GameMsgType.MSG_ACCOUNT_CreateAccountRes, result.ToArray());
+
+		EnterAccount(strAccount);
+	}
+
+	private void EnterAccount(string strAccount)
+	{
+		m_strAccount = strAccount;
+		PlayerAttr role;
+		if (m_Roles.TryGetValue(strAccount, out role))
+		{
+			SendRoleData(role);
+		}
+		else
+		{
+			// No loading adverts.
+			NetWriteBuffer require = new NetWriteBuffer();
+			require.PutUShort(0);
+			Send((ushort)GameMsgType.MSG_S2C_RequireCreateRole, require.ToArray());
+		}
+	}
+
+	private void OnGetServers()
+	{
+		NetWriteBuffer res = new NetWriteBuffer();
+		res.PutInt(LineId);
+		res.PutUShort(1);
+		res.PutInt(LineId);
+		res.PutString(LineName);
+		res.PutInt(m_strAccount == null ? 0 : 1);
+		res.PutInt(LineLimit);
+		res.PutByte(0);
+		res.PutBool(false);
+		Send((ushort)GameMsgType.MSG_Account_S2C_GetGameServersInfoRes, res.ToArray());
+	}
+
+	/// <summary>
+	/// The new role is what the request asked for, at level 1 with nothing done yet.
+	/// </summary>
+	private void OnCreateRole(NetReadBuffer DataIn)
+	{
+		if (m_strAccount == null)
+		{
+			return;
+		}
+		PlayerAttr role = new PlayerAttr();
+		role.RoleID = (uint)(m_Roles.Count + 1);
+		role.RoleName = DataIn.GetPerfixString();
+		role.Signature = DataIn.GetPerfixString();
+		role.IsBoy = (Sex_Type)DataIn.GetByte() == Sex_Type.Male;
+		role.SkinColor = DataIn.GetByte();
+		role.Level = 1;
+		role.CurLineID = LineId;
+		role.CurLineName = LineName;
+		role.PlayerServerName = LineName;
+		m_Roles[m_strAccount] = role;
+
+		SendRoleData(role);
+	}
+
+	/// <summary>
+	/// The role's named packets, then the black list, mall goods and dance group the world entry
+	/// waits for.
+	/// </summary>
+	private void SendRoleData(PlayerAttr role)
+	{
+		NetWriteBuffer res = new NetWriteBuffer();
+		// Payment string: account and server id.
+		res.PutString(m_strAccount + "_" + LineId);
+		res.PutUShort(8);
+
+		NetWriteBuffer packet = new NetWriteBuffer();
+		WriteRoleAttr(packet, role);
+		PutPacket(res, "RoleAttr", packet);
+
+		// Music boards and guide music: none.
+		packet = new NetWriteBuffer();
+		packet.PutUShort(0);
+		packet.PutUShort(0);
+		PutPacket(res, "MusicBoard", packet);
+
+		packet = new NetWriteBuffer();
+		packet.PutUShort(0);
+		PutPacket(res, "BGM", packet);
+
+		packet = new NetWriteBuffer();
+		WriteSystemSetting(packet);
+		PutPacket(res, "SystemSetting", packet);
+
+		// Hot goods for boys and for girls: none.
+		packet = new NetWriteBuffer();
+		packet.PutUShort(0);
+		packet.PutUShort(0);
+		PutPacket(res, "MallDataMgr", packet);
+
+		// No couple.
+		packet = new NetWriteBuffer();
+		packet.PutUInt(0);
+		PutPacket(res, "Couple", packet);
+
+		// Not a VIP; no VIP levels.
+		packet = new NetWriteBuffer();
+		packet.PutBool(false);
+		packet.PutUShort(0);
+		packet.PutInt(0);
+		packet.PutUInt(0);
+		packet.PutBool(false);
+		packet.PutUShort(0);
+		packet.PutUShort(0);
+		PutPacket(res, "VIP", packet);
+
+		// No festival running.
+		packet = new NetWriteBuffer();
+		packet.PutInt(0);
+		PutPacket(res, "AllActivitiesConfig", packet);
+
+		Send((ushort)GameMsgType.MSG_S2C_CreateRoleSuc, res.ToArray());
+
+		NetWriteBuffer black = new NetWriteBuffer();
+		black.PutUShort(0);
+		Send((ushort)GameMsgType.OP_GetBlackListRes, black.ToArray());
+
+		// Batch 1 of 1, no goods.
+		NetWriteBuffer goods = new NetWriteBuffer();
+		goods.PutUShort(1);
+		goods.PutUShort(1);
+		goods.PutUShort(0);
+		Send((ushort)GameMsgType.OP_GetAllGoods, goods.ToArray());
+
+		// No dance group.
+		NetWriteBuffer group = new NetWriteBuffer();
+		group.PutUInt(0);
+		group.PutBool(false);
+		Send((ushort)GameMsgType.OP_DanceGroupInfoRes, group.ToArray());
+	}
+
+	private static void PutPacket(NetWriteBuffer DataOut, string strName, NetWriteBuffer packet)
+	{
+		DataOut.PutString(strName);
+		DataOut.PutFixLenBytes(packet.ToArray());
+	}
+
+	// In the order of PlayerAttr.doDecode.
+	private static void WriteRoleAttr(NetWriteBuffer DataOut, PlayerAttr role)
+	{
+		DataOut.PutUInt(role.RoleID);
+		DataOut.PutString(role.RoleName);
+		DataOut.PutBool(role.IsBoy);
+		DataOut.PutByte(role.SkinColor);
+		DataOut.PutUShort(role.Level);
+		DataOut.PutInt(role.Exp);
+		DataOut.PutInt(role.Money);
+		DataOut.PutInt(role.Pt);
+		DataOut.PutInt(role.PtBind);
+		DataOut.PutInt(role.Change);
+		DataOut.PutByte(role.Constellation);
+		DataOut.PutString(role.Signature);
+		DataOut.PutBool(role.IsVIP);
+		DataOut.PutUShort(role.VIPLevel);
+		DataOut.PutString(role.DanceGroup);
+		DataOut.PutByte(role.DanceGroupPos);
+		DataOut.PutByte(role.BadgeId);
+		DataOut.PutByte(role.EffectId);
+		DataOut.PutByte(role.BadgeGridNum);
+		DataOut.PutInt(role.TransformID);
+		DataOut.PutBool(role.HasFirstReCharge);
+		DataOut.PutBool(role.CompleteTeachGuide);
+		DataOut.PutBool(role.CompleteDanceAni);
+		DataOut.PutInt((int)role.CompleteProcGuide);
+		DataOut.PutInt(role.CurLineID);
+		DataOut.PutString(role.CurLineName);
+		DataOut.PutBool(role.EnableAudition);
+		DataOut.PutString(role.PlayerServerName);
+	}
+
+	// In the order of CSystemInfoManager.LoadSystemSetInfo: no function switches, recharge and
+	// every optional feature closed.
+	private static void WriteSystemSetting(NetWriteBuffer DataOut)
+	{
+		DataOut.PutUShort(0);
+		DataOut.PutBool(false);
+		DataOut.PutBool(false);
+		DataOut.PutUInt(0);
+		DataOut.PutUShort(0);
+		DataOut.PutInt(0);
+		DataOut.PutInt(0);
+		DataOut.PutBool(false);
+		DataOut.PutString(string.Empty);
+		DataOut.PutByte(0);
+		DataOut.PutBool(false);
+		DataOut.PutUShort(0);
+		DataOut.PutInt(0);
+		DataOut.PutBool(false);
+		DataOut.PutBool(false);
+		DataOut.PutBool(false);
+		DataOut.PutUShort(0);
+		DataOut.PutUShort(0);
+		DataOut.PutUShort(0);
+		DataOut.PutBool(false);
+		DataOut.PutUShort(1000);
+		DataOut.PutBool(false);
+		DataOut.PutString(string.Empty);
+		DataOut.PutInt(0);
+	}
+	#endregion
+}
