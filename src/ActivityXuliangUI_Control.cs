@@ -169,7 +169,7 @@ public class ActivityXuliangUI_Control : UIWnd
     void OnGotoMallCart(object idObj)
     {
         ushort itemId = (ushort)idObj;
-        CartControl.CartType cartType = CartControl.CartType.Cart_Mall;
+        CartControl.CartType cartType = CartControl.CartType.Default;
         List<ushort> m_CartItem = new List<ushort>();
         m_CartItem.Add(itemId);
         CartControl.CallMallCart(cartType, m_CartItem);

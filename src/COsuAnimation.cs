@@ -17,7 +17,7 @@ public class COsuAnimation : MonoBehaviour
 	private GameObject m_Slide;
 
 	[SerializeField]
-	private COsuRankFx[] m_Ranks;
+	private RhythmRankFx[] m_Ranks;
 
 	[SerializeField]
 	private Transform m_OpParent;
@@ -40,7 +40,7 @@ public class COsuAnimation : MonoBehaviour
 	[SerializeField]
 	private GameObject m_AllCombo;
 
-	private List<COsuRankFx>[] m_oRanks;
+	private List<RhythmRankFx>[] m_oRanks;
 
 	private bool m_bIsDancer;
 
@@ -75,10 +75,10 @@ public class COsuAnimation : MonoBehaviour
 
 	private void Awake()
 	{
-		m_oRanks = new List<COsuRankFx>[m_Ranks.Length];
+		m_oRanks = new List<RhythmRankFx>[m_Ranks.Length];
 		for (int i = 0; i < m_Ranks.Length; i++)
 		{
-			m_oRanks[i] = new List<COsuRankFx>();
+			m_oRanks[i] = new List<RhythmRankFx>();
 		}
 		for (int j = 0; j < m_RegulationOps.Length; j++)
 		{
@@ -124,7 +124,7 @@ public class COsuAnimation : MonoBehaviour
 			GameObject gameObject = (GameObject)Object.Instantiate(m_Ranks[num].gameObject);
 			gameObject.transform.parent = m_OpParent;
 			gameObject.transform.localScale = Vector3.one;
-			COsuRankFx component = gameObject.GetComponent<COsuRankFx>();
+			RhythmRankFx component = gameObject.GetComponent<RhythmRankFx>();
 			component.Stop();
 			ReleaseRanks(component);
 		}
@@ -157,14 +157,14 @@ public class COsuAnimation : MonoBehaviour
 		}
 	}
 
-	private COsuRankFx GetRanks(BeatResultRank eRank)
+	private RhythmRankFx GetRanks(BeatResultRank eRank)
 	{
-		COsuRankFx cOsuRankFx = null;
+		RhythmRankFx cOsuRankFx = null;
 		GameObject gameObject = null;
 		int num = (int)(eRank - 1);
 		if (num < m_Ranks.Length)
 		{
-			List<COsuRankFx> list = m_oRanks[num];
+			List<RhythmRankFx> list = m_oRanks[num];
 			// Takes from the front of the pool. When the pool is empty, it creates a new instance,
 			// so the pool only grows.
 			if (list.Count > 0)
@@ -177,7 +177,7 @@ public class COsuAnimation : MonoBehaviour
 				gameObject = (GameObject)Object.Instantiate(m_Ranks[num].gameObject);
 				gameObject.transform.parent = m_OpParent;
 				gameObject.transform.localScale = Vector3.one;
-				cOsuRankFx = gameObject.GetComponent<COsuRankFx>();
+				cOsuRankFx = gameObject.GetComponent<RhythmRankFx>();
 			}
 		}
 		if (cOsuRankFx != null)
@@ -187,7 +187,7 @@ public class COsuAnimation : MonoBehaviour
 		return cOsuRankFx;
 	}
 
-	private void ReleaseRanks(COsuRankFx oRankFx)
+	private void ReleaseRanks(RhythmRankFx oRankFx)
 	{
 		if ((int)(oRankFx.ResultRank - 1) < m_Ranks.Length)
 		{
@@ -316,7 +316,7 @@ public class COsuAnimation : MonoBehaviour
 
 	private IEnumerator PlayRankFx(Transform t, BeatResultRank eRank)
 	{
-		COsuRankFx fx = GetRanks(eRank);
+		RhythmRankFx fx = GetRanks(eRank);
 		fx.PlayInPostion(t.position);
 		// The popup returns to its pool after its own Duration.
 		yield return new WaitForSeconds(fx.Duration);

@@ -21,6 +21,19 @@ public class CartControl : UIWnd
         InfoCard = 3,
         Chat = 4,
         ItemBag = 5,
+        HornMallCart = 6,
+        Antique = 7,
+        UnitCart = 8,
+        CLOTH = 9,
+        CartType_Lantern = 10,
+        MALL_SCHOOL = 11,
+        LuckyDraw = 12,
+        DHZ_Diamond = 13,
+        StudioCreate = 14,
+        DecoCart = 15,
+        CART_TYPE_PROPS = 16,
+        CARD_TYPE = 17,
+        FACTION = 18,
     }
 
     // 购物车里的商品数据

@@ -44,7 +44,7 @@ public class GameExitControl : MonoBehaviour
     /// <summary>
     /// 显示 提示框
     /// </summary>
-    public static void ShowYesNoBox(string strTip, GameExitCB yesCallback, GameExitCB noCallback)
+    public static void ShowYesNoBox(string strTip, GameExitCB yesCallback, GameExitCB noCallback = null)
     {
         if (m_Instance != null)
         {

@@ -566,7 +566,7 @@ public class GameMsg_S2C_RefreshTransformID : GameMsgBase
     public int m_TransformID;
 
     public GameMsg_S2C_RefreshTransformID()
-        : base((int)GameMsg.MSG_SERVER_TO_CLIENT_REFRESH_TRANSFORM_ID)
+        : base(1326)
     {
     }
 

@@ -684,7 +684,7 @@ public enum GameMsgType
     MSG_S2C_NotifyDivorceRes = 61486,    // guessed
     MSG_S2C_AgreeDivorce = 61487,    // guessed
     MSG_S2C_AgreeMarriage = 61488,    // guessed
-    EMSG_ENTER_WORLD = 61489,    // guessed
+    EMSG_ENTER_WORLD = 259,    // guessed
     MSG_S2C_RefreshSelfSparation = 61490,    // guessed
     MSG_S2C_CoupleReduceIntimacy = 61491,    // guessed
     S2C_LiveRoomUpdateStateSuc = 61492,    // guessed

@@ -18,7 +18,7 @@ public class GameMsg_S2C_GetAllBuff : GameMsgBase
 {
 	public List<BuffInfo> m_ListBuffData = new List<BuffInfo>();
 
-	public GameMsg_S2C_GetAllBuff() : base( (int)GameMsg.MSG_SERVER_TO_CLIENT_GET_ALL_BUFF )
+	public GameMsg_S2C_GetAllBuff() : base( 1415 )
 	{
 	}
 
@@ -177,7 +177,7 @@ public class GameMsg_S2C_GetCoolDown : GameMsgBase
 {
 	public List<CoolDownInfo> m_ListCoolDownData = new List<CoolDownInfo>();
 
-	public GameMsg_S2C_GetCoolDown() : base( (int)GameMsg.MSG_SERVER_TO_CLIENT_GET_COOL_DOWN )
+	public GameMsg_S2C_GetCoolDown() : base( 1301 )
 	{
 	}
 
@@ -206,7 +206,7 @@ public class GameMsg_S2C_UpdateCoolDown : GameMsgBase
 {
 	public CoolDownInfo m_ItemCoolDown = new CoolDownInfo();
 
-	public GameMsg_S2C_UpdateCoolDown() : base( (int)GameMsg.MSG_SERVER_TO_CLIENT_UPDATE_COOL_DOWN )
+	public GameMsg_S2C_UpdateCoolDown() : base( 1299 )
 	{
 	}
 

@@ -325,19 +325,19 @@ public class GoodsBill
             // Each total grows by the discounted price using integer division, so price 199 at
             // discount 85 adds 199*85/100 = 169. Money and MoneyCoupon goods share m_nMoney. A
             // good with any other pay type adds nothing but is still put in the list.
-            if (aGood.m_nPayType == (int)(MallMsgS2C.MallPriceType.Pt))
+            if (aGood.m_nPayType == (int)(Pay_Type.MB))
             {
                 m_nPt += (aGood.m_nPrice * aGood.m_nDiscount / 100);
             }
-            else if (aGood.m_nPayType == (int)(MallMsgS2C.MallPriceType.Money))
+            else if (aGood.m_nPayType == (int)(Pay_Type.GlodCoin))
             {
                 m_nMoney += (aGood.m_nPrice * aGood.m_nDiscount / 100);
             }
-            else if (aGood.m_nPayType == (int)(MallMsgS2C.MallPriceType.MoneyCoupon))
+            else if (aGood.m_nPayType == (int)(Pay_Type.MBbindAndGlodCoinPencent))
             {
                 m_nMoney += (aGood.m_nPrice * aGood.m_nDiscount / 100);
             }
-            else if (aGood.m_nPayType == (int)(MallMsgS2C.MallPriceType.BindPt))
+            else if (aGood.m_nPayType == (int)(Pay_Type.MBbind))
             {
                 m_nPtBind += (aGood.m_nPrice * aGood.m_nDiscount / 100);
             }
@@ -360,7 +360,7 @@ public class GoodsBill
             MallGood aExistGood = (MallGood)m_aSelGoodMap[nType];
             if (aExistGood != null)
             {
-                if (aExistGood.m_nPayType == (int)(MallMsgS2C.MallPriceType.Pt))
+                if (aExistGood.m_nPayType == (int)(Pay_Type.MB))
                 {
                     // The test uses the undiscounted price while the subtraction uses the
                     // discounted one. With a total of 150 and a good priced 200 at discount 50,
@@ -374,7 +374,7 @@ public class GoodsBill
                         m_nPt = 0;
                     }
                 }
-                else if (aExistGood.m_nPayType == (int)(MallMsgS2C.MallPriceType.Money))
+                else if (aExistGood.m_nPayType == (int)(Pay_Type.GlodCoin))
                 {
                     if (m_nMoney > aExistGood.m_nPrice)
                     {
@@ -385,7 +385,7 @@ public class GoodsBill
                         m_nMoney = 0;
                     }
                 }
-                else if (aExistGood.m_nPayType == (int)(MallMsgS2C.MallPriceType.MoneyCoupon))
+                else if (aExistGood.m_nPayType == (int)(Pay_Type.MBbindAndGlodCoinPencent))
                 {
                     if (m_nMoney > aExistGood.m_nPrice)
                     {
@@ -396,7 +396,7 @@ public class GoodsBill
                         m_nMoney = 0;
                     }
                 }
-                else if (aExistGood.m_nPayType == (int)(MallMsgS2C.MallPriceType.BindPt))
+                else if (aExistGood.m_nPayType == (int)(Pay_Type.MBbind))
                 {
                     if (m_nPtBind > aExistGood.m_nPrice)
                     {

@@ -298,8 +298,8 @@ public class MyDanceGroupUI_Control : UIWnd
         m_Shop.gameObject.SetActive(false);
 
         // The position is compared as a number against the rights threshold. Any position below
-        // UPDATE_MEMBER_DETAIL hides the manage tab.
-        if (MyDanceGroupData.m_MyPosition < (ushort)DanceGroup.FeatureRights.UPDATE_MEMBER_DETAIL)
+        // Operater hides the manage tab.
+        if (MyDanceGroupData.m_MyPosition < (ushort)PositionLev.Operater)
         {
             m_ManageCheckbox.gameObject.SetActive(false);
         }
@@ -717,7 +717,7 @@ public class MyDanceGroupUI_Control : UIWnd
             // My own member record changed, so my position may have dropped below the manage
             // threshold. If the manage tab is open, the view switches to info before the manage
             // checkbox is hidden.
-            if (MyDanceGroupData.m_MyPosition < (ushort)DanceGroup.FeatureRights.UPDATE_MEMBER_DETAIL)
+            if (MyDanceGroupData.m_MyPosition < (ushort)PositionLev.Operater)
             {
                 if (m_ManageCheckbox.isChecked)
                 {

@@ -12,9 +12,9 @@ public class PlayerAttr
     public byte SkinColor = 1;
     public ushort Level = 1;
     public int Exp = 0;
-    public int Money = 0;
-    public int Pt = 0;
-    public int PtBind = 0;
+    public uint Money = 0;
+    public uint Pt = 0;
+    public uint PtBind = 0;
     public int Change = 0;
     public byte Constellation = 0;
     public string Signature = string.Empty;

@@ -43,7 +43,7 @@ public class QuestUI_Ctrl : UIWnd
     [SerializeField]
     private Transform m_CompleteBtnBR = null;
 
-    UIFlag m_WhereComeFrom = UIFlag.Hall;
+    UIFlag m_WhereComeFrom = UIFlag.UI_World;
     [HideInInspector]
     public QuestUI_Item m_CurQuestItem = null;
 

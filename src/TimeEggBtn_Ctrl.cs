@@ -28,7 +28,7 @@ public class TimeEggBtn_Ctrl : MonoBehaviour
 	public void Init()
 	{
 		m_EggInfo = null;
-		if (m_UIType == TimeEggData.TimeEggLocation.PVP)
+		if (m_UIType == TimeEggData.TimeEggLocation.Room)
 		{
 			m_EggInfo = TimeEggData.GetTimeEggByID(AmusementData.m_SceneId);
 		}

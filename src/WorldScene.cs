@@ -133,11 +133,11 @@ public class WorldScene : MonoBehaviour
     }
 
     /// <summary>
-    /// Any screen other than the world blocks further building clicks; UI_None changes nothing.
+    /// Any screen other than the world blocks further building clicks; None changes nothing.
     /// </summary>
     public IEnumerator InBuilding(UIFlag uiGo)
     {
-        if (uiGo != UIFlag.UI_None)
+        if (uiGo != UIFlag.None)
         {
             if (uiGo == UIFlag.UI_World)
             {

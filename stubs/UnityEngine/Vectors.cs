@@ -244,6 +244,13 @@ namespace UnityEngine
 			return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 		}
 
+		public void Scale(Vector3 scale)
+		{
+			x *= scale.x;
+			y *= scale.y;
+			z *= scale.z;
+		}
+
 		public static Vector3 Project(Vector3 vector, Vector3 onNormal)
 		{
 			float d = Dot(onNormal, onNormal);
