@@ -31,9 +31,8 @@ public class COsuShortSliderMono : COsuOpBaseMono
     {
         if (m_bPressed && !IsEnd)
         {
-            float fAngle = m_ArrownObj.transform.rotation.eulerAngles.z * Mathf.Deg2Rad;
-            Vector2 dir = new Vector2(Mathf.Cos(fAngle), Mathf.Sin(fAngle));
-            if (Vector2.Dot(dir, delta) > 0)
+            Vector3 dir = m_ArrownObj.transform.right;
+            if (dir.x * delta.x + dir.y * delta.y > 0)
             {
                 m_bPressed = false;
                 OnEnd(CalutRank());

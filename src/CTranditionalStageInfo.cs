@@ -24,3 +24,48 @@ public class TranditionalSubNote
     public bool Double;
     public int[] Position = new int[2];
 }
+
+/// <summary>
+/// Traditional stage items: "Round" with its round number (from 1) and its beats, each beat its
+/// sub-notes joined by '+', each sub-note its two positions "a,b" with a '*' after a double one;
+/// and "ShowTime" with its first and last round.
+/// </summary>
+public class CTranditionalStageInfo : CMatchStageInfo
+{
+    public SortedDictionary<int, TranditionalRoundInfo> RoundInfoMap = new SortedDictionary<int, TranditionalRoundInfo>();
+    public List<CTranditionShowTime> ShowTimeList = new List<CTranditionShowTime>();
+
+    protected override void ReadItem(string[] values)
+    {
+        if (values[0] == "Round")
+        {
+            TranditionalRoundInfo info = new TranditionalRoundInfo();
+            for (int i = 2; i < values.Length; i++)
+            {
+                string[] notes = values[i].Split('+');
+                TranditionalSubNote[] beat = new TranditionalSubNote[notes.Length];
+                for (int j = 0; j < notes.Length; j++)
+                {
+                    beat[j] = new TranditionalSubNote();
+                    beat[j].Double = notes[j].EndsWith("*");
+                    string[] pos = notes[j].TrimEnd('*').Split(',');
+                    beat[j].Position[0] = ToInt(pos[0]);
+                    beat[j].Position[1] = ToInt(pos[1]);
+                }
+                info.BallList.Add(beat);
+            }
+            RoundInfoMap[ToInt(values[1])] = info;
+        }
+        else if (values[0] == "ShowTime")
+        {
+            CTranditionShowTime showTime = new CTranditionShowTime();
+            showTime.BeginTime = ToInt(values[1]);
+            showTime.EndTime = ToInt(values[2]);
+            ShowTimeList.Add(showTime);
+        }
+        else
+        {
+            base.ReadItem(values);
+        }
+    }
+}

@@ -60,7 +60,7 @@ public class CaptureData : CaptureDataBase
         }
     }
 
-    public static void CaptureImage(CaptureCallback startCb, CaptureCallback endCb, UIFlag nextToUI)
+    public static void CaptureImage(CaptureCallback startCb, CaptureCallback endCb, UIFlag nextToUI = UIFlag.None)
     {
         // A second request during a capture is ignored, so its callbacks never fire.
         if(!capturedata.m_bInProc)

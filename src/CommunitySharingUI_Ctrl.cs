@@ -142,7 +142,7 @@ public class CommunitySharingUI_Ctrl : UIWnd
             string shareContent = StaticData.SysMgr.m_strSocialShareText;
             // The capture's own share text is used only when a source UI is set; otherwise the
             // global social share text is used.
-            if(m_CommunitySharingData.m_ShareUI != UIFlag.None)
+            if(m_CommunitySharingData.m_ShareUI != ShareUIFlag.None)
             {
                 shareContent = m_CommunitySharingData.m_ShareContent;
             }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using LuaInterface;
 /// <summary>
 /// 功能名称：星座
 /// </summary>

@@ -416,7 +416,7 @@ public class GameMsg_C2S_UpdateLBSPositon : GameMsgBase
 //刷新点券
 public class GameMsg_S2C_RefreshPt : GameMsgBase
 {
-    public int nPt;
+    public uint nPt;
 
     public GameMsg_S2C_RefreshPt()
         : base(1309)
@@ -425,7 +425,7 @@ public class GameMsg_S2C_RefreshPt : GameMsgBase
 
     public override bool doDecode(NetReadBuffer DataIn)
     {
-        nPt = DataIn.GetInt();
+        nPt = DataIn.GetUInt();
         return true;
     }
 
@@ -438,7 +438,7 @@ public class GameMsg_S2C_RefreshPt : GameMsgBase
 //刷新绑定点券
 public class GameMsg_S2C_RefreshPtBind : GameMsgBase
 {
-    public int nPtBind;
+    public uint nPtBind;
 
     public GameMsg_S2C_RefreshPtBind()
         : base(1418)
@@ -447,7 +447,7 @@ public class GameMsg_S2C_RefreshPtBind : GameMsgBase
 
     public override bool doDecode(NetReadBuffer DataIn)
     {
-        nPtBind = DataIn.GetInt();
+        nPtBind = DataIn.GetUInt();
         return true;
     }
 
@@ -460,7 +460,7 @@ public class GameMsg_S2C_RefreshPtBind : GameMsgBase
 //刷新金币
 public class GameMsg_S2C_RefreshMoney : GameMsgBase
 {
-    public int nMoney;
+    public uint nMoney;
 
     public GameMsg_S2C_RefreshMoney()
         : base(1315)
@@ -469,7 +469,7 @@ public class GameMsg_S2C_RefreshMoney : GameMsgBase
 
     public override bool doDecode(NetReadBuffer DataIn)
     {
-        nMoney = DataIn.GetInt();
+        nMoney = DataIn.GetUInt();
         return true;
     }
 

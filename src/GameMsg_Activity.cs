@@ -598,6 +598,13 @@ public class GameMsg_S2C_RechargeRewardsEnableSuc : GameMsgBase
 	}
 };
 
+public class GameMsg_C2S_GetRechargeRewardsRules : GameMsgBase
+{
+	public GameMsg_C2S_GetRechargeRewardsRules() : base( 1421 )
+	{
+	}
+};
+
 /// <summary>
 /// 充值奖励规则
 /// </summary>

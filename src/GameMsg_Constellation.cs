@@ -182,3 +182,21 @@ public class GameMsg_C2S_EnterConstellationRoom : GameMsgBase
 		return true;
 	}
 };
+
+public class GameMsg_C2S_SendAnswer : GameMsgBase
+{
+	public byte[] answers = new byte[3];
+	
+	public GameMsg_C2S_SendAnswer() : base( 7481 )
+	{
+	}
+	
+	public override bool doEncode( NetWriteBuffer DataOut )
+	{
+		for (int i = 0; i < answers.Length; ++i)
+		{
+			DataOut.PutByte(answers[i]);
+		}
+		return true;
+	}
+};

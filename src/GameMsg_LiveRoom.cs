@@ -244,7 +244,7 @@ public class GameMsg_S2C_GetLiveRoomScoreListRes : GameMsgBase
 
 public class GameMsg_C2S_UpdateLiveRoomDancer : GameMsgBase
 {
-	public uint mDancerRoldId;
+	public uint[] mDancerRoldId = new uint[0];
 	
 	public GameMsg_C2S_UpdateLiveRoomDancer() : base( 7703 )
 	{
@@ -252,7 +252,11 @@ public class GameMsg_C2S_UpdateLiveRoomDancer : GameMsgBase
 	
 	public override bool doEncode( NetWriteBuffer DataOut )
 	{
-		DataOut.PutUInt(mDancerRoldId);
+		DataOut.PutUShort((ushort)mDancerRoldId.Length);
+		for (int i = 0; i < mDancerRoldId.Length; ++i)
+		{
+			DataOut.PutUInt(mDancerRoldId[i]);
+		}
 		return true;
 	}
 };

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using HighlightingSystem;
 
 public partial class MainLogic : NetMonoBehaviour
 {

@@ -104,9 +104,9 @@ public class PhotoCaptureControl : NetMonoBehaviour
         s_PhotoCapture   = null;
     }
 
-    public static void AttachPhotoCapture( Transform parentNode , bool hideUI , StartPhotoCallback startCB , FinishPhotoCallback finishCB )
+    public static void AttachPhotoCapture( Transform parentNode , bool initClipBrds = false , StartPhotoCallback startCB = null , FinishPhotoCallback finishCB = null )
     {
-        s_PhotoCapture.Attach( parentNode , hideUI , startCB , finishCB );
+        s_PhotoCapture.Attach( parentNode , initClipBrds , startCB , finishCB );
     }
 
     public static void AttachPhotoCapture( Transform parentNode , bool hideUI , StartPhotoCallback startCB , FinishPhotoCallback finishCB ,

@@ -69,9 +69,9 @@ public class PlayerAttr
         SkinColor = DataIn.GetByte();
         Level = DataIn.GetUShort();
         Exp = DataIn.GetInt();
-        Money = DataIn.GetInt();
-        Pt = DataIn.GetInt();
-        PtBind = DataIn.GetInt();
+        Money = DataIn.GetUInt();
+        Pt = DataIn.GetUInt();
+        PtBind = DataIn.GetUInt();
         Change = DataIn.GetInt();
         Constellation = DataIn.GetByte();
         Signature = DataIn.GetPerfixString();

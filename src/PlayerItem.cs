@@ -109,6 +109,21 @@ public class PlayerItem : NetMonoBehaviour
     }
 
     /// <summary>
+    /// The first item of this type in one column.
+    /// </summary>
+    public CItemBase GetItemByType(Item_Column column, ushort nType)
+    {
+        foreach (CItemBase item in m_AllItem[(int)column])
+        {
+            if (item != null && item.ItemInfo != null && item.ItemInfo.m_nType == nType)
+            {
+                return item;
+            }
+        }
+        return null;
+    }
+
+    /// <summary>
     /// The first item of this type in any column.
     /// </summary>
     public CItemBase GetItemByType(ushort nType)

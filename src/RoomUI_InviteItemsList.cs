@@ -1,4 +1,3 @@
-using NetMessage;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -21,7 +21,7 @@ public class StudioUI_ActionItem : MonoBehaviour
     private void OnActionClickEvent()
     {
         // Clicking selects the whole action group by its ID, not the cell's list number.
-        m_StudioUIInteriorCtrl.OnSelectGroup(m_StudioActionInfo.StudioGroupActionInfo.m_ID);
+        m_StudioUIInteriorCtrl.OnSelectGroup((int)m_StudioActionInfo.StudioGroupActionInfo.m_ID);
     }
 
     #region UIDraggableGrid的函数

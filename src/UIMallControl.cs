@@ -637,7 +637,7 @@ public class UIMallControl : UIWnd
 	{
 		m_bHasRevert = true;
 		LoadingControl.ShowLoading(show: true);
-		IEnumerator itor = Fitting.Revert(m_playerMain, ui_show: false);
+		IEnumerator itor = Fitting.Revert(m_playerMain, false);
 		while (itor.MoveNext())
 		{
 			yield return null;
@@ -851,7 +851,7 @@ public class UIMallControl : UIWnd
 	private IEnumerator ProcWhileRestore()
 	{
 		LoadingControl.ShowLoading(show: true);
-		IEnumerator itor = Fitting.RevertCurrentPlayer(ui_show: false);
+		IEnumerator itor = Fitting.RevertCurrentPlayer(false);
 		while (itor.MoveNext())
 		{
 			yield return null;

@@ -376,9 +376,9 @@ public class GameServer
 		DataOut.PutByte(role.SkinColor);
 		DataOut.PutUShort(role.Level);
 		DataOut.PutInt(role.Exp);
-		DataOut.PutInt(role.Money);
-		DataOut.PutInt(role.Pt);
-		DataOut.PutInt(role.PtBind);
+		DataOut.PutUInt(role.Money);
+		DataOut.PutUInt(role.Pt);
+		DataOut.PutUInt(role.PtBind);
 		DataOut.PutInt(role.Change);
 		DataOut.PutByte(role.Constellation);
 		DataOut.PutString(role.Signature);

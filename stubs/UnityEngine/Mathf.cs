@@ -18,6 +18,7 @@ namespace UnityEngine
 		public static float Max(float a, float b) { return a > b ? a : b; }
 		public static int Max(int a, int b) { return a > b ? a : b; }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
+		public static float Cos(float f) { return (float)Math.Cos(f); }
 		public static float Tan(float f) { return (float)Math.Tan(f); }
 		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
 		public static int FloorToInt(float f) { return (int)Math.Floor(f); }

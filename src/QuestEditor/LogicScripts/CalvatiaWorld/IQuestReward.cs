@@ -15,7 +15,7 @@ namespace QuestEditor.LogicScripts.CalvatiaWorld
 
         public abstract void Save(XQFileStream xFs);
 
-        public abstract object Value { get; set; }
+        public virtual object Value { get; set; }
 
         /// <summary>
         /// Item rewards are shown as items, not as text.

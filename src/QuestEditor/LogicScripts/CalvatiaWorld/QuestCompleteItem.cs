@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using XQFramework;
 
 namespace QuestEditor.LogicScripts.CalvatiaWorld
 {

@@ -9,7 +9,7 @@ using UnityEngine;
 /// default the current one) listens on 127.0.0.1 at the port APPDIR/config/Servers.ini gives and
 /// prints each request until stopped.
 /// </summary>
-public static class Program
+public static class GameServerProgram
 {
 	public static void Main(string[] args)
 	{

@@ -1,0 +1,119 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+
+/// <summary>
+/// The start. It does Unity's part and no more: points the engine at example/app, starts the
+/// game-server stand-in at the port config/Servers.ini gives, builds the scenes' objects and runs
+/// frames, printing the requests the server got and the windows opened, until the client is in
+/// the game or the frame limit. Where a phone has a player's finger or the platform SDK, it sends
+/// the same messages they would.
+/// </summary>
+public static class Example
+{
+	private const int FrameLimit = 6000;
+	private const string Account = "player1";
+	private const string RoleName = "Anna";
+
+	public static int Main(string[] args)
+	{
+		// GlobalValue.AppDir is dataPath + "/../", as on a desktop player.
+		string strAppDir = Path.GetFullPath(args.Length > 0 ? args[0] : Path.Combine(AppContext.BaseDirectory, "../../../app"));
+		Application.dataPath = Path.Combine(strAppDir, "Data");
+		if (!File.Exists(GlobalValue.s_ConfDir + "Servers.ini") || !Directory.Exists(GlobalValue.s_StaDataDir))
+		{
+			Console.WriteLine("No config/Servers.ini or res/StaticData under " + strAppDir);
+			return 1;
+		}
+
+		GameServer server = new GameServer();
+		server.Start(ServerSetting.ServerPort);
+		Console.WriteLine("server stand-in on 127.0.0.1:" + server.Port);
+
+		Application.levelBuilder = BuildLevel;
+		Place<LogoMoive>("LogoMoive");
+
+		int nRequests = 0;
+		HashSet<UIFlag> showing = new HashSet<UIFlag>();
+		bool bTapped = false;
+		bool bSeenThirdLogin = false;
+		bool bSignedIn = false;
+		bool bRoleMade = false;
+		bool bInGame = false;
+		for (int nFrame = 0; nFrame < FrameLimit && !bInGame && !Application.quitRequested; nFrame++)
+		{
+			EngineLoop.RunFrame();
+			// Lets the replies of the server's thread arrive.
+			Thread.Sleep(2);
+
+			List<GameServerRequest> requests = server.Requests;
+			for (; nRequests < requests.Count; nRequests++)
+			{
+				ushort nMsgType = requests[nRequests].m_nMsgType;
+				Console.WriteLine("frame " + nFrame + ": server got " + nMsgType + " " + Enum.GetName(typeof(GameMsgType), (int)nMsgType));
+			}
+			foreach (UIFlag flag in Enum.GetValues(typeof(UIFlag)))
+			{
+				if (UIMgr.IsUIShowing(flag) != showing.Contains(flag))
+				{
+					Console.WriteLine("frame " + nFrame + ": window " + flag + (showing.Contains(flag) ? " closed" : " shown"));
+					if (!showing.Remove(flag))
+					{
+						showing.Add(flag);
+					}
+				}
+			}
+
+			// The player taps the login screen once its resources are loaded.
+			if (!bTapped && MainGame.maingame != null && MainGame.maingame.AlreadyInitRequiredRes)
+			{
+				GameObject.Find("LoginUI").SendMessage("OnPress", true);
+				bTapped = true;
+			}
+			// The platform SDK answers the sign-in request a frame after the login object started.
+			GameObject thirdLogin = GameObject.Find("UI_ThirdLogin");
+			if (!bSignedIn && bSeenThirdLogin && thirdLogin != null)
+			{
+				thirdLogin.SendMessage("OnMessageVietnam", "stand-in-token&@&" + Account + "&@&");
+				bSignedIn = true;
+			}
+			bSeenThirdLogin = thirdLogin != null;
+			// The player names the new role and presses create.
+			if (!bRoleMade && UIMgr.IsUIShowing(UIFlag.UI_CreateRole))
+			{
+				UIWnd wnd = UIMgr.GetUIWnd(UIFlag.UI_CreateRole);
+				wnd.transform.Find("m_InputNickName").GetComponent<UIInput>().text = RoleName;
+				wnd.gameObject.SendMessage("OnClickCreateBtn");
+				bRoleMade = true;
+			}
+			// A new role starts with the novice teaching, a known one in the world.
+			bInGame = NewPlayer.MainPlayer != null && (UIMgr.IsUIShowing(UIFlag.UI_World) || UIMgr.IsUIShowing(UIFlag.UI_NoviceTeaching));
+		}
+
+		Console.WriteLine(bInGame ? "in the game as " + NewPlayer.MainPlayer.RoleAttr.RoleName : "not in the game after " + FrameLimit + " frames");
+		server.Stop();
+		return bInGame ? 0 : 1;
+	}
+
+	// The objects of a scene, woken in the order Unity wakes them.
+	private static void BuildLevel(string strLevel)
+	{
+		if (strLevel == "GameStart")
+		{
+			Place<GameStart>("GameStart");
+			Place<MainGame>("MainGame");
+			Place<MainLogic>("MainLogic");
+			Place<LoginUI_Control>("LoginUI");
+		}
+	}
+
+	// No scene files exist: an object is the blank placeholder of its name carrying its component.
+	private static T Place<T>(string strName) where T : Component
+	{
+		GameObject go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(strName));
+		go.name = strName;
+		return go.GetComponent<T>();
+	}
+}
