@@ -177,7 +177,7 @@ namespace UnityEngine
 			return t.Assembly == typeof(GameObject).Assembly || t.Assembly.GetName().Name == "Plugins";
 		}
 
-		// The game's null serialized fields of a blank component get blank children (components added the same way).
+		// Null serialized fields of a blank component get blank children (components added the same way).
 		private void FillPlaceholderFields(Component c)
 		{
 			Type type = c.GetType();
@@ -188,11 +188,12 @@ namespace UnityEngine
 			s_filling.Add(type);
 			try
 			{
-				for (Type t = type; t != null && !IsStandInType(t); t = t.BaseType)
+				for (Type t = type; t != null && t.Assembly != typeof(GameObject).Assembly; t = t.BaseType)
 				{
 					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					{
-						if (!IsSerialized(f) || f.GetValue(c) != null)
+						// A plugin stand-in's fields are filled only where it marks them [SerializeField].
+						if (!IsSerialized(f) || f.GetValue(c) != null || (IsStandInType(t) && !f.IsDefined(typeof(SerializeField), false)))
 						{
 							continue;
 						}

@@ -2,6 +2,7 @@
 // and its clip range in opposite directions, and keeps the contents within the clip window.
 using UnityEngine;
 
+[RequireComponent(typeof(UIPanel))]
 public class UIDraggablePanel : MonoBehaviour
 {
 	// Which axes may move: 0 locks an axis.
