@@ -47,7 +47,7 @@ public class CHeartBeatTGAni : MonoBehaviour
     public void OnUpdate()
     {
         float fNow = m_Match.CurrentTime;
-        float fDirection = Mathf.Sign(m_CheckPos.position.x - m_BeginPos.position.x);
+        float fDirection = (m_CheckPos.position.x >= m_BeginPos.position.x) ? 1f : -1f;
         foreach (TaiguDrumBall ball in m_Balls.ToArray())
         {
             float fArrive = m_ArriveTime[ball];

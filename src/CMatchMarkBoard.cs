@@ -8,9 +8,9 @@ using UnityEngine;
 public class CMatchMarkBoard : MonoBehaviour
 {
     [SerializeField]
-    private UILabel[] m_MarkLabels = new UILabel[4];
+    private UILabel[] m_MarkLabels;
     [SerializeField]
-    private UILabel[] m_TeamLabels = new UILabel[3];
+    private UILabel[] m_TeamLabels;
 
     public void InitBoard()
     {
@@ -39,13 +39,13 @@ public class CMatchMarkBoard : MonoBehaviour
     public void RefreshMark(int pos)
     {
         RoomPlayer player = RoomData.GetPlayerInfoByPos(RoleRoomType.Dancer, pos);
-        if (player != null && pos >= 0 && pos < m_MarkLabels.Length)
+        if (player != null && pos < m_MarkLabels.Length)
         {
             m_MarkLabels[pos].text = player.MarkInfo.Mark.ToString();
-            if (RoomData.DanceMode == RoomDanceMode.TEAM)
-            {
-                m_TeamLabels[(int)player.TeamColor].text = TeamMark(player.TeamColor).ToString();
-            }
+        }
+        if (player != null && RoomData.DanceMode == RoomDanceMode.TEAM && (int)player.TeamColor < m_TeamLabels.Length)
+        {
+            m_TeamLabels[(int)player.TeamColor].text = TeamMark(player.TeamColor).ToString();
         }
     }
 
@@ -56,7 +56,7 @@ public class CMatchMarkBoard : MonoBehaviour
     {
         RefreshMark(pos);
         RoomPlayer player = RoomData.GetPlayerInfoByPos(RoleRoomType.Dancer, pos);
-        if (player != null)
+        if (player != null && (int)player.HBTeam < m_TeamLabels.Length)
         {
             HeartBeatMarkInfo info = RoomData.GetHeartBeatMark((byte)player.HBTeam);
             m_TeamLabels[(int)player.HBTeam].text = (info != null ? info.m_HeartBeatTeamMark : 0).ToString();
@@ -70,7 +70,7 @@ public class CMatchMarkBoard : MonoBehaviour
         {
             return false;
         }
-        for (int i = 0; i < m_MarkLabels.Length; i++)
+        for (int i = 0; i < (int)Pos.Max; i++)
         {
             RoomPlayer other = RoomData.GetPlayerInfoByPos(RoleRoomType.Dancer, i);
             if (other == null || other == player)
@@ -95,7 +95,7 @@ public class CMatchMarkBoard : MonoBehaviour
     private uint TeamMark(RoomTeamColor color)
     {
         uint mark = 0;
-        for (int i = 0; i < m_MarkLabels.Length; i++)
+        for (int i = 0; i < (int)Pos.Max; i++)
         {
             RoomPlayer player = RoomData.GetPlayerInfoByPos(RoleRoomType.Dancer, i);
             if (player != null && player.TeamColor == color)

@@ -35,7 +35,7 @@ public class CTaiguSound : MonoBehaviour {
 
     void OnBeatCombo(int comboCount)
     {
-        ContinuousBeatBonus step = CTaiguMatch.CalcuTaiguComboStep(comboCount);
+        ContinuousBeatBonus step = CHeartBeatMatch.CalcuTaiguComboStep(comboCount);
 
         if (step > 0)
         {
