@@ -265,6 +265,31 @@ public class UIMgr
 		{
 			yield return null;
 		}
+
+		// The match component sits on its window; taiko has none.
+		UIWnd wnd = GetUIWnd(matchFlag);
+		CMatchBase match = null;
+		switch (RoomData.PlaySongMode)
+		{
+			case SongMode.Tradition:
+				match = wnd.GetComponent<CTranditionalMatch>();
+				break;
+			case SongMode.Osu:
+				match = wnd.GetComponent<COsuMatch>();
+				break;
+			case SongMode.HeartBeat:
+				match = wnd.GetComponent<CHeartBeatMatch>();
+				break;
+			case SongMode.Taiko:
+				break;
+			default:
+				match = wnd.GetComponent<CRhythmMatch>();
+				break;
+		}
+		if (match != null)
+		{
+			match.PrepareMatch(stageInfo);
+		}
 	}
 
 	/// <summary>
