@@ -52,7 +52,7 @@ public static class Example
 			for (; nRequests < requests.Count; nRequests++)
 			{
 				ushort nMsgType = requests[nRequests].m_nMsgType;
-				Console.WriteLine("frame " + nFrame + ": server got " + nMsgType + " " + Enum.GetName(typeof(GameMsgType), (int)nMsgType));
+				Console.WriteLine("frame " + nFrame + ": server got " + nMsgType + " " + (Enum.GetName(typeof(GameMsgType), (int)nMsgType) ?? string.Empty));
 			}
 			foreach (UIFlag flag in Enum.GetValues(typeof(UIFlag)))
 			{

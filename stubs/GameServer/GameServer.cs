@@ -152,7 +152,10 @@ public class GameServer
 			}
 			catch (Exception e)
 			{
-				Console.WriteLine("GameServer: connection ended: " + e.Message);
+				if (m_bRunning)
+				{
+					Console.WriteLine("GameServer: connection ended: " + e.Message);
+				}
 			}
 
 			lock (m_PendingFrames)

@@ -40,7 +40,7 @@ namespace UnityEngine
 
 		public ReturnType Call<ReturnType>(string methodName, params object[] args)
 		{
-			return default(ReturnType);
+			return Blank<ReturnType>();
 		}
 
 		public void CallStatic(string methodName, params object[] args)
@@ -49,21 +49,31 @@ namespace UnityEngine
 
 		public ReturnType CallStatic<ReturnType>(string methodName, params object[] args)
 		{
-			return default(ReturnType);
+			return Blank<ReturnType>();
 		}
 
 		public FieldType Get<FieldType>(string fieldName)
 		{
-			return default(FieldType);
+			return Blank<FieldType>();
 		}
 
 		public FieldType GetStatic<FieldType>(string fieldName)
 		{
-			return default(FieldType);
+			return Blank<FieldType>();
 		}
 
 		public void Dispose()
 		{
+		}
+
+		// A Java object handed back is a blank one whose calls do nothing; other values are their defaults.
+		private static T Blank<T>()
+		{
+			if (typeof(AndroidJavaObject).IsAssignableFrom(typeof(T)))
+			{
+				return (T)(object)new AndroidJavaObject(typeof(T).Name);
+			}
+			return default(T);
 		}
 	}
 

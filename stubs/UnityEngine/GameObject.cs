@@ -206,6 +206,10 @@ namespace UnityEngine
 						{
 							f.SetValue(c, MakePlaceholderChild(f.Name).GetComponent(ft));
 						}
+						else if (typeof(Object).IsAssignableFrom(ft) && !ft.IsAbstract && ft.GetConstructor(Type.EmptyTypes) != null)
+						{
+							f.SetValue(c, Activator.CreateInstance(ft));
+						}
 						else if (ft == typeof(string))
 						{
 							f.SetValue(c, "");
