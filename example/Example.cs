@@ -13,7 +13,7 @@ using UnityEngine;
 /// </summary>
 public static class Example
 {
-	private const int FrameLimit = 6000;
+	public const int FrameLimit = 6000;
 	private const string Account = "player1";
 	private const string RoleName = "Anna";
 
@@ -21,20 +21,46 @@ public static class Example
 	{
 		// GlobalValue.AppDir is dataPath + "/../", as on a desktop player.
 		string strAppDir = Path.GetFullPath(args.Length > 0 ? args[0] : Path.Combine(AppContext.BaseDirectory, "../../../app"));
-		Application.dataPath = Path.Combine(strAppDir, "Data");
-		if (!File.Exists(GlobalValue.s_ConfDir + "Servers.ini") || !Directory.Exists(GlobalValue.s_StaDataDir))
+		GameServer server = Start(strAppDir);
+		if (server == null)
 		{
 			Console.WriteLine("No config/Servers.ini or res/StaticData under " + strAppDir);
 			return 1;
 		}
+		Console.WriteLine("server stand-in on 127.0.0.1:" + server.Port);
+
+		bool bInGame = LogIn(server, Account, RoleName, true);
+		Console.WriteLine(bInGame ? "in the game as " + NewPlayer.MainPlayer.RoleAttr.RoleName : "not in the game after " + FrameLimit + " frames");
+		server.Stop();
+		return bInGame ? 0 : 1;
+	}
+
+	/// <summary>
+	/// Points the engine at the app folder, starts the server stand-in at the port its
+	/// config/Servers.ini gives, and puts the start scene's first object in place.
+	/// </summary>
+	public static GameServer Start(string strAppDir)
+	{
+		Application.dataPath = Path.Combine(strAppDir, "Data");
+		if (!File.Exists(GlobalValue.s_ConfDir + "Servers.ini") || !Directory.Exists(GlobalValue.s_StaDataDir))
+		{
+			return null;
+		}
 
 		GameServer server = new GameServer();
 		server.Start(ServerSetting.ServerPort);
-		Console.WriteLine("server stand-in on 127.0.0.1:" + server.Port);
 
 		Application.levelBuilder = BuildLevel;
 		Place<LogoMoive>("LogoMoive");
+		return server;
+	}
 
+	/// <summary>
+	/// Runs frames, doing the player's and the platform's part of the login, until the client is in
+	/// the game or the frame limit.
+	/// </summary>
+	public static bool LogIn(GameServer server, string strAccount, string strRoleName, bool bPrint)
+	{
 		int nRequests = 0;
 		HashSet<UIFlag> showing = new HashSet<UIFlag>();
 		bool bTapped = false;
@@ -49,14 +75,14 @@ public static class Example
 			Thread.Sleep(2);
 
 			List<GameServerRequest> requests = server.Requests;
-			for (; nRequests < requests.Count; nRequests++)
+			for (; bPrint && nRequests < requests.Count; nRequests++)
 			{
 				ushort nMsgType = requests[nRequests].m_nMsgType;
-				Console.WriteLine("frame " + nFrame + ": server got " + nMsgType + " " + (Enum.GetName(typeof(GameMsgType), (int)nMsgType) ?? string.Empty));
+				Console.WriteLine("frame " + nFrame + ": server got " + nMsgType + " " + Enum.GetName(typeof(GameMsgType), (int)nMsgType));
 			}
 			foreach (UIFlag flag in Enum.GetValues(typeof(UIFlag)))
 			{
-				if (UIMgr.IsUIShowing(flag) != showing.Contains(flag))
+				if (bPrint && UIMgr.IsUIShowing(flag) != showing.Contains(flag))
 				{
 					Console.WriteLine("frame " + nFrame + ": window " + flag + (showing.Contains(flag) ? " closed" : " shown"));
 					if (!showing.Remove(flag))
@@ -76,7 +102,7 @@ public static class Example
 			GameObject thirdLogin = GameObject.Find("UI_ThirdLogin");
 			if (!bSignedIn && bSeenThirdLogin && thirdLogin != null)
 			{
-				thirdLogin.SendMessage("OnMessageVietnam", "stand-in-token&@&" + Account + "&@&");
+				thirdLogin.SendMessage("OnMessageVietnam", "stand-in-token&@&" + strAccount + "&@&");
 				bSignedIn = true;
 			}
 			bSeenThirdLogin = thirdLogin != null;
@@ -84,17 +110,15 @@ public static class Example
 			if (!bRoleMade && UIMgr.IsUIShowing(UIFlag.UI_CreateRole))
 			{
 				UIWnd wnd = UIMgr.GetUIWnd(UIFlag.UI_CreateRole);
-				wnd.transform.Find("m_InputNickName").GetComponent<UIInput>().text = RoleName;
+				wnd.transform.Find("m_InputNickName").GetComponent<UIInput>().text = strRoleName;
 				wnd.gameObject.SendMessage("OnClickCreateBtn");
 				bRoleMade = true;
 			}
-			// A new role starts with the novice teaching, a known one in the world.
-			bInGame = NewPlayer.MainPlayer != null && (UIMgr.IsUIShowing(UIFlag.UI_World) || UIMgr.IsUIShowing(UIFlag.UI_NoviceTeaching));
+			// A new role starts with the novice teaching, a known one in the world, whose first entry
+			// opens the activity building.
+			bInGame = NewPlayer.MainPlayer != null && (UIMgr.IsUIShowing(UIFlag.UI_World) || UIMgr.IsUIShowing(UIFlag.UI_Activity) || UIMgr.IsUIShowing(UIFlag.UI_NoviceTeaching));
 		}
-
-		Console.WriteLine(bInGame ? "in the game as " + NewPlayer.MainPlayer.RoleAttr.RoleName : "not in the game after " + FrameLimit + " frames");
-		server.Stop();
-		return bInGame ? 0 : 1;
+		return bInGame;
 	}
 
 	// The objects of a scene, woken in the order Unity wakes them.

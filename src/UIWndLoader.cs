@@ -43,6 +43,14 @@ public class UIWndLoader
 	/// <summary>
 	/// Builds the UI root, with its camera, that every window is put under; it outlives scene loads.
 	/// </summary>
+	private static Type[] s_MainWndControls = new Type[]
+	{
+		typeof(CommonUI), typeof(TipsBoxControl), typeof(SwitchingControl), typeof(MsgWaitControl),
+		typeof(MatchWaitControl), typeof(LoadingControl), typeof(Loading_StageCtrl), typeof(GameExitControl),
+		typeof(MediaPlayerControl), typeof(PhotoCaptureControl), typeof(BubbleTipsControl),
+		typeof(MsgBoxUI_BoxCtrl), typeof(ProcGuideControl),
+	};
+
 	public static IEnumerator LoadMainWndAsync()
 	{
 		if (s_UIRoot == null)
@@ -58,6 +66,11 @@ public class UIWndLoader
 			{
 				s_UIRoot = (GameObject)UnityEngine.Object.Instantiate(prefab);
 				UnityEngine.Object.DontDestroyOnLoad(s_UIRoot);
+				// The main window carries the controls every scene shares, each on its own child.
+				foreach (Type control in s_MainWndControls)
+				{
+					s_UIRoot.transform.Find(control.Name).gameObject.GetComponent(control);
+				}
 			}
 		}
 	}

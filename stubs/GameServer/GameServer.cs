@@ -80,6 +80,14 @@ public class GameServer
 		m_AcceptThread.Join();
 	}
 
+	/// <summary>
+	/// A role the account already has, as its driver sets it up.
+	/// </summary>
+	public void AddRole(string strAccount, PlayerAttr role)
+	{
+		m_Roles[strAccount] = role;
+	}
+
 	public void Send(GameMsgBase msg)
 	{
 		SendFrame(ServerConnect.EncodeFrame(msg));
