@@ -12,7 +12,4 @@ public enum AmuseActionType
     CommitTimeEggInfo = 9,
     CreateEgg = 10,
     OpenTimeEgg = 11,
-
-    PoseAnimation = UsePose,
-    StopPoseAnimation = StopPose,
 }

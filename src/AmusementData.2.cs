@@ -338,12 +338,12 @@ public class AmusementData
 
         foreach (AmusementActionParam a in m_ActionList)
         {
-            if (a.ActionType == (byte)AmuseActionType.PoseAnimation)
+            if (a.ActionType == (byte)AmuseActionType.UsePose)
             {
                 AmusementActionParam_Pose param = (AmusementActionParam_Pose)a;
                 DoActionPose(param.m_RoleID, param.m_PoseAniID);
             }
-            else if (a.ActionType == (byte)AmuseActionType.StopPoseAnimation)
+            else if (a.ActionType == (byte)AmuseActionType.StopPose)
             {
                 AmusementActionParam_StopPose param = (AmusementActionParam_StopPose)a;
                 StopActionPose(param.m_RoleID);

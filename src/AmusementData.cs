@@ -101,19 +101,19 @@ public class AmusementRoomInfo
             // Event types other than these three likewise leave their payload unread in the
             // stream.
             byte type = DataIn.GetByte();
-            if ( type == (byte)AmusementEventType.EventType_MerryGoRound )
+            if ( type == (byte)AmusementEventType.MerryGoRound )
             {
                 AmusementEventParam_MerryGoRound param = new AmusementEventParam_MerryGoRound();
                 param.DoDecode( DataIn );
                 m_EventList.Add( param );
             }
-            else if ( type == (byte)AmusementEventType.EventType_ExtraExp )
+            else if ( type == (byte)AmusementEventType.ExtraExp )
             {
                 AmusementEventParam_ExtraExp param = new AmusementEventParam_ExtraExp();
                 param.DoDecode( DataIn );
                 m_EventList.Add( param );
             }
-            else if ( type == (byte)AmusementEventType.EventType_Undersea )
+            else if ( type == (byte)AmusementEventType.UnderseaBoat )
             {
                 AmusementEventParam_UnderseaBoat param = new AmusementEventParam_UnderseaBoat();
                 param.DoDecode( DataIn );

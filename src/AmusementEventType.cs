@@ -7,8 +7,4 @@ public enum AmusementEventType
     ExtraExp = 2,
     PushSwing = 3,
     UnderseaBoat = 4,
-
-    EventType_MerryGoRound = MerryGoRound,
-    EventType_ExtraExp = ExtraExp,
-    EventType_Undersea = UnderseaBoat,
 }

@@ -1,6 +1,6 @@
 /// <summary>
 /// Chat channel byte of the chat messages. Only 1 to 7 may be sent; World is the big horn and
-/// Global the small horn, so the horn names share their values.
+/// Global the small horn.
 /// </summary>
 public enum ChatChannel
 {
@@ -15,11 +15,4 @@ public enum ChatChannel
     Team = 10,
     faze = 11,
     All = 12,
-
-    Prv = Private,
-    Near = Current,
-    Horn_Big = World,
-    BigHorn = World,
-    Horn_Small = Global,
-    horn = Global,
 }

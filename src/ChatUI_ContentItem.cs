@@ -74,7 +74,7 @@ public class ChatUI_ContentItem : MonoBehaviour
             m_CurChatInfo = value;
             switch (m_CurChatInfo.Channel)
             {
-                case (byte)ChatChannel.Horn_Big:
+                case (byte)ChatChannel.World:
                     contentSprite.enabled = true;
                     contentSprite.spriteName = "dalaba";
                     contentSprite.transform.localPosition = 
@@ -83,7 +83,7 @@ public class ChatUI_ContentItem : MonoBehaviour
                     contentLabel.transform.localPosition = new Vector3(ChatParam.BigHornScale.x, 0f, -2f);
                     contentLabel.color = GetColorHelp(88, 199, 255);
                     break;
-                case (byte)ChatChannel.Horn_Small:
+                case (byte)ChatChannel.Global:
                     contentSprite.enabled = true;
                     contentSprite.spriteName = "xiaolaba";
                     contentSprite.transform.localPosition =
@@ -108,7 +108,7 @@ public class ChatUI_ContentItem : MonoBehaviour
                     // Channels without a colour here keep the label's previous colour; private
                     // chat then overrides it with the sender's text colour.
                     SetChatChannelContColor(contentLabel, m_CurChatInfo.Channel);
-                    if (m_CurChatInfo.Channel == (byte)ChatChannel.Prv)
+                    if (m_CurChatInfo.Channel == (byte)ChatChannel.Private)
                     {
                         contentLabel.color = GlobalFunc.GetColor(m_CurChatInfo.TxtColor);
                     }
@@ -275,7 +275,7 @@ public class ChatUI_ContentItem : MonoBehaviour
         }
 
         // 附近玩家聊天内容的文字颜色
-        if (nChannelID == (int)ChatChannel.Near)
+        if (nChannelID == (int)ChatChannel.Current)
         {
             Color neighcont = new Color(247f / 255f, 247f / 255f, 247f / 255f, 1f);
             pLabel.color = neighcont;
@@ -329,7 +329,7 @@ public class ChatUI_ContentItem : MonoBehaviour
         // Only levels from 1 to VIPMaxLevel, and only horn channels, get the particle; it is
         // created once and reused.
         if (nVIPLevel <= 0 || nVIPLevel > VIPData.Instance.VIPMaxLevel) { return; }
-        if (CurChatInfo.Channel == (int)ChatChannel.Horn_Small || CurChatInfo.Channel == (int)ChatChannel.Horn_Big)
+        if (CurChatInfo.Channel == (int)ChatChannel.Global || CurChatInfo.Channel == (int)ChatChannel.World)
         {
             CVIPPrivilegeInfo info = VIPData.Instance.GetVIPPrivilegeInfoByLevel(nVIPLevel);
             if (info != null && info.m_bSpeakerFontEffe)

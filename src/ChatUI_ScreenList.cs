@@ -112,7 +112,7 @@ public class ChatUI_ScreenList : MonoBehaviour
             {
                 string txt = info.Txt;
                 float realScreenWidth = screenWidth;
-                if (info.Channel == (int)ChatChannel.horn || info.Channel == (int)ChatChannel.BigHorn)
+                if (info.Channel == (int)ChatChannel.Global || info.Channel == (int)ChatChannel.World)
                 {
                     // Horn messages lose the horn icon's width from the wrap width, but the
                     // collider below still spans the full screenWidth.
@@ -147,7 +147,7 @@ public class ChatUI_ScreenList : MonoBehaviour
                 List<string> listVIP = results[2];
                 AddVIP(cuI, lines, listVIP, fontScale);
 
-                if (info.Channel == (int)ChatChannel.BigHorn)
+                if (info.Channel == (int)ChatChannel.World)
                 {
                     ChatHornInfo hornInfo = StaticData.EffectInfoMgr.GetChatHornInfoByType(info.HornType);
                     if (hornInfo != null && !string.IsNullOrEmpty(hornInfo.m_HornContentEffect))

@@ -1,6 +1,6 @@
 /// <summary>
-/// Combo effect level; Lv1 to Lv5 are 1 to 5, so level - 1 indexes the combo clips. Beginning is
-/// the state before any effect, Good the lowest level that shows one.
+/// Combo effect level; Lv1 to Lv5 are 1 to 5, so level - 1 indexes the combo clips. None is the
+/// state before any effect.
 /// </summary>
 public enum ContinuousBeatBonus
 {
@@ -10,6 +10,4 @@ public enum ContinuousBeatBonus
     Lv3 = 3,
     Lv4 = 4,
     Lv5 = 5,
-    Beginning = None,
-    Good = Lv1,
 }

@@ -131,7 +131,7 @@ public class PlayerGuideStyle : PlayerStyle
     {
         // The comparison relies on enum order. Good or higher sends "PlayEffect_" plus the level
         // name. Lower levels send StopEffect unless the previous level was Beginning.
-        if (beatBonus >= ContinuousBeatBonus.Good)
+        if (beatBonus >= ContinuousBeatBonus.Lv1)
         {
             foreach (PlayMakerFSM playMaker in m_DanceEffectPlayMakerFsm)
             {
@@ -140,7 +140,7 @@ public class PlayerGuideStyle : PlayerStyle
         }
         else
         {
-            if (m_CurrentEffectLv != ContinuousBeatBonus.Beginning)
+            if (m_CurrentEffectLv != ContinuousBeatBonus.None)
             {
                 foreach (PlayMakerFSM playMaker in m_DanceEffectPlayMakerFsm)
                 {
