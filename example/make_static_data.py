@@ -92,3 +92,6 @@ write('Amusement.bytes',
 # MagicLamp.bytes: lantern NPCs (id, name, sex, skin, 17 appearance items)
 write('MagicLamp.bytes', table([u8(1) + s('Lamp Keeper') + u8(2) + u16(0)
                                 + u16(10002) + u16(0) + u16(10101) + u16(0) + u16(10201) + b''.join(u16(0) for _ in range(9)) + u16(10301) + u16(0)]))
+
+# CoupleIntumacy.bytes: intimacy levels (level, total intimacy, title)
+write('CoupleIntumacy.bytes', table([u16(1) + u32(100) + s('Sweethearts'), u16(2) + u32(500) + s('Lovebirds'), u16(3) + u32(2000) + s('Soulmates')]))

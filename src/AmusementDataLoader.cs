@@ -1,23 +1,10 @@
-using System.Collections;
-using UnityEngine;
-
 /// <summary>
-/// Reads the amusement park scenes and poses from the static data folder,
-/// the outer copy first, then the packaged one.
+/// Reads the amusement park scenes and poses.
 /// </summary>
-public class AmusementDataLoader
+public class AmusementDataLoader : StaticDataLoader
 {
-    public IEnumerator Load(string strFileName)
+    protected override void Read(XQFileStream file)
     {
-        XQFileStream file = new XQFileStream();
-        if (file.Open(GlobalValue.s_StaDataDir + strFileName) || file.Open(GlobalValue.s_InStaDataDir + strFileName))
-        {
-            StaticData.AmusementMgr.LoadAmusementDataInfo(file);
-        }
-        else
-        {
-            Debug.LogWarning("No exist " + strFileName + " file.");
-        }
-        yield return null;
+        StaticData.AmusementMgr.LoadAmusementDataInfo(file);
     }
 }

@@ -1,23 +1,10 @@
-using System.Collections;
-using UnityEngine;
-
 /// <summary>
-/// Reads the achievements from the static data folder,
-/// the outer copy first, then the packaged one.
+/// Reads the achievements.
 /// </summary>
-public class CAchieveInfoLoader
+public class CAchieveInfoLoader : StaticDataLoader
 {
-    public IEnumerator Load(string strFileName)
+    protected override void Read(XQFileStream file)
     {
-        XQFileStream file = new XQFileStream();
-        if (file.Open(GlobalValue.s_StaDataDir + strFileName) || file.Open(GlobalValue.s_InStaDataDir + strFileName))
-        {
-            StaticData.AchieveInfoMgr.Load(file);
-        }
-        else
-        {
-            Debug.LogWarning("No exist " + strFileName + " file.");
-        }
-        yield return null;
+        StaticData.AchieveInfoMgr.Load(file);
     }
 }

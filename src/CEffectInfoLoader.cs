@@ -1,24 +1,11 @@
-using System.Collections;
-using UnityEngine;
-
 /// <summary>
 /// Reads the effect tables (effects, chat bubbles, room badges, horns, dance group badges and
-/// effects) from the static data folder,
-/// the outer copy first, then the packaged one.
+/// effects).
 /// </summary>
-public class CEffectInfoLoader
+public class CEffectInfoLoader : StaticDataLoader
 {
-    public IEnumerator Load(string strFileName)
+    protected override void Read(XQFileStream file)
     {
-        XQFileStream file = new XQFileStream();
-        if (file.Open(GlobalValue.s_StaDataDir + strFileName) || file.Open(GlobalValue.s_InStaDataDir + strFileName))
-        {
-            StaticData.EffectInfoMgr.Load(file);
-        }
-        else
-        {
-            Debug.LogWarning("No exist " + strFileName + " file.");
-        }
-        yield return null;
+        StaticData.EffectInfoMgr.Load(file);
     }
 }

@@ -1,24 +1,11 @@
-using System.Collections;
-using UnityEngine;
-
 /// <summary>
-/// Reads the item types from the static data folder,
-/// the outer copy first, then the packaged one.
+/// Reads the item types.
 /// </summary>
-public class CItemInfoDataLoader
+public class CItemInfoDataLoader : StaticDataLoader
 {
-    public IEnumerator Load(string strFileName)
+    protected override void Read(XQFileStream file)
     {
-        XQFileStream file = new XQFileStream();
-        if (file.Open(GlobalValue.s_StaDataDir + strFileName) || file.Open(GlobalValue.s_InStaDataDir + strFileName))
-        {
-            StaticData.ItemDataMgr.Load(file);
-        }
-        else
-        {
-            Debug.LogWarning("No exist " + strFileName + " file.");
-        }
-        yield return null;
+        StaticData.ItemDataMgr.Load(file);
     }
 
     /// <summary>

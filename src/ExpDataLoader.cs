@@ -1,23 +1,10 @@
-using System.Collections;
-using UnityEngine;
-
 /// <summary>
-/// Reads the experience per level from the static data folder,
-/// the outer copy first, then the packaged one.
+/// Reads the experience per level.
 /// </summary>
-public class ExpDataLoader
+public class ExpDataLoader : StaticDataLoader
 {
-    public IEnumerator Load(string strFileName)
+    protected override void Read(XQFileStream file)
     {
-        XQFileStream file = new XQFileStream();
-        if (file.Open(GlobalValue.s_StaDataDir + strFileName) || file.Open(GlobalValue.s_InStaDataDir + strFileName))
-        {
-            StaticData.ExpInfoMgr.Load(file);
-        }
-        else
-        {
-            Debug.LogWarning("No exist " + strFileName + " file.");
-        }
-        yield return null;
+        StaticData.ExpInfoMgr.Load(file);
     }
 }

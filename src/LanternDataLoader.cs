@@ -1,23 +1,10 @@
-using System.Collections;
-using UnityEngine;
-
 /// <summary>
-/// Reads the lantern adventure NPCs from the static data folder,
-/// the outer copy first, then the packaged one.
+/// Reads the lantern adventure NPCs.
 /// </summary>
-public class LanternDataLoader
+public class LanternDataLoader : StaticDataLoader
 {
-    public IEnumerator Load(string strFileName)
+    protected override void Read(XQFileStream file)
     {
-        XQFileStream file = new XQFileStream();
-        if (file.Open(GlobalValue.s_StaDataDir + strFileName) || file.Open(GlobalValue.s_InStaDataDir + strFileName))
-        {
-            StaticData.LanternMgr.LoadLanternDataInfo(file);
-        }
-        else
-        {
-            Debug.LogWarning("No exist " + strFileName + " file.");
-        }
-        yield return null;
+        StaticData.LanternMgr.LoadLanternDataInfo(file);
     }
 }

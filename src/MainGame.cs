@@ -252,6 +252,9 @@ public class MainGame : MonoBehaviour
 		
         itor = new WeddingRoomDataLoader().Load(GlobalValue.s_SDWeddingRoomInfo);
         while(itor.MoveNext()){yield return null;}
+
+        itor = new CoupleIntimacyDataLoader().Load(GlobalValue.s_SDCoupleIntimacyInfo);
+        while(itor.MoveNext()){yield return null;}
         
         itor = new StudioDataLoader().Load(GlobalValue.s_SDStudioInfo);
         while(itor.MoveNext()){yield return null;}

@@ -1,23 +1,10 @@
-using System.Collections;
-using UnityEngine;
-
 /// <summary>
-/// Reads the wedding room types from the static data folder,
-/// the outer copy first, then the packaged one.
+/// Reads the wedding room types.
 /// </summary>
-public class WeddingRoomDataLoader
+public class WeddingRoomDataLoader : StaticDataLoader
 {
-    public IEnumerator Load(string strFileName)
+    protected override void Read(XQFileStream file)
     {
-        XQFileStream file = new XQFileStream();
-        if (file.Open(GlobalValue.s_StaDataDir + strFileName) || file.Open(GlobalValue.s_InStaDataDir + strFileName))
-        {
-            StaticData.WeddingRoomMgr.Load(file);
-        }
-        else
-        {
-            Debug.LogWarning("No exist " + strFileName + " file.");
-        }
-        yield return null;
+        StaticData.WeddingRoomMgr.Load(file);
     }
 }
