@@ -110,7 +110,7 @@ public static class Example
 			if (!bRoleMade && UIMgr.IsUIShowing(UIFlag.UI_CreateRole))
 			{
 				UIWnd wnd = UIMgr.GetUIWnd(UIFlag.UI_CreateRole);
-				wnd.transform.Find("m_InputNickName").GetComponent<UIInput>().text = strRoleName;
+				wnd.transform.Find("m_InputNickName").GetComponentInChildren<UIInput>().text = strRoleName;
 				wnd.gameObject.SendMessage("OnClickCreateBtn");
 				bRoleMade = true;
 			}

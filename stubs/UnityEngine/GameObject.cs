@@ -204,7 +204,10 @@ namespace UnityEngine
 						}
 						else if (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract)
 						{
-							f.SetValue(c, MakePlaceholderChild(f.Name).GetComponent(ft));
+							// A game script that an enclosing object carries is that one (a part's link back to its window).
+							// Other parts sit one level down, in a blank holder, as widgets sit inside their buttons.
+							Component owner = IsStandInType(ft) ? null : FindInAncestors(ft);
+							f.SetValue(c, owner != null ? owner : MakePlaceholderChild(f.Name).MakePlaceholderChild(f.Name).GetComponent(ft));
 						}
 						else if (typeof(Object).IsAssignableFrom(ft) && !ft.IsAbstract && ft.GetConstructor(Type.EmptyTypes) != null)
 						{
@@ -229,6 +232,19 @@ namespace UnityEngine
 			{
 				s_filling.Remove(type);
 			}
+		}
+
+		private Component FindInAncestors(Type type)
+		{
+			for (Transform t = m_transform.parent; t != null; t = t.parent)
+			{
+				Component found = t.gameObject.FindComponent(type);
+				if (found != null)
+				{
+					return found;
+				}
+			}
+			return null;
 		}
 
 		internal GameObject MakePlaceholderChild(string childName)

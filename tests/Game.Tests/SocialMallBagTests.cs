@@ -1,0 +1,432 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[Collection("Game")]
+public class SocialMallBagTests
+{
+	private readonly GameFixture m_Game;
+
+	public SocialMallBagTests(GameFixture game)
+	{
+		m_Game = game;
+	}
+
+	#region friends
+	[Fact]
+	public void FindPlayerByNameShowsTheResultsAndAddOpensTheApplyWindow()
+	{
+		FriendUI_Ctrl wnd = m_Game.Show<FriendUI_Ctrl>(UIFlag.UI_Friend, FriendType.FriendList);
+		wnd.gameObject.SendMessage("OnFindPlayer", true);
+		Field<UIInput>(wnd, "m_FindPlayerText").text = "Amy";
+		int nFrom = m_Game.Server.Requests.Count;
+		wnd.gameObject.SendMessage("OnClickFindPlayer");
+		NetReadBuffer find = m_Game.WaitRequest(new GameMsg_C2S_FindPlayer().getMsgType(), nFrom).Reader();
+		Assert.Equal((byte)FindFriendType.Name, find.GetByte());
+		Assert.Equal(0u, find.GetUInt());
+		Assert.Equal("Amy", find.GetPerfixString());
+
+		m_Game.Reply(2340, w => { w.PutUShort(1); PutPlayer(w, 31, "Amy Lee"); });
+		PlayerUI_Item item = Field<PlayerUI_Ctrl>(wnd, "resultUI_Ctrl").m_Items[0];
+		Assert.True(item.gameObject.activeSelf);
+		Assert.Equal("31", Field<UILabel>(item, "m_IDLabel").text);
+
+		item.gameObject.SendMessage("OnClickEvent");
+		FriendUI_OptionList options = Field<FriendUI_OptionList>(item, "m_OptionList");
+		Assert.True(options.OptionAdd.activeSelf);
+		options.gameObject.SendMessage("OnAddClickEvent");
+		Assert.True(UIMgr.IsUIShowing(UIFlag.UI_Friend_Apply));
+		UIMgr.HideUI(UIFlag.UI_Friend_Apply);
+		wnd.gameObject.SendMessage("OnSubmitBackBtn");
+		Assert.True(UIMgr.IsUIShowing(UIFlag.UI_World));
+	}
+
+	[Fact]
+	public void FindPlayerByIdRefusesOwnIdAndTextAndShowsTheFailTip()
+	{
+		FriendUI_Ctrl wnd = m_Game.Show<FriendUI_Ctrl>(UIFlag.UI_Friend, FriendType.FriendList);
+		wnd.gameObject.SendMessage("OnFindPlayer", true);
+		wnd.SetSearchType(FindFriendType.RoleID);
+		UIInput input = Field<UIInput>(wnd, "m_FindPlayerText");
+		int nFrom = m_Game.Server.Requests.Count;
+		input.text = GameFixture.RoleID.ToString();
+		wnd.gameObject.SendMessage("OnClickFindPlayer");
+		Assert.Equal("Fri_FindNotOneSelf", TipsBoxControl.LastTips);
+		input.text = "Amy";
+		wnd.gameObject.SendMessage("OnClickFindPlayer");
+		Assert.Equal("Fri_FindInputErr", TipsBoxControl.LastTips);
+		m_Game.Frames(3);
+		Assert.Equal(nFrom, m_Game.Server.Requests.Count);
+
+		m_Game.Reply(2341, w => { w.PutString("Fri_NotFound"); w.PutInt(0); });
+		Assert.Equal("Fri_NotFound", TipsBoxControl.LastTips);
+		wnd.SetSearchType(FindFriendType.Name);
+		wnd.gameObject.SendMessage("OnSubmitBackBtn");
+	}
+
+	[Fact]
+	public void AcceptedApplicationAddsTheFriendAndForbidMovesHimToTheBlackList()
+	{
+		m_Game.Reply(2316, w => PutFriend(w, 41, "Bob"));
+		MsgBoxInfo application = MsgBoxData.GetMsgBoxList().Single(m => m.m_UIFlag == UIFlag.UI_Friend_Accept);
+		Assert.Equal(41u, ((FriendUIAcceptData)application.m_WndData).m_nRoleId);
+
+		FriendUI_Ctrl wnd = m_Game.Show<FriendUI_Ctrl>(UIFlag.UI_Friend, FriendType.FriendList);
+		m_Game.Reply(2320, w => PutFriend(w, 41, "Bob"));
+		Assert.True(FriendData.IsInFriendList(41));
+		List<FriendUI_Item> items = Field<List<FriendUI_Item>>(wnd, "m_Items");
+		Assert.Equal(1, items.Count(i => i.gameObject.activeSelf));
+
+		FriendUI_OptionList options = Field<FriendUI_OptionList>(wnd, "friendUI_OptionList");
+		options.m_CurSelFriend = FriendData.m_FriendList[0];
+		options.m_CurSelFriendType = FriendType.FriendList;
+		options.SetOptions(items[0].transform);
+		int nFrom = m_Game.Server.Requests.Count;
+		options.gameObject.SendMessage("OnForbidClickEvent");
+		PressYes();
+		Assert.Equal(41u, m_Game.WaitRequest(new GameMsg_C2S_AddBlackList().getMsgType(), nFrom).Reader().GetUInt());
+		m_Game.Reply(2327, w => PutFriend(w, 41, "Bob"));
+		Assert.False(FriendData.IsInFriendList(41));
+		Assert.True(FriendData.IsInBlackList(41));
+		Assert.Equal(0, items.Count(i => i.gameObject.activeSelf));
+
+		m_Game.Reply(2329, w => w.PutUInt(41));
+		Assert.False(FriendData.IsInBlackList(41));
+		MsgBoxData.DelMsg(application);
+		wnd.gameObject.SendMessage("OnSubmitBackBtn");
+	}
+	#endregion
+
+	#region mail
+	[Fact]
+	public void OpeningTheMailBoxListsTheMailsAndReadingOneAsksForIt()
+	{
+		int nFrom = m_Game.Server.Requests.Count;
+		MailUI_Ctrl wnd = m_Game.Show<MailUI_Ctrl>(UIFlag.UI_Mail);
+		m_Game.WaitRequest(new GameMsg_C2S_GetMailBox().getMsgType(), nFrom);
+		m_Game.Reply(4614, w =>
+		{
+			w.PutUShort(2);
+			PutMailBase(w, 501, "Hello", 200);
+			PutMailBase(w, 502, "Second", 100);
+			w.PutByte(1);
+			PutMailBase(w, 501, "Hello", 200);
+			w.PutString("Welcome to the game");
+		});
+		Assert.Equal("2/100", Field<UILabel>(wnd, "m_MailNumLabel").text);
+		Assert.Equal("Hello", Field<UILabel>(wnd, "m_TitleText").text);
+		Assert.Equal("Welcome to the game", Field<UILabel>(wnd, "m_ContentText").text);
+
+		MailUI_Item second = Field<MailUI_ItemList>(wnd, "m_MailItemList").MailList.First(i => i.MailID == 502);
+		nFrom = m_Game.Server.Requests.Count;
+		second.OnClickMailItem(true);
+		Assert.Equal(502L, m_Game.WaitRequest(new GameMsg_C2S_GetMailInfo().getMsgType(), nFrom).Reader().GetInt64());
+		m_Game.Reply(4615, w => { w.PutByte(0); PutMailBase(w, 502, "Second", 100); w.PutString("Second body"); });
+		Assert.Equal("Second body", Field<UILabel>(wnd, "m_ContentText").text);
+		wnd.gameObject.SendMessage("OnClickCloseBtn");
+		Assert.False(UIMgr.IsUIShowing(UIFlag.UI_Mail));
+	}
+
+	[Fact]
+	public void WritingAMailSendsItsFieldsAndTheReplyShowsTheResult()
+	{
+		MailWriterParam param = new MailWriterParam();
+		param.m_RoleId = 41;
+		param.m_RoleName = "Bob";
+		param.m_DefaultTitle = "Re: Hi";
+		WriteMail wnd = m_Game.Show<WriteMail>(UIFlag.UI_MailWriter, param);
+		wnd.gameObject.SendMessage("OnClickSend");
+		Assert.Equal("Mail_ContentNotEmpty", TipsBoxControl.LastTips);
+
+		Field<UIInput>(wnd, "m_MailContent").text = "See you tonight";
+		int nFrom = m_Game.Server.Requests.Count;
+		wnd.gameObject.SendMessage("OnClickSend");
+		NetReadBuffer send = m_Game.WaitRequest(new GameMsg_C2S_SendMail().getMsgType(), nFrom).Reader();
+		Assert.Equal(41u, send.GetUInt());
+		Assert.Equal("Bob", send.GetPerfixString());
+		Assert.Equal("Re: Hi", send.GetPerfixString());
+		Assert.Equal("See you tonight", send.GetPerfixString());
+
+		m_Game.Reply(4616, w => w.PutByte(1));
+		Assert.Equal("Mail_SendFai", TipsBoxControl.LastTips);
+		m_Game.Reply(4616, w => w.PutByte(0));
+		Assert.Equal("Mail_SendSuc", TipsBoxControl.LastTips);
+		PressYes();
+		Assert.False(UIMgr.IsUIShowing(UIFlag.UI_MailWriter));
+	}
+	#endregion
+
+	#region mall
+	[Fact]
+	public void MallShowsTheGoodsOfTheReplyAndFiltersAndSearchesThem()
+	{
+		UIMallControl wnd = OpenMallWithGoods();
+		MallGoodsGrid grid = Field<MallGoodsGrid>(wnd, "m_MallGoodsGrid");
+		// The girl sees every good but the boys' hair.
+		Assert.Equal(new ushort[] { 10002, 10101, 10201 }, grid.GoodsList.Select(g => g.m_nType).ToArray());
+
+		wnd.gameObject.SendMessage("OnActivateHair");
+		Assert.Equal(new ushort[] { 10002 }, grid.GoodsList.Select(g => g.m_nType).ToArray());
+
+		// The search goes through the same grid, whose blank cell prefab has no concrete cell to
+		// redraw here, so its rule is checked on the data it shows.
+		Assert.Equal(new ushort[] { 10201 }, MallGoodsData.GetGoodsListByGoodsName("Jeans").Select(g => g.m_nType).ToArray());
+		Assert.Empty(MallGoodsData.GetGoodsListByGoodsName("Short Hair"));
+		CloseMall(wnd);
+	}
+
+	[Fact]
+	public void CartBuysWithGoldAndTheReplyShowsItsResultTip()
+	{
+		UIMallControl wnd = OpenMallWithGoods();
+		MallCartData.Add(10101);
+		wnd.gameObject.SendMessage("OnClick_UICart");
+		m_Game.Frames(5);
+		CartControl cart = (CartControl)UIMgr.GetUIWnd(UIFlag.UI_MallCart);
+		Assert.True(UIMgr.IsUIShowing(UIFlag.UI_MallCart));
+
+		int nFrom = m_Game.Server.Requests.Count;
+		cart.gameObject.SendMessage("OnClickPay");
+		Assert.Equal("Goods_SurePaying", TipsBoxControl.LastTips);
+		PressYes();
+		NetReadBuffer buy = m_Game.WaitRequest(new GameMsg_C2S_MallBuy().getMsgType(), nFrom).Reader();
+		Assert.Equal(0, buy.GetByte());
+		Assert.Equal(1, buy.GetUShort());
+		Assert.Equal(10101, buy.GetUShort());
+		Assert.Equal((byte)Pay_Type.GlodCoin, buy.GetByte());
+
+		m_Game.Reply(4877, w => { w.PutByte(0); w.PutByte(2); w.PutString("Goods_Pay_Closed"); });
+		Assert.Equal("Goods_Pay_Closed", TipsBoxControl.LastTips);
+		m_Game.Reply(4877, w => { w.PutByte(0); w.PutByte(0); w.PutString(string.Empty); });
+		Assert.Equal("Goods_Pay_OK", TipsBoxControl.LastTips);
+		PressYes();
+		Assert.False(UIMgr.IsUIShowing(UIFlag.UI_MallCart));
+		Assert.Equal(0, MallCartData.Count);
+		CloseMall(wnd);
+	}
+
+	[Fact]
+	public void PresentAndAskForSendTheCartToTheChosenFriend()
+	{
+		UIMallControl wnd = OpenMallWithGoods();
+		MallCartData.Add(10201);
+		wnd.gameObject.SendMessage("OnClick_UICart");
+		m_Game.Frames(5);
+		CartControl cart = (CartControl)UIMgr.GetUIWnd(UIFlag.UI_MallCart);
+		GoodsPresent present = Field<GoodsPresent>(cart, "presentCtl");
+		cart.gameObject.SendMessage("OnClickPresent");
+		m_Game.Frames(3);
+		present.gameObject.SendMessage("OnClickSend");
+		Assert.Equal("Goods_ChooseFriend", TipsBoxControl.LastTips);
+		present.gameObject.SendMessage("SetFriendSimpleItem", Friend(41, "Bob"));
+		int nFrom = m_Game.Server.Requests.Count;
+		present.gameObject.SendMessage("OnClickSend");
+		PressYes();
+		NetReadBuffer send = m_Game.WaitRequest(new GameMsg_C2S_MallSend().getMsgType(), nFrom).Reader();
+		Assert.Equal(41u, send.GetUInt());
+		Assert.Equal(1, send.GetUShort());
+		Assert.Equal(10201, send.GetUShort());
+
+		GoodsPresent askFor = Field<GoodsPresent>(cart, "askForCtl");
+		SetField(askFor, "presentType", GoodsPresent.PresentType.AskFor);
+		cart.gameObject.SendMessage("OnClickAskFor");
+		m_Game.Frames(3);
+		askFor.gameObject.SendMessage("SetFriendSimpleItem", Friend(41, "Bob"));
+		nFrom = m_Game.Server.Requests.Count;
+		askFor.gameObject.SendMessage("OnClickSend");
+		NetReadBuffer ask = m_Game.WaitRequest(new GameMsg_C2S_MallAskFor().getMsgType(), nFrom).Reader();
+		Assert.Equal(41u, ask.GetUInt());
+		Assert.Equal(1, ask.GetUShort());
+		Assert.Equal(10201, ask.GetUShort());
+
+		m_Game.Reply(4879, w => { w.PutByte(0); w.PutString("Goods_AskFor_OK"); });
+		Assert.Equal("Goods_AskFor_OK", TipsBoxControl.LastTips);
+		Assert.False(UIMgr.IsUIShowing(UIFlag.UI_MallCart));
+		CloseMall(wnd);
+	}
+
+	[Fact]
+	public void FittingInTheMallTriesTheClothOnAndLeavesItToBuy()
+	{
+		UIMallControl wnd = OpenMallWithGoods();
+		MallGoodsItem goods = new GameObject("goods").AddComponent<MallGoodsItem>();
+		SetField(goods, "m_mallGood", MallGoodsData.GetMallGoods(10101));
+		wnd.DressGoodsUnit(goods);
+		m_Game.Frames(10);
+		Assert.Contains(wnd.Fitting.CurrentFittingCloths, c => c.Value == 10101);
+		Assert.Contains((ushort)10101, wnd.Fitting.GetNeedBuyList());
+		wnd.UndressGoodsUnit(goods);
+		m_Game.Frames(10);
+		Assert.Empty(wnd.Fitting.GetNeedBuyList());
+		UnityEngine.Object.Destroy(goods.gameObject);
+		CloseMall(wnd);
+	}
+	#endregion
+
+	#region item bag
+	[Fact]
+	public void BagListsItsItemsByColumnAndSavingAFittingSendsTheChangeEquip()
+	{
+		m_Game.Reply(1291, w => PutItem(w, 0, 0, 10101));
+		m_Game.Reply(1291, w => PutItem(w, 1, 0, 30001));
+		ItemBagControl wnd = m_Game.Show<ItemBagControl>(UIFlag.UI_ItemBag, UIFlag.UI_World);
+		m_Game.Frames(5);
+		UIDraggableGrid grid = Field<UIDraggableGrid>(Field<ItemBagGrid>(wnd, "m_ItemBagGrid"), "m_ItemGrid");
+		Assert.Equal(2, DataCount(grid));
+		wnd.gameObject.SendMessage("OnClickJacket");
+		Assert.Equal(1, DataCount(grid));
+		wnd.gameObject.SendMessage("OnClickProps");
+		Assert.Equal(1, DataCount(grid));
+
+		CEquipItem shirt = (CEquipItem)NewPlayer.MainPlayer.RoleItem.GetItemByPos(Item_Column.ItemBagColumn_ClothCapsule, 0);
+		MainGame.maingame.StartCoroutine(wnd.Fitting.TryOnCloth(shirt));
+		m_Game.Frames(5);
+		int nFrom = m_Game.Server.Requests.Count;
+		wnd.gameObject.SendMessage("OnClickSave", wnd.gameObject);
+		NetReadBuffer change = m_Game.WaitRequest(new GameMsg_C2S_ChangeEquip().getMsgType(), nFrom).Reader();
+		Assert.Equal(18, change.GetUShort());
+		int nPos = shirt.GetClothPos();
+		for (int i = 0; i < nPos; i++)
+		{
+			change.GetShort();
+			change.GetShort();
+		}
+		Assert.Equal(0, change.GetShort());
+		Assert.Equal(0, change.GetShort());
+		wnd.gameObject.SendMessage("OnClickReturn");
+		m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_World) && !UIMgr.IsUIShowing(UIFlag.UI_ItemBag));
+		m_Game.Reply(1291, w => { w.PutUShort(0); w.PutUShort(0); w.PutUShort(0); });
+		m_Game.Reply(1291, w => { w.PutUShort(1); w.PutUShort(0); w.PutUShort(0); });
+	}
+	#endregion
+
+	#region helpers
+	private UIMallControl OpenMallWithGoods()
+	{
+		UIMallControl wnd = m_Game.Show<UIMallControl>(UIFlag.UI_Mall, (int)UIFlag.UI_World);
+		m_Game.Reply(4875, w =>
+		{
+			w.PutByte(0);
+			w.PutUShort(4);
+			foreach (ushort nType in new ushort[] { 10001, 10002, 10101, 10201 })
+			{
+				w.PutUShort(nType);
+				w.PutByte(0);
+				w.PutByte(100);
+				for (int i = 0; i < 6; i++)
+				{
+					w.PutByte(0);
+				}
+				w.PutByte((byte)Pay_Type.GlodCoin);
+				w.PutByte(0);
+				w.PutUInt(100);
+				w.PutUInt(0);
+				w.PutUInt(0);
+				w.PutUInt(0);
+			}
+		});
+		return wnd;
+	}
+
+	private void CloseMall(UIMallControl wnd)
+	{
+		MallCartData.Clear();
+		wnd.gameObject.SendMessage("OnClick_Return");
+		m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_World) && !UIMgr.IsUIShowing(UIFlag.UI_Mall));
+		Assert.True(UIMgr.IsUIShowing(UIFlag.UI_World));
+	}
+
+	private static void PressYes()
+	{
+		UnityEngine.Object.FindObjectOfType<TipsBoxControl>().gameObject.SendMessage("OnClickYes");
+	}
+
+	private static FriendUI_SimpleItem Friend(uint nRoleID, string strName)
+	{
+		FriendUI_SimpleItem item = new GameObject("friend").AddComponent<FriendUI_SimpleItem>();
+		item.m_FriendInfo = new FriendInfo();
+		item.m_FriendInfo.m_nRoleID = nRoleID;
+		item.m_FriendInfo.m_strRoleName = strName;
+		return item;
+	}
+
+	private static int DataCount(UIDraggableGrid grid)
+	{
+		return Field<System.Collections.IList>(grid, "m_Data").Count;
+	}
+
+	private static void PutPlayer(NetWriteBuffer w, uint nRoleID, string strName)
+	{
+		w.PutUInt(nRoleID);
+		w.PutString(strName);
+		w.PutUShort(12);
+		w.PutByte(2);
+		w.PutByte(1);
+		w.PutUShort(0);
+	}
+
+	private static void PutFriend(NetWriteBuffer w, uint nRoleID, string strName)
+	{
+		w.PutUInt(nRoleID);
+		w.PutString(strName);
+		w.PutString(string.Empty);
+		w.PutUShort(12);
+		w.PutByte(1);
+		w.PutByte(1);
+		w.PutByte(0);
+		w.PutByte(0);
+		w.PutBool(false);
+		w.PutUShort(0);
+	}
+
+	private static void PutMailBase(NetWriteBuffer w, long nMailID, string strTitle, uint nSendTime)
+	{
+		w.PutInt64(nMailID);
+		w.PutString("Bob");
+		w.PutString(strTitle);
+		w.PutUInt(nSendTime);
+		w.PutByte(0);
+		w.PutByte(0);
+		w.PutUInt(0);
+		w.PutUInt(0);
+		w.PutUInt(41);
+	}
+
+	private static void PutItem(NetWriteBuffer w, ushort nColumn, ushort nIndex, ushort nType)
+	{
+		w.PutUShort(nColumn);
+		w.PutUShort(nIndex);
+		w.PutUShort(nType);
+		w.PutUShort(nColumn);
+		w.PutUShort(nIndex);
+		w.PutUShort(1);
+		w.PutInt(-1);
+	}
+
+	private static T Field<T>(object o, string strName)
+	{
+		return (T)FindField(o.GetType(), strName).GetValue(o);
+	}
+
+	private static void SetField(object o, string strName, object value)
+	{
+		FindField(o.GetType(), strName).SetValue(o, value);
+	}
+
+	private static FieldInfo FindField(Type t, string strName)
+	{
+		for (; t != null; t = t.BaseType)
+		{
+			FieldInfo f = t.GetField(strName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			if (f != null)
+			{
+				return f;
+			}
+		}
+		throw new MissingFieldException(strName);
+	}
+	#endregion
+}
