@@ -1,0 +1,356 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[Collection("Game")]
+public class GroupsCouplesTests
+{
+	private readonly GameFixture m_Game;
+
+	public GroupsCouplesTests(GameFixture game)
+	{
+		m_Game = game;
+	}
+
+	private int Count
+	{
+		get { return m_Game.Server.Requests.Count; }
+	}
+
+	private void ClickWorld(string strHandler, UIFlag flag)
+	{
+		CSceneBehaviour.Current.gameObject.SendMessage(strHandler);
+		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(flag)), flag + " did not open");
+	}
+
+	private void BackToWorld()
+	{
+		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_World)), "the world did not come back");
+	}
+
+	/// <summary>
+	/// MainLogic.BackToWorld tears the screens down and loads the world scene again.
+	/// </summary>
+	private void SwitchBackToWorld()
+	{
+		Assert.True(m_Game.RunUntil(() => !UIMgr.IsUIShowing(UIFlag.UI_World)), "the world was not left");
+		BackToWorld();
+		m_Game.Frames(5);
+	}
+
+	private static T Part<T>(Component owner, string strField) where T : Component
+	{
+		return owner.GetComponentsInChildren<T>(true).Last(c => c.name == strField);
+	}
+
+	/// <summary>
+	/// Loads a window without showing it and gives its list's blank cell stand-in the cell component
+	/// the absent prefab carries.
+	/// </summary>
+	private void PrepareCell<TCell>(UIFlag flag) where TCell : Component
+	{
+		if (UIMgr.GetUIWnd(flag) == null)
+		{
+			MainGame.maingame.StartCoroutine(UIMgr.PrepareUIAsync(flag));
+			m_Game.RunUntil(() => UIMgr.GetUIWnd(flag) != null);
+		}
+		UIMgr.GetUIWnd(flag).GetComponentsInChildren<UIOverlappedGrid>(true).Single().transform.Find("m_CellPrefab").gameObject.GetComponent<TCell>();
+	}
+
+	private static void WriteGroup(NetWriteBuffer w, uint nID, string strName, bool bHaveRequest)
+	{
+		w.PutUInt(nID); w.PutString(strName); w.PutUInt(50); w.PutString("Lead"); w.PutUShort(2); w.PutUShort(1);
+		w.PutUInt(900); w.PutString("intro"); w.PutUInt(0); w.PutBool(true); w.PutBool(bHaveRequest);
+		w.PutUShort(8); w.PutUShort(30); w.PutBool(false); w.PutUShort(0); w.PutUShort(0);
+	}
+
+	private static void WriteMember(NetWriteBuffer w, byte nPosition, uint nRoleID, string strName)
+	{
+		w.PutByte(nPosition); w.PutUInt(nRoleID); w.PutString(strName); w.PutByte(1); w.PutUShort(10); w.PutByte(1);
+		w.PutUInt(0); w.PutUInt(0); w.PutUInt(0); w.PutBool(false); w.PutUShort(0);
+	}
+
+	[Fact]
+	public void DanceGroupHallListsGroupsAndApplyingCountsDown()
+	{
+		int nFrom = Count;
+		ClickWorld("OnFirmClick", UIFlag.UI_DanceGroupHall);
+		NetReadBuffer list = m_Game.WaitRequest(new GameMsg_C2S_GetDanceGroupInfoList().getMsgType(), nFrom).Reader();
+		Assert.Equal(1u, list.GetUInt());
+		Assert.Equal(50, list.GetUShort());
+		m_Game.Reply(new GameMsg_S2C_SendDanceGroupInfoList().getMsgType(), w =>
+		{
+			w.PutUInt(2); w.PutUShort(2);
+			WriteGroup(w, 11, "Stars", false);
+			WriteGroup(w, 12, "Moons", false);
+		});
+		Assert.Equal(new[] { "Stars", "Moons" }, DanceGroupHallData.GetDanceGroupList().Select(g => g.m_strGroupName));
+
+		DanceGroupHallUI_Control hall = (DanceGroupHallUI_Control)UIMgr.GetUIWnd(UIFlag.UI_DanceGroupHall);
+		Part<UIInput>(hall, "m_DanceGroupId").text = "12";
+		hall.gameObject.SendMessage("OnClickFindBtn");
+		m_Game.Frames(3);
+		UIWnd info = UIMgr.GetUIWnd(UIFlag.UI_DanceGroupInfo);
+		Assert.True(UIMgr.IsUIShowing(UIFlag.UI_DanceGroupInfo));
+		Assert.Equal("Moons", Part<UILabel>(info, "m_DanceGroupName").text);
+		nFrom = Count;
+		info.gameObject.SendMessage("OnClickApplyBtn");
+		Assert.Equal(12u, m_Game.WaitRequest(new GameMsg_C2S_RequestEnterDanceGroup().getMsgType(), nFrom).Reader().GetUInt());
+		m_Game.Reply(new GameMsg_S2C_RequestEnterDanceGroupResult().getMsgType(), w => w.PutUShort(0));
+		Assert.True(DanceGroupHallData.GetDanceGroupInfoById(12).m_bHaveRequest);
+		Assert.Equal(1, DanceGroupHallData.m_ApplyCount);
+
+		m_Game.Reply(new GameMsg_S2C_RequestEnterDanceGroupResult().getMsgType(), w => w.PutUShort(3));
+		Assert.Equal("DanceGroup_ApplyError_3", TipsBoxControl.LastTips);
+		hall.gameObject.SendMessage("OnClickBackBtn");
+		BackToWorld();
+		Assert.Empty(DanceGroupHallData.GetDanceGroupList());
+	}
+
+	[Fact]
+	public void MyGroupInfoFillsMembersAndDissolvingEmptiesThem()
+	{
+		ClickWorld("OnFirmClick", UIFlag.UI_DanceGroupHall);
+		UIWnd hall = UIMgr.GetUIWnd(UIFlag.UI_DanceGroupHall);
+		m_Game.Reply(new GameMsg_S2C_SendDanceGroupInfo().getMsgType(), w =>
+		{
+			w.PutUInt(21); w.PutString("Suns"); w.PutUInt(50); w.PutString("Lead");
+			for (int i = 0; i < 4; i++) { w.PutUShort(1); }
+			for (int i = 0; i < 7; i++) { w.PutUInt(100); }
+			w.PutString("profile"); w.PutString(""); w.PutUInt(0); w.PutBool(true); w.PutUInt(0); w.PutUInt(0);
+			for (int i = 0; i < 5; i++) { w.PutString("t" + i); }
+			w.PutUInt(30);
+			w.PutUShort(2);
+			WriteMember(w, 1, GameFixture.RoleID, "Tess");
+			WriteMember(w, 5, 50, "Lead");
+			w.PutUShort(0);
+		});
+		Assert.True(MyDanceGroupData.m_HasDanceGroup);
+		Assert.Equal("Suns", NewPlayer.MainPlayer.RoleAttr.DanceGroup);
+		Assert.Equal(new[] { "Lead", "Tess" }, MyDanceGroupData.m_DanceGroupMemberList.Select(m => m.m_strRoleName));
+		Assert.Equal(1, MyDanceGroupData.m_MyPosition);
+		Assert.True(Part<UIImageButton>(hall, "m_MyGroupBtn").gameObject.activeSelf);
+		Assert.False(Part<UIImageButton>(hall, "m_CreateBtn").gameObject.activeSelf);
+
+		m_Game.Reply(new GameMsg_S2C_DanceGroupRemoved().getMsgType(), w => { });
+		Assert.False(MyDanceGroupData.m_HasDanceGroup);
+		Assert.Empty(MyDanceGroupData.m_DanceGroupMemberList);
+		Assert.True(Part<UIImageButton>(hall, "m_CreateBtn").gameObject.activeSelf);
+		hall.gameObject.SendMessage("OnClickBackBtn");
+		BackToWorld();
+	}
+
+	[Fact]
+	public void CreatingAGroupNeedsANameAndTheGroupCard()
+	{
+		ClickWorld("OnFirmClick", UIFlag.UI_DanceGroupHall);
+		UIWnd hall = UIMgr.GetUIWnd(UIFlag.UI_DanceGroupHall);
+		hall.gameObject.SendMessage("OnClickCreateBtn");
+		DanceGroupHallUI_Create create = Part<DanceGroupHallUI_Create>(hall, "m_CreateUI");
+		Assert.True(create.gameObject.activeSelf);
+		int nFrom = Count;
+		create.gameObject.SendMessage("OnClickCreateBtn");
+		Assert.Equal("DanceGroup_CreateNoName", TipsBoxControl.LastTips);
+		Part<UIInput>(create, "m_DanceGroupName").text = "Comets";
+		create.gameObject.SendMessage("OnClickCreateBtn");
+		Assert.Equal("DanceGroup_CreateNoItem", TipsBoxControl.LastTips);
+		m_Game.Frames(5);
+		Assert.DoesNotContain(m_Game.Server.Requests.Skip(nFrom), r => r.m_nMsgType == new GameMsg_C2S_CreateDanceGroup().getMsgType());
+		hall.gameObject.SendMessage("OnClickBackBtn");
+		BackToWorld();
+	}
+
+	[Fact]
+	public void WeddingHallListsRoomsAndEntersAPasswordRoom()
+	{
+		bool bOpen = StaticData.SysMgr.m_OpenWedding;
+		StaticData.SysMgr.m_OpenWedding = true;
+		try
+		{
+			PrepareCell<WeddingHallUI_WeddingRoomUnit>(UIFlag.UI_WeddingHall);
+			int nFrom = Count;
+			ClickWorld("OnWeddingClick", UIFlag.UI_WeddingHall);
+			Assert.Equal(0, m_Game.WaitRequest(new GameMsg_C2S_RequestWeddingRoomList().getMsgType(), nFrom).Reader().GetUShort());
+			m_Game.Reply(new GameMsg_S2C_RequestWeddingRoomListRes().getMsgType(), w =>
+			{
+				w.PutUShort(0); w.PutUShort(1); w.PutUShort(1);
+				w.PutUInt(31); w.PutString("Vows"); w.PutBool(true); w.PutByte(1);
+				for (int i = 0; i < 8; i++) { w.PutByte(0); }
+				w.PutUInt(40); w.PutString("Groom"); w.PutUInt(41); w.PutString("Bride");
+			});
+			UIWnd hall = UIMgr.GetUIWnd(UIFlag.UI_WeddingHall);
+			WeddingHallUI_WeddingRoomItem room = hall.GetComponentsInChildren<WeddingHallUI_WeddingRoomItem>().Single();
+			Assert.Equal(31u, room.m_nRoomID);
+
+			nFrom = Count;
+			hall.gameObject.SendMessage("OnClickRoom", room.gameObject);
+			Assert.Equal(31u, m_Game.WaitRequest(new GameMsg_C2S_TryEnterWeddingRoom().getMsgType(), nFrom).Reader().GetUInt());
+			m_Game.Reply(new GameMsg_S2C_TryEnterWeddingRoomFail().getMsgType(), w => { w.PutByte(3); w.PutString("Wedding_NeedPwd"); w.PutUInt(31); });
+			WeddingHallUI_Password pwd = Part<WeddingHallUI_Password>(hall, "m_RoomPwd");
+			Assert.True(pwd.gameObject.activeSelf);
+			Part<UIInput>(pwd, "m_InputPwd").text = "1234";
+			nFrom = Count;
+			pwd.gameObject.SendMessage("OnClickConfirmBtn");
+			NetReadBuffer enter = m_Game.WaitRequest(new GameMsg_C2S_RequestEnterWeddingRoom().getMsgType(), nFrom).Reader();
+			Assert.Equal(31u, enter.GetUInt());
+			Assert.Equal("1234", enter.GetPerfixString());
+			m_Game.Reply(new GameMsg_S2C_EnterWeddingRoomSuc().getMsgType(), w =>
+			{
+				w.PutUInt(31); w.PutString("Vows"); w.PutUInt(40); w.PutUInt(41); w.PutBool(true); w.PutString("1234");
+				w.PutBool(false); w.PutByte(1); w.PutUInt(0); w.PutUShort(0);
+			});
+			Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_WeddingRoom)));
+			Assert.Equal(31u, MyWeddingRoomData.m_WeddingRoomId);
+
+			nFrom = Count;
+			UIMgr.GetUIWnd(UIFlag.UI_WeddingRoom).gameObject.SendMessage("OnClickBackBtn");
+			m_Game.WaitRequest(new GameMsg_C2S_QuitWeddingRoom().getMsgType(), nFrom);
+			m_Game.Reply(new GameMsg_S2C_QuitWeddingRoomSuc().getMsgType(), w => { });
+			Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_WeddingHall)));
+			Assert.Equal(0u, MyWeddingRoomData.m_WeddingRoomId);
+			UIMgr.GetUIWnd(UIFlag.UI_WeddingHall).gameObject.SendMessage("OnClickBackBtn");
+			BackToWorld();
+		}
+		finally
+		{
+			StaticData.SysMgr.m_OpenWedding = bOpen;
+		}
+	}
+
+	[Fact]
+	public void CoupleApplyIsSentAndTheAnswerMakesACouple()
+	{
+		CoupleUI_ApplyControl apply = m_Game.Show<CoupleUI_ApplyControl>(UIFlag.UI_Couple_Apply, new CoupleApplyData { m_RoleId = 88, m_RoleName = "Tom" });
+		Assert.Equal("Tom", Part<UILabel>(apply, "m_RoleName").text);
+		int nFrom = Count;
+		apply.gameObject.SendMessage("OnClickConfirmBtn");
+		Assert.Equal(88u, m_Game.WaitRequest(new GameMsg_C2S_SendCoupleApply().getMsgType(), nFrom).Reader().GetUInt());
+		m_Game.Reply(new GameMsg_S2C_SendCoupleApplyFail().getMsgType(), w => { w.PutByte(2); w.PutString("Couple_TargetHasCouple"); });
+		Assert.Equal("Couple_TargetHasCouple", TipsBoxControl.LastTips);
+		m_Game.Reply(new GameMsg_S2C_SendCoupleApplySuc().getMsgType(), w => { });
+		Assert.Equal("Couple_ApplySuc", TipsBoxControl.LastTips);
+		UIMgr.HideUI(UIFlag.UI_Couple_Apply);
+
+		int nBoxes = MsgBoxData.GetMsgBoxList().Count;
+		m_Game.Reply(new GameMsg_S2C_GetCoupleReply().getMsgType(), w => { w.PutUInt(88); w.PutString("Tom"); w.PutBool(true); w.PutString(""); w.PutUInt(100); });
+		Assert.True(CoupleData.m_HasCouple);
+		Assert.Equal("Tom", CoupleData.m_MyCoupleInfo.m_CoupleName);
+		Assert.Equal(UIFlag.UI_Couple_AppRes, MsgBoxData.GetMsgBoxList()[0].m_UIFlag);
+		m_Game.Reply(new GameMsg_S2C_NotifyBeSeparated().getMsgType(), w => { });
+		Assert.False(CoupleData.m_HasCouple);
+		Assert.Equal(string.Empty, CoupleData.m_MyCoupleInfo.m_CoupleName);
+		while (MsgBoxData.GetMsgBoxList().Count > nBoxes)
+		{
+			MsgBoxData.DelMsg(MsgBoxData.GetMsgBoxList()[0]);
+		}
+		Assert.True(UIMgr.IsUIShowing(UIFlag.UI_World));
+	}
+
+	[Fact]
+	public void AClosedWeddingHallOnlyTellsSo()
+	{
+		Assert.False(StaticData.SysMgr.m_OpenWedding);
+		CSceneBehaviour.Current.gameObject.SendMessage("OnWeddingClick");
+		m_Game.Frames(5);
+		Assert.Equal("Wedding_NotOpen", TipsBoxControl.LastTips);
+		Assert.False(UIMgr.IsUIShowing(UIFlag.UI_WeddingHall));
+		Assert.True(UIMgr.IsUIShowing(UIFlag.UI_World));
+	}
+
+	[Fact]
+	public void ConstellationLobbyEntersAndACardMatchesAPartner()
+	{
+		int nFrom = Count;
+		CSceneBehaviour.Current.gameObject.SendMessage("OnConstellationClick");
+		m_Game.WaitRequest(new GameMsg_C2S_EnterConstellationLobby().getMsgType(), nFrom);
+		m_Game.Reply(new GameMsg_S2C_EnterConstellationLobbySuc().getMsgType(), w =>
+		{
+			w.PutBool(false); w.PutString(""); w.PutUShort(3); w.PutUShort(2);
+			w.PutUShort(1); w.PutUShort(0); w.PutByte(3); w.PutInt(0);
+		});
+		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_ConstellationLobby)));
+		Assert.Equal(2, ConstellationLobbyData.NLeftUseCount);
+		Assert.Equal(3, ConstellationLobbyData.ListCard.Single().m_nConstellation);
+
+		nFrom = Count;
+		CSceneBehaviour.Current.gameObject.SendMessage("OnClickCardTwo");
+		Assert.Equal(1, m_Game.WaitRequest(new GameMsg_C2S_ConstellationMatch().getMsgType(), nFrom).Reader().GetUShort());
+		m_Game.Reply(new GameMsg_S2C_ConstellationMatchSuc().getMsgType(), w =>
+		{
+			w.PutUInt(60); w.PutString("Leo"); w.PutUShort(12); w.PutByte(5); w.PutByte(90); w.PutString("hi"); w.PutUShort(1);
+			w.PutUShort(1); w.PutString("Q?"); w.PutUShort(3); w.PutString("a"); w.PutString("b"); w.PutString("c");
+		});
+		Assert.Equal("Leo", ConstellationLobbyData.CMatchSucInfo.m_strRoleName);
+		UIWnd lobby = UIMgr.GetUIWnd(UIFlag.UI_ConstellationLobby);
+		QuestionController question = Part<QuestionController>(lobby, "question");
+		Assert.True(question.gameObject.activeSelf);
+		Assert.Equal("Q?", Part<UILabel>(question, "question").text);
+		Assert.Equal("c", Part<UILabel>(question, "answerC").text);
+
+		nFrom = Count;
+		lobby.gameObject.SendMessage("OnClickBackBtn");
+		m_Game.WaitRequest(new GameMsg_C2S_QuitConstellationLobby().getMsgType(), nFrom);
+		SwitchBackToWorld();
+	}
+
+	[Fact]
+	public void ConstellationLobbyKeepsOutRolesBelowItsLevel()
+	{
+		int nMsg = new GameMsg_S2C_GetConstellationMatchInfoRes().getMsgType();
+		m_Game.Reply(nMsg, w => { w.PutBool(true); w.PutUInt(0); w.PutUShort(20); });
+		int nFrom = Count;
+		CSceneBehaviour.Current.gameObject.SendMessage("OnConstellationClick");
+		m_Game.Frames(5);
+		Assert.Equal("ConstellationMatch_Level_Too_Low", TipsBoxControl.LastTips);
+		Assert.DoesNotContain(m_Game.Server.Requests.Skip(nFrom), r => r.m_nMsgType == new GameMsg_C2S_EnterConstellationLobby().getMsgType());
+		m_Game.Reply(nMsg, w => { w.PutBool(false); w.PutUInt(0); w.PutUShort(0); });
+		Assert.True(UIMgr.IsUIShowing(UIFlag.UI_World));
+	}
+
+	[Fact]
+	public void LanternBaseInfoOpensTheWorldAndAnOpenZoneIsEntered()
+	{
+		bool bOpen = StaticData.SysMgr.m_OpenLantern;
+		StaticData.SysMgr.m_OpenLantern = true;
+		try
+		{
+			int nFrom = Count;
+			CSceneBehaviour.Current.gameObject.SendMessage("OnLanternClick");
+			m_Game.WaitRequest(new GameMsg_C2S_RequestLanternBaseInfo().getMsgType(), nFrom);
+			m_Game.Reply(new GameMsg_S2C_GetLanternBaseInfoResult().getMsgType(), w =>
+			{
+				w.PutUShort(4); w.PutUShort(0); w.PutString("dust"); w.PutString("pic"); w.PutUShort(5); w.PutUShort(1); w.PutBool(false);
+				w.PutUShort(2); w.PutUShort(3); w.PutFloat(0f); w.PutUShort(0); w.PutUShort(0);
+				w.PutUShort(2);
+				w.PutByte(1); w.PutString("Dawn"); w.PutBool(true); w.PutBool(false);
+				w.PutByte(2); w.PutString("Dusk"); w.PutBool(false); w.PutBool(false);
+			});
+			Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_LanternWorld)));
+			Assert.True(LanternData.m_HasSync);
+
+			nFrom = Count;
+			CSceneBehaviour.Current.gameObject.SendMessage("OnZoneClick_2");
+			Assert.Equal("LanternZone_NotOpen", TipsBoxControl.LastTips);
+			CSceneBehaviour.Current.gameObject.SendMessage("OnZoneClick_1");
+			Assert.Equal(1, m_Game.WaitRequest(new GameMsg_C2S_RequestInstanceZoneInfo().getMsgType(), nFrom).Reader().GetByte());
+			Assert.Single(m_Game.Server.Requests.Skip(nFrom), r => r.m_nMsgType == new GameMsg_C2S_RequestInstanceZoneInfo().getMsgType());
+			m_Game.Reply(new GameMsg_S2C_SendInstanceZoneInfo().getMsgType(), w =>
+			{
+				w.PutByte(1); w.PutString("Dawn"); w.PutString("map"); w.PutByte(0); w.PutUShort(1);
+				w.PutByte(1); w.PutBool(false); w.PutBool(true); w.PutByte(2); w.PutFloat(1f); w.PutFloat(2f); w.PutBool(false);
+			});
+			Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_LanternZone)));
+			Assert.Equal(1, LanternData.m_CurZoneInfo.m_CurStageIndex);
+			Assert.Equal(2, LanternData.m_CurZoneInfo.m_StageList.Single().m_StarGained);
+
+			UIMgr.GetUIWnd(UIFlag.UI_LanternZone).gameObject.SendMessage("OnClickReturnBtn");
+			Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_LanternWorld)));
+			UIMgr.GetUIWnd(UIFlag.UI_LanternWorld).gameObject.SendMessage("OnClickBackToWorld");
+			SwitchBackToWorld();
+		}
+		finally
+		{
+			StaticData.SysMgr.m_OpenLantern = bOpen;
+		}
+	}
+}
