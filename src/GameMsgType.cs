@@ -31,6 +31,7 @@ public enum GameMsgType
     MSG_S2C_UseItemFailed = 1293,
     MSG_S2C_ItemColumn = 1306,
     OP_Class_s_otherroleinfo = 1308,
+    MSG_S2C_GetRoleInfo = 1308,
     OP_NotifyRolePtInfo = 1309,
     OP_NotityRoleAttr = 1310,
     OP_RefreshMoneyInfoNotify = 1315,
@@ -551,8 +552,8 @@ public enum GameMsgType
     S2C_DoActionSuc = 7454,
     OP_PlaygroundEvent = 7456,
     OP_CSNotifySumRoomLuckyPkgInfor = 7460,    // guessed
-    MSG_S2C_QueryTimeEggReward = 7462,    // guessed
-    OP_CSNotifyRoomLuckyPkgResult = 7462,    // guessed
+    MSG_S2C_QueryTimeEggReward = 7459,
+    OP_CSNotifyRoomLuckyPkgResult = 7459,
     OP_GetConstellationMatchInfo = 7461,    // guessed
     MSG_S2C_EnterConstellationLobbySuc = 7463,    // guessed
     OP_ReqEnterConstellationLobbySuccess = 7463,    // guessed
@@ -672,7 +673,6 @@ public enum GameMsgType
     S2C_RELOGIN = 61474,    // guessed
     MsgWaitOptionsResult = 61475,    // guessed
     Msg_S2C_ChangeCgTotal = 61476,    // guessed
-    MSG_S2C_GetRoleInfo = 61477,    // guessed
     OP_Ntf_UploadSuccess = 61478,    // guessed
     Msg_S2C_GetDanceGroupMemberListResult = 61479,    // guessed
     Msg_S2C_GetDanceGroupApplyMemberList = 61480,    // guessed
