@@ -294,7 +294,14 @@ namespace UnityEngine
 					}
 				}
 			}
-			return found.ToArray();
+			// As Unity does, the array is of the type asked for, so "as T[]" on it works.
+			if (!typeof(Object).IsAssignableFrom(type))
+			{
+				return found.ToArray();
+			}
+			Object[] typed = (Object[])Array.CreateInstance(type, found.Count);
+			found.CopyTo(typed);
+			return typed;
 		}
 
 		public static T[] FindObjectsOfType<T>() where T : Object
