@@ -1,0 +1,361 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using QuestEditor.LogicScripts;
+using UnityEngine;
+using Xunit;
+
+[Collection("Game")]
+public class QuestActivityTests
+{
+	private readonly GameFixture m_Game;
+
+	public QuestActivityTests(GameFixture game)
+	{
+		m_Game = game;
+	}
+
+	private static T Field<T>(object owner, string strName)
+	{
+		return (T)owner.GetType().GetField(strName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
+	}
+
+	private static void PutNoTargetQuest(NetWriteBuffer w, ushort nQuestID, byte nState)
+	{
+		w.PutUShort(nQuestID);
+		w.PutByte(nState);
+		w.PutByte(0);
+	}
+
+	/// <summary>
+	/// Clicks the first row of the activity centre's list, as its UIButtonMessage does (a blank
+	/// prefab's button names no function).
+	/// </summary>
+	private static void ClickFirstActivity(ActivityCenterUI_Control centre)
+	{
+		ActivityItemListInit list = Field<ActivityItemListInit>(centre, "m_ActList");
+		centre.gameObject.SendMessage("OnClickActItem", Field<System.Collections.Generic.List<ActivityItem>>(list, "m_ActList")[0].gameObject);
+	}
+
+	private static void PutChargeRule(NetWriteBuffer w, int nLower, int nMcoinRatio)
+	{
+		w.PutInt(nLower); w.PutInt(nLower * 10); w.PutInt(nMcoinRatio); w.PutInt(0); w.PutInt(0); w.PutInt(0);
+	}
+
+	/// <summary>
+	/// Presses the world's recharge button with recharge open; restores the switches after.
+	/// </summary>
+	private void ClickWorldRecharge(bool bFirstRechargeOpen, Action afterClick)
+	{
+		SystemManager sys = StaticData.SysMgr;
+		bool bRecharge = sys.m_RechargeOpen, bFirst = sys.m_FirstRechargeOpen;
+		sys.m_RechargeOpen = true;
+		sys.m_FirstRechargeOpen = bFirstRechargeOpen;
+		ChargeData.ClearChargeCache();
+		try
+		{
+			UIMgr.GetUIWnd(UIFlag.UI_World).gameObject.SendMessage("OnClickRecharge");
+			afterClick();
+		}
+		finally
+		{
+			sys.m_RechargeOpen = bRecharge;
+			sys.m_FirstRechargeOpen = bFirst;
+			ChargeData.ClearChargeCache();
+		}
+	}
+
+	private static bool Waiting()
+	{
+		return Field<bool>(UnityEngine.Object.FindObjectOfType<MsgWaitControl>(), "m_bAreaShow");
+	}
+
+	/// <summary>
+	/// The all-activities reply: every block closed (its type byte only) but the one of nOpenType.
+	/// </summary>
+	private static void PutActivities(NetWriteBuffer w, byte nOpenType)
+	{
+		foreach (byte nType in new byte[] { 1, 2, 3, 4, 5, 9, 10 })
+		{
+			w.PutByte(nType == nOpenType ? nType : (byte)0);
+			if (nType != nOpenType)
+			{
+				continue;
+			}
+			w.PutBool(false); w.PutInt(1); w.PutString(""); w.PutString("");
+			if (nType == 4)
+			{
+				w.PutString("Spring sale"); w.PutString("All shoes half price"); w.PutUShort(0);
+			}
+			else if (nType == 9)
+			{
+				w.PutUInt(0); w.PutUInt(86400); w.PutString("Stay online"); w.PutString(""); w.PutUShort(1); w.PutUInt(0);
+				w.PutUShort(1); w.PutUShort(1); w.PutUInt(60); w.PutUShort(0); w.PutInt(100); w.PutBool(false);
+			}
+		}
+		w.PutBool(false);
+		w.PutByte(0);
+	}
+
+	#region Quests
+
+	[Fact]
+	public void QuestListFillsTheWindowAndClaimingRefetchesIt()
+	{
+		CQuestDocNew doc = new CQuestDocNew();
+		doc.BaseInfo.ID = 901;
+		doc.BaseInfo.Description = "Dance two songs";
+		StaticData.QuestNewMgr.QuestDocNew[901] = doc;
+		try
+		{
+			m_Game.Reply(new GameMsg_S2C_GetQuestList().getMsgType(), w => { w.PutUShort(1); PutNoTargetQuest(w, 901, (byte)QuestState.UnAward); });
+			QuestUI_Ctrl wnd = m_Game.Show<QuestUI_Ctrl>(UIFlag.UI_Quest, UIFlag.UI_World);
+			m_Game.Frames(5);
+			Assert.Equal("Dance two songs", Field<UILabel>(wnd, "m_DescTxtLabel").text);
+			Assert.Equal(SystemTips.GetTipsContent("Quest_AcceptPrize"), Field<UILabel>(Field<QuestUI_StateBtn>(wnd, "m_StateBtn"), "m_TxtLabel").text);
+
+			int nFrom = m_Game.Server.Requests.Count;
+			wnd.gameObject.SendMessage("OnStateBtnClickEvent");
+			NetReadBuffer claim = m_Game.WaitRequest(new GameMsg_C2S_GetReward().getMsgType(), nFrom).Reader();
+			Assert.Equal(901, claim.GetUShort());
+			m_Game.Reply(new GameMsg_S2C_GetQuestRewardResult().getMsgType(), w => { w.PutUShort(901); w.PutByte(0); w.PutString(""); });
+			Assert.Null(QuestData.GetQuestByID(901));
+			Assert.NotNull(m_Game.WaitRequest(new GameMsg_C2S_GetQuestList().getMsgType(), nFrom));
+		}
+		finally
+		{
+			UIMgr.HideUI(UIFlag.UI_Quest);
+			QuestData.ClearQuestCache();
+			StaticData.QuestNewMgr.QuestDocNew.Remove(901);
+		}
+	}
+
+	[Fact]
+	public void RefusedQuestRewardShowsItsTipAndKeepsTheQuest()
+	{
+		m_Game.Reply(new GameMsg_S2C_GetQuestList().getMsgType(), w => { w.PutUShort(1); PutNoTargetQuest(w, 902, (byte)QuestState.UnAward); });
+		m_Game.Show<QuestUI_Ctrl>(UIFlag.UI_Quest, UIFlag.UI_World);
+		m_Game.Reply(new GameMsg_S2C_GetQuestRewardResult().getMsgType(), w => { w.PutUShort(902); w.PutByte(1); w.PutString(""); });
+		Assert.Equal(SystemTips.GetTipsContent("Quest_HaveRewardError"), TipsBoxControl.LastTips);
+		Assert.Equal((byte)QuestState.UnAward, QuestData.GetQuestByID(902).m_nState);
+		UIMgr.HideUI(UIFlag.UI_Quest);
+		QuestData.ClearQuestCache();
+	}
+
+	#endregion
+
+	#region Fresher quests
+
+	[Fact]
+	public void FresherQuestButtonOpensTheListAndClaimsTheCurrentQuest()
+	{
+		int nFrom = m_Game.Server.Requests.Count;
+		UIMgr.GetUIWnd(UIFlag.UI_World).gameObject.SendMessage("OnClickFresherQuest");
+		Assert.NotNull(m_Game.WaitRequest(new GameMsg_C2S_SendFresherQuest().getMsgType(), nFrom));
+		m_Game.Reply(new GameMsg_S2C_SendFresherQuest().getMsgType(), w =>
+		{
+			w.PutBool(true); w.PutString(""); w.PutUShort(31);
+			w.PutUShort(1);
+			w.PutUShort(31); w.PutByte(0); w.PutString("Day one"); w.PutByte((byte)QuestState.UnAward); w.PutString("");
+			w.PutByte(1); w.PutByte(0); w.PutUShort(0); w.PutUInt(3); w.PutUInt(3);
+			w.PutUInt(0); w.PutUInt(0);
+			w.PutUShort(1);
+			w.PutUShort(31); w.PutByte(1); w.PutString("Dance three songs"); w.PutInt(100); w.PutUShort(0);
+		});
+		UIFresherQuest_Ctrl wnd = (UIFresherQuest_Ctrl)UIMgr.GetUIWnd(UIFlag.UI_FresherQuest);
+		Assert.True(UIMgr.IsUIShowing(UIFlag.UI_FresherQuest));
+		Assert.Equal("Dance three songs", Field<UILabel>(wnd, "m_TargetTxtLabel").text);
+		Assert.Equal("(3/3)", Field<UILabel>(wnd, "m_CompTxtLabel").text);
+
+		nFrom = m_Game.Server.Requests.Count;
+		wnd.gameObject.SendMessage("OnStateBtnClickEvent");
+		Assert.Equal(31, m_Game.WaitRequest(new GameMsg_C2S_GetFresherQuestReward().getMsgType(), nFrom).Reader().GetUShort());
+		m_Game.Reply(new GameMsg_S2C_GetFresherQuestRewardSuc().getMsgType(), w => w.PutUShort(31));
+		Assert.Equal((byte)QuestState.HaveAward, FresherQuestData.GetQuestByID(31).m_nState);
+		wnd.gameObject.SendMessage("OnClickReturn");
+		Assert.True(m_Game.RunUntil(() => !UIMgr.IsUIShowing(UIFlag.UI_FresherQuest) && UIMgr.IsUIShowing(UIFlag.UI_World)));
+	}
+
+	[Fact]
+	public void ClosedFresherQuestShowsTheServerErrorTip()
+	{
+		m_Game.Reply(new GameMsg_S2C_SendFresherQuest().getMsgType(), w => { w.PutBool(false); w.PutString("Quest_HaveRewardError"); w.PutUShort(0); w.PutUShort(0); w.PutUShort(0); });
+		Assert.False(UIMgr.IsUIShowing(UIFlag.UI_FresherQuest));
+		Assert.Equal(SystemTips.GetTipsContent("Quest_HaveRewardError"), TipsBoxControl.LastTips);
+	}
+
+	#endregion
+
+	#region Novice teaching
+
+	[Fact]
+	public void NoviceTeachingSendsTheChosenStyleAndStopsWaitingOnTheReply()
+	{
+		NoviceTeachContr wnd = m_Game.Show<NoviceTeachContr>(UIFlag.UI_NoviceTeaching);
+		int nFrom = m_Game.Server.Requests.Count;
+		wnd.gameObject.SendMessage("OnSelectStyle", 2);
+		Assert.Equal(2, m_Game.WaitRequest(new GameMsg_C2S_SelectFace().getMsgType(), nFrom).Reader().GetByte());
+		Assert.True(Waiting());
+		m_Game.Reply(new GameMsg_S2C_SelectFaceRes().getMsgType(), w => { w.PutByte(1); w.PutUShort(1); w.PutUShort(1001); w.PutUShort(1); w.PutInt(0); });
+		Assert.False(Waiting());
+		UIMgr.HideUI(UIFlag.UI_NoviceTeaching);
+	}
+
+	#endregion
+
+	#region Activities
+
+	[Fact]
+	public void ActivityBuildingListsTheActivitiesAndTheCentreShowsTheChosenOne()
+	{
+		int nFrom = m_Game.Server.Requests.Count;
+		ActivityControl building = m_Game.Show<ActivityControl>(UIFlag.UI_Activity);
+		Assert.NotNull(m_Game.WaitRequest(new GameMsg_C2S_GetAllActivitiesInfo().getMsgType(), nFrom));
+		m_Game.Reply(new GameMsg_S2C_GetAllActivitiesInfoSuc().getMsgType(), w => PutActivities(w, 4));
+		Assert.Equal(new byte[] { 4 }, AllActivityData.m_AllActList.Select(a => a.m_ActivityType));
+
+		building.gameObject.SendMessage("OnActivateGift");
+		m_Game.Frames(3);
+		ActivityCenterUI_Control centre = (ActivityCenterUI_Control)UIMgr.GetUIWnd(UIFlag.UI_ActivityCenter);
+		ClickFirstActivity(centre);
+		ActivityUI_PlainTextControl text = Field<ActivityUI_PlainTextControl>(centre, "m_PlainText");
+		Assert.True(text.gameObject.activeSelf);
+		Assert.Equal("Spring sale", Field<UILabel>(text, "m_ActiveTitle").text);
+		UIMgr.HideUI(UIFlag.UI_ActivityCenter);
+		UIMgr.HideUI(UIFlag.UI_Activity);
+	}
+
+	[Fact]
+	public void OnlineRewardButtonOpensItsPageAndClaimMarksTheReward()
+	{
+		m_Game.Reply(new GameMsg_S2C_GetAllActivitiesInfoSuc().getMsgType(), w => PutActivities(w, 9));
+		int nFrom = m_Game.Server.Requests.Count;
+		UIMgr.GetUIWnd(UIFlag.UI_World).gameObject.SendMessage("OnClickOnLineRewardBtn");
+		Assert.NotNull(m_Game.WaitRequest(new GameMsg_C2S_GetAllActivitiesInfo().getMsgType(), nFrom));
+		m_Game.Reply(new GameMsg_S2C_GetAllActivitiesInfoSuc().getMsgType(), w => PutActivities(w, 9));
+		ActivityCenterUI_Control centre = (ActivityCenterUI_Control)UIMgr.GetUIWnd(UIFlag.UI_ActivityCenter);
+		ClickFirstActivity(centre);
+		ActivityUI_OnLineTimeRewardControl page = Field<ActivityUI_OnLineTimeRewardControl>(centre, "m_OnLineTime");
+		Assert.True(page.gameObject.activeSelf);
+		Assert.Equal("Stay online", Field<UILabel>(page, "m_ActiveTitle").text);
+
+		nFrom = m_Game.Server.Requests.Count;
+		page.gameObject.SendMessage("ClickGetReward");
+		Assert.NotNull(m_Game.WaitRequest(new GameMsg_C2S_GetOnlineReward().getMsgType(), nFrom));
+		m_Game.Reply(new GameMsg_S2C_GetOnlineRewardSuc().getMsgType(), w => { w.PutUShort(1); w.PutUShort(2); w.PutUInt(600); });
+		Assert.True(AllActivityData.m_OnLineTimeInfo.m_OnLineTimeList[0].m_bAlreadyGet);
+		centre.gameObject.SendMessage("OnClickReturn");
+		Assert.True(m_Game.RunUntil(() => !UIMgr.IsUIShowing(UIFlag.UI_ActivityCenter) && UIMgr.IsUIShowing(UIFlag.UI_World)));
+	}
+
+	[Fact]
+	public void FestivalShowsTheWishCountAndARefusedWishShowsItsTip()
+	{
+		AllActivityData.m_FreeGiftInfo = new FestivalFreeGiftInfo();
+		AllActivityData.m_WishInfo = new FestivalWishInfo();
+		AllActivityData.m_BlessInfo = new FestivalBlessInfo();
+		int nFrom = m_Game.Server.Requests.Count;
+		FestivalUI_Control wnd = m_Game.Show<FestivalUI_Control>(UIFlag.UI_Festival);
+		Assert.NotNull(m_Game.WaitRequest(new GameMsg_C2S_GetFestivalWishInfo().getMsgType(), nFrom));
+		m_Game.Reply(new GameMsg_S2C_GetFestivalFreeGiftInfoSuc().getMsgType(), w => w.PutByte(0));
+		m_Game.Reply(new GameMsg_S2C_GetFestivalWishInfoSuc().getMsgType(), w => { w.PutByte(7); w.PutUShort(3); w.PutUShort(1); w.PutUShort(0); w.PutInt(0); w.PutBool(false); });
+		m_Game.Reply(new GameMsg_S2C_GetFestivalBlessInfoSuc().getMsgType(), w => w.PutByte(0));
+		Assert.Equal(SystemTips.GetTipsContent("Festival_WishCount", string.Empty, "3"), Field<UILabel>(wnd, "m_WishCount").text);
+
+		wnd.gameObject.SendMessage("OnClickWishBtn");
+		nFrom = m_Game.Server.Requests.Count;
+		UnityEngine.Object.FindObjectOfType<TipsBoxControl>().gameObject.SendMessage("OnClickYes");
+		Assert.NotNull(m_Game.WaitRequest(new GameMsg_C2S_FestivalWish().getMsgType(), nFrom));
+		m_Game.Reply(new GameMsg_S2C_FestivalWishFail().getMsgType(), w => w.PutByte(2));
+		Assert.Equal(SystemTips.GetTipsContent("Festival_Wish_Error_2"), TipsBoxControl.LastTips);
+		UIMgr.HideUI(UIFlag.UI_Festival);
+	}
+
+	[Fact]
+	public void LuckDrawSyncsOnOpenAndAFreeDrawSendsTheVersion()
+	{
+		LuckDrawData.ClearLuckDrawCache();
+		int nFrom = m_Game.Server.Requests.Count;
+		UIMgr.GetUIWnd(UIFlag.UI_World).gameObject.SendMessage("OnClickLuckDrawBtn");
+		Assert.NotNull(m_Game.WaitRequest(new GameMsg_C2S_SyncLuckDraw().getMsgType(), nFrom));
+		m_Game.Reply(new GameMsg_S2C_SyncLuckDrawRes().getMsgType(), w => { w.PutShort(3); w.PutByte(1); w.PutUShort(0); w.PutUShort(1); w.PutUShort(0); w.PutUShort(5); w.PutUShort(0); });
+		LuckDrawUI_Control wnd = (LuckDrawUI_Control)UIMgr.GetUIWnd(UIFlag.UI_LuckDraw);
+		Assert.Equal(SystemTips.GetTipsContent("LuckDraw_FreeChance", new string[] { string.Empty, "1" }), Field<UILabel>(wnd, "m_FreeChance").text);
+
+		nFrom = m_Game.Server.Requests.Count;
+		wnd.gameObject.SendMessage("OnClickStartBtn");
+		NetReadBuffer draw = m_Game.WaitRequest(new GameMsg_C2S_DoLuckDraw().getMsgType(), nFrom).Reader();
+		Assert.Equal(3, draw.GetShort());
+		Assert.Equal(1, draw.GetShort());
+		m_Game.Reply(new GameMsg_S2C_DoLuckDrawFail().getMsgType(), w => { w.PutByte(0); w.PutByte(2); });
+		Assert.Equal(SystemTips.GetTipsContent("LuckDraw_Error_2"), TipsBoxControl.LastTips);
+		wnd.gameObject.SendMessage("OnClickCloseBtn");
+		LuckDrawData.ClearLuckDrawCache();
+	}
+
+	[Fact]
+	public void PuzzlePieceRequestCarriesThePieceAndItsReplyFillsIt()
+	{
+		m_Game.Reply(new GameMsg_S2C_SyncPuzzleData().getMsgType(), w =>
+		{
+			w.PutString("Help"); w.PutString(""); w.PutUShort(1);
+			w.PutInt(8); w.PutString("Stars"); w.PutString("");
+			w.PutUShort(5001); w.PutUShort(1); w.PutInt(0); w.PutUShort(5002); w.PutUShort(0); w.PutInt(0);
+			w.PutInt(0); w.PutUShort(4); w.PutByte(0); w.PutByte(0); w.PutByte(0); w.PutByte(0); w.PutUShort(0); w.PutInt(0);
+		});
+		UIMgr.GetUIWnd(UIFlag.UI_World).gameObject.SendMessage("OnClickPuzzleBtn");
+		PuzzleUI_Control wnd = (PuzzleUI_Control)UIMgr.GetUIWnd(UIFlag.UI_Puzzle);
+		Assert.True(UIMgr.IsUIShowing(UIFlag.UI_Puzzle));
+
+		int nFrom = m_Game.Server.Requests.Count;
+		wnd.RequestOpenPiece(8, 2);
+		NetReadBuffer fill = m_Game.WaitRequest(new GameMsg_C2S_FillPuzzle().getMsgType(), nFrom).Reader();
+		Assert.Equal(8, fill.GetInt());
+		Assert.Equal(2, fill.GetInt());
+		m_Game.Reply(new GameMsg_S2C_FillPuzzleSuc().getMsgType(), w => { w.PutInt(8); w.PutInt(2); w.PutInt(0); });
+		Assert.Equal(new byte[] { 0, 0, 1, 0 }, PuzzleData.GetPuzzleInfoByID(8).m_PieceState);
+		m_Game.Reply(new GameMsg_S2C_FillPuzzleFail().getMsgType(), w => w.PutByte(3));
+		Assert.Equal(SystemTips.GetTipsContent("Puzzle_Error_3"), TipsBoxControl.LastTips);
+		wnd.gameObject.SendMessage("OnClickCloseBtn");
+		PuzzleData.ClearPuzzleCache();
+	}
+
+	[Fact]
+	public void FirstRechargeWindowFetchesItsRewardsAndItsButtonStaysUnpaid()
+	{
+		int nFrom = m_Game.Server.Requests.Count;
+		ClickWorldRecharge(true, () =>
+		{
+			Assert.True(UIMgr.IsUIShowing(UIFlag.UI_FirstRecharge));
+			Assert.NotNull(m_Game.WaitRequest(new GameMsg_C2S_GetFirstPaymentRewards().getMsgType(), nFrom));
+			m_Game.Reply(new GameMsg_S2C_GetFirstPaymentRewardsRes().getMsgType(), w => { w.PutUShort(1); PutChargeRule(w, 10, 2); w.PutUShort(1); w.PutUShort(1001); w.PutUShort(1); w.PutInt(0); });
+			Assert.True(ChargeData.McoinRewardFlag);
+			Assert.Single(ChargeData.FirstChargeRewardsList);
+			FirstReChargeUI_Control wnd = (FirstReChargeUI_Control)UIMgr.GetUIWnd(UIFlag.UI_FirstRecharge);
+			Assert.True(Field<GameObject>(wnd, "m_coinObject").activeSelf);
+			wnd.gameObject.SendMessage("OnClickRechargeBtn");
+			m_Game.Frames(3);
+			Assert.False(UIMgr.IsUIShowing(UIFlag.UI_FirstRecharge));
+			Assert.False(NewPlayer.MainPlayer.RoleAttr.HasFirstReCharge);
+		});
+	}
+
+	[Fact]
+	public void RechargeButtonAsksForTheRulesAndShowsThem()
+	{
+		int nFrom = m_Game.Server.Requests.Count;
+		ClickWorldRecharge(false, () =>
+		{
+			Assert.NotNull(m_Game.WaitRequest(new GameMsg_C2S_RechargeRewardEnable().getMsgType(), nFrom));
+			m_Game.Reply(new GameMsg_S2C_RechargeRewardsEnableSuc().getMsgType(), w => w.PutBool(true));
+			Assert.NotNull(m_Game.WaitRequest(new GameMsg_C2S_GetRechargeRewardsRules().getMsgType(), nFrom));
+			m_Game.Reply(new GameMsg_S2C_GetRechargeRewardsRulesSuc().getMsgType(), w => { w.PutUShort(2); PutChargeRule(w, 10, 1); PutChargeRule(w, 100, 2); });
+			Assert.True(UIMgr.IsUIShowing(UIFlag.UI_ReCharge));
+			Assert.Equal(new[] { 10, 100 }, ChargeData.ChargeRewardRuleList.Select(r => r.m_nChargeRangeLower));
+			UIMgr.GetUIWnd(UIFlag.UI_ReCharge).gameObject.SendMessage("OnRechargeClickEvent");
+			Assert.False(UIMgr.IsUIShowing(UIFlag.UI_ReCharge));
+		});
+	}
+
+	#endregion
+}
