@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The encounter scene: the boy's and girl's stand points, the scene's own UI, the control FSM
-/// that plays the encounter and its music.
+/// The encounter scene: the boy's and girl's stand points (animated models in the scene), the
+/// scene's own UI, the control FSM that plays the encounter and its music.
 /// </summary>
 public class EncounterSceneBehaviour : CSceneBehaviour
 {
@@ -24,10 +24,12 @@ public class EncounterSceneBehaviour : CSceneBehaviour
         if (m_StandBoyPlayer == null)
         {
             m_StandBoyPlayer = BlankPoint("StandBoyPlayer");
+            m_StandBoyPlayer.gameObject.AddComponent<Animation>();
         }
         if (m_StandGirlPlayer == null)
         {
             m_StandGirlPlayer = BlankPoint("StandGirlPlayer");
+            m_StandGirlPlayer.gameObject.AddComponent<Animation>();
         }
         if (m_UIRoot == null)
         {

@@ -13,9 +13,23 @@ public class UIOverlappedGrid : MonoBehaviour
 	private int m_nCurPage = 0;
 
 	/// <summary>
+	/// Loads the first page; nCellCount is the number of cells the grid pages through (one is kept
+	/// here).
+	/// </summary>
+	public void InitGrid(int nCellCount)
+	{
+		LoadPage(0);
+	}
+
+	public void ReInitGrid()
+	{
+		LoadPage(m_nCurPage);
+	}
+
+	/// <summary>
 	/// Drops what the cell holds and loads page nPage.
 	/// </summary>
-	public void InitGrid(int nPage)
+	private void LoadPage(int nPage)
 	{
 		if (m_Cell == null)
 		{
@@ -32,11 +46,6 @@ public class UIOverlappedGrid : MonoBehaviour
 		m_Cell.mCellIndex = nPage;
 		m_Cell.gameObject.SetActive(true);
 		m_Cell.OnCellSelect(nPage);
-	}
-
-	public void ReInitGrid()
-	{
-		InitGrid(m_nCurPage);
 	}
 
 	/// <summary>
