@@ -48,7 +48,7 @@ public class UIWndLoader
 		typeof(CommonUI), typeof(TipsBoxControl), typeof(SwitchingControl), typeof(MsgWaitControl),
 		typeof(MatchWaitControl), typeof(LoadingControl), typeof(Loading_StageCtrl), typeof(GameExitControl),
 		typeof(MediaPlayerControl), typeof(PhotoCaptureControl), typeof(BubbleTipsControl),
-		typeof(MsgBoxUI_BoxCtrl), typeof(ProcGuideControl),
+		typeof(MsgBoxUI_BoxCtrl), typeof(ProcGuideControl), typeof(JoystickControl),
 	};
 
 	public static IEnumerator LoadMainWndAsync()

@@ -1,0 +1,473 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The photo studio, the amusement park, the live lobby and rooms, and the encounter match, driven
+/// from the world's buildings and the server's replies.
+/// </summary>
+[Collection("Game")]
+public class LeisureTests
+{
+	private readonly GameFixture m_Game;
+
+	public LeisureTests(GameFixture game)
+	{
+		m_Game = game;
+	}
+
+	[Fact]
+	public void StudioEntersTheOpenThemeAndTheHostStartsTheShoot()
+	{
+		int nFrom = Count;
+		ClickWorld("OnStudioClick", UIFlag.UI_Studio_Create);
+		m_Game.WaitRequest(new GameMsg_C2S_GetMyStudioInfo().getMsgType(), nFrom);
+		m_Game.Reply(new GameMsg_S2C_GetMyStudioInfoSuc().getMsgType(), w => w.PutByte((byte)StudioType.Single));
+		StudioUI_CreateCtrl create = (StudioUI_CreateCtrl)UIMgr.GetUIWnd(UIFlag.UI_Studio_Create);
+		nFrom = Count;
+		create.OnItemClickEvent(StudioType.Single, true);
+		Assert.Equal((byte)StudioType.Single, m_Game.WaitRequest(new GameMsg_C2S_TryEnterMyStudio().getMsgType(), nFrom).Reader().GetByte());
+		m_Game.Reply(new GameMsg_S2C_EnterStudioSuc().getMsgType(), w =>
+		{
+			w.PutUInt(901); w.PutString("Tess studio"); w.PutByte((byte)StudioType.Single); w.PutInt(3600); w.PutUShort(1);
+			w.PutUShort(0); w.PutUShort(0); w.PutUShort(1);
+			w.PutUInt(GameFixture.RoleID); w.PutString("Tess"); w.PutByte(2); w.PutByte(1); w.PutString(""); w.PutByte(0); w.PutUShort(0); w.PutUShort(0);
+			w.PutBool(true); w.PutByte(0); w.PutBool(false); w.PutUShort(0); w.PutFixLenBytes(new byte[] { 0, 0 }); w.PutFixLenBytes(new byte[] { 0, 0 });
+			w.PutUShort(0);
+		});
+		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_Studio_Interior)));
+		Assert.Equal(901u, StudioData.m_StudioId);
+		Assert.True(StudioData.m_Me.m_bHost);
+
+		UIWnd interior = UIMgr.GetUIWnd(UIFlag.UI_Studio_Interior);
+		nFrom = Count;
+		interior.gameObject.SendMessage("OnBeginClickEvent");
+		Assert.Equal(2, m_Game.WaitRequest(new GameMsg_C2S_StudioChangeState().getMsgType(), nFrom).Reader().GetByte());
+		m_Game.Reply(new GameMsg_S2C_StudioChangeStateSuc().getMsgType(), w => w.PutByte((byte)StudioState.Ready));
+		Assert.Equal(StudioState.Ready, StudioData.StudioState);
+
+		nFrom = Count;
+		interior.gameObject.SendMessage("OnBackClickEvent");
+		PressYes();
+		m_Game.WaitRequest(new GameMsg_C2S_QuitStudio().getMsgType(), nFrom);
+		m_Game.Reply(new GameMsg_S2C_QuitStudioSuc().getMsgType(), w => w.PutUInt(0));
+		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_Studio_Create)));
+		Assert.Equal(0u, StudioData.m_StudioId);
+		UIMgr.GetUIWnd(UIFlag.UI_Studio_Create).gameObject.SendMessage("OnBackBtnClickEvent");
+		BackToWorld();
+	}
+
+	[Fact]
+	public void AmusementHallListsRoomsAndTheRoomPlaysAPose()
+	{
+		PrepareCell<AmusementHall_RoomUnit>(UIFlag.UI_AmusementHall);
+		int nFrom = Count;
+		ClickWorld("OnAmusementClick", UIFlag.UI_AmusementHall);
+		Assert.Equal(0, m_Game.WaitRequest(new GameMsg_C2S_RequestAmusementRoomList().getMsgType(), nFrom).Reader().GetUShort());
+		m_Game.Reply(new GameMsg_S2C_RequestAmusementRoomListRes().getMsgType(), w =>
+		{
+			w.PutUShort(0); w.PutUShort(1); w.PutUShort(1);
+			w.PutUInt(41); w.PutString("Fair"); w.PutBool(false); w.PutByte(1); w.PutByte(1); w.PutByte(0); w.PutBool(false);
+			for (int i = 0; i < 8; i++) { w.PutByte(0); }
+		});
+		UIWnd hall = UIMgr.GetUIWnd(UIFlag.UI_AmusementHall);
+		AmusementHall_RoomItem room = hall.GetComponentsInChildren<AmusementHall_RoomItem>().Single();
+		Assert.Equal(41u, room.m_nRoomID);
+
+		nFrom = Count;
+		hall.gameObject.SendMessage("OnClickRoom", room.gameObject);
+		Assert.Equal(41u, m_Game.WaitRequest(new GameMsg_C2S_TryEnterAmusementRoom().getMsgType(), nFrom).Reader().GetUInt());
+		m_Game.Reply(new GameMsg_S2C_RequestCreateAmusementRoomSuc().getMsgType(), w =>
+		{
+			w.PutUInt(41); w.PutString("Fair"); w.PutString(""); w.PutBool(false); w.PutBool(true);
+			w.PutByte(1); w.PutByte(1); w.PutByte(8); w.PutByte(1);
+			w.PutUShort(1);
+			w.PutUInt(GameFixture.RoleID); w.PutString("Tess"); w.PutBool(true); w.PutByte(2); w.PutByte(1); w.PutByte(0); w.PutString("");
+			w.PutUShort(0); w.PutUShort(0); w.PutBool(false); w.PutUShort(0); w.PutByte(0);
+			w.PutFloat(0f); w.PutFloat(0f); w.PutFloat(0f); w.PutFloat(0f);
+			w.PutFixLenBytes(new byte[] { 0, 0 }); w.PutFixLenBytes(new byte[] { 0, 0 });
+			w.PutUShort(0); w.PutUShort(0); w.PutUShort(0);
+		});
+		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_AmusementRoom)));
+		Assert.Equal(41u, AmusementData.m_RoomId);
+		Assert.True(AmusementData.m_IsHost);
+
+		UIWnd amuse = UIMgr.GetUIWnd(UIFlag.UI_AmusementRoom);
+		nFrom = Count;
+		amuse.gameObject.SendMessage("OnClickActionBtn");
+		NetReadBuffer pose = m_Game.WaitRequest(new GameMsg_C2S_DoAmusementAction().getMsgType(), nFrom).Reader();
+		Assert.Equal((byte)AmuseActionType.UsePose, pose.GetByte());
+		Assert.Equal(1, pose.GetByte());
+		m_Game.Reply(new GameMsg_S2C_DoAmusementActionSuc().getMsgType(), w => { w.PutByte((byte)AmuseActionType.UsePose); w.PutUInt(GameFixture.RoleID); w.PutByte(1); });
+		Assert.Equal(1, AmusementData.m_MePoseID);
+
+		nFrom = Count;
+		amuse.gameObject.SendMessage("OnClickBackBtn");
+		PressYes();
+		m_Game.WaitRequest(new GameMsg_C2S_QuitAmusementRoom().getMsgType(), nFrom);
+		m_Game.Reply(new GameMsg_S2C_QuitAmusementRoomSuc().getMsgType(), w => { w.PutByte(0); w.PutUInt(0); w.PutByte((byte)RoomQuitToOther.AmusementHall); });
+		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_AmusementHall)));
+		Assert.Equal(0u, AmusementData.m_RoomId);
+		UIMgr.GetUIWnd(UIFlag.UI_AmusementHall).gameObject.SendMessage("OnClickBackBtn");
+		BackToWorld();
+	}
+
+	[Fact]
+	public void LiveLobbyListsRoomsAndAnAudienceVotesForADancer()
+	{
+		PrepareCell<LiveLobbyUI_DRoomUnit>(UIFlag.UI_LiveLobby);
+		int nFrom = Count;
+		ClickWorld("OnLivingRoomClick", UIFlag.UI_LiveLobby);
+		m_Game.WaitRequest(new GameMsg_C2S_EnterLiveLobby().getMsgType(), nFrom);
+		Assert.Equal(0, m_Game.WaitRequest(new GameMsg_C2S_GetLiveRoomList().getMsgType(), nFrom).Reader().GetUShort());
+		LiveLobbyUI_Ctrl lobby = (LiveLobbyUI_Ctrl)UIMgr.GetUIWnd(UIFlag.UI_LiveLobby);
+		m_Game.Reply(new GameMsg_S2C_EnterLiveLobbyRes().getMsgType(), w => { w.PutBool(false); w.PutString("Moon Live"); w.PutString("Vote!"); w.PutUShort(0); w.PutUShort(0); w.PutString(""); });
+		Assert.Equal("Moon Live", Part<UILabel>(lobby, "m_LabelTitle").text);
+		m_Game.Reply(new GameMsg_S2C_GetLiveRoomListRes().getMsgType(), w =>
+		{
+			w.PutUShort(0); w.PutUShort(1); w.PutUShort(1);
+			w.PutUInt(61); w.PutString("Stage"); w.PutByte(0); w.PutByte(1); w.PutUShort(12); w.PutString(""); w.PutUShort(1); w.PutString("Ann");
+		});
+		LiveLobbyUI_DRoomItem room = lobby.GetComponentsInChildren<LiveLobbyUI_DRoomItem>().Single();
+		Assert.Equal("Stage", Part<UILabel>(room, "m_RoomName").text);
+		Assert.Equal("12", Part<UILabel>(room, "mLabelAudienceCount").text);
+
+		nFrom = Count;
+		room.gameObject.SendMessage("OnRoomClick");
+		Assert.Equal(61u, m_Game.WaitRequest(new GameMsg_C2S_EnterLiveRoom().getMsgType(), nFrom).Reader().GetUInt());
+		EnterLiveRoom(61);
+		Assert.Equal(61u, RoomData.RoomID);
+		Assert.Equal(RoleRoomType.Audience, RoomData.SelfRoomType);
+
+		ushort nCard = StaticData.SysMgr.m_VoteCard;
+		StaticData.SysMgr.m_VoteCard = 30002;
+		try
+		{
+			m_Game.Reply(1291, w => PutItem(w, 30002, 3));
+			LiveRoomVoteUI_Ctrl vote = OpenVote();
+			Part<UILabel>(vote, "m_VoteCount").text = "2";
+			nFrom = Count;
+			vote.gameObject.SendMessage("OnClickSureBtn");
+			PressYes();
+			NetReadBuffer req = m_Game.WaitRequest(new GameMsg_C2S_Vote().getMsgType(), nFrom).Reader();
+			Assert.Equal(OtherID, req.GetUInt());
+			Assert.Equal(2u, req.GetUInt());
+			Assert.False(vote.gameObject.activeSelf);
+			m_Game.Reply(new GameMsg_S2C_VoteSuc().getMsgType(), w => { });
+			Assert.Equal("LiveRoom_VoteSuc", TipsBoxControl.LastTips);
+		}
+		finally
+		{
+			m_Game.Reply(1291, w => PutItem(w, 0, 0));
+			StaticData.SysMgr.m_VoteCard = nCard;
+		}
+		LeaveLiveRoom();
+	}
+
+	[Fact]
+	public void EncounterMatchFailsWithItsTipThenARematchSucceeds()
+	{
+		ActivityXuliangUI_Control fest = m_Game.Show<ActivityXuliangUI_Control>(UIFlag.UI_ActivityXuliang);
+		int nFrom = Count;
+		fest.gameObject.SendMessage("OnGotoEncounterClickEvent");
+		m_Game.WaitRequest(new GameMsg_C2S_RequestEncounterMatch().getMsgType(), nFrom);
+		m_Game.Reply(new GameMsg_S2C_RequestEncounterMatchFail().getMsgType(), w => w.PutString("Encounter_NoPartner"));
+		Assert.Equal("Encounter_NoPartner", TipsBoxControl.LastTips);
+		PressYes();
+		UI_EncounterMatch_Ctrl match = fest.GetComponentInChildren<UI_EncounterMatch_Ctrl>();
+		Assert.True(Part<Transform>(match, "m_RematchBtn").gameObject.activeSelf);
+
+		nFrom = Count;
+		match.gameObject.SendMessage("OnClickRematchBtn");
+		m_Game.WaitRequest(new GameMsg_C2S_RequestEncounterMatch().getMsgType(), nFrom);
+		m_Game.Reply(new GameMsg_S2C_RequestEncounterMatchSuc().getMsgType(), w =>
+		{
+			w.PutUShort(2);
+			PutEncounterPlayer(w, GameFixture.RoleID, "Tess", 2, true);
+			PutEncounterPlayer(w, OtherID, "Tom", 1, false);
+		});
+		Assert.Equal(new[] { "Tess", "Tom" }, EncounterData.m_GuestList.Select(g => g.m_RoleName));
+		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_EncounterStart), 600));
+
+		nFrom = Count;
+		UIMgr.GetUIWnd(UIFlag.UI_EncounterStart).gameObject.SendMessage("OnClickBackBtn");
+		m_Game.WaitRequest(new GameMsg_C2S_LeaveEncounterRoom().getMsgType(), nFrom);
+		BackToWorld();
+		Assert.Empty(EncounterData.m_EncounterPlayer);
+	}
+
+	[Fact]
+	public void StudioThemesCheckTheCoupleAndTheLicenceBeforeTheCreateRequest()
+	{
+		ClickWorld("OnStudioClick", UIFlag.UI_Studio_Create);
+		m_Game.Reply(new GameMsg_S2C_GetMyStudioInfoSuc().getMsgType(), w => w.PutByte((byte)StudioType.None));
+		StudioUI_CreateCtrl create = (StudioUI_CreateCtrl)UIMgr.GetUIWnd(UIFlag.UI_Studio_Create);
+		int nFrom = Count;
+		create.OnItemClickEvent(StudioType.Lover, false);
+		Assert.Equal("Studio_NoCouple", TipsBoxControl.LastTips);
+		create.OnItemClickEvent(StudioType.Single, false);
+		Assert.Equal("Signin_NoReSignCard", TipsBoxControl.LastTips);
+		m_Game.Frames(5);
+		Assert.DoesNotContain(m_Game.Server.Requests.Skip(nFrom), r => r.m_nMsgType == new GameMsg_C2S_CreateStudio().getMsgType());
+
+		m_Game.Reply(1291, w => PutItem(w, 31020, 1));
+		try
+		{
+			create.OnItemClickEvent(StudioType.Multiple, false);
+			Assert.Equal("Studio_CreateTips", TipsBoxControl.LastTips);
+			PressYes();
+			Assert.Equal((byte)StudioType.Multiple, m_Game.WaitRequest(new GameMsg_C2S_CreateStudio().getMsgType(), nFrom).Reader().GetByte());
+			m_Game.Reply(new GameMsg_S2C_CreateStudioFail().getMsgType(), w => w.PutByte(3));
+			Assert.Equal("Studio_CreateFail_3", TipsBoxControl.LastTips);
+			m_Game.Reply(new GameMsg_S2C_TryEnterMyStudioFail().getMsgType(), w => w.PutByte(2));
+			Assert.Equal("Stuido_EnterRoomError_InPhotoRoom", TipsBoxControl.LastTips);
+		}
+		finally
+		{
+			m_Game.Reply(1291, w => PutItem(w, 0, 0));
+		}
+		create.gameObject.SendMessage("OnBackBtnClickEvent");
+		BackToWorld();
+	}
+
+	[Fact]
+	public void StudioOutsideItsActivityTimeOnlyTellsSo()
+	{
+		StaticData.SysMgr.m_StudioActivityTime = 60;
+		try
+		{
+			CSceneBehaviour.Current.gameObject.SendMessage("OnStudioClick");
+			m_Game.Frames(5);
+			Assert.Equal("Studio_NoActivity", TipsBoxControl.LastTips);
+			Assert.False(UIMgr.IsUIShowing(UIFlag.UI_Studio_Create));
+			Assert.True(UIMgr.IsUIShowing(UIFlag.UI_World));
+		}
+		finally
+		{
+			StaticData.SysMgr.m_StudioActivityTime = 0;
+		}
+	}
+
+	[Fact]
+	public void AmusementHallCreatesARoomAndAsksForAPassword()
+	{
+		PrepareCell<AmusementHall_RoomUnit>(UIFlag.UI_AmusementHall);
+		ClickWorld("OnAmusementClick", UIFlag.UI_AmusementHall);
+		UIWnd hall = UIMgr.GetUIWnd(UIFlag.UI_AmusementHall);
+		hall.gameObject.SendMessage("OnClickCreateBtn");
+		AmusementHall_Create create = hall.GetComponentInChildren<AmusementHall_Create>();
+		Part<UIInput>(create, "m_RoomName").text = "Picnic";
+		Part<UIInput>(create, "m_InputPwd").text = "77";
+		int nFrom = Count;
+		create.gameObject.SendMessage("OnClickConfirmBtn");
+		NetReadBuffer req = m_Game.WaitRequest(new GameMsg_C2S_RequestCreateAmusementRoom().getMsgType(), nFrom).Reader();
+		Assert.Equal(0, req.GetByte());
+		Assert.Equal(1, req.GetByte());
+		Assert.Equal("Picnic", req.GetPerfixString());
+		Assert.Equal("77", req.GetPerfixString());
+		m_Game.Reply(new GameMsg_S2C_RequestCreateAmusementRoomFail().getMsgType(), w => w.PutString("Amuse_NameInvalid"));
+		Assert.Equal("Amuse_NameInvalid", TipsBoxControl.LastTips);
+
+		m_Game.Reply(new GameMsg_S2C_RequestAmusementRoomPwd().getMsgType(), w => w.PutUInt(42));
+		AmusementHall_Password pwd = hall.GetComponentInChildren<AmusementHall_Password>();
+		Assert.True(pwd.gameObject.activeSelf);
+		Part<UIInput>(pwd, "m_InputPwd").text = "12";
+		nFrom = Count;
+		pwd.gameObject.SendMessage("OnClickConfirmBtn");
+		NetReadBuffer enter = m_Game.WaitRequest(new GameMsg_C2S_RequestEnterAmusementRoom().getMsgType(), nFrom).Reader();
+		Assert.Equal(42u, enter.GetUInt());
+		Assert.Equal("12", enter.GetPerfixString());
+		m_Game.Reply(new GameMsg_S2C_EnterAmusementRoomFail().getMsgType(), w => w.PutString("Amuse_WrongPwd"));
+		Assert.Equal("Amuse_WrongPwd", TipsBoxControl.LastTips);
+		hall.gameObject.SendMessage("OnClickBackBtn");
+		BackToWorld();
+	}
+
+	[Fact]
+	public void AVoteNeedsAPositiveNumberAndEnoughCards()
+	{
+		PrepareCell<LiveLobbyUI_DRoomUnit>(UIFlag.UI_LiveLobby);
+		ClickWorld("OnLivingRoomClick", UIFlag.UI_LiveLobby);
+		EnterLiveRoom(62);
+		LiveRoomVoteUI_Ctrl vote = OpenVote();
+		Assert.Equal("Ann", Part<UILabel>(vote, "m_VoteRoleName").text);
+		int nFrom = Count;
+		foreach (string[] input in new[] { new[] { "many", "LiveRoom_InputInValidID" }, new[] { "0", "LiveRoom_VoteInputInValidID" }, new[] { "3", "LiveRoom_NoInvoteCard" } })
+		{
+			Part<UILabel>(vote, "m_VoteCount").text = input[0];
+			vote.gameObject.SendMessage("OnClickSureBtn");
+			Assert.Equal(input[1], TipsBoxControl.LastTips);
+		}
+		m_Game.Frames(5);
+		Assert.DoesNotContain(m_Game.Server.Requests.Skip(nFrom), r => r.m_nMsgType == new GameMsg_C2S_Vote().getMsgType());
+		m_Game.Reply(new GameMsg_S2C_VoteFail().getMsgType(), w => w.PutString("LiveRoom_VoteClosed"));
+		Assert.Equal("LiveRoom_VoteClosed", TipsBoxControl.LastTips);
+		vote.gameObject.SendMessage("OnClickBackBtn");
+		LeaveLiveRoom();
+	}
+
+	[Fact]
+	public void LiveLobbyKeepsOutLowLevelsAndAServerRefusalSendsThePlayerBack()
+	{
+		int nLevel = StaticData.SysMgr.m_RequiredLevelToLive;
+		StaticData.SysMgr.m_RequiredLevelToLive = 20;
+		CSceneBehaviour.Current.gameObject.SendMessage("OnLivingRoomClick");
+		StaticData.SysMgr.m_RequiredLevelToLive = nLevel;
+		m_Game.Frames(5);
+		Assert.Equal("EnterLiveLobby_LevelTooLow", TipsBoxControl.LastTips);
+		Assert.False(UIMgr.IsUIShowing(UIFlag.UI_LiveLobby));
+
+		PrepareCell<LiveLobbyUI_DRoomUnit>(UIFlag.UI_LiveLobby);
+		ClickWorld("OnLivingRoomClick", UIFlag.UI_LiveLobby);
+		m_Game.Reply(new GameMsg_S2C_EnterLiveLobbyRes().getMsgType(), w => { w.PutBool(false); w.PutString(""); w.PutString(""); w.PutUShort(0); w.PutUShort(0); w.PutString("LiveLobby_Closed"); });
+		Assert.Equal("LiveLobby_Closed", TipsBoxControl.LastTips);
+		Assert.True(UIMgr.IsUIShowing(UIFlag.UI_LiveLobby));
+		PressYes();
+		BackToWorld();
+	}
+
+	[Fact]
+	public void ServerMessagesOfTheGroupAreMadeFromTheirOwnIds()
+	{
+		string[] features = { "Studio", "Amusement", "LiveRoom", "LiveLobby", "Vote", "Encounter" };
+		System.Type[] types = typeof(GameMsgBase).Assembly.GetTypes()
+			.Where(t => t.Name.StartsWith("GameMsg_S2C_") && features.Any(f => t.Name.Contains(f)) && t.GetMethod("CreateMsg") != null).ToArray();
+		Assert.True(types.Length > 40);
+		foreach (System.Type t in types)
+		{
+			ushort nType = (ushort)((GameMsgBase)System.Activator.CreateInstance(t)).getMsgType();
+			GameMsgBase made = MsgFactory.CreateMsg(nType);
+			Assert.True(made != null && made.GetType() == t, t.Name + " (" + nType + ") is made as " + (made == null ? "nothing" : made.GetType().Name));
+		}
+	}
+
+	[Fact]
+	public void EncounterRewardDecodesItsPhotosAndRewards()
+	{
+		NetWriteBuffer w = new NetWriteBuffer();
+		w.PutUShort(1); w.PutInt(2); w.PutString("Bridge"); w.PutBool(true); w.PutBool(false);
+		w.PutUShort(1); w.PutUShort(10101); w.PutUShort(3); w.PutInt(-1);
+		GameMsg_S2C_GetEncounterReward reward = new GameMsg_S2C_GetEncounterReward();
+		reward.doDecode(new NetReadBuffer(w.ToArray()));
+		EncounterPhotoInfo photo = reward.m_EncounterPhotoInfoList.Single();
+		Assert.Equal(2, photo.m_PhotoIndex);
+		Assert.Equal("Bridge", photo.m_StageName);
+		Assert.True(photo.m_bMalePhoto && !photo.m_bFemalePhoto);
+		Assert.Equal(10101, reward.m_RewardList.Single().m_nItemID);
+		Assert.Equal(3, reward.m_RewardList.Single().m_nCount);
+	}
+
+	#region helpers
+	private const uint OtherID = 21;
+
+	private int Count
+	{
+		get { return m_Game.Server.Requests.Count; }
+	}
+
+	private void ClickWorld(string strHandler, UIFlag flag)
+	{
+		CSceneBehaviour.Current.gameObject.SendMessage(strHandler);
+		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(flag)), flag + " did not open");
+	}
+
+	private void BackToWorld()
+	{
+		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_World), 600), "the world did not come back");
+		m_Game.Frames(5);
+	}
+
+	private void PressYes()
+	{
+		Object.FindObjectOfType<TipsBoxControl>().gameObject.SendMessage("OnClickYes");
+		m_Game.Frames(2);
+	}
+
+	private static T Part<T>(Component owner, string strField) where T : Component
+	{
+		return owner.GetComponentsInChildren<T>(true).Last(c => c.name == strField);
+	}
+
+	/// <summary>
+	/// Loads a window without showing it and gives its list's blank cell stand-in the cell component
+	/// the absent prefab carries.
+	/// </summary>
+	private void PrepareCell<TCell>(UIFlag flag) where TCell : Component
+	{
+		if (UIMgr.GetUIWnd(flag) == null)
+		{
+			MainGame.maingame.StartCoroutine(UIMgr.PrepareUIAsync(flag));
+			m_Game.RunUntil(() => UIMgr.GetUIWnd(flag) != null);
+		}
+		UIMgr.GetUIWnd(flag).GetComponentsInChildren<UIOverlappedGrid>(true).Single().transform.Find("m_CellPrefab").gameObject.GetComponent<TCell>();
+	}
+
+	/// <summary>
+	/// The server puts the player in the live room as audience, watching Ann dance.
+	/// </summary>
+	private void EnterLiveRoom(uint nRoomID)
+	{
+		m_Game.Reply(new GameMsg_S2C_CreateLiveRoomSuc().getMsgType(), w =>
+		{
+			w.PutUInt(nRoomID); w.PutString("Stage"); w.PutByte((byte)CreateRoomType.Personal); w.PutByte(0); w.PutByte(1); w.PutShort(1);
+			w.PutByte((byte)SongMode.Rhythm); w.PutByte(1); w.PutBool(true); w.PutBool(false); w.PutByte((byte)RoleRoomType.Audience);
+			w.PutUShort(1);
+			PutRoomPlayer(w, OtherID, "Ann", RoleRoomType.Dancer, 0);
+			w.PutUShort(0);
+			w.PutBool(false);
+		});
+		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_LiveRoom), 600));
+	}
+
+	private LiveRoomVoteUI_Ctrl OpenVote()
+	{
+		LiveRoomUI_Ctrl.roomcontrol.OnVotePlayer(RoomData.GetPlayerInfoByPos(RoleRoomType.Dancer, 0));
+		return LiveRoomUI_Ctrl.roomcontrol.GetComponentInChildren<LiveRoomVoteUI_Ctrl>();
+	}
+
+	private void LeaveLiveRoom()
+	{
+		int nFrom = Count;
+		LiveRoomUI_Ctrl.roomcontrol.gameObject.SendMessage("OnClickBackBtn");
+		PressYes();
+		Assert.Equal((byte)RoomQuitTo.LiveLobby, m_Game.WaitRequest(new GameMsg_C2S_QuitLiveRoom().getMsgType(), nFrom).Reader().GetByte());
+		m_Game.Reply(new GameMsg_S2C_QuitLiveRoomSuc().getMsgType(), w =>
+		{
+			w.PutUInt(GameFixture.RoleID); w.PutByte((byte)RoomQuitType.Active); w.PutByte((byte)RoomQuitTo.LiveLobby);
+			w.PutUInt(0); w.PutByte((byte)RoleRoomType.Audience); w.PutByte(0);
+		});
+		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_LiveLobby), 600));
+		Assert.Equal(0u, RoomData.RoomID);
+		UIMgr.GetUIWnd(UIFlag.UI_LiveLobby).gameObject.SendMessage("OnClickBack");
+		BackToWorld();
+	}
+
+	private static void PutRoomPlayer(NetWriteBuffer w, uint nRoleID, string strName, RoleRoomType type, byte nPos)
+	{
+		w.PutUInt(nRoleID); w.PutString(strName); w.PutBool(false); w.PutByte((byte)type); w.PutByte(nPos);
+		w.PutByte((byte)RoleRoomState.Wait); w.PutByte((byte)RoomTeamColor.NONE); w.PutByte(0); w.PutByte(0);
+		w.PutString(""); w.PutByte(0); w.PutUShort(0); w.PutUShort(0); w.PutBool(false); w.PutUShort(0);
+		w.PutFixLenBytes(new byte[] { 0, 0 }); w.PutFixLenBytes(new byte[] { 0, 0 });
+	}
+
+	private static void PutEncounterPlayer(NetWriteBuffer w, uint nRoleID, string strName, byte nSex, bool bHost)
+	{
+		w.PutUInt(nRoleID); w.PutString(strName); w.PutByte(nSex); w.PutByte(1); w.PutString(""); w.PutByte(0); w.PutUShort(0); w.PutUShort(0);
+		w.PutBool(bHost); w.PutByte(0); w.PutBool(false); w.PutUShort(0); w.PutByte(0);
+		w.PutFixLenBytes(new byte[] { 0, 0 }); w.PutFixLenBytes(new byte[] { 0, 0 });
+	}
+
+	/// <summary>
+	/// One prop in the bag's first props slot; type 0 empties the slot.
+	/// </summary>
+	private static void PutItem(NetWriteBuffer w, ushort nType, ushort nCount)
+	{
+		ushort nColumn = (ushort)Item_Column.ItemBagColumn_Expandable;
+		w.PutUShort(nColumn); w.PutUShort(5); w.PutUShort(nType);
+		if (nType != 0)
+		{
+			w.PutUShort(nColumn); w.PutUShort(5); w.PutUShort(nCount); w.PutInt(-1);
+		}
+	}
+	#endregion
+}
