@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -51,9 +52,9 @@ public class RoomMatchTests
 	{
 		LobbyUI_Ctrl lobby = OpenLobby();
 		lobby.gameObject.SendMessage("OnCreateBtnClick", lobby.gameObject);
-		LobbyUI_DCreateRoom create = lobby.transform.Find("m_CreateRoomUI").GetComponent<LobbyUI_DCreateRoom>();
-		create.transform.Find("m_RoomName").GetComponent<UIInput>().text = "Tess room";
-		create.transform.Find("m_RoomPwd").GetComponent<UIInput>().text = "123";
+		LobbyUI_DCreateRoom create = lobby.transform.Find("m_CreateRoomUI").GetComponentInChildren<LobbyUI_DCreateRoom>();
+		create.transform.Find("m_RoomName").GetComponentInChildren<UIInput>().text = "Tess room";
+		create.transform.Find("m_RoomPwd").GetComponentInChildren<UIInput>().text = "123";
 		int nFrom = m_Game.Server.Requests.Count;
 		create.gameObject.SendMessage("OnConfirmClick", create.gameObject);
 
@@ -275,7 +276,7 @@ public class RoomMatchTests
 			MainGame.maingame.StartCoroutine(UIMgr.PrepareUIAsync(UIFlag.UI_Lobby));
 			m_Game.RunUntil(() => UIMgr.GetUIWnd(UIFlag.UI_Lobby) != null);
 		}
-		GameObject cell = UIMgr.GetUIWnd(UIFlag.UI_Lobby).transform.Find("m_RoomList/m_RoomGrid/m_CellPrefab").gameObject;
+		GameObject cell = UIMgr.GetUIWnd(UIFlag.UI_Lobby).GetComponentsInChildren<UIOverlappedGrid>(true).Single().transform.Find("m_CellPrefab").gameObject;
 		if (cell.GetComponent<LobbyUI_DRoomUnit>() == null)
 		{
 			cell.AddComponent<LobbyUI_DRoomUnit>();
@@ -383,7 +384,7 @@ public class RoomMatchTests
 
 	private static string Label(Component owner, string strField)
 	{
-		return owner.transform.Find(strField).GetComponent<UILabel>().text;
+		return ((UILabel)owner.GetType().GetField(strField, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner)).text;
 	}
 	#endregion
 }
