@@ -10,5 +10,5 @@ public class ActivityType
     public const byte Exchange = (byte)ENewActivity.ENAT_CDKey;
     public const byte OnLineTimeReward = (byte)ENewActivity.ENAT_OnLineTime;
     public const byte BindActivation = (byte)ENewActivity.ENAT_BindInvCode;
-    public const byte MallShare = 11;
+    public const byte MallShare = 12;
 }
