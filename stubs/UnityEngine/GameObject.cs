@@ -504,11 +504,12 @@ namespace UnityEngine
 			return received;
 		}
 
-		// As in Unity, an inactive object gets no messages (disabled behaviours on an active one do).
+		// As in Unity, an inactive object gets no messages (disabled behaviours on an active one do); a
+		// message without a name (a blank button's function) has no receiver.
 		private bool Deliver(string methodName, object value)
 		{
 			bool received = false;
-			if (!m_activeCached)
+			if (!m_activeCached || string.IsNullOrEmpty(methodName))
 			{
 				return false;
 			}
