@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -104,6 +105,59 @@ public class GameFixture : IDisposable
 		UIMgr.ShowUISync(flag, data);
 		Frames(2);
 		return (T)UIMgr.GetUIWnd(flag);
+	}
+
+	/// <summary>
+	/// A part of a window or other object through its fields; a path of field names goes deeper.
+	/// </summary>
+	public static T Field<T>(object owner, string strPath)
+	{
+		object part = owner;
+		foreach (string strName in strPath.Split('/'))
+		{
+			part = FindField(part.GetType(), strName).GetValue(part);
+		}
+		return (T)part;
+	}
+
+	public static void SetField(object owner, string strName, object value)
+	{
+		FindField(owner.GetType(), strName).SetValue(owner, value);
+	}
+
+	private static FieldInfo FindField(Type type, string strName)
+	{
+		for (Type t = type; t != null; t = t.BaseType)
+		{
+			FieldInfo f = t.GetField(strName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			if (f != null)
+			{
+				return f;
+			}
+		}
+		throw new MissingFieldException(type.Name, strName);
+	}
+
+	/// <summary>
+	/// The component of this name among the owner's children.
+	/// </summary>
+	public static T Part<T>(Component owner, string strName) where T : Component
+	{
+		return owner.GetComponentsInChildren<T>(true).Last(c => c.name == strName);
+	}
+
+	/// <summary>
+	/// Loads a window without showing it and gives its list's blank cell stand-in the cell component
+	/// the absent prefab carries.
+	/// </summary>
+	public void PrepareCell<TCell>(UIFlag flag) where TCell : Component
+	{
+		if (UIMgr.GetUIWnd(flag) == null)
+		{
+			MainGame.maingame.StartCoroutine(UIMgr.PrepareUIAsync(flag));
+			RunUntil(() => UIMgr.GetUIWnd(flag) != null);
+		}
+		UIMgr.GetUIWnd(flag).GetComponentsInChildren<UIOverlappedGrid>(true).Single().transform.Find("m_CellPrefab").gameObject.GetComponent<TCell>();
 	}
 
 	private static string CopyApp()

@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static GameFixture;
 
 [Collection("Game")]
 public class GroupsCouplesTests
@@ -36,25 +37,6 @@ public class GroupsCouplesTests
 		Assert.True(m_Game.RunUntil(() => !UIMgr.IsUIShowing(UIFlag.UI_World)), "the world was not left");
 		BackToWorld();
 		m_Game.Frames(5);
-	}
-
-	private static T Part<T>(Component owner, string strField) where T : Component
-	{
-		return owner.GetComponentsInChildren<T>(true).Last(c => c.name == strField);
-	}
-
-	/// <summary>
-	/// Loads a window without showing it and gives its list's blank cell stand-in the cell component
-	/// the absent prefab carries.
-	/// </summary>
-	private void PrepareCell<TCell>(UIFlag flag) where TCell : Component
-	{
-		if (UIMgr.GetUIWnd(flag) == null)
-		{
-			MainGame.maingame.StartCoroutine(UIMgr.PrepareUIAsync(flag));
-			m_Game.RunUntil(() => UIMgr.GetUIWnd(flag) != null);
-		}
-		UIMgr.GetUIWnd(flag).GetComponentsInChildren<UIOverlappedGrid>(true).Single().transform.Find("m_CellPrefab").gameObject.GetComponent<TCell>();
 	}
 
 	private static void WriteGroup(NetWriteBuffer w, uint nID, string strName, bool bHaveRequest)
@@ -167,7 +149,7 @@ public class GroupsCouplesTests
 		StaticData.SysMgr.m_OpenWedding = true;
 		try
 		{
-			PrepareCell<WeddingHallUI_WeddingRoomUnit>(UIFlag.UI_WeddingHall);
+			m_Game.PrepareCell<WeddingHallUI_WeddingRoomUnit>(UIFlag.UI_WeddingHall);
 			int nFrom = Count;
 			ClickWorld("OnWeddingClick", UIFlag.UI_WeddingHall);
 			Assert.Equal(0, m_Game.WaitRequest(new GameMsg_C2S_RequestWeddingRoomList().getMsgType(), nFrom).Reader().GetUShort());

@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static GameFixture;
 
 /// <summary>
 /// The photo studio, the amusement park, the live lobby and rooms, and the encounter match, driven
@@ -60,7 +61,7 @@ public class LeisureTests
 	[Fact]
 	public void AmusementHallListsRoomsAndTheRoomPlaysAPose()
 	{
-		PrepareCell<AmusementHall_RoomUnit>(UIFlag.UI_AmusementHall);
+		m_Game.PrepareCell<AmusementHall_RoomUnit>(UIFlag.UI_AmusementHall);
 		int nFrom = Count;
 		ClickWorld("OnAmusementClick", UIFlag.UI_AmusementHall);
 		Assert.Equal(0, m_Game.WaitRequest(new GameMsg_C2S_RequestAmusementRoomList().getMsgType(), nFrom).Reader().GetUShort());
@@ -115,7 +116,7 @@ public class LeisureTests
 	[Fact]
 	public void LiveLobbyListsRoomsAndAnAudienceVotesForADancer()
 	{
-		PrepareCell<LiveLobbyUI_DRoomUnit>(UIFlag.UI_LiveLobby);
+		m_Game.PrepareCell<LiveLobbyUI_DRoomUnit>(UIFlag.UI_LiveLobby);
 		int nFrom = Count;
 		ClickWorld("OnLivingRoomClick", UIFlag.UI_LiveLobby);
 		m_Game.WaitRequest(new GameMsg_C2S_EnterLiveLobby().getMsgType(), nFrom);
@@ -251,7 +252,7 @@ public class LeisureTests
 	[Fact]
 	public void AmusementHallCreatesARoomAndAsksForAPassword()
 	{
-		PrepareCell<AmusementHall_RoomUnit>(UIFlag.UI_AmusementHall);
+		m_Game.PrepareCell<AmusementHall_RoomUnit>(UIFlag.UI_AmusementHall);
 		ClickWorld("OnAmusementClick", UIFlag.UI_AmusementHall);
 		UIWnd hall = UIMgr.GetUIWnd(UIFlag.UI_AmusementHall);
 		hall.gameObject.SendMessage("OnClickCreateBtn");
@@ -286,7 +287,7 @@ public class LeisureTests
 	[Fact]
 	public void AVoteNeedsAPositiveNumberAndEnoughCards()
 	{
-		PrepareCell<LiveLobbyUI_DRoomUnit>(UIFlag.UI_LiveLobby);
+		m_Game.PrepareCell<LiveLobbyUI_DRoomUnit>(UIFlag.UI_LiveLobby);
 		ClickWorld("OnLivingRoomClick", UIFlag.UI_LiveLobby);
 		EnterLiveRoom(62);
 		LiveRoomVoteUI_Ctrl vote = OpenVote();
@@ -317,7 +318,7 @@ public class LeisureTests
 		Assert.Equal("EnterLiveLobby_LevelTooLow", TipsBoxControl.LastTips);
 		Assert.False(UIMgr.IsUIShowing(UIFlag.UI_LiveLobby));
 
-		PrepareCell<LiveLobbyUI_DRoomUnit>(UIFlag.UI_LiveLobby);
+		m_Game.PrepareCell<LiveLobbyUI_DRoomUnit>(UIFlag.UI_LiveLobby);
 		ClickWorld("OnLivingRoomClick", UIFlag.UI_LiveLobby);
 		m_Game.Reply(new GameMsg_S2C_EnterLiveLobbyRes().getMsgType(), w => { w.PutBool(false); w.PutString(""); w.PutString(""); w.PutUShort(0); w.PutUShort(0); w.PutString("LiveLobby_Closed"); });
 		Assert.Equal("LiveLobby_Closed", TipsBoxControl.LastTips);
@@ -381,25 +382,6 @@ public class LeisureTests
 	{
 		Object.FindObjectOfType<TipsBoxControl>().gameObject.SendMessage("OnClickYes");
 		m_Game.Frames(2);
-	}
-
-	private static T Part<T>(Component owner, string strField) where T : Component
-	{
-		return owner.GetComponentsInChildren<T>(true).Last(c => c.name == strField);
-	}
-
-	/// <summary>
-	/// Loads a window without showing it and gives its list's blank cell stand-in the cell component
-	/// the absent prefab carries.
-	/// </summary>
-	private void PrepareCell<TCell>(UIFlag flag) where TCell : Component
-	{
-		if (UIMgr.GetUIWnd(flag) == null)
-		{
-			MainGame.maingame.StartCoroutine(UIMgr.PrepareUIAsync(flag));
-			m_Game.RunUntil(() => UIMgr.GetUIWnd(flag) != null);
-		}
-		UIMgr.GetUIWnd(flag).GetComponentsInChildren<UIOverlappedGrid>(true).Single().transform.Find("m_CellPrefab").gameObject.GetComponent<TCell>();
 	}
 
 	/// <summary>

@@ -8,6 +8,7 @@ using System.Net.Sockets;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static GameFixture;
 
 [Collection("Game")]
 public class LoginWorldChatTests
@@ -440,11 +441,6 @@ public class LoginWorldChatTests
 		w.PutUShort(0);
 		w.PutBool(false);
 		w.PutByte(0);
-	}
-
-	private static T Field<T>(object target, string strName)
-	{
-		return (T)target.GetType().GetField(strName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
 	}
 
 	private static string Label(Component item, string strField)

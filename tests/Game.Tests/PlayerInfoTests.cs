@@ -2,6 +2,7 @@ using System.IO;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static GameFixture;
 
 /// <summary>
 /// Info card, personal board, wishes, buffs, titles, achievements, sign-in, VIP and UC VIP, photos
@@ -58,10 +59,10 @@ public class PlayerInfoTests
 	{
 		PersonalBoard_Control board = Board();
 		board.gameObject.SendMessage("OnBoardClick");
-		GameObject info = Part<Component>(board, "m_Infomation").gameObject;
+		GameObject info = Field<Component>(board, "m_Infomation").gameObject;
 		int nFrom = m_Game.Server.Requests.Count;
 		info.SendMessage("OnStartInput");
-		Part<UIInput>(board, "m_Infomation/m_PlayerSignature").text = "new moves";
+		Field<UIInput>(board, "m_Infomation/m_PlayerSignature").text = "new moves";
 		info.SendMessage("OnFinishInput");
 		GameServerRequest req = m_Game.WaitRequest(new GameMsg_C2S_ChangeSignature().getMsgType(), nFrom);
 		Assert.Equal("new moves", req.Reader().GetPerfixString());
@@ -76,8 +77,8 @@ public class PlayerInfoTests
 	{
 		PersonalBoard_Control board = Board();
 		board.gameObject.SendMessage("OnBoardClick");
-		GameObject info = Part<Component>(board, "m_Infomation").gameObject;
-		UIInput input = Part<UIInput>(board, "m_Infomation/m_PlayerSignature");
+		GameObject info = Field<Component>(board, "m_Infomation").gameObject;
+		UIInput input = Field<UIInput>(board, "m_Infomation/m_PlayerSignature");
 		int nFrom = m_Game.Server.Requests.Count;
 		info.SendMessage("OnStartInput");
 		info.SendMessage("OnFinishInput");
@@ -170,7 +171,7 @@ public class PlayerInfoTests
 	{
 		PlayerTitle title = NewPlayer.MainPlayer.RoleTitle;
 		Assert.Equal("Tess", Label(title, "m_NameLabel"));
-		GameObject badge = Part<GameObject>(title, "m_goVIPIcon");
+		GameObject badge = Field<GameObject>(title, "m_goVIPIcon");
 
 		m_Game.Reply(6155, w => WriteVIP(w, true, 1, 10, false));
 		Assert.True(badge.activeSelf);
@@ -255,7 +256,7 @@ public class PlayerInfoTests
 		SigninUI_Control wnd = OpenSignin();
 		Assert.Equal("1/7", Label(wnd, "m_DayCount"));
 		int nFrom = m_Game.Server.Requests.Count;
-		Part<GameObject>(wnd, "m_SigninDaysGroup").transform.Find("Day1").gameObject.SendMessage("OnClickDay");
+		Field<GameObject>(wnd, "m_SigninDaysGroup").transform.Find("Day1").gameObject.SendMessage("OnClickDay");
 		Assert.Equal(1, m_Game.WaitRequest(6402, nFrom).Reader().GetInt());
 
 		m_Game.Reply(6406, w => { w.PutInt(1); WriteReward(w, 10101); w.PutByte(0); });
@@ -363,7 +364,7 @@ public class PlayerInfoTests
 		AmusementData.m_MeInfo = new AmusementPlayer() { m_RoleId = GameFixture.RoleID };
 		EggParam param = new EggParam();
 		TimeEggSetting_Ctrl wnd = m_Game.Show<TimeEggSetting_Ctrl>(UIFlag.UI_TimeEggSetting, param);
-		Part<UIInput>(wnd, "m_InputMsg").text = "see you in a year";
+		Field<UIInput>(wnd, "m_InputMsg").text = "see you in a year";
 		int nFrom = m_Game.Server.Requests.Count;
 		wnd.gameObject.SendMessage("OnClickConfirmBtn");
 		NetReadBuffer req = m_Game.WaitRequest(7453, nFrom).Reader();
@@ -372,7 +373,7 @@ public class PlayerInfoTests
 		Assert.Equal(0, req.GetUShort());
 
 		m_Game.Reply(7454, w => { w.PutByte(9); w.PutUInt(GameFixture.RoleID); });
-		Assert.False(Part<UIImageButton>(wnd, "m_BtnSure").isEnabled);
+		Assert.False(Field<UIImageButton>(wnd, "m_BtnSure").isEnabled);
 		m_Game.Reply(7454, w => w.PutByte(10));
 		Assert.False(UIMgr.IsUIShowing(UIFlag.UI_TimeEggSetting));
 		AmusementData.m_MeInfo = null;
@@ -424,7 +425,7 @@ public class PlayerInfoTests
 		WorldUI_Control world = (WorldUI_Control)UIMgr.GetUIWnd(UIFlag.UI_World);
 		PersonalBoard_Control board = world.transform.Find("PersonalBoard").gameObject.GetComponent<PersonalBoard_Control>();
 		// The prefab's info panel has its three buff icons.
-		Transform info = Part<PersonalBoard_Information>(board, "m_Infomation").transform;
+		Transform info = Field<PersonalBoard_Information>(board, "m_Infomation").transform;
 		SetField(info.GetComponent<PersonalBoard_Information>(), "m_BuffIcon", new UISprite[]
 		{
 			info.Find("Buff0").GetComponent<UISprite>(), info.Find("Buff1").GetComponent<UISprite>(), info.Find("Buff2").GetComponent<UISprite>(),
@@ -440,7 +441,7 @@ public class PlayerInfoTests
 		SigninUI_Control wnd = (SigninUI_Control)UIMgr.GetUIWnd(UIFlag.UI_Signin);
 		for (byte i = 0; i < 7; i++)
 		{
-			Part<GameObject>(wnd, "m_SigninDaysGroup").transform.Find("Day" + i).gameObject.GetComponent<SigninUI_DayItem>().m_Index = i;
+			Field<GameObject>(wnd, "m_SigninDaysGroup").transform.Find("Day" + i).gameObject.GetComponent<SigninUI_DayItem>().m_Index = i;
 		}
 		int nFrom = m_Game.Server.Requests.Count;
 		UIMgr.GetUIWnd(UIFlag.UI_World).gameObject.SendMessage("OnClickSigninBtn");
@@ -492,25 +493,12 @@ public class PlayerInfoTests
 
 	private static string Label(object owner, string strPath)
 	{
-		return Part<UILabel>(owner, strPath).text;
-	}
-
-	/// <summary>
-	/// The object a window's serialized fields lead to, field by field along the path.
-	/// </summary>
-	private static T Part<T>(object owner, string strPath)
-	{
-		object part = owner;
-		foreach (string strName in strPath.Split('/'))
-		{
-			part = part.GetType().GetField(strName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(part);
-		}
-		return (T)part;
+		return Field<UILabel>(owner, strPath).text;
 	}
 
 	private static bool Shown(object owner, string strPath)
 	{
-		object part = Part<object>(owner, strPath);
+		object part = Field<object>(owner, strPath);
 		return (part is GameObject ? (GameObject)part : ((Component)part).gameObject).activeSelf;
 	}
 
@@ -585,11 +573,6 @@ public class PlayerInfoTests
 		w.PutInt(nExp);
 		w.PutUInt(2000000000);
 		w.PutBool(bCanGetGrowth);
-	}
-
-	private static void SetField(object target, string strName, object value)
-	{
-		target.GetType().GetField(strName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
 	}
 
 	#endregion

@@ -4,6 +4,7 @@ using System.Reflection;
 using QuestEditor.LogicScripts;
 using UnityEngine;
 using Xunit;
+using static GameFixture;
 
 [Collection("Game")]
 public class QuestActivityTests
@@ -13,11 +14,6 @@ public class QuestActivityTests
 	public QuestActivityTests(GameFixture game)
 	{
 		m_Game = game;
-	}
-
-	private static T Field<T>(object owner, string strName)
-	{
-		return (T)owner.GetType().GetField(strName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
 	}
 
 	private static void PutNoTargetQuest(NetWriteBuffer w, ushort nQuestID, byte nState)

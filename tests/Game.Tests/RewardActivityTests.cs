@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static GameFixture;
 
 [Collection("Game")]
 public class RewardActivityTests
@@ -17,11 +18,6 @@ public class RewardActivityTests
 	}
 
 	#region helpers
-
-	private static T Field<T>(object owner, string strName)
-	{
-		return (T)owner.GetType().GetField(strName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
-	}
 
 	private static string Tip(string strKey, string strParam = null)
 	{

@@ -1,9 +1,9 @@
 using System;
 using System.Collections;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static GameFixture;
 
 /// <summary>
 /// Lobby, rooms and the dance matches, driven from the world through the lobby and room windows
@@ -271,16 +271,7 @@ public class RoomMatchTests
 	/// </summary>
 	private LobbyUI_Ctrl OpenLobby()
 	{
-		if (UIMgr.GetUIWnd(UIFlag.UI_Lobby) == null)
-		{
-			MainGame.maingame.StartCoroutine(UIMgr.PrepareUIAsync(UIFlag.UI_Lobby));
-			m_Game.RunUntil(() => UIMgr.GetUIWnd(UIFlag.UI_Lobby) != null);
-		}
-		GameObject cell = UIMgr.GetUIWnd(UIFlag.UI_Lobby).GetComponentsInChildren<UIOverlappedGrid>(true).Single().transform.Find("m_CellPrefab").gameObject;
-		if (cell.GetComponent<LobbyUI_DRoomUnit>() == null)
-		{
-			cell.AddComponent<LobbyUI_DRoomUnit>();
-		}
+		m_Game.PrepareCell<LobbyUI_DRoomUnit>(UIFlag.UI_Lobby);
 		UIMgr.GetUIWnd(UIFlag.UI_World).gameObject.SendMessage("ClickLobbyBtn");
 		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_Lobby)));
 		return (LobbyUI_Ctrl)UIMgr.GetUIWnd(UIFlag.UI_Lobby);
@@ -384,7 +375,7 @@ public class RoomMatchTests
 
 	private static string Label(Component owner, string strField)
 	{
-		return ((UILabel)owner.GetType().GetField(strField, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner)).text;
+		return Field<UILabel>(owner, strField).text;
 	}
 	#endregion
 }

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static GameFixture;
 
 [Collection("Game")]
 public class SocialMallBagTests
@@ -406,27 +407,5 @@ public class SocialMallBagTests
 		w.PutInt(-1);
 	}
 
-	private static T Field<T>(object o, string strName)
-	{
-		return (T)FindField(o.GetType(), strName).GetValue(o);
-	}
-
-	private static void SetField(object o, string strName, object value)
-	{
-		FindField(o.GetType(), strName).SetValue(o, value);
-	}
-
-	private static FieldInfo FindField(Type t, string strName)
-	{
-		for (; t != null; t = t.BaseType)
-		{
-			FieldInfo f = t.GetField(strName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			if (f != null)
-			{
-				return f;
-			}
-		}
-		throw new MissingFieldException(strName);
-	}
 	#endregion
 }
