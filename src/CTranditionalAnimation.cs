@@ -6,7 +6,7 @@ using UnityEngine;
 /// drum beat: the cursor's distance from the check line, in seconds, gives the rank; a round not
 /// beaten by OnRoundEnd is a Miss. Perfect rounds in a row make the continuous-perfect count.
 /// </summary>
-public class CTranditionalAnimation : MonoBehaviour
+public class CTranditionalAnimation : CMatchAnimation
 {
     /// <summary>
     /// Seconds off the check line for Perfect, Cool, Good and Bad; further is a Miss.
@@ -25,10 +25,6 @@ public class CTranditionalAnimation : MonoBehaviour
     private Transform m_CheckLine;
     [SerializeField]
     private GameObject m_Sound;
-    [SerializeField]
-    private Animation m_ReadyAni;
-    [SerializeField]
-    private Animation m_GoAni;
 
     private float m_fTimeLineSpeed;
     private int m_nRound;
@@ -106,59 +102,11 @@ public class CTranditionalAnimation : MonoBehaviour
         m_bRoundOpen = false;
         m_nContinuousPCount = (rank == BeatResultRank.Perfect) ? m_nContinuousPCount + 1 : 0;
         m_Result.AddRank(rank);
-        ReportRound(m_nRound, m_Result.LatestBeatMark, new WrappedInt() { Value = (int)rank }, m_nContinuousPCount);
+        m_Match.HandleRoundMark(m_nRound, m_Result.LatestBeatMark, new WrappedInt() { Value = (int)rank }, m_nContinuousPCount);
         if (m_Sound != null)
         {
             m_Sound.SendMessage("OnBeatResult", rank, SendMessageOptions.DontRequireReceiver);
             m_Sound.SendMessage("OnBeatContinuousP", m_nContinuousPCount, SendMessageOptions.DontRequireReceiver);
-        }
-    }
-
-    protected virtual void ReportRound(int round, WrappedInt roundMark, WrappedInt rank, int nContinuousPCount)
-    {
-        m_Match.HandleRoundMark(round, roundMark, rank, nContinuousPCount);
-    }
-
-    private void OnStartCountDown(TimeLineElement tle)
-    {
-        MatchCountDown countDown = (MatchCountDown)tle.GetParamByIndex(0);
-        if (countDown == MatchCountDown.Ready)
-        {
-            m_ReadyAni.gameObject.SetActive(true);
-            m_ReadyAni.Play();
-        }
-        else if (countDown == MatchCountDown.Go)
-        {
-            m_ReadyAni.gameObject.SetActive(false);
-            m_GoAni.gameObject.SetActive(true);
-            m_GoAni.Play();
-        }
-    }
-
-    private void OnPrepareDance(TimeLineElement tle)
-    {
-        SendToDancers("OnPrepareDance", null);
-    }
-
-    private void OnStartDance(TimeLineElement tle)
-    {
-        SendToDancers("OnStartDance", null);
-    }
-
-    private void OnPlayAnimation(TimeLineElement tle)
-    {
-        SendToDancers("OnPlayAnimation", tle);
-    }
-
-    private void SendToDancers(string message, object param)
-    {
-        for (int i = 0; i < (int)Pos.Max; i++)
-        {
-            NewPlayer player = RoomData.GetRoomPlayerByPos(i);
-            if (player != null)
-            {
-                player.gameObject.SendMessage(message, param, SendMessageOptions.DontRequireReceiver);
-            }
         }
     }
 }

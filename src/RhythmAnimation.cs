@@ -7,7 +7,7 @@ using UnityEngine;
 /// inside the check area by its distance from the check point; a long ball must then be held to
 /// its end; a ball that runs past the miss area is a Miss. A round ends with its key ball.
 /// </summary>
-public class RhythmAnimation : MonoBehaviour
+public class RhythmAnimation : CMatchAnimation
 {
     [SerializeField]
     private CRhythmMatch m_Match;
@@ -31,10 +31,6 @@ public class RhythmAnimation : MonoBehaviour
     private RhythmRankFx[] m_RankFx;
     [SerializeField]
     private RhythmShowPanelCtrl m_ShowPanel;
-    [SerializeField]
-    private Animation m_ReadyAni;
-    [SerializeField]
-    private Animation m_GoAni;
 
     private float m_fBallSpeed = 1f;
     private List<RhythmBall> m_Balls = new List<RhythmBall>();
@@ -282,49 +278,6 @@ public class RhythmAnimation : MonoBehaviour
         if (bKeyBall)
         {
             m_nAddRound++;
-        }
-    }
-
-    private void OnStartCountDown(TimeLineElement tle)
-    {
-        MatchCountDown countDown = (MatchCountDown)tle.GetParamByIndex(0);
-        if (countDown == MatchCountDown.Ready)
-        {
-            m_ReadyAni.gameObject.SetActive(true);
-            m_ReadyAni.Play();
-        }
-        else if (countDown == MatchCountDown.Go)
-        {
-            m_ReadyAni.gameObject.SetActive(false);
-            m_GoAni.gameObject.SetActive(true);
-            m_GoAni.Play();
-        }
-    }
-
-    private void OnPrepareDance(TimeLineElement tle)
-    {
-        SendToDancers("OnPrepareDance", null);
-    }
-
-    private void OnStartDance(TimeLineElement tle)
-    {
-        SendToDancers("OnStartDance", null);
-    }
-
-    private void OnPlayAnimation(TimeLineElement tle)
-    {
-        SendToDancers("OnPlayAnimation", tle);
-    }
-
-    private void SendToDancers(string message, object param)
-    {
-        for (int i = 0; i < (int)Pos.Max; i++)
-        {
-            NewPlayer player = RoomData.GetRoomPlayerByPos(i);
-            if (player != null)
-            {
-                player.gameObject.SendMessage(message, param, SendMessageOptions.DontRequireReceiver);
-            }
         }
     }
 }
