@@ -25,15 +25,7 @@ public class CHeartBeatStageInfo : CMatchStageInfo
             case "TaiguRound":
                 HeartBeatRoundInfo taiguRound = new HeartBeatRoundInfo();
                 taiguRound.m_RoundType = 1;
-                for (int i = 2; i < values.Length; i++)
-                {
-                    TaiguBallType ballType = (TaiguBallType)ToInt(values[i]);
-                    taiguRound.m_TaiguInfo.BallList.Add(ballType);
-                    if (ballType > TaiguBallType.None && ballType < TaiguBallType.Max)
-                    {
-                        taiguRound.m_TaiguInfo.m_bAllEmpty = false;
-                    }
-                }
+                taiguRound.m_TaiguInfo = CTaiguStageInfo.ReadRound(values);
                 RoundInfoMap[ToInt(values[1])] = taiguRound;
                 break;
             case "TranditionalRound":

@@ -266,7 +266,7 @@ public class UIMgr
 			yield return null;
 		}
 
-		// The match component sits on its window; taiko has none.
+		// The match component sits on its window.
 		UIWnd wnd = GetUIWnd(matchFlag);
 		CMatchBase match = null;
 		switch (RoomData.PlaySongMode)
@@ -281,6 +281,7 @@ public class UIMgr
 				match = wnd.GetComponent<CHeartBeatMatch>();
 				break;
 			case SongMode.Taiko:
+				match = wnd.GetComponent<CTaiguMatch>();
 				break;
 			default:
 				match = wnd.GetComponent<CRhythmMatch>();
