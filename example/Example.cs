@@ -8,7 +8,7 @@ using UnityEngine;
 /// The start. It does Unity's part and no more: points the engine at example/app, starts the
 /// game-server stand-in at the port config/Servers.ini gives, builds the scenes' objects and runs
 /// frames, printing the requests the server got and the windows opened, until the client is in
-/// the game or the frame limit. Where a phone has a player's finger or the platform SDK, it sends
+/// the world or the frame limit. Where a phone has a player's finger or the platform SDK, it sends
 /// the same messages they would.
 /// </summary>
 public static class Example
@@ -30,7 +30,7 @@ public static class Example
 		Console.WriteLine("server stand-in on 127.0.0.1:" + server.Port);
 
 		bool bInGame = LogIn(server, Account, RoleName, true);
-		Console.WriteLine(bInGame ? "in the game as " + NewPlayer.MainPlayer.RoleAttr.RoleName : "not in the game after " + FrameLimit + " frames");
+		Console.WriteLine(bInGame ? "in the world as " + NewPlayer.MainPlayer.RoleAttr.RoleName : "not in the world after " + FrameLimit + " frames");
 		server.Stop();
 		return bInGame ? 0 : 1;
 	}
@@ -57,7 +57,7 @@ public static class Example
 
 	/// <summary>
 	/// Runs frames, doing the player's and the platform's part of the login, until the client is in
-	/// the game or the frame limit.
+	/// the world or the frame limit.
 	/// </summary>
 	public static bool LogIn(GameServer server, string strAccount, string strRoleName, bool bPrint)
 	{
@@ -73,24 +73,6 @@ public static class Example
 			EngineLoop.RunFrame();
 			// Lets the replies of the server's thread arrive.
 			Thread.Sleep(2);
-
-			List<GameServerRequest> requests = server.Requests;
-			for (; bPrint && nRequests < requests.Count; nRequests++)
-			{
-				ushort nMsgType = requests[nRequests].m_nMsgType;
-				Console.WriteLine("frame " + nFrame + ": server got " + nMsgType + " " + Enum.GetName(typeof(GameMsgType), (int)nMsgType));
-			}
-			foreach (UIFlag flag in Enum.GetValues(typeof(UIFlag)))
-			{
-				if (bPrint && UIMgr.IsUIShowing(flag) != showing.Contains(flag))
-				{
-					Console.WriteLine("frame " + nFrame + ": window " + flag + (showing.Contains(flag) ? " closed" : " shown"));
-					if (!showing.Remove(flag))
-					{
-						showing.Add(flag);
-					}
-				}
-			}
 
 			// The player taps the login screen once its resources are loaded.
 			if (!bTapped && MainGame.maingame != null && MainGame.maingame.AlreadyInitRequiredRes)
@@ -114,9 +96,30 @@ public static class Example
 				wnd.gameObject.SendMessage("OnClickCreateBtn");
 				bRoleMade = true;
 			}
-			// A new role starts with the novice teaching, a known one in the world, whose first entry
-			// opens the activity building.
-			bInGame = NewPlayer.MainPlayer != null && (UIMgr.IsUIShowing(UIFlag.UI_World) || UIMgr.IsUIShowing(UIFlag.UI_Activity) || UIMgr.IsUIShowing(UIFlag.UI_NoviceTeaching));
+			// The first entry opens the activity building; the player returns from it to the world.
+			if (NewPlayer.MainPlayer != null && UIMgr.IsUIShowing(UIFlag.UI_Activity))
+			{
+				UIMgr.GetUIWnd(UIFlag.UI_Activity).gameObject.SendMessage("OnClickReturn");
+			}
+			List<GameServerRequest> requests = server.Requests;
+			for (; bPrint && nRequests < requests.Count; nRequests++)
+			{
+				ushort nMsgType = requests[nRequests].m_nMsgType;
+				Console.WriteLine("frame " + nFrame + ": server got " + nMsgType + " " + Enum.GetName(typeof(GameMsgType), (int)nMsgType));
+			}
+			foreach (UIFlag flag in Enum.GetValues(typeof(UIFlag)))
+			{
+				if (bPrint && UIMgr.IsUIShowing(flag) != showing.Contains(flag))
+				{
+					Console.WriteLine("frame " + nFrame + ": window " + flag + (showing.Contains(flag) ? " closed" : " shown"));
+					if (!showing.Remove(flag))
+					{
+						showing.Add(flag);
+					}
+				}
+			}
+
+			bInGame = NewPlayer.MainPlayer != null && UIMgr.IsUIShowing(UIFlag.UI_World);
 		}
 		return bInGame;
 	}

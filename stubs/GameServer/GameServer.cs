@@ -273,7 +273,7 @@ public class GameServer
 	}
 
 	/// <summary>
-	/// The new role is what the request asked for, at level 1 with nothing done yet.
+	/// The new role is what the request asked for, at level 1.
 	/// </summary>
 	private void OnCreateRole(NetReadBuffer DataIn)
 	{
@@ -288,6 +288,10 @@ public class GameServer
 		role.IsBoy = (Sex_Type)DataIn.GetByte() == Sex_Type.Male;
 		role.SkinColor = DataIn.GetByte();
 		role.Level = 1;
+		// The novice guides count as done, so the client goes on to the world.
+		role.CompleteTeachGuide = true;
+		role.CompleteDanceAni = true;
+		role.CompleteProcGuide = ProcGuide.Finish;
 		role.CurLineID = LineId;
 		role.CurLineName = LineName;
 		role.PlayerServerName = LineName;

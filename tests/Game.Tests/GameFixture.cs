@@ -41,13 +41,6 @@ public class GameFixture : IDisposable
 		Server.AddRole(Account, role);
 		if (!Example.LogIn(Server, Account, role.RoleName, false))
 		{
-			throw new InvalidOperationException("the client did not log in");
-		}
-		// The first entry opens the activity building; the player returns from it to the world.
-		RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_Activity));
-		UIMgr.GetUIWnd(UIFlag.UI_Activity).gameObject.SendMessage("OnClickReturn");
-		if (!RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_World)))
-		{
 			throw new InvalidOperationException("the client did not reach the world");
 		}
 	}
