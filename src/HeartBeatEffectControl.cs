@@ -40,7 +40,7 @@ public class HeartBeatEffectControl : MonoBehaviour
     }
 
     /// <summary>
-    /// NONE (0) shows the effect of nobody winning.
+    /// NONE (0) shows the effect of nobody winning. The results window follows it.
     /// </summary>
     public void ShowWinnerEffect(int team)
     {
@@ -48,5 +48,6 @@ public class HeartBeatEffectControl : MonoBehaviour
         {
             m_WinnerEffects[team].SetActive(true);
         }
+        UIMgr.ShowUISync(UIFlag.UI_Score);
     }
 }

@@ -1,0 +1,469 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using static GameFixture;
+
+/// <summary>
+/// The heart-beat match as a dancer in a room of four (Tess, Bob, Ann, Ken): the server prepares
+/// and starts it with a heart-beat stage, the traditional round is judged on its time line, the
+/// drum round on the drum track, the partners are chosen in the select time, and the end shows
+/// the winning team and the results. Also the traditional match's drum hit.
+/// </summary>
+[Collection("Game")]
+public class HeartBeatTests
+{
+	private const int ReportRoundMark = 5176;
+	private const int StartRoom = 5141;
+	private const int EndRoom = 5144;
+
+	/// <summary>
+	/// Round time 1 s, first round at 2 s: the traditional round 1 is open from 2.2 to 3.2 and its
+	/// cursor crosses the check line at 2.8; the select time runs from 3.2 to 4.2; the red drum ball
+	/// of round 4 arrives at 5; the show time runs from 6.2 to 7.2; the match ends at 8.
+	/// </summary>
+	private const string Stage = "RoundTime 1\nOffset 2\nOffset2 4\nDanceTime 2\nMatchTime 8\nTranditionalRound 1 1,2\nTranditionalTime 1 1\n"
+		+ "SelectTime 2 3\nTaiguRound 4 1 0\nTaiguTime 4 4\nShowTime 5 6\n";
+
+	private readonly GameFixture m_Game;
+
+	public HeartBeatTests(GameFixture game)
+	{
+		m_Game = game;
+	}
+
+	/// <summary>
+	/// The traditional round beaten on the check line, the partner chosen in the select time (the
+	/// teams and heart values then come from the server), the drum ball hit on its beat with the
+	/// left pad, the show time of the leading team, and the end with Tess's team winning. The
+	/// drum beat goes to the time line's object, as the drum button's message does.
+	/// </summary>
+	[Fact]
+	public void HeartBeatMatchJudgesBothRoundsChoosesPartnersAndEndsOnTheWinningTeam()
+	{
+		EnterRoom(701, "Heart");
+		int nFrom = m_Game.Server.Requests.Count;
+		CHeartBeatMatch match = StartHeartBeat(Stage);
+		Assert.True(match.IsDancer);
+
+		DrumAt(match, 2.8f, Field<CHeartBeatTraAni>(match, "m_TraAni").gameObject, "OnDrumBeat", null);
+		NetReadBuffer tra = m_Game.WaitRequest(ReportRoundMark, nFrom).Reader();
+		tra.GetByte();
+		Assert.Equal(new object[] { (byte)1, (byte)BeatResultRank.Perfect, 300u, (ushort)1 }, new object[] { tra.GetByte(), tra.GetByte(), tra.GetUInt(), tra.GetUShort() });
+		Assert.Equal(300u, RoomData.Me.MarkInfo.Mark);
+
+		Assert.True(m_Game.RunUntil(() => match.IsSelectTime, 100));
+		m_Game.Reply(new GameMsg_S2C_BeginToSelectPartner().getMsgType(), w => { });
+		HeartBeatSelectItem bob = Field<HeartBeatSelectItem[]>(Field<HeartBeatSelectControl>(match, "m_SelectControl"), "m_SelectBoy")[0];
+		Assert.True(bob.gameObject.activeSelf);
+		bob.gameObject.SendMessage("OnSelectPartner");
+		Assert.Equal(21u, m_Game.WaitRequest(new GameMsg_C2S_SelectPartner().getMsgType(), nFrom).Reader().GetUInt());
+		Assert.False(bob.gameObject.activeSelf);
+		m_Game.Reply(new GameMsg_S2C_SelectPartner().getMsgType(), w => { w.PutUInt(GameFixture.RoleID); w.PutUInt(21); });
+		EndSelect();
+		PutHeartMarks(900, 700);
+		Assert.Equal(HeartBeatTeam.LEFT, RoomData.Me.HBTeam);
+		Assert.Equal("520", Field<UILabel[]>(Field<HeartBeatMark>(match, "m_HeartBeatMark"), "m_TeamLabels")[1].text);
+
+		int nDrum = m_Game.Server.Requests.Count;
+		DrumAt(match, 5f, Pad(match, TaiguBeatType.Left), "OnPress", true);
+		NetReadBuffer tg = m_Game.WaitRequest(ReportRoundMark, nDrum).Reader();
+		tg.GetByte();
+		Assert.Equal(new object[] { (byte)4, (byte)BeatResultRank.Perfect, 300u, (ushort)1 }, new object[] { tg.GetByte(), tg.GetByte(), tg.GetUInt(), tg.GetUShort() });
+		Assert.Equal(600u, RoomData.Me.MarkInfo.Mark);
+		Assert.True(m_Game.RunUntil(() => match.CurrentTime > 6.3f, 100));
+		Assert.True(Field<GameObject[]>(Field<HeartBeatEffectControl>(match, "m_EffectControl"), "m_ShowTimeEffects")[(int)HeartBeatTeam.LEFT].activeSelf);
+
+		Assert.True(m_Game.RunUntil(() => m_Game.Server.Requests.Skip(nFrom).Any(r => r.m_nMsgType == new GameMsg_C2S_EndRoom().getMsgType()), 100));
+		EndHeartBeat(900, 700);
+		Assert.True(match.IsShowWinner);
+		Assert.True(Field<GameObject[]>(Field<HeartBeatEffectControl>(match, "m_EffectControl"), "m_WinnerEffects")[(int)HeartBeatTeam.LEFT].activeSelf);
+		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_Score)));
+		HeartBeatScoreUI_Control result = Field<HeartBeatScoreUI_Control>(UIMgr.GetUIWnd(UIFlag.UI_Score), "m_HeartBeatResult");
+		Assert.Equal(new[] { "900", "520", "700", "300" }, new[] { "m_WinScore", "m_WinHeartValue", "m_LoseScore", "m_LoseHeartValue" }.Select(f => Field<UILabel>(result, f).text));
+		Assert.Equal(new[] { "Tess", "Bob" }, Field<TeamMatchResultUI_Rank[]>(result, "m_WinTeamRank").Select(r => Field<UILabel>(r, "m_LabelName").text));
+		LeaveScore();
+	}
+
+	/// <summary>
+	/// One drum round (red, blue, red; the last red is the key ball) with the red arrival at 3: a
+	/// hit far from any ball is ignored, the red hit with the right pad is a Miss, the blue hit 3
+	/// frames late is Cool, the last red left to pass is a Miss that closes the round. The end with
+	/// the right team ahead shows it as the winner.
+	/// </summary>
+	[Fact]
+	public void DrumTrackJudgesThePadAndTheTimeOffTheCheckPointAndTheOtherTeamCanWin()
+	{
+		EnterRoom(702, "Drums");
+		int nFrom = m_Game.Server.Requests.Count;
+		CHeartBeatMatch match = StartHeartBeat("RoundTime 1\nOffset 2\nOffset2 3\nDanceTime 2\nMatchTime 5\nTaiguRound 1 1 2 1 0\nTaiguTime 1 1\n");
+		EndSelect();
+		DrumAt(match, 2.5f, Pad(match, TaiguBeatType.Left), "OnPress", true);
+		DrumAt(match, 3f, Pad(match, TaiguBeatType.Right), "OnPress", true);
+		DrumAt(match, 3.25f + 3 * EngineLoop.Step, Pad(match, TaiguBeatType.Right), "OnPress", true);
+		NetReadBuffer round = m_Game.WaitRequest(ReportRoundMark, nFrom).Reader();
+		round.GetByte();
+		Assert.Equal(new object[] { (byte)1, (byte)BeatResultRank.Miss, 200u, (ushort)3, (byte)BeatResultRank.Miss, (byte)BeatResultRank.Cool, (byte)BeatResultRank.Miss },
+			new object[] { round.GetByte(), round.GetByte(), round.GetUInt(), round.GetUShort(), round.GetByte(), round.GetByte(), round.GetByte() });
+		Assert.Equal(200u, RoomData.Me.MarkInfo.Mark);
+
+		Assert.True(m_Game.RunUntil(() => m_Game.Server.Requests.Skip(nFrom).Any(r => r.m_nMsgType == new GameMsg_C2S_EndRoom().getMsgType()), 200));
+		EndHeartBeat(600, 800);
+		Assert.False(match.IsShowWinner);
+		Assert.True(Field<GameObject[]>(Field<HeartBeatEffectControl>(match, "m_EffectControl"), "m_WinnerEffects")[(int)HeartBeatTeam.RIGHT].activeSelf);
+		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_Score)));
+		HeartBeatScoreUI_Control result = Field<HeartBeatScoreUI_Control>(UIMgr.GetUIWnd(UIFlag.UI_Score), "m_HeartBeatResult");
+		Assert.Equal(new[] { "800", "600" }, new[] { "m_WinScore", "m_LoseScore" }.Select(f => Field<UILabel>(result, f).text));
+		Assert.Equal(new[] { "Ann", "Ken" }, Field<TeamMatchResultUI_Rank[]>(result, "m_WinTeamRank").Select(r => Field<UILabel>(r, "m_LabelName").text));
+		LeaveScore();
+	}
+
+	/// <summary>
+	/// The traditional match (time line 100 long, check line at 80, one sweep a second): round 1
+	/// is beaten as the cursor crosses the check line (2.8), round 2 five frames after (0.17 s
+	/// off); a second beat in the same round is not judged again.
+	/// </summary>
+	[Fact]
+	public void TraditionalDrumBeatIsJudgedByTheCursorsDistanceFromTheCheckLineOnceARound()
+	{
+		TraditionalArt();
+		EnterRoom(703, "Tradition");
+		int nFrom = m_Game.Server.Requests.Count;
+		CTranditionalMatch match = (CTranditionalMatch)Start(SongMode.Tradition, UIFlag.UI_Tranditional, "RoundTime 1\nOffset 2\nDanceTime 2\nMatchTime 5\nRound 1 1,2\nRound 2 3,4\n");
+		GameObject drum = Field<CTranditionalAnimation>(match, "m_Ani").gameObject;
+		DrumAt(match, 2.8f, drum, "OnDrumBeat", null);
+		DrumAt(match, 3.8f + 5 * EngineLoop.Step, drum, "OnDrumBeat", null);
+		drum.SendMessage("OnDrumBeat", null);
+		Assert.True(m_Game.RunUntil(() => m_Game.Server.Requests.Skip(nFrom).Any(r => r.m_nMsgType == new GameMsg_C2S_EndRoom().getMsgType()), 200));
+		var rounds = m_Game.Server.Requests.Skip(nFrom).Where(r => r.m_nMsgType == ReportRoundMark).Select(r => r.Reader()).Select(r => new { Room = r.GetByte(), Round = r.GetByte(), Rank = r.GetByte(), Mark = r.GetUInt() }).ToArray();
+		Assert.Equal(new[] { 1, 2 }, rounds.Select(r => (int)r.Round));
+		Assert.Equal(new[] { BeatResultRank.Perfect, BeatResultRank.Good }, rounds.Select(r => (BeatResultRank)r.Rank));
+		Assert.Equal(new uint[] { 300, 100 }, rounds.Select(r => r.Mark));
+		Assert.Equal(400u, RoomData.Me.MarkInfo.Mark);
+
+		EndHeartBeat(0, 0);
+		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_Score)));
+		LeaveScore();
+	}
+
+	/// <summary>
+	/// The heart-beat stage text: drum rounds list their slots (all-empty rounds are marked so),
+	/// traditional rounds their beats ("+" joins notes of one beat, "*" marks a double note), and
+	/// each phase its first and last round.
+	/// </summary>
+	[Fact]
+	public void HeartBeatStageReadsRoundsOfBothKindsAndThePhases()
+	{
+		CHeartBeatStageInfo stage = new CHeartBeatStageInfo();
+		stage.Load(System.Text.Encoding.UTF8.GetBytes("RoundTime 1.5\nOffset2 7.25\nTaiguRound 3 0 0\nTaiguRound 4 0 3 1\nTranditionalRound 2 1,2+3,4* 5,6\n"
+			+ "SelectTime 5 6\nTranditionalTime 1 2\nTaiguTime 3 4\nShowTime 7 8\n"));
+		Assert.Equal(new[] { 2, 3, 4 }, stage.RoundInfoMap.Keys);
+		Assert.Equal(new[] { 2, 1, 1 }, stage.RoundInfoMap.Values.Select(r => r.m_RoundType));
+		Assert.True(stage.RoundInfoMap[3].m_TaiguInfo.m_bAllEmpty);
+		Assert.False(stage.RoundInfoMap[4].m_TaiguInfo.m_bAllEmpty);
+		Assert.Equal(new[] { TaiguBallType.None, TaiguBallType.RBMix, TaiguBallType.Red }, stage.RoundInfoMap[4].m_TaiguInfo.BallList);
+		TranditionalSubNote[][] beats = stage.RoundInfoMap[2].m_TranditionalInfo.BallList.ToArray();
+		Assert.Equal(new[] { 2, 1 }, beats.Select(b => b.Length));
+		Assert.Equal(new[] { false, true }, beats[0].Select(n => n.Double));
+		Assert.Equal(new[] { 3, 4 }, beats[0][1].Position);
+		Assert.Equal(new object[] { 1.5f, 7.25f, 5, 6, 1, 2, 3, 4, 7, 8 }, new object[] { stage.RoundTime, stage.mOffset_2, stage.SelectTimeList[0].BeginTime, stage.SelectTimeList[0].EndTime,
+			stage.TranditionalTimeList[0].BeginTime, stage.TranditionalTimeList[0].EndTime, stage.TaiguTimeList[0].BeginTime, stage.TaiguTimeList[0].EndTime, stage.ShowTimeList[0].BeginTime, stage.ShowTimeList[0].EndTime });
+	}
+
+	#region helpers
+	/// <summary>
+	/// The server closes the select time: Tess and Bob chose each other (left team), Ann and Ken
+	/// are the right team.
+	/// </summary>
+	private void EndSelect()
+	{
+		m_Game.Reply(new GameMsg_S2C_EndToSelectPartner().getMsgType(), w =>
+		{
+			w.PutUShort(2);
+			foreach (uint[] team in new[] { new uint[] { GameFixture.RoleID, 21 }, new uint[] { 22, 23 } })
+			{
+				w.PutByte(team[0] == GameFixture.RoleID ? (byte)HeartBeatTeam.LEFT : (byte)HeartBeatTeam.RIGHT);
+				w.PutBool(team[0] == GameFixture.RoleID);
+				w.PutUShort(2);
+				Array.ForEach(team, id => w.PutUInt(id));
+			}
+		});
+	}
+
+	/// <summary>
+	/// Each team's heart value (520 left, 300 right) and team mark.
+	/// </summary>
+	private static void WriteHeartMarks(NetWriteBuffer w, uint nLeft, uint nRight)
+	{
+		w.PutUShort(2);
+		w.PutByte((byte)HeartBeatTeam.LEFT);
+		w.PutUInt(520);
+		w.PutUInt(nLeft);
+		w.PutByte((byte)HeartBeatTeam.RIGHT);
+		w.PutUInt(300);
+		w.PutUInt(nRight);
+	}
+
+	private void PutHeartMarks(uint nLeft, uint nRight)
+	{
+		m_Game.Reply(new GameMsg_S2C_UpdateHeartBeatMark().getMsgType(), w => WriteHeartMarks(w, nLeft, nRight));
+	}
+
+	/// <summary>
+	/// The server ends the room: places by position, and the heart-beat team marks.
+	/// </summary>
+	private void EndHeartBeat(uint nLeft, uint nRight)
+	{
+		m_Game.Reply(EndRoom, w =>
+		{
+			w.PutFixLenBytes(new byte[] { 1, 2, 3, 4 });
+			w.PutFixLenBytes(new byte[] { 3, 3, 3, 3 });
+			foreach (int i in Enumerable.Range(0, 8))
+			{
+				w.PutUShort(4);
+				foreach (int j in Enumerable.Range(0, 4))
+				{
+					if (i < 2)
+					{
+						w.PutUInt(i == 0 ? 600u - (uint)j * 100 : 10u);
+					}
+					else
+					{
+						w.PutUShort(0);
+					}
+				}
+			}
+			w.PutUShort(0);
+			WriteHeartMarks(w, nLeft, nRight);
+		});
+	}
+
+	private void LeaveScore()
+	{
+		UIMgr.GetUIWnd(UIFlag.UI_Score).gameObject.SendMessage("OnBackClick", (GameObject)null);
+		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_Room)));
+		Assert.False(RoomData.HasInMatch);
+		LeaveRoom();
+	}
+
+	/// <summary>
+	/// The drum pad of this beat type; it sends its beat to the drum track.
+	/// </summary>
+	private static GameObject Pad(CHeartBeatMatch match, TaiguBeatType beat)
+	{
+		return match.transform.Find("m_Pad" + beat).gameObject;
+	}
+
+	/// <summary>
+	/// The stage scene's art carries its StageScene (the dancers' stand points and the screen
+	/// positions of the select markers); the window's art is supplied on its prefab.
+	/// </summary>
+	private CHeartBeatMatch StartHeartBeat(string strStage)
+	{
+		HeartBeatArt();
+		if (CSceneBehaviour.Current.GetComponent<StageScene>() == null)
+		{
+			CSceneBehaviour.Current.gameObject.AddComponent<StageScene>();
+		}
+		return Start(SongMode.HeartBeat, UIFlag.UI_HeartBeat, strStage).GetComponent<CHeartBeatMatch>();
+	}
+
+	/// <summary>
+	/// The server prepares the room with the stage; once the client has loaded, it starts it.
+	/// </summary>
+	private CMatchBase Start(SongMode mode, UIFlag flag, string strStage)
+	{
+		int nFrom = m_Game.Server.Requests.Count;
+		m_Game.Reply(new GameMsg_S2C_PrepareRoom().getMsgType(), w =>
+		{
+			w.PutByte(1);
+			w.PutShort(1);
+			w.PutByte((byte)mode);
+			w.PutByte(1);
+			w.PutString("key");
+			w.PutFixLenBytes(System.Text.Encoding.UTF8.GetBytes(strStage));
+			w.PutUShort(0);
+		});
+		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(flag)));
+		Assert.True(m_Game.RunUntil(() => m_Game.Server.Requests.Skip(nFrom).Any(r => r.m_nMsgType == 5184 && r.m_Body[0] == 100)));
+		m_Game.Reply(StartRoom, w => { });
+		return UIMgr.GetUIWnd(flag).GetComponent<CMatchBase>();
+	}
+
+	/// <summary>
+	/// Waits for the song clock, then sends the pad's message to its target as the pad does.
+	/// </summary>
+	private void DrumAt(CMatchBase match, float fTime, GameObject target, string strMsg, object value)
+	{
+		Assert.True(m_Game.RunUntil(() => match.CurrentTime >= fTime - 0.005f, 600));
+		target.SendMessage(strMsg, value);
+	}
+
+	/// <summary>
+	/// What the heart-beat window's prefab carries: the traditional time line (begin 0, check line
+	/// 80, end 100), the drum track (begin 0, check 100), one drum ball a ball type, the select
+	/// markers, the team labels and effects, and the window's link to its match.
+	/// </summary>
+	private void HeartBeatArt()
+	{
+		GameObject prefab = LoadPrefab(UIFlag.UI_HeartBeat);
+		CHeartBeatMatch match = prefab.GetComponent<CHeartBeatMatch>();
+		CHeartBeatTGAni tg = Field<CHeartBeatTGAni>(match, "m_TGAni");
+		if (Field<TaiguDrumBall[]>(tg, "m_BallPrefabs").Length > 0)
+		{
+			return;
+		}
+		HeartBeatUI_Control wnd = prefab.GetComponent<HeartBeatUI_Control>();
+		UnityEngine.Object.DestroyImmediate(Field<CHeartBeatMatch>(wnd, "m_Match").transform.parent.gameObject, true);
+		SetField(wnd, "m_Match", match);
+		CHeartBeatTraAni tra = Field<CHeartBeatTraAni>(match, "m_TraAni");
+		foreach (object owner in new object[] { match, tra, tg })
+		{
+			foreach (string strName in new[] { "m_TraTimeLineEnd", "m_TraCheckLine", "m_TraCheckEdgeRight", "m_TGCheckPos", "m_TimeLineEnd", "m_CheckLine", "m_CheckPos" })
+			{
+				if (owner.GetType().GetField(strName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic) != null)
+				{
+					Field<Transform>(owner, strName).position = new Vector3(strName.Contains("CheckLine") ? 80 : 100, 0, 0);
+				}
+			}
+		}
+		SetField(tg, "m_BallPrefabs", Enumerable.Range(1, 3).Select(i =>
+		{
+			TaiguDrumBall ball = tg.transform.Find("m_Ball" + i).gameObject.GetComponent<TaiguDrumBall>();
+			SetField(ball, "m_BallType", (TaiguBallType)i);
+			return ball;
+		}).ToArray());
+		foreach (TaiguBeatType beat in new[] { TaiguBeatType.Left, TaiguBeatType.Right, TaiguBeatType.LRMix })
+		{
+			TaiguDrumBeat pad = prefab.transform.Find("m_Pad" + beat).gameObject.GetComponent<TaiguDrumBeat>();
+			SetField(pad, "m_Target", tg.gameObject);
+			SetField(pad, "m_BeatType", beat);
+		}
+		HeartBeatSelectControl select = Field<HeartBeatSelectControl>(match, "m_SelectControl");
+		foreach (string strSide in new[] { "m_SelectBoy", "m_SelectGirl" })
+		{
+			SetField(select, strSide, Enumerable.Range(0, 2).Select(i => select.transform.Find(strSide + i).gameObject.GetComponent<HeartBeatSelectItem>()).ToArray());
+		}
+		HeartBeatMark mark = Field<HeartBeatMark>(match, "m_HeartBeatMark");
+		SetField(mark, "m_TeamLabels", Enumerable.Range(0, 3).Select(i => mark.transform.Find("m_Team" + i).gameObject.GetComponent<UILabel>()).ToArray());
+		HeartBeatEffectControl effect = Field<HeartBeatEffectControl>(match, "m_EffectControl");
+		SetField(effect, "m_ShowTimeEffects", Enumerable.Range(0, 3).Select(i => effect.transform.Find("m_Show" + i).gameObject).ToArray());
+		SetField(effect, "m_WinnerEffects", Enumerable.Range(0, 3).Select(i => effect.transform.Find("m_Winner" + i).gameObject).ToArray());
+		ScoreArt();
+	}
+
+	/// <summary>
+	/// The traditional window's time line: begin at 0, end at 100, the check line at 80.
+	/// </summary>
+	private void TraditionalArt()
+	{
+		CTranditionalMatch match = LoadPrefab(UIFlag.UI_Tranditional).GetComponent<CTranditionalMatch>();
+		foreach (object owner in new object[] { match, Field<CTranditionalAnimation>(match, "m_Ani") })
+		{
+			Field<Transform>(owner, "m_TimeLineEnd").position = new Vector3(100, 0, 0);
+			Field<Transform>(owner, "m_CheckLine").position = new Vector3(80, 0, 0);
+		}
+		Field<Transform>(match, "m_CheckEdgeRight").position = new Vector3(100, 0, 0);
+		ScoreArt();
+	}
+
+	/// <summary>
+	/// The results window's prefab carries four rank rows and two rows a heart-beat team.
+	/// </summary>
+	private void ScoreArt()
+	{
+		GameObject prefab = LoadPrefab(UIFlag.UI_Score);
+		MatchResultUI_Control score = prefab.GetComponent<MatchResultUI_Control>();
+		HeartBeatScoreUI_Control heart = Field<HeartBeatScoreUI_Control>(score, "m_HeartBeatResult");
+		if (Field<TeamMatchResultUI_Rank[]>(heart, "m_WinTeamRank").Length > 0)
+		{
+			return;
+		}
+		if (Field<MatchResultUI_Rank[]>(score, "m_MatchRank").Length == 0)
+		{
+			SetField(score, "m_MatchRank", Enumerable.Range(0, 4).Select(i => prefab.transform.Find("m_Rank" + i).gameObject.GetComponent<MatchResultUI_Rank>()).ToArray());
+		}
+		foreach (string strSide in new[] { "m_WinTeamRank", "m_LoseTeamRank" })
+		{
+			SetField(heart, strSide, Enumerable.Range(0, 2).Select(i => heart.transform.Find(strSide + i).gameObject.GetComponent<TeamMatchResultUI_Rank>()).ToArray());
+		}
+	}
+
+	private GameObject LoadPrefab(UIFlag flag)
+	{
+		MainGame.maingame.StartCoroutine(UIWndLoader.LoadWndAsync(flag.ToString()));
+		m_Game.RunUntil(() => UIWndLoader.GetWnd(flag.ToString()) != null);
+		return UIWndLoader.GetWnd(flag.ToString());
+	}
+
+	/// <summary>
+	/// The server puts the player in a room as its host at dancer position 0, with Bob, Ann and Ken
+	/// at 1 to 3.
+	/// </summary>
+	private void EnterRoom(uint nRoomID, string strName)
+	{
+		m_Game.Reply(new GameMsg_S2C_CreateRoomSuc().getMsgType(), w =>
+		{
+			w.PutUInt(nRoomID);
+			w.PutString(strName);
+			w.PutString("");
+			w.PutBool(false);
+			w.PutByte((byte)CreateRoomType.Normal);
+			w.PutByte(0);
+			w.PutByte(1);
+			w.PutShort(1);
+			w.PutByte((byte)SongMode.HeartBeat);
+			w.PutByte(1);
+			w.PutByte((byte)RoomDanceMode.SINGLE);
+			w.PutFixLenBytes(new byte[] { 1, 1, 1, 1 });
+			w.PutFixLenBytes(new byte[] { 1, 1, 1, 1 });
+			w.PutUShort(4);
+			PutPlayer(w, GameFixture.RoleID, "Tess", true, 0, Sex_Type.Female);
+			PutPlayer(w, 21, "Bob", false, 1, Sex_Type.Male);
+			PutPlayer(w, 22, "Ann", false, 2, Sex_Type.Female);
+			PutPlayer(w, 23, "Ken", false, 3, Sex_Type.Male);
+			w.PutUShort(0);
+		});
+		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_Room)));
+	}
+
+	private void LeaveRoom()
+	{
+		int nFrom = m_Game.Server.Requests.Count;
+		if (UIMgr.IsUIShowing(UIFlag.UI_Room))
+		{
+			RoomUI_Control.roomcontrol.gameObject.SendMessage("ClickWorldBtn");
+			m_Game.WaitRequest(new GameMsg_C2S_QuitRoom().getMsgType(), nFrom);
+		}
+		m_Game.Reply(new GameMsg_S2C_QuitRoomSuc().getMsgType(), w =>
+		{
+			w.PutByte((byte)RoomQuitType.Active);
+			w.PutByte((byte)RoomQuitTo.World);
+			w.PutUInt(0);
+		});
+		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
+		Assert.Equal(0u, RoomData.RoomID);
+	}
+
+	private static void PutPlayer(NetWriteBuffer w, uint nRoleID, string strName, bool bHost, byte nPos, Sex_Type sex)
+	{
+		w.PutUInt(nRoleID);
+		w.PutString(strName);
+		w.PutBool(bHost);
+		w.PutByte((byte)RoleRoomType.Dancer);
+		w.PutByte(nPos);
+		w.PutByte((byte)(bHost ? RoleRoomState.Ready : RoleRoomState.Wait));
+		w.PutByte((byte)RoomTeamColor.NONE);
+		w.PutByte((byte)sex);
+		w.PutByte(0);
+		w.PutString("");
+		w.PutByte(0);
+		w.PutUShort(0);
+		w.PutUShort(0);
+		w.PutBool(false);
+		w.PutUShort(0);
+		w.PutFixLenBytes(new byte[] { 0, 0 });
+		w.PutFixLenBytes(new byte[] { 0, 0 });
+	}
+	#endregion
+}
