@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 using static GameFixture;
+using static RoomDriver;
 
 /// <summary>
 /// The heart-beat match as a dancer in a room of four (Tess, Bob, Ann, Ken): the server prepares
@@ -13,8 +14,6 @@ using static GameFixture;
 [Collection("Game")]
 public class HeartBeatTests
 {
-	private const int ReportRoundMark = 5176;
-	private const int StartRoom = 5141;
 	private const int EndRoom = 5144;
 
 	/// <summary>
@@ -26,10 +25,12 @@ public class HeartBeatTests
 		+ "SelectTime 2 3\nTaiguRound 4 1 0\nTaiguTime 4 4\nShowTime 5 6\n";
 
 	private readonly GameFixture m_Game;
+	private readonly RoomDriver m_Room;
 
 	public HeartBeatTests(GameFixture game)
 	{
 		m_Game = game;
+		m_Room = new RoomDriver(game);
 	}
 
 	/// <summary>
@@ -41,7 +42,7 @@ public class HeartBeatTests
 	[Fact]
 	public void HeartBeatMatchJudgesBothRoundsChoosesPartnersAndEndsOnTheWinningTeam()
 	{
-		EnterRoom(701, "Heart");
+		m_Room.EnterRoomOfFour(701, "Heart", SongMode.HeartBeat);
 		int nFrom = m_Game.Server.Requests.Count;
 		CHeartBeatMatch match = StartHeartBeat(Stage);
 		Assert.True(match.IsDancer);
@@ -82,7 +83,7 @@ public class HeartBeatTests
 		HeartBeatScoreUI_Control result = Field<HeartBeatScoreUI_Control>(UIMgr.GetUIWnd(UIFlag.UI_Score), "m_HeartBeatResult");
 		Assert.Equal(new[] { "900", "520", "700", "300" }, new[] { "m_WinScore", "m_WinHeartValue", "m_LoseScore", "m_LoseHeartValue" }.Select(f => Field<UILabel>(result, f).text));
 		Assert.Equal(new[] { "Tess", "Bob" }, Field<TeamMatchResultUI_Rank[]>(result, "m_WinTeamRank").Select(r => Field<UILabel>(r, "m_LabelName").text));
-		LeaveScore();
+		m_Room.LeaveScore();
 	}
 
 	/// <summary>
@@ -94,7 +95,7 @@ public class HeartBeatTests
 	[Fact]
 	public void DrumTrackJudgesThePadAndTheTimeOffTheCheckPointAndTheOtherTeamCanWin()
 	{
-		EnterRoom(702, "Drums");
+		m_Room.EnterRoomOfFour(702, "Drums", SongMode.HeartBeat);
 		int nFrom = m_Game.Server.Requests.Count;
 		CHeartBeatMatch match = StartHeartBeat("RoundTime 1\nOffset 2\nOffset2 3\nDanceTime 2\nMatchTime 5\nTaiguRound 1 1 2 1 0\nTaiguTime 1 1\n");
 		EndSelect();
@@ -115,7 +116,7 @@ public class HeartBeatTests
 		HeartBeatScoreUI_Control result = Field<HeartBeatScoreUI_Control>(UIMgr.GetUIWnd(UIFlag.UI_Score), "m_HeartBeatResult");
 		Assert.Equal(new[] { "800", "600" }, new[] { "m_WinScore", "m_LoseScore" }.Select(f => Field<UILabel>(result, f).text));
 		Assert.Equal(new[] { "Ann", "Ken" }, Field<TeamMatchResultUI_Rank[]>(result, "m_WinTeamRank").Select(r => Field<UILabel>(r, "m_LabelName").text));
-		LeaveScore();
+		m_Room.LeaveScore();
 	}
 
 	/// <summary>
@@ -126,10 +127,10 @@ public class HeartBeatTests
 	[Fact]
 	public void TraditionalDrumBeatIsJudgedByTheCursorsDistanceFromTheCheckLineOnceARound()
 	{
-		TraditionalArt();
-		EnterRoom(703, "Tradition");
+		m_Room.TraditionalArt(true);
+		m_Room.EnterRoomOfFour(703, "Tradition", SongMode.HeartBeat);
 		int nFrom = m_Game.Server.Requests.Count;
-		CTranditionalMatch match = (CTranditionalMatch)Start(SongMode.Tradition, UIFlag.UI_Tranditional, "RoundTime 1\nOffset 2\nDanceTime 2\nMatchTime 5\nRound 1 1,2\nRound 2 3,4\n");
+		CTranditionalMatch match = (CTranditionalMatch)m_Room.StartMatch(SongMode.Tradition, UIFlag.UI_Tranditional, "RoundTime 1\nOffset 2\nDanceTime 2\nMatchTime 5\nRound 1 1,2\nRound 2 3,4\n").GetComponent<CMatchBase>();
 		GameObject drum = Field<CTranditionalAnimation>(match, "m_Ani").gameObject;
 		DrumAt(match, 2.8f, drum, "OnDrumBeat", null);
 		DrumAt(match, 3.8f + 5 * EngineLoop.Step, drum, "OnDrumBeat", null);
@@ -143,7 +144,7 @@ public class HeartBeatTests
 
 		EndHeartBeat(0, 0);
 		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_Score)));
-		LeaveScore();
+		m_Room.LeaveScore();
 	}
 
 	/// <summary>
@@ -238,14 +239,6 @@ public class HeartBeatTests
 		});
 	}
 
-	private void LeaveScore()
-	{
-		UIMgr.GetUIWnd(UIFlag.UI_Score).gameObject.SendMessage("OnBackClick", (GameObject)null);
-		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_Room)));
-		Assert.False(RoomData.HasInMatch);
-		LeaveRoom();
-	}
-
 	/// <summary>
 	/// The drum pad of this beat type; it sends its beat to the drum track.
 	/// </summary>
@@ -261,33 +254,8 @@ public class HeartBeatTests
 	private CHeartBeatMatch StartHeartBeat(string strStage)
 	{
 		HeartBeatArt();
-		if (CSceneBehaviour.Current.GetComponent<StageScene>() == null)
-		{
-			CSceneBehaviour.Current.gameObject.AddComponent<StageScene>();
-		}
-		return Start(SongMode.HeartBeat, UIFlag.UI_HeartBeat, strStage).GetComponent<CHeartBeatMatch>();
-	}
-
-	/// <summary>
-	/// The server prepares the room with the stage; once the client has loaded, it starts it.
-	/// </summary>
-	private CMatchBase Start(SongMode mode, UIFlag flag, string strStage)
-	{
-		int nFrom = m_Game.Server.Requests.Count;
-		m_Game.Reply(new GameMsg_S2C_PrepareRoom().getMsgType(), w =>
-		{
-			w.PutByte(1);
-			w.PutShort(1);
-			w.PutByte((byte)mode);
-			w.PutByte(1);
-			w.PutString("key");
-			w.PutFixLenBytes(System.Text.Encoding.UTF8.GetBytes(strStage));
-			w.PutUShort(0);
-		});
-		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(flag)));
-		Assert.True(m_Game.RunUntil(() => m_Game.Server.Requests.Skip(nFrom).Any(r => r.m_nMsgType == 5184 && r.m_Body[0] == 100)));
-		m_Game.Reply(StartRoom, w => { });
-		return UIMgr.GetUIWnd(flag).GetComponent<CMatchBase>();
+		StageSceneArt();
+		return m_Room.StartMatch(SongMode.HeartBeat, UIFlag.UI_HeartBeat, strStage).GetComponent<CHeartBeatMatch>();
 	}
 
 	/// <summary>
@@ -295,7 +263,7 @@ public class HeartBeatTests
 	/// </summary>
 	private void DrumAt(CMatchBase match, float fTime, GameObject target, string strMsg, object value)
 	{
-		Assert.True(m_Game.RunUntil(() => match.CurrentTime >= fTime - 0.005f, 600));
+		m_Room.WaitSongTime(match, fTime);
 		target.SendMessage(strMsg, value);
 	}
 
@@ -306,7 +274,7 @@ public class HeartBeatTests
 	/// </summary>
 	private void HeartBeatArt()
 	{
-		GameObject prefab = LoadPrefab(UIFlag.UI_HeartBeat);
+		GameObject prefab = m_Room.LoadPrefab(UIFlag.UI_HeartBeat);
 		CHeartBeatMatch match = prefab.GetComponent<CHeartBeatMatch>();
 		CHeartBeatTGAni tg = Field<CHeartBeatTGAni>(match, "m_TGAni");
 		if (Field<TaiguDrumBall[]>(tg, "m_BallPrefabs").Length > 0)
@@ -349,121 +317,7 @@ public class HeartBeatTests
 		HeartBeatEffectControl effect = Field<HeartBeatEffectControl>(match, "m_EffectControl");
 		SetField(effect, "m_ShowTimeEffects", Enumerable.Range(0, 3).Select(i => effect.transform.Find("m_Show" + i).gameObject).ToArray());
 		SetField(effect, "m_WinnerEffects", Enumerable.Range(0, 3).Select(i => effect.transform.Find("m_Winner" + i).gameObject).ToArray());
-		ScoreArt();
-	}
-
-	/// <summary>
-	/// The traditional window's time line: begin at 0, end at 100, the check line at 80.
-	/// </summary>
-	private void TraditionalArt()
-	{
-		CTranditionalMatch match = LoadPrefab(UIFlag.UI_Tranditional).GetComponent<CTranditionalMatch>();
-		foreach (object owner in new object[] { match, Field<CTranditionalAnimation>(match, "m_Ani") })
-		{
-			Field<Transform>(owner, "m_TimeLineEnd").position = new Vector3(100, 0, 0);
-			Field<Transform>(owner, "m_CheckLine").position = new Vector3(80, 0, 0);
-		}
-		Field<Transform>(match, "m_CheckEdgeRight").position = new Vector3(100, 0, 0);
-		ScoreArt();
-	}
-
-	/// <summary>
-	/// The results window's prefab carries four rank rows and two rows a heart-beat team.
-	/// </summary>
-	private void ScoreArt()
-	{
-		GameObject prefab = LoadPrefab(UIFlag.UI_Score);
-		MatchResultUI_Control score = prefab.GetComponent<MatchResultUI_Control>();
-		HeartBeatScoreUI_Control heart = Field<HeartBeatScoreUI_Control>(score, "m_HeartBeatResult");
-		if (Field<TeamMatchResultUI_Rank[]>(heart, "m_WinTeamRank").Length > 0)
-		{
-			return;
-		}
-		if (Field<MatchResultUI_Rank[]>(score, "m_MatchRank").Length == 0)
-		{
-			SetField(score, "m_MatchRank", Enumerable.Range(0, 4).Select(i => prefab.transform.Find("m_Rank" + i).gameObject.GetComponent<MatchResultUI_Rank>()).ToArray());
-		}
-		foreach (string strSide in new[] { "m_WinTeamRank", "m_LoseTeamRank" })
-		{
-			SetField(heart, strSide, Enumerable.Range(0, 2).Select(i => heart.transform.Find(strSide + i).gameObject.GetComponent<TeamMatchResultUI_Rank>()).ToArray());
-		}
-	}
-
-	private GameObject LoadPrefab(UIFlag flag)
-	{
-		MainGame.maingame.StartCoroutine(UIWndLoader.LoadWndAsync(flag.ToString()));
-		m_Game.RunUntil(() => UIWndLoader.GetWnd(flag.ToString()) != null);
-		return UIWndLoader.GetWnd(flag.ToString());
-	}
-
-	/// <summary>
-	/// The server puts the player in a room as its host at dancer position 0, with Bob, Ann and Ken
-	/// at 1 to 3.
-	/// </summary>
-	private void EnterRoom(uint nRoomID, string strName)
-	{
-		m_Game.Reply(new GameMsg_S2C_CreateRoomSuc().getMsgType(), w =>
-		{
-			w.PutUInt(nRoomID);
-			w.PutString(strName);
-			w.PutString("");
-			w.PutBool(false);
-			w.PutByte((byte)CreateRoomType.Normal);
-			w.PutByte(0);
-			w.PutByte(1);
-			w.PutShort(1);
-			w.PutByte((byte)SongMode.HeartBeat);
-			w.PutByte(1);
-			w.PutByte((byte)RoomDanceMode.SINGLE);
-			w.PutFixLenBytes(new byte[] { 1, 1, 1, 1 });
-			w.PutFixLenBytes(new byte[] { 1, 1, 1, 1 });
-			w.PutUShort(4);
-			PutPlayer(w, GameFixture.RoleID, "Tess", true, 0, Sex_Type.Female);
-			PutPlayer(w, 21, "Bob", false, 1, Sex_Type.Male);
-			PutPlayer(w, 22, "Ann", false, 2, Sex_Type.Female);
-			PutPlayer(w, 23, "Ken", false, 3, Sex_Type.Male);
-			w.PutUShort(0);
-		});
-		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_Room)));
-	}
-
-	private void LeaveRoom()
-	{
-		int nFrom = m_Game.Server.Requests.Count;
-		if (UIMgr.IsUIShowing(UIFlag.UI_Room))
-		{
-			RoomUI_Control.roomcontrol.gameObject.SendMessage("ClickWorldBtn");
-			m_Game.WaitRequest(new GameMsg_C2S_QuitRoom().getMsgType(), nFrom);
-		}
-		m_Game.Reply(new GameMsg_S2C_QuitRoomSuc().getMsgType(), w =>
-		{
-			w.PutByte((byte)RoomQuitType.Active);
-			w.PutByte((byte)RoomQuitTo.World);
-			w.PutUInt(0);
-		});
-		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
-		Assert.Equal(0u, RoomData.RoomID);
-	}
-
-	private static void PutPlayer(NetWriteBuffer w, uint nRoleID, string strName, bool bHost, byte nPos, Sex_Type sex)
-	{
-		w.PutUInt(nRoleID);
-		w.PutString(strName);
-		w.PutBool(bHost);
-		w.PutByte((byte)RoleRoomType.Dancer);
-		w.PutByte(nPos);
-		w.PutByte((byte)(bHost ? RoleRoomState.Ready : RoleRoomState.Wait));
-		w.PutByte((byte)RoomTeamColor.NONE);
-		w.PutByte((byte)sex);
-		w.PutByte(0);
-		w.PutString("");
-		w.PutByte(0);
-		w.PutUShort(0);
-		w.PutUShort(0);
-		w.PutBool(false);
-		w.PutUShort(0);
-		w.PutFixLenBytes(new byte[] { 0, 0 });
-		w.PutFixLenBytes(new byte[] { 0, 0 });
+		m_Room.ScoreArt(true);
 	}
 	#endregion
 }

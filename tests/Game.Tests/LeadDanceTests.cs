@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 using static GameFixture;
+using static RoomDriver;
 
 /// <summary>
 /// The lead dance of the matches: in a room of four (Tess, Bob, Ann, Ken at positions 0 to 3) on a
@@ -15,10 +16,12 @@ public class LeadDanceTests
 	private const int SyncRoundMark = (int)GameMsgType.S2C_SyncRoundMark;
 
 	private readonly GameFixture m_Game;
+	private readonly RoomDriver m_Room;
 
 	public LeadDanceTests(GameFixture game)
 	{
 		m_Game = game;
+		m_Room = new RoomDriver(game);
 	}
 
 	/// <summary>
@@ -104,71 +107,17 @@ public class LeadDanceTests
 	/// </summary>
 	private void StartRhythm()
 	{
-		RhythmArt();
+		m_Room.RhythmArt();
 		Transform[] points = CSceneBehaviour.Current.StandPlayerPosition[0].m_PlayerPosition;
 		for (int i = 0; i < points.Length; i++)
 		{
 			points[i].position = new Vector3(4 * i - 6, 0, 3 + i);
 		}
-		if (CSceneBehaviour.Current.GetComponent<StageScene>() == null)
-		{
-			CSceneBehaviour.Current.gameObject.AddComponent<StageScene>();
-		}
+		StageSceneArt();
 		CSceneBehaviour.Current.gameObject.SendMessage("PlayerEnterScene", true);
 		Assert.Equal(RoomData.DancerCount(), CSceneBehaviour.Current.GetComponent<StageScene>().DancerCount);
 
-		int nFrom = m_Game.Server.Requests.Count;
-		m_Game.Reply(new GameMsg_S2C_PrepareRoom().getMsgType(), w =>
-		{
-			w.PutByte(1);
-			w.PutShort(1);
-			w.PutByte((byte)SongMode.Rhythm);
-			w.PutByte(1);
-			w.PutString("key");
-			w.PutFixLenBytes(System.Text.Encoding.UTF8.GetBytes("RoundTime 0.5\nOffset 2\nKSpeed 0.25\nDanceTime 2\nMatchTime 3\nRound 1 0 0 0\n"));
-			w.PutUShort(0);
-		});
-		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_Rhythm)));
-		Assert.True(m_Game.RunUntil(() => m_Game.Server.Requests.Skip(nFrom).Any(r => r.m_nMsgType == 5184 && r.m_Body[0] == 100)));
-		m_Game.Reply(5141, w => { });
-		Assert.True(UIMgr.GetUIWnd(UIFlag.UI_Rhythm).GetComponent<CRhythmMatch>().IsStart);
-	}
-
-	/// <summary>
-	/// What the rhythm window's prefab carries: the click effects, one ball a ball type, the track
-	/// and the touch area on the window's animation; and the results window's four rank rows.
-	/// </summary>
-	private void RhythmArt()
-	{
-		GameObject prefab = LoadPrefab(UIFlag.UI_Rhythm);
-		RhythmAnimation anim = Field<RhythmAnimation>(prefab.GetComponent<CRhythmMatch>(), "m_Animation");
-		if (Field<GameObject[]>(anim, "m_ClickEffects").Length > 0)
-		{
-			return;
-		}
-		SetField(anim, "m_ClickEffects", Enumerable.Range(0, 3).Select(i => anim.transform.Find("m_Effect" + i).gameObject).ToArray());
-		SetField(anim, "m_BallPrefabs", Enumerable.Range(1, 8).Select(i =>
-		{
-			RhythmBall ball = anim.transform.Find("m_Ball" + i).gameObject.GetComponent<RhythmBall>();
-			SetField(ball, "m_BallType", (RhythmBallType)i);
-			return ball;
-		}).ToArray());
-		Field<Transform>(anim, "m_TrackBegin").position = new Vector3(-540, 0, 0);
-		RhythmTouch touch = prefab.transform.Find("m_Touch").gameObject.GetComponent<RhythmTouch>();
-		UnityEngine.Object.DestroyImmediate(Field<RhythmAnimation>(touch, "m_Animation").transform.parent.gameObject, true);
-		SetField(touch, "m_Animation", anim);
-		MatchResultUI_Control score = LoadPrefab(UIFlag.UI_Score).GetComponent<MatchResultUI_Control>();
-		if (Field<MatchResultUI_Rank[]>(score, "m_MatchRank").Length == 0)
-		{
-			SetField(score, "m_MatchRank", Enumerable.Range(0, 4).Select(i => score.transform.Find("m_Rank" + i).gameObject.GetComponent<MatchResultUI_Rank>()).ToArray());
-		}
-	}
-
-	private GameObject LoadPrefab(UIFlag flag)
-	{
-		MainGame.maingame.StartCoroutine(UIWndLoader.LoadWndAsync(flag.ToString()));
-		m_Game.RunUntil(() => UIWndLoader.GetWnd(flag.ToString()) != null);
-		return UIWndLoader.GetWnd(flag.ToString());
+		Assert.True(m_Room.StartMatch(SongMode.Rhythm, UIFlag.UI_Rhythm, "RoundTime 0.5\nOffset 2\nKSpeed 0.25\nDanceTime 2\nMatchTime 3\nRound 1 0 0 0\n").GetComponent<CRhythmMatch>().IsStart);
 	}
 
 	/// <summary>
@@ -210,21 +159,7 @@ public class LeadDanceTests
 			w.PutUShort(0);
 		});
 		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_Score)));
-		UIMgr.GetUIWnd(UIFlag.UI_Score).gameObject.SendMessage("OnBackClick", (GameObject)null);
-		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_Room)));
-		Assert.False(RoomData.HasInMatch);
-
-		nFrom = m_Game.Server.Requests.Count;
-		RoomUI_Control.roomcontrol.gameObject.SendMessage("ClickWorldBtn");
-		m_Game.WaitRequest(new GameMsg_C2S_QuitRoom().getMsgType(), nFrom);
-		m_Game.Reply(new GameMsg_S2C_QuitRoomSuc().getMsgType(), w =>
-		{
-			w.PutByte((byte)RoomQuitType.Active);
-			w.PutByte((byte)RoomQuitTo.World);
-			w.PutUInt(0);
-		});
-		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
-		Assert.Equal(0u, RoomData.RoomID);
+		m_Room.LeaveScore();
 	}
 
 	/// <summary>
@@ -233,55 +168,8 @@ public class LeadDanceTests
 	/// </summary>
 	private void EnterRoom(uint nRoomID, RoomDanceMode mode, int nDancers = 4)
 	{
-		bool bTeam = mode == RoomDanceMode.TEAM;
-		m_Game.Reply(new GameMsg_S2C_CreateRoomSuc().getMsgType(), w =>
-		{
-			w.PutUInt(nRoomID);
-			w.PutString("Lead");
-			w.PutString("");
-			w.PutBool(false);
-			w.PutByte((byte)CreateRoomType.Normal);
-			w.PutByte(0);
-			w.PutByte(1);
-			w.PutShort(1);
-			w.PutByte((byte)SongMode.Rhythm);
-			w.PutByte(1);
-			w.PutByte((byte)mode);
-			w.PutFixLenBytes(new byte[] { 1, 1, 1, 1 });
-			w.PutFixLenBytes(new byte[] { 1, 1, 1, 1 });
-			w.PutUShort((ushort)nDancers);
-			string[] names = { "Tess", "Bob", "Ann", "Ken" };
-			uint[] ids = { GameFixture.RoleID, 21, 22, 23 };
-			for (int i = 0; i < nDancers; i++)
-			{
-				RoomTeamColor color = !bTeam ? RoomTeamColor.NONE : (i < 2 ? RoomTeamColor.RED : RoomTeamColor.BLUE);
-				PutPlayer(w, ids[i], names[i], (byte)i, color);
-			}
-			w.PutUShort(0);
-		});
-		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_Room)));
+		m_Room.EnterRoomOfFour(nRoomID, "Lead", SongMode.Rhythm, mode, nDancers);
 		Assert.Equal(mode, RoomData.DanceMode);
-	}
-
-	private static void PutPlayer(NetWriteBuffer w, uint nRoleID, string strName, byte nPos, RoomTeamColor color)
-	{
-		w.PutUInt(nRoleID);
-		w.PutString(strName);
-		w.PutBool(nPos == 0);
-		w.PutByte((byte)RoleRoomType.Dancer);
-		w.PutByte(nPos);
-		w.PutByte((byte)(nPos == 0 ? RoleRoomState.Ready : RoleRoomState.Wait));
-		w.PutByte((byte)color);
-		w.PutByte((byte)(nPos % 2 == 0 ? Sex_Type.Female : Sex_Type.Male));
-		w.PutByte(0);
-		w.PutString("");
-		w.PutByte(0);
-		w.PutUShort(0);
-		w.PutUShort(0);
-		w.PutBool(false);
-		w.PutUShort(0);
-		w.PutFixLenBytes(new byte[] { 0, 0 });
-		w.PutFixLenBytes(new byte[] { 0, 0 });
 	}
 	#endregion
 }

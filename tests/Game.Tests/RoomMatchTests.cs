@@ -4,6 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 using static GameFixture;
+using static RoomDriver;
 
 /// <summary>
 /// Lobby, rooms and the dance matches, driven from the world through the lobby and room windows
@@ -12,13 +13,13 @@ using static GameFixture;
 [Collection("Game")]
 public class RoomMatchTests
 {
-	private const uint OtherID = 21;
-
 	private readonly GameFixture m_Game;
+	private readonly RoomDriver m_Room;
 
 	public RoomMatchTests(GameFixture game)
 	{
 		m_Game = game;
+		m_Room = new RoomDriver(game);
 	}
 
 	[Fact]
@@ -62,12 +63,12 @@ public class RoomMatchTests
 		Assert.Equal("Tess room", req.GetPerfixString());
 		Assert.Equal("123", req.GetPerfixString());
 		Assert.Equal((byte)CreateRoomType.Normal, req.GetByte());
-		EnterRoom(501, "Tess room", false);
+		m_Room.EnterRoom(501, "Tess room");
 		Assert.Equal(501u, RoomData.RoomID);
 		Assert.True(RoomData.IsHost);
 		Assert.Equal(RoleRoomType.Dancer, RoomData.SelfRoomType);
 		Assert.Equal(2, RoomData.DancerCount());
-		LeaveRoom();
+		m_Room.LeaveRoom(true);
 	}
 
 	[Fact]
@@ -88,7 +89,7 @@ public class RoomMatchTests
 	[Fact]
 	public void HostKicksADancerAndTheRoomDropsIt()
 	{
-		RoomUI_Control room = EnterRoom(502, "Kick", false);
+		RoomUI_Control room = m_Room.EnterRoom(502, "Kick");
 		RoomUI_PlayerAction act = room.GetComponentInChildren<RoomUI_PlayerAction>();
 		act.ClickPlayer(RoomData.GetPlayerInfoByPos(RoleRoomType.Dancer, 1), RoomData.IsHost);
 		int nFrom = m_Game.Server.Requests.Count;
@@ -108,13 +109,13 @@ public class RoomMatchTests
 		});
 		Assert.Equal(1, RoomData.DancerCount());
 		Assert.Null(RoomData.GetPlayerInfoByPos(RoleRoomType.Dancer, 1));
-		LeaveRoom();
+		m_Room.LeaveRoom(true);
 	}
 
 	[Fact]
 	public void InvitingAFriendSendsTheChosenIds()
 	{
-		RoomUI_Control room = EnterRoom(503, "Invite", false);
+		RoomUI_Control room = m_Room.EnterRoom(503, "Invite");
 		int nFrom = m_Game.Server.Requests.Count;
 		room.GetComponentInChildren<RoomUI_StartAreaControl>().gameObject.SendMessage("OnClickInviteBtn");
 		Assert.NotNull(m_Game.WaitRequest(new GameMsg_C2S_GetInviteeList().getMsgType(), nFrom));
@@ -127,13 +128,13 @@ public class RoomMatchTests
 
 		m_Game.Reply(new GameMsg_S2C_InvitePlayerFail().getMsgType(), w => w.PutString("Room_InviteOffline"));
 		Assert.Equal("Room_InviteOffline", TipsBoxControl.LastTips);
-		LeaveRoom();
+		m_Room.LeaveRoom(true);
 	}
 
 	[Fact]
 	public void HostPicksATeamAndTheRoomTurnsToTeamMode()
 	{
-		RoomUI_Control room = EnterRoom(504, "Teams", false);
+		RoomUI_Control room = m_Room.EnterRoom(504, "Teams");
 		RoomUI_TeamSelect team = room.GetComponentInChildren<RoomUI_TeamSelect>();
 		int nFrom = m_Game.Server.Requests.Count;
 		team.gameObject.SendMessage("OnSelectRed");
@@ -145,13 +146,13 @@ public class RoomMatchTests
 		m_Game.Reply(new GameMsg_S2C_JoinRoomTeamSuc().getMsgType(), w => w.PutByte((byte)RoomTeamColor.RED));
 		Assert.Equal(RoomDanceMode.TEAM, RoomData.DanceMode);
 		Assert.Equal(RoomTeamColor.RED, RoomData.Me.TeamColor);
-		LeaveRoom();
+		m_Room.LeaveRoom(true);
 	}
 
 	[Fact]
 	public void ChoosingAnotherSongChangesTheRoomMusic()
 	{
-		EnterRoom(505, "Music", false);
+		m_Room.EnterRoom(505, "Music");
 		MusicChooseUI_Control choose = m_Game.Show<MusicChooseUI_Control>(UIFlag.UI_MusicChoose);
 		m_Game.Frames(5);
 		choose.mTempSong = 2;
@@ -172,7 +173,7 @@ public class RoomMatchTests
 		Assert.Equal(2, RoomData.ChoosedSongID);
 		Assert.Equal(SongMode.Osu, RoomData.ChoosedSongMode);
 		Assert.Equal("Night Lights", RoomData.ChoosedSongName);
-		LeaveRoom();
+		m_Room.LeaveRoom(true);
 	}
 
 	/// <summary>
@@ -183,9 +184,9 @@ public class RoomMatchTests
 	[Fact]
 	public void RhythmMatchPreparedAndStartedByTheServerEndsOnTheScoreWindow()
 	{
-		EnterRoom(506, "Dance", false, RoleRoomType.Audience);
+		m_Room.EnterRoom(506, "Dance", SongMode.Rhythm, RoleRoomType.Audience);
 		int nFrom = m_Game.Server.Requests.Count;
-		Prepare(SongMode.Rhythm, "RoundTime 0.5\nOffset 1\nDanceTime 1.5\nMatchTime 2\nRound 1 0 0 0\n");
+		m_Room.Prepare(SongMode.Rhythm, "RoundTime 0.5\nOffset 1\nDanceTime 1.5\nMatchTime 2\nRound 1 0 0 0\n");
 		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_Rhythm)));
 		Assert.True(m_Game.RunUntil(() => m_Game.Server.Requests.Skip(nFrom).Any(r => r.m_nMsgType == 5184 && r.m_Body[0] == 100)));
 		CRhythmMatch match = UIMgr.GetUIWnd(UIFlag.UI_Rhythm).GetComponent<CRhythmMatch>();
@@ -213,10 +214,7 @@ public class RoomMatchTests
 		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_Score)));
 		Assert.Equal(1, RoomData.GetPlayerInfoByPos(RoleRoomType.Dancer, 1).MarkInfo.Place);
 		Assert.Equal(900u, RoomData.GetPlayerInfoByPos(RoleRoomType.Dancer, 1).MarkInfo.Mark);
-		UIMgr.GetUIWnd(UIFlag.UI_Score).gameObject.SendMessage("OnBackClick", (GameObject)null);
-		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_Room)));
-		Assert.False(RoomData.HasInMatch);
-		LeaveRoom();
+		m_Room.LeaveScore(true);
 	}
 
 	[Fact]
@@ -250,21 +248,6 @@ public class RoomMatchTests
 	}
 
 	#region helpers
-	private void Prepare(SongMode mode, string strStage)
-	{
-		m_Game.Reply(new GameMsg_S2C_PrepareRoom().getMsgType(), w =>
-		{
-			w.PutByte(1);
-			w.PutShort(1);
-			w.PutByte((byte)mode);
-			w.PutByte(1);
-			w.PutString("key");
-			w.PutFixLenBytes(System.Text.Encoding.UTF8.GetBytes(strStage));
-			w.PutUShort(0);
-		});
-	}
-
-
 	/// <summary>
 	/// Opens the lobby from the world's button. The room list's cell comes from the lobby prefab,
 	/// which is absent here; its blank stand-in is given the cell component the prefab carries.
@@ -283,83 +266,6 @@ public class RoomMatchTests
 		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
 	}
 
-	/// <summary>
-	/// The server puts the player in a room as its host at dancer position 0, with a second dancer
-	/// at position 1.
-	/// </summary>
-	private RoomUI_Control EnterRoom(uint nRoomID, string strName, bool bTeam, RoleRoomType selfType = RoleRoomType.Dancer)
-	{
-		m_Game.Reply(new GameMsg_S2C_CreateRoomSuc().getMsgType(), w =>
-		{
-			w.PutUInt(nRoomID);
-			w.PutString(strName);
-			w.PutString("");
-			w.PutBool(false);
-			w.PutByte((byte)CreateRoomType.Normal);
-			w.PutByte(0);
-			w.PutByte(1);
-			w.PutShort(1);
-			w.PutByte((byte)SongMode.Rhythm);
-			w.PutByte(1);
-			w.PutByte((byte)(bTeam ? RoomDanceMode.TEAM : RoomDanceMode.SINGLE));
-			w.PutFixLenBytes(new byte[] { 1, 1, 1, 1 });
-			w.PutFixLenBytes(new byte[] { 1, 1, 1, 1 });
-			bool bDancer = selfType == RoleRoomType.Dancer;
-			w.PutUShort((ushort)(bDancer ? 2 : 1));
-			if (bDancer)
-			{
-				PutPlayer(w, GameFixture.RoleID, "Tess", RoleRoomType.Dancer, true, 0, RoleRoomState.Ready);
-			}
-			PutPlayer(w, OtherID, "Ann", RoleRoomType.Dancer, !bDancer, 1, RoleRoomState.Wait);
-			w.PutUShort((ushort)(bDancer ? 0 : 1));
-			if (!bDancer)
-			{
-				PutPlayer(w, GameFixture.RoleID, "Tess", RoleRoomType.Audience, false, 0, RoleRoomState.Wait);
-			}
-		});
-		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_Room)));
-		return RoomUI_Control.roomcontrol;
-	}
-
-	private void LeaveRoom()
-	{
-		int nFrom = m_Game.Server.Requests.Count;
-		if (UIMgr.IsUIShowing(UIFlag.UI_Room))
-		{
-			RoomUI_Control.roomcontrol.gameObject.SendMessage("ClickWorldBtn");
-			Assert.Equal((byte)RoomQuitTo.World, m_Game.WaitRequest(new GameMsg_C2S_QuitRoom().getMsgType(), nFrom).Reader().GetByte());
-		}
-		m_Game.Reply(new GameMsg_S2C_QuitRoomSuc().getMsgType(), w =>
-		{
-			w.PutByte((byte)RoomQuitType.Active);
-			w.PutByte((byte)RoomQuitTo.World);
-			w.PutUInt(0);
-		});
-		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
-		Assert.Equal(0u, RoomData.RoomID);
-	}
-
-	private static void PutPlayer(NetWriteBuffer w, uint nRoleID, string strName, RoleRoomType type, bool bHost, byte nPos, RoleRoomState state)
-	{
-		w.PutUInt(nRoleID);
-		w.PutString(strName);
-		w.PutBool(bHost);
-		w.PutByte((byte)type);
-		w.PutByte(nPos);
-		w.PutByte((byte)state);
-		w.PutByte((byte)RoomTeamColor.NONE);
-		w.PutByte(0);
-		w.PutByte(0);
-		w.PutString("");
-		w.PutByte(0);
-		w.PutUShort(0);
-		w.PutUShort(0);
-		w.PutBool(false);
-		w.PutUShort(0);
-		w.PutFixLenBytes(new byte[] { 0, 0 });
-		w.PutFixLenBytes(new byte[] { 0, 0 });
-	}
-
 	private static void PutBrief(NetWriteBuffer w, uint nRoomID, string strName, bool bHasPwd, byte nMode)
 	{
 		w.PutUInt(nRoomID);
@@ -371,11 +277,6 @@ public class RoomMatchTests
 		w.PutByte(0);
 		w.PutByte(4);
 		w.PutFixLenBytes(new byte[0]);
-	}
-
-	private static string Label(Component owner, string strField)
-	{
-		return Field<UILabel>(owner, strField).text;
 	}
 	#endregion
 }

@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 using static GameFixture;
+using static RoomDriver;
 
 /// <summary>
 /// The taiko match as a dancer: the server prepares and starts it in a room, drum balls reach the
@@ -11,14 +12,13 @@ using static GameFixture;
 [Collection("Game")]
 public class TaikoTests
 {
-	private const uint OtherID = 21;
-	private const int ReportRoundMark = 5176;
-
 	private readonly GameFixture m_Game;
+	private readonly RoomDriver m_Room;
 
 	public TaikoTests(GameFixture game)
 	{
 		m_Game = game;
+		m_Room = new RoomDriver(game);
 	}
 
 	/// <summary>
@@ -29,9 +29,9 @@ public class TaikoTests
 	public void TaikoMatchJudgesDrumHitsReportsTheRoundAndEndsOnTheResults()
 	{
 		TaikoArt();
-		EnterRoom(701, "Taiko");
+		m_Room.EnterRoom(701, "Taiko", SongMode.Taiko);
 		int nFrom = m_Game.Server.Requests.Count;
-		CTaiguMatch match = StartMatch("RoundTime 1\nOffset 2\nDanceTime 2\nMatchTime 4\nRound 1 1 0 2 0\n");
+		CTaiguMatch match = m_Room.StartMatch(SongMode.Taiko, UIFlag.UI_TaiGu, "RoundTime 1\nOffset 2\nDanceTime 2\nMatchTime 4\nRound 1 1 0 2 0\n").GetComponent<CTaiguMatch>();
 		Assert.True(match.IsDancer);
 		Assert.Equal(new[] { TaiguBallType.Red, TaiguBallType.None, TaiguBallType.Blue, TaiguBallType.None }, match.StageDatail.RoundInfoMap[1].BallList);
 		DrumAt(match, 2f, TaiguBeatType.Left);
@@ -44,13 +44,13 @@ public class TaikoTests
 			new object[] { round.GetByte(), round.GetByte(), round.GetUInt(), round.GetUShort(), round.GetByte(), round.GetByte() });
 
 		Assert.True(m_Game.RunUntil(() => m_Game.Server.Requests.Skip(nFrom).Any(r => r.m_nMsgType == new GameMsg_C2S_EndRoom().getMsgType())));
-		EndMatch(new uint[] { 300, 500 }, new byte[] { 2, 1 });
+		m_Room.EndMatch(new uint[] { 300, 500 }, new byte[] { 2, 1 });
 		MatchResultUI_Control score = (MatchResultUI_Control)UIMgr.GetUIWnd(UIFlag.UI_Score);
 		MatchResultUI_Rank[] ranks = Field<MatchResultUI_Rank[]>(score, "m_MatchRank");
 		Assert.Equal(new[] { "Ann", "Tess" }, ranks.Take(2).Select(r => Label(r, "m_LabelName")).ToArray());
 		Assert.Equal("300", Label(ranks[1], "m_LabelTotalPoint"));
 		Assert.Equal("Combo", Label(Field<MatchResultUI_Detail>(score, "m_MatchDetail"), "m_Static"));
-		LeaveScore();
+		m_Room.LeaveScore(true);
 	}
 
 	/// <summary>
@@ -62,9 +62,9 @@ public class TaikoTests
 	public void TaikoPadsMustFitTheBallAndPressesOutsideTheWindowsAreIgnored()
 	{
 		TaikoArt();
-		EnterRoom(702, "Drums");
+		m_Room.EnterRoom(702, "Drums", SongMode.Taiko);
 		int nFrom = m_Game.Server.Requests.Count;
-		CTaiguMatch match = StartMatch("RoundTime 2\nOffset 2\nDanceTime 2\nMatchTime 5.5\nRound 1 1 2 3 0\nRound 2 0 0 0 0\n");
+		CTaiguMatch match = m_Room.StartMatch(SongMode.Taiko, UIFlag.UI_TaiGu, "RoundTime 2\nOffset 2\nDanceTime 2\nMatchTime 5.5\nRound 1 1 2 3 0\nRound 2 0 0 0 0\n").GetComponent<CTaiguMatch>();
 		DrumAt(match, 2f, TaiguBeatType.Right);
 		DrumAt(match, 2.1f, TaiguBeatType.Left);
 		DrumAt(match, 2.6f, TaiguBeatType.Right);
@@ -78,8 +78,8 @@ public class TaikoTests
 
 		Assert.True(m_Game.RunUntil(() => m_Game.Server.Requests.Skip(nFrom).Any(r => r.m_nMsgType == new GameMsg_C2S_EndRoom().getMsgType())));
 		Assert.Single(m_Game.Server.Requests.Skip(nFrom), r => r.m_nMsgType == ReportRoundMark);
-		EndMatch(new uint[] { 500, 300 }, new byte[] { 1, 2 });
-		LeaveScore();
+		m_Room.EndMatch(new uint[] { 500, 300 }, new byte[] { 1, 2 });
+		m_Room.LeaveScore(true);
 	}
 
 	#region helpers
@@ -89,7 +89,7 @@ public class TaikoTests
 	/// </summary>
 	private void TaikoArt()
 	{
-		GameObject prefab = LoadPrefab(UIFlag.UI_TaiGu);
+		GameObject prefab = m_Room.LoadPrefab(UIFlag.UI_TaiGu);
 		CTaiguMatch match = prefab.GetComponent<CTaiguMatch>();
 		if (Field<TaiguDrumBall[]>(match, "m_BallPrefabs").Length > 0)
 		{
@@ -107,19 +107,7 @@ public class TaikoTests
 			SetField(pad, "m_Target", prefab);
 			SetField(pad, "m_BeatType", type);
 		}
-		GameObject scorePrefab = LoadPrefab(UIFlag.UI_Score);
-		MatchResultUI_Control score = scorePrefab.GetComponent<MatchResultUI_Control>();
-		if (Field<MatchResultUI_Rank[]>(score, "m_MatchRank").Length == 0)
-		{
-			SetField(score, "m_MatchRank", Enumerable.Range(0, 4).Select(i => scorePrefab.transform.Find("m_Rank" + i).gameObject.GetComponent<MatchResultUI_Rank>()).ToArray());
-		}
-	}
-
-	private GameObject LoadPrefab(UIFlag flag)
-	{
-		MainGame.maingame.StartCoroutine(UIWndLoader.LoadWndAsync(flag.ToString()));
-		m_Game.RunUntil(() => UIWndLoader.GetWnd(flag.ToString()) != null);
-		return UIWndLoader.GetWnd(flag.ToString());
+		m_Room.ScoreArt();
 	}
 
 	/// <summary>
@@ -127,134 +115,10 @@ public class TaikoTests
 	/// </summary>
 	private void DrumAt(CTaiguMatch match, float fTime, TaiguBeatType type)
 	{
-		Assert.True(m_Game.RunUntil(() => match.CurrentTime >= fTime - 0.005f, 600));
+		m_Room.WaitSongTime(match, fTime);
 		GameObject pad = UIMgr.GetUIWnd(UIFlag.UI_TaiGu).transform.Find("m_Drum" + type).gameObject;
 		pad.SendMessage("OnPress", true);
 		pad.SendMessage("OnPress", false);
-	}
-
-	/// <summary>
-	/// The server prepares the room with a taiko stage; once the client has loaded, it starts it.
-	/// </summary>
-	private CTaiguMatch StartMatch(string strStage)
-	{
-		int nFrom = m_Game.Server.Requests.Count;
-		m_Game.Reply(new GameMsg_S2C_PrepareRoom().getMsgType(), w =>
-		{
-			w.PutByte(1);
-			w.PutShort(1);
-			w.PutByte((byte)SongMode.Taiko);
-			w.PutByte(1);
-			w.PutString("key");
-			w.PutFixLenBytes(System.Text.Encoding.UTF8.GetBytes(strStage));
-			w.PutUShort(0);
-		});
-		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_TaiGu)));
-		Assert.True(m_Game.RunUntil(() => m_Game.Server.Requests.Skip(nFrom).Any(r => r.m_nMsgType == 5184 && r.m_Body[0] == 100)));
-		m_Game.Reply(5141, w => { });
-		return UIMgr.GetUIWnd(UIFlag.UI_TaiGu).GetComponent<CTaiguMatch>();
-	}
-
-	/// <summary>
-	/// The server ends the room with each dancer's mark and place (Tess at 0, Ann at 1); Tess has
-	/// one Perfect and one Miss.
-	/// </summary>
-	private void EndMatch(uint[] marks, byte[] places)
-	{
-		m_Game.Reply(5144, w =>
-		{
-			w.PutFixLenBytes(places);
-			w.PutFixLenBytes(new byte[] { 3, 3 });
-			foreach (uint[] values in new[] { marks, new uint[] { 10, 10 } })
-			{
-				w.PutUShort(2);
-				Array.ForEach(values, v => w.PutUInt(v));
-			}
-			foreach (ushort[] counts in new[] { new ushort[] { 1, 0 }, new ushort[] { 0, 0 }, new ushort[] { 0, 0 }, new ushort[] { 0, 0 }, new ushort[] { 1, 0 }, new ushort[] { 0, 0 } })
-			{
-				w.PutUShort(2);
-				Array.ForEach(counts, v => w.PutUShort(v));
-			}
-			w.PutUShort(0);
-			w.PutUShort(0);
-		});
-		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_Score)));
-	}
-
-	/// <summary>
-	/// Back from the results to the room, which the match no longer holds, and out to the world.
-	/// </summary>
-	private void LeaveScore()
-	{
-		UIMgr.GetUIWnd(UIFlag.UI_Score).gameObject.SendMessage("OnBackClick", (GameObject)null);
-		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_Room)));
-		Assert.False(RoomData.HasInMatch);
-		int nFrom = m_Game.Server.Requests.Count;
-		RoomUI_Control.roomcontrol.gameObject.SendMessage("ClickWorldBtn");
-		Assert.Equal((byte)RoomQuitTo.World, m_Game.WaitRequest(new GameMsg_C2S_QuitRoom().getMsgType(), nFrom).Reader().GetByte());
-		m_Game.Reply(new GameMsg_S2C_QuitRoomSuc().getMsgType(), w =>
-		{
-			w.PutByte((byte)RoomQuitType.Active);
-			w.PutByte((byte)RoomQuitTo.World);
-			w.PutUInt(0);
-		});
-		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
-		Assert.Equal(0u, RoomData.RoomID);
-	}
-
-	/// <summary>
-	/// The server puts the player in a room as its host at dancer position 0, with a second dancer
-	/// at position 1.
-	/// </summary>
-	private void EnterRoom(uint nRoomID, string strName)
-	{
-		m_Game.Reply(new GameMsg_S2C_CreateRoomSuc().getMsgType(), w =>
-		{
-			w.PutUInt(nRoomID);
-			w.PutString(strName);
-			w.PutString("");
-			w.PutBool(false);
-			w.PutByte((byte)CreateRoomType.Normal);
-			w.PutByte(0);
-			w.PutByte(1);
-			w.PutShort(1);
-			w.PutByte((byte)SongMode.Taiko);
-			w.PutByte(1);
-			w.PutByte((byte)RoomDanceMode.SINGLE);
-			w.PutFixLenBytes(new byte[] { 1, 1, 1, 1 });
-			w.PutFixLenBytes(new byte[] { 1, 1, 1, 1 });
-			w.PutUShort(2);
-			PutPlayer(w, GameFixture.RoleID, "Tess", true, 0, RoleRoomState.Ready);
-			PutPlayer(w, OtherID, "Ann", false, 1, RoleRoomState.Wait);
-			w.PutUShort(0);
-		});
-		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_Room)));
-	}
-
-	private static void PutPlayer(NetWriteBuffer w, uint nRoleID, string strName, bool bHost, byte nPos, RoleRoomState state)
-	{
-		w.PutUInt(nRoleID);
-		w.PutString(strName);
-		w.PutBool(bHost);
-		w.PutByte((byte)RoleRoomType.Dancer);
-		w.PutByte(nPos);
-		w.PutByte((byte)state);
-		w.PutByte((byte)RoomTeamColor.NONE);
-		w.PutByte(0);
-		w.PutByte(0);
-		w.PutString("");
-		w.PutByte(0);
-		w.PutUShort(0);
-		w.PutUShort(0);
-		w.PutBool(false);
-		w.PutUShort(0);
-		w.PutFixLenBytes(new byte[] { 0, 0 });
-		w.PutFixLenBytes(new byte[] { 0, 0 });
-	}
-
-	private static string Label(Component owner, string strField)
-	{
-		return Field<UILabel>(owner, strField).text;
 	}
 	#endregion
 }
