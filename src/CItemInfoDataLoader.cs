@@ -16,7 +16,7 @@ public class CItemInfoDataLoader : StaticDataLoader
         XQFileStream file = new XQFileStream();
         if (file.Open(data))
         {
-            StaticData.ItemDataMgr.Load(file);
+            Read(file);
         }
     }
 }
