@@ -83,19 +83,14 @@ public class SceneLoader
     }
 
     /// <summary>
-    /// The root is a plain object holding the loaded scene content, so that asking it for a
-    /// feature scene (RoomScene, StageScene...) finds only what was put on it.
+    /// The root is the loaded scene's own root object, carrying what the scene carries (its
+    /// CSceneBehaviour's parts, a StageScene...).
     /// </summary>
     private static GameObject CreateSceneRoot(string sceneName)
     {
-        GameObject sceneRoot = new GameObject(sceneName);
         GameObject sceneRes = Loader.GetMainAsset(sceneName) as GameObject;
-        if (sceneRes != null)
-        {
-            GameObject content = (GameObject)Object.Instantiate(sceneRes);
-            content.name = sceneName + "_Content";
-            content.transform.parent = sceneRoot.transform;
-        }
+        GameObject sceneRoot = sceneRes != null ? (GameObject)Object.Instantiate(sceneRes) : new GameObject();
+        sceneRoot.name = sceneName;
         return sceneRoot;
     }
 

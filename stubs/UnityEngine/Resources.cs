@@ -105,7 +105,7 @@ namespace UnityEngine
 			}
 		}
 
-		// The stand-in cannot read the engine's bundle format, so the bundle's main asset is a blank placeholder.
+		// The stand-in cannot read the engine's bundle format: a bundle file here is the plain text layout of its main asset.
 		public AssetBundle assetBundle
 		{
 			get
@@ -117,7 +117,7 @@ namespace UnityEngine
 				if (m_bundle == null)
 				{
 					m_bundle = new AssetBundle();
-					m_bundle.mainAsset = GameObject.CreatePlaceholderAsset(Path.GetFileNameWithoutExtension(url));
+					m_bundle.mainAsset = Layout.Read(Path.GetFileNameWithoutExtension(url), text, url.EndsWith(".unity3d"));
 				}
 				return m_bundle;
 			}
