@@ -146,6 +146,8 @@ public enum GameMsgType
     OP_NotifyUnRewardFresherQuest = 1553,
     MSG_SEND_NEW_CLIENT_STATIC_QUEST_DATA = 1554,
     OP_NotifyRcvInactiveQuest = 1554,
+    MSG_C2S_SendFriendApply = 2310,    // guessed
+    MSG_C2S_AcceptApplication = 2311,    // guessed
     OP_FriendApplicationNotify = 2316,
     MSG_S2C_SENDFRIENDAPPLYSUCCESS = 2317,
     OP_SendFriendApplySucRes = 2317,

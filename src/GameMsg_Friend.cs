@@ -74,6 +74,42 @@ public class GameMsg_C2S_RemoveFriend : GameMsgBase
 };
 
 /// <summary>
+/// 申请加好友
+/// </summary>
+public class GameMsg_C2S_SendFriendApply : GameMsgBase
+{
+	public uint m_nRoleId;
+
+	public GameMsg_C2S_SendFriendApply() : base( (int)GameMsgType.MSG_C2S_SendFriendApply )
+	{
+	}
+
+	public override bool doEncode( NetWriteBuffer DataOut )
+	{
+		DataOut.PutUInt(m_nRoleId);
+		return true;
+	}
+};
+
+/// <summary>
+/// 接受好友申请
+/// </summary>
+public class GameMsg_C2S_AcceptApplication : GameMsgBase
+{
+	public uint m_nRoleId;
+
+	public GameMsg_C2S_AcceptApplication() : base( (int)GameMsgType.MSG_C2S_AcceptApplication )
+	{
+	}
+
+	public override bool doEncode( NetWriteBuffer DataOut )
+	{
+		DataOut.PutUInt(m_nRoleId);
+		return true;
+	}
+};
+
+/// <summary>
 /// 拒绝好友申请
 /// </summary>
 public class GameMsg_C2S_RefuseApplication : GameMsgBase

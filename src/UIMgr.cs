@@ -24,6 +24,8 @@ public class UIMgr
 		{ UIFlag.UI_InfoCard, typeof(InfocardUI_Control) },
 		{ UIFlag.UI_Chat, typeof(ChatUI_Ctrl) },
 		{ UIFlag.UI_Friend, typeof(FriendUI_Ctrl) },
+		{ UIFlag.UI_Friend_Apply, typeof(FriendUI_ApplyCtrl) },
+		{ UIFlag.UI_Friend_Accept, typeof(FriendUI_AcceptCtrl) },
 		{ UIFlag.UI_Signin, typeof(SigninUI_Control) },
 		{ UIFlag.UI_ItemBag, typeof(ItemBagControl) },
 		{ UIFlag.UI_Mall, typeof(UIMallControl) },
