@@ -97,7 +97,64 @@ public class SocialMallBagTests
 		m_Game.Reply(2329, w => w.PutUInt(41));
 		Assert.False(FriendData.IsInBlackList(41));
 		MsgBoxData.DelMsg(application);
+		UIMgr.HideUI(UIFlag.UI_Friend_Accept);
 		wnd.gameObject.SendMessage("OnSubmitBackBtn");
+	}
+
+	[Fact]
+	public void AddOnAFoundPlayerSendsTheApplicationAndItsAnswerShowsTheTip()
+	{
+		FriendUI_Ctrl wnd = m_Game.Show<FriendUI_Ctrl>(UIFlag.UI_Friend, FriendType.FriendList);
+		wnd.gameObject.SendMessage("OnFindPlayer", true);
+		Field<UIInput>(wnd, "m_FindPlayerText").text = "Amy";
+		wnd.gameObject.SendMessage("OnClickFindPlayer");
+		m_Game.Reply(2340, w => { w.PutUShort(1); PutPlayer(w, 31, "Amy Lee"); });
+		PlayerUI_Item item = Field<PlayerUI_Ctrl>(wnd, "resultUI_Ctrl").m_Items[0];
+		item.gameObject.SendMessage("OnClickEvent");
+		Field<FriendUI_OptionList>(item, "m_OptionList").gameObject.SendMessage("OnAddClickEvent");
+		FriendUI_ApplyCtrl apply = (FriendUI_ApplyCtrl)UIMgr.GetUIWnd(UIFlag.UI_Friend_Apply);
+		Assert.Equal("Amy Lee", Field<UILabel>(apply, "m_RoleName").text);
+
+		int nFrom = m_Game.Server.Requests.Count;
+		apply.gameObject.SendMessage("OnClickConfirmBtn");
+		Assert.Equal(31u, m_Game.WaitRequest(new GameMsg_C2S_SendFriendApply().getMsgType(), nFrom).Reader().GetUInt());
+		Assert.False(UIMgr.IsUIShowing(UIFlag.UI_Friend_Apply));
+		m_Game.Reply(2317, w => w.PutString("Amy Lee"));
+		Assert.EndsWith("Fri_ApplySuc", ChatData.GetChats().Last().Txt);
+		wnd.gameObject.SendMessage("OnSubmitBackBtn");
+	}
+
+	[Fact]
+	public void AcceptingAnArrivedApplicationSendsTheAcceptAndItsAnswerAddsTheFriend()
+	{
+		m_Game.Reply(2316, w => PutFriend(w, 51, "Cindy"));
+		FriendUI_AcceptCtrl wnd = (FriendUI_AcceptCtrl)UIMgr.GetUIWnd(UIFlag.UI_Friend_Accept);
+		Assert.True(UIMgr.IsUIShowing(UIFlag.UI_Friend_Accept));
+		Assert.Equal("Cindy", Field<UILabel>(wnd, "m_RoleName").text);
+
+		int nFrom = m_Game.Server.Requests.Count;
+		wnd.gameObject.SendMessage("OnClickAgreeBtn");
+		Assert.Equal(51u, m_Game.WaitRequest(new GameMsg_C2S_AcceptApplication().getMsgType(), nFrom).Reader().GetUInt());
+		Assert.False(UIMgr.IsUIShowing(UIFlag.UI_Friend_Accept));
+		m_Game.Reply(2320, w => PutFriend(w, 51, "Cindy"));
+		Assert.True(FriendData.IsInFriendList(51));
+
+		m_Game.Reply(2325, w => w.PutUInt(51));
+		MsgBoxData.DelMsg(MsgBoxData.GetMsgBoxList().Single(m => m.m_UIFlag == UIFlag.UI_Friend_Accept));
+	}
+
+	[Fact]
+	public void RefusingAnArrivedApplicationSendsTheRefuse()
+	{
+		m_Game.Reply(2316, w => PutFriend(w, 61, "Dan"));
+		FriendUI_AcceptCtrl wnd = (FriendUI_AcceptCtrl)UIMgr.GetUIWnd(UIFlag.UI_Friend_Accept);
+		Assert.True(UIMgr.IsUIShowing(UIFlag.UI_Friend_Accept));
+
+		int nFrom = m_Game.Server.Requests.Count;
+		wnd.gameObject.SendMessage("OnClickRefuseBtn");
+		Assert.Equal(61u, m_Game.WaitRequest(new GameMsg_C2S_RefuseApplication().getMsgType(), nFrom).Reader().GetUInt());
+		Assert.False(UIMgr.IsUIShowing(UIFlag.UI_Friend_Accept));
+		MsgBoxData.DelMsg(MsgBoxData.GetMsgBoxList().Single(m => m.m_UIFlag == UIFlag.UI_Friend_Accept));
 	}
 	#endregion
 
