@@ -19,7 +19,7 @@ def item(t, k, name, intro, sex=0, matune=-1, exclude=(), genes=()):
             + u8(sex) + i32(matune) + u16(0) + i32(0) + b(True)
             + u16(len(exclude)) + b''.join(u8(p) for p in exclude)
             + u16(len(genes)) + b''.join(u16(g) + i32(p1) + i32(p2) + s('') for g, p1, p2 in genes))
-CLOTH, BADGE, FUNC = (1, 1), (1, 2), (2, 1)
+CLOTH, BADGE, FUNC, SOCIAL, OTHER = (1, 1), (1, 2), (2, 1), (2, 2), (2, 0)
 write('iteminfo.bytes', table([
     item(10001, CLOTH + (0,), 'Short Hair', 'A neat short cut.', sex=1),
     item(10002, CLOTH + (0,), 'Long Hair', 'Long straight hair.', sex=2),
@@ -30,7 +30,17 @@ write('iteminfo.bytes', table([
     item(20001, BADGE + (1,), 'Star Badge', 'A shiny star badge.'),
     item(30001, FUNC + (0,), 'Re-sign Card', 'Signs in for a missed day.'),
     item(30002, FUNC + (0,), 'Rename Card', 'Changes your name once.'),
+    item(31005, FUNC + (0,), 'VIP Card (7 days)', 'Makes you a VIP for 7 days.'),
+    item(31006, FUNC + (0,), 'VIP Card (30 days)', 'Makes you a VIP for 30 days.'),
+    item(31007, FUNC + (0,), 'VIP Card (90 days)', 'Makes you a VIP for 90 days.'),
+    item(31008, FUNC + (0,), 'VIP Card (365 days)', 'Makes you a VIP for a year.'),
+    item(31010, FUNC + (0,), 'Dance Group Card', 'Founds a dance group.'),
+    item(31012, OTHER + (0,), 'Group Resource A', 'Contributed to a dance group.'),
+    item(31013, OTHER + (0,), 'Group Resource B', 'Contributed to a dance group.'),
+    item(31014, OTHER + (0,), 'Group Resource C', 'Contributed to a dance group.'),
     item(31020, FUNC + (0,), 'Studio Licence', 'Opens a photo studio.'),
+    item(32001, SOCIAL + (0,), 'Small Horn', 'Speaks to everyone on your line.'),
+    item(32002, SOCIAL + (0,), 'Big Horn', 'Speaks to the whole world.'),
 ]))
 
 # musicinfo.bytes: modes, then stages (scenes), then songs and their (song, mode, level, star) stages
