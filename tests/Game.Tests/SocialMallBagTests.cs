@@ -36,7 +36,7 @@ public class SocialMallBagTests
 		Assert.Equal("31", Field<UILabel>(item, "m_IDLabel").text);
 
 		item.gameObject.SendMessage("OnClickEvent");
-		FriendUI_OptionList options = Field<FriendUI_OptionList>(item, "m_OptionList");
+		FriendUI_OptionList options = Field<FriendUI_OptionList>(wnd, "friendUI_OptionList");
 		Assert.True(options.OptionAdd.activeSelf);
 		options.gameObject.SendMessage("OnAddClickEvent");
 		Assert.True(UIMgr.IsUIShowing(UIFlag.UI_Friend_Apply));
@@ -81,10 +81,9 @@ public class SocialMallBagTests
 		List<FriendUI_Item> items = Field<List<FriendUI_Item>>(wnd, "m_Items");
 		Assert.Equal(1, items.Count(i => i.gameObject.activeSelf));
 
+		items[0].gameObject.SendMessage("OnClickEvent");
 		FriendUI_OptionList options = Field<FriendUI_OptionList>(wnd, "friendUI_OptionList");
-		options.m_CurSelFriend = FriendData.m_FriendList[0];
-		options.m_CurSelFriendType = FriendType.FriendList;
-		options.SetOptions(items[0].transform);
+		Assert.True(options.OptionForbid.activeSelf);
 		int nFrom = m_Game.Server.Requests.Count;
 		options.gameObject.SendMessage("OnForbidClickEvent");
 		PressYes();
