@@ -21,7 +21,7 @@ public class ItemBagGrid : MonoBehaviour
 	private PlayerItem m_PlayerItem = null;
 	private ItemBagFilter m_CurFilterType = ItemBagFilter.ALL;
 
-	void Start()
+	void Awake()
 	{
 		// AttachData order matters: ItemBagUnit.OnCellCreate reads the control at index 0 and the
 		// drag panel at index 1.

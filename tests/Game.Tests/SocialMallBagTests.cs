@@ -164,17 +164,23 @@ public class SocialMallBagTests
 	public void MallShowsTheGoodsOfTheReplyAndFiltersAndSearchesThem()
 	{
 		UIMallControl wnd = OpenMallWithGoods();
-		MallGoodsGrid grid = Field<MallGoodsGrid>(wnd, "m_MallGoodsGrid");
 		// The girl sees every good but the boys' hair.
-		Assert.Equal(new ushort[] { 10002, 10101, 10201 }, grid.GoodsList.Select(g => g.m_nType).ToArray());
+		Assert.Equal(new ushort[] { 10002, 10101, 10201 }, ShownGoods(wnd));
 
 		wnd.gameObject.SendMessage("OnActivateHair");
-		Assert.Equal(new ushort[] { 10002 }, grid.GoodsList.Select(g => g.m_nType).ToArray());
+		Assert.True(m_Game.RunUntil(() => ShownGoods(wnd).SequenceEqual(new ushort[] { 10002 })));
 
-		// The search goes through the same grid, whose blank cell prefab has no concrete cell to
-		// redraw here, so its rule is checked on the data it shows.
-		Assert.Equal(new ushort[] { 10201 }, MallGoodsData.GetGoodsListByGoodsName("Jeans").Select(g => g.m_nType).ToArray());
-		Assert.Empty(MallGoodsData.GetGoodsListByGoodsName("Short Hair"));
+		UIMall_SearchGoods search = Field<UIMall_SearchGoods>(wnd, "m_UISearchGoods");
+		wnd.gameObject.SendMessage("OnClick_SearchGoods");
+		Field<UIInput>(search, "m_inputText").text = "Jeans";
+		search.gameObject.SendMessage("OnConfirmClick", search.gameObject);
+		Assert.True(m_Game.RunUntil(() => ShownGoods(wnd).SequenceEqual(new ushort[] { 10201 })));
+		wnd.gameObject.SendMessage("OnClick_SearchGoods");
+		Field<UIInput>(search, "m_inputText").text = "Short Hair";
+		search.gameObject.SendMessage("OnConfirmClick", search.gameObject);
+		Assert.Equal("Goods_SearchGoods_Null", TipsBoxControl.LastTips);
+		Assert.True(m_Game.RunUntil(() => ShownGoods(wnd).Length == 0));
+		PressYes();
 		CloseMall(wnd);
 	}
 
@@ -182,7 +188,7 @@ public class SocialMallBagTests
 	public void CartBuysWithGoldAndTheReplyShowsItsResultTip()
 	{
 		UIMallControl wnd = OpenMallWithGoods();
-		MallCartData.Add(10101);
+		ShownGood(wnd, 10101).gameObject.SendMessage("OnClickBuy");
 		wnd.gameObject.SendMessage("OnClick_UICart");
 		m_Game.Frames(5);
 		CartControl cart = (CartControl)UIMgr.GetUIWnd(UIFlag.UI_MallCart);
@@ -211,8 +217,9 @@ public class SocialMallBagTests
 	[Fact]
 	public void PresentAndAskForSendTheCartToTheChosenFriend()
 	{
+		m_Game.Reply(2320, w => PutFriend(w, 41, "Bob"));
 		UIMallControl wnd = OpenMallWithGoods();
-		MallCartData.Add(10201);
+		ShownGood(wnd, 10201).gameObject.SendMessage("OnClickBuy");
 		wnd.gameObject.SendMessage("OnClick_UICart");
 		m_Game.Frames(5);
 		CartControl cart = (CartControl)UIMgr.GetUIWnd(UIFlag.UI_MallCart);
@@ -221,7 +228,7 @@ public class SocialMallBagTests
 		m_Game.Frames(3);
 		present.gameObject.SendMessage("OnClickSend");
 		Assert.Equal("Goods_ChooseFriend", TipsBoxControl.LastTips);
-		present.gameObject.SendMessage("SetFriendSimpleItem", Friend(41, "Bob"));
+		ChooseFriend(present, "Bob");
 		int nFrom = m_Game.Server.Requests.Count;
 		present.gameObject.SendMessage("OnClickSend");
 		PressYes();
@@ -231,10 +238,9 @@ public class SocialMallBagTests
 		Assert.Equal(10201, send.GetUShort());
 
 		GoodsPresent askFor = Field<GoodsPresent>(cart, "askForCtl");
-		SetField(askFor, "presentType", GoodsPresent.PresentType.AskFor);
 		cart.gameObject.SendMessage("OnClickAskFor");
 		m_Game.Frames(3);
-		askFor.gameObject.SendMessage("SetFriendSimpleItem", Friend(41, "Bob"));
+		ChooseFriend(askFor, "Bob");
 		nFrom = m_Game.Server.Requests.Count;
 		askFor.gameObject.SendMessage("OnClickSend");
 		NetReadBuffer ask = m_Game.WaitRequest(new GameMsg_C2S_MallAskFor().getMsgType(), nFrom).Reader();
@@ -246,49 +252,43 @@ public class SocialMallBagTests
 		Assert.Equal("Goods_AskFor_OK", TipsBoxControl.LastTips);
 		Assert.False(UIMgr.IsUIShowing(UIFlag.UI_MallCart));
 		CloseMall(wnd);
+		m_Game.Reply(2325, w => w.PutUInt(41));
 	}
 
 	[Fact]
 	public void FittingInTheMallTriesTheClothOnAndLeavesItToBuy()
 	{
 		UIMallControl wnd = OpenMallWithGoods();
-		MallGoodsItem goods = new GameObject("goods").AddComponent<MallGoodsItem>();
-		SetField(goods, "m_mallGood", MallGoodsData.GetMallGoods(10101));
-		wnd.DressGoodsUnit(goods);
+		MallGoodsItem goods = ShownGood(wnd, 10101);
+		goods.gameObject.SendMessage("OnClickGoods");
 		m_Game.Frames(10);
 		Assert.Contains(wnd.Fitting.CurrentFittingCloths, c => c.Value == 10101);
 		Assert.Contains((ushort)10101, wnd.Fitting.GetNeedBuyList());
-		wnd.UndressGoodsUnit(goods);
+		goods.gameObject.SendMessage("OnClickUndress");
 		m_Game.Frames(10);
 		Assert.Empty(wnd.Fitting.GetNeedBuyList());
-		UnityEngine.Object.Destroy(goods.gameObject);
 		CloseMall(wnd);
 	}
 	#endregion
 
 	#region item bag
 	[Fact]
-	public void BagListsItsItemsByColumnAndSavingAFittingSendsTheChangeEquip()
+	public void BagListsItsItemsByColumnAndItsCellsTryOnAClothAndUseACard()
 	{
 		m_Game.Reply(1291, w => PutItem(w, 0, 0, 10101));
 		m_Game.Reply(1291, w => PutItem(w, 1, 0, 30001));
 		ItemBagControl wnd = m_Game.Show<ItemBagControl>(UIFlag.UI_ItemBag, UIFlag.UI_World);
-		m_Game.Frames(5);
-		UIDraggableGrid grid = Field<UIDraggableGrid>(Field<ItemBagGrid>(wnd, "m_ItemBagGrid"), "m_ItemGrid");
-		Assert.Equal(2, DataCount(grid));
+		Assert.True(m_Game.RunUntil(() => BagItems(wnd).SequenceEqual(new ushort[] { 10101, 30001 })));
 		wnd.gameObject.SendMessage("OnClickJacket");
-		Assert.Equal(1, DataCount(grid));
-		wnd.gameObject.SendMessage("OnClickProps");
-		Assert.Equal(1, DataCount(grid));
+		Assert.True(m_Game.RunUntil(() => BagItems(wnd).SequenceEqual(new ushort[] { 10101 })));
 
-		CEquipItem shirt = (CEquipItem)NewPlayer.MainPlayer.RoleItem.GetItemByPos(Item_Column.ItemBagColumn_ClothCapsule, 0);
-		MainGame.maingame.StartCoroutine(wnd.Fitting.TryOnCloth(shirt));
+		BagCell(wnd, 10101).gameObject.SendMessage("OnClick");
 		m_Game.Frames(5);
 		int nFrom = m_Game.Server.Requests.Count;
 		wnd.gameObject.SendMessage("OnClickSave", wnd.gameObject);
 		NetReadBuffer change = m_Game.WaitRequest(new GameMsg_C2S_ChangeEquip().getMsgType(), nFrom).Reader();
 		Assert.Equal(18, change.GetUShort());
-		int nPos = shirt.GetClothPos();
+		int nPos = StaticData.ItemDataMgr.GetByID(10101).GetClothPos();
 		for (int i = 0; i < nPos; i++)
 		{
 			change.GetShort();
@@ -296,10 +296,22 @@ public class SocialMallBagTests
 		}
 		Assert.Equal(0, change.GetShort());
 		Assert.Equal(0, change.GetShort());
+
+		wnd.gameObject.SendMessage("OnClickProps");
+		Assert.True(m_Game.RunUntil(() => BagItems(wnd).SequenceEqual(new ushort[] { 30001 })));
+		BagCell(wnd, 30001).gameObject.SendMessage("OnClick");
+		Assert.Equal(SystemTips.GetTipsContent("ItemBag_SureUsing"), TipsBoxControl.LastTips);
+		nFrom = m_Game.Server.Requests.Count;
+		PressYes();
+		NetReadBuffer use = m_Game.WaitRequest(new GameMsg_C2S_UseItem().getMsgType(), nFrom).Reader();
+		Assert.Equal(1, use.GetUShort());
+		Assert.Equal(0, use.GetUShort());
+		m_Game.Reply(1291, w => { w.PutUShort(1); w.PutUShort(0); w.PutUShort(0); });
+		Assert.True(m_Game.RunUntil(() => BagItems(wnd).Length == 0));
+
 		wnd.gameObject.SendMessage("OnClickReturn");
 		m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_World) && !UIMgr.IsUIShowing(UIFlag.UI_ItemBag));
 		m_Game.Reply(1291, w => { w.PutUShort(0); w.PutUShort(0); w.PutUShort(0); });
-		m_Game.Reply(1291, w => { w.PutUShort(1); w.PutUShort(0); w.PutUShort(0); });
 	}
 	#endregion
 
@@ -328,6 +340,7 @@ public class SocialMallBagTests
 				w.PutUInt(0);
 			}
 		});
+		Assert.True(m_Game.RunUntil(() => ShownGoods(wnd).Length > 0));
 		return wnd;
 	}
 
@@ -344,18 +357,41 @@ public class SocialMallBagTests
 		UnityEngine.Object.FindObjectOfType<TipsBoxControl>().gameObject.SendMessage("OnClickYes");
 	}
 
-	private static FriendUI_SimpleItem Friend(uint nRoleID, string strName)
+	/// <summary>
+	/// The goods the mall's grid shows, in its order.
+	/// </summary>
+	private static ushort[] ShownGoods(UIMallControl wnd)
 	{
-		FriendUI_SimpleItem item = new GameObject("friend").AddComponent<FriendUI_SimpleItem>();
-		item.m_FriendInfo = new FriendInfo();
-		item.m_FriendInfo.m_nRoleID = nRoleID;
-		item.m_FriendInfo.m_strRoleName = strName;
-		return item;
+		return wnd.GetComponentsInChildren<MallGoodsItem>().Where(g => g.GoodsData != null).Select(g => g.GoodsData.m_nType).ToArray();
 	}
 
-	private static int DataCount(UIDraggableGrid grid)
+	private static MallGoodsItem ShownGood(UIMallControl wnd, ushort nType)
 	{
-		return Field<System.Collections.IList>(grid, "m_Data").Count;
+		return wnd.GetComponentsInChildren<MallGoodsItem>().Single(g => g.GoodsData != null && g.GoodsData.m_nType == nType);
+	}
+
+	/// <summary>
+	/// Opens the panel's friend picker and taps the friend of this name.
+	/// </summary>
+	private void ChooseFriend(GoodsPresent panel, string strName)
+	{
+		panel.gameObject.SendMessage("OnClickChooseFriend");
+		m_Game.Frames(2);
+		panel.GetComponentsInChildren<FriendUI_SimpleItem>().Single(i => i.m_FriendInfo.m_strRoleName == strName).gameObject.SendMessage("OnClickEvent");
+		Assert.Equal(strName, Field<UILabel>(panel, "chooseFriendName").text);
+	}
+
+	/// <summary>
+	/// The items the bag's cells show, in the grid's order.
+	/// </summary>
+	private static ushort[] BagItems(ItemBagControl wnd)
+	{
+		return wnd.GetComponentsInChildren<ItemBagUnit>().Where(u => u.BagUnitItem != null).Select(u => u.BagUnitItem.ItemInfo.m_nType).ToArray();
+	}
+
+	private static ItemBagUnit BagCell(ItemBagControl wnd, ushort nType)
+	{
+		return wnd.GetComponentsInChildren<ItemBagUnit>().Single(u => u.BagUnitItem != null && u.BagUnitItem.ItemInfo.m_nType == nType);
 	}
 
 	private static void PutPlayer(NetWriteBuffer w, uint nRoleID, string strName)
