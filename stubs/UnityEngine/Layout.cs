@@ -5,7 +5,7 @@
 // component type (on an object), a child's name (on an object; "/Name" where the name is also a type's), a
 // field or property (on a component or value) or an index (on an array or list):
 //   path : Type     the object at path (made as a blank child where the field is empty) carries Type
-//   path = N        an array field of N entries, each a blank child (carrying the element type)
+//   path = N        an array or list field of N entries, each a blank child (carrying the element type)
 //   path = @path    a link to another object or component of the same asset
 //   path = value    a number, bool, enum name, string, or vector "x,y,z"
 using System;
@@ -145,18 +145,27 @@ namespace UnityEngine
 				result = AsType(target, type);
 				Drop(Get(owner, step), result, step);
 			}
-			else if (type.IsArray && int.TryParse(value, out count))
+			else if ((type.IsArray || typeof(IList).IsAssignableFrom(type) && type.IsGenericType) && int.TryParse(value, out count))
 			{
-				Type element = type.GetElementType();
-				Array array = Array.CreateInstance(element, count);
+				Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
+				IList list = type.IsArray ? Array.CreateInstance(element, count) : (IList)Activator.CreateInstance(type);
 				for (int i = 0; i < count; i++)
 				{
+					object part = null;
 					if (element == typeof(GameObject) || (typeof(Component).IsAssignableFrom(element) && !element.IsAbstract))
 					{
-						array.SetValue(MakePart(Holder(owner), step + i, element, element), i);
+						part = MakePart(Holder(owner), step + i, element, element);
+					}
+					if (type.IsArray)
+					{
+						list[i] = part;
+					}
+					else
+					{
+						list.Add(part);
 					}
 				}
-				result = array;
+				result = list;
 			}
 			else if (type == typeof(string))
 			{
