@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 using static GameFixture;
@@ -107,7 +106,6 @@ public class LoginWorldChatTests
 	[Fact]
 	public void SwitchLineWindowRequestsServersAndListsTheLines()
 	{
-		GiveLineItemsStateIcons();
 		int nBefore = m_Game.Server.Requests.Count;
 		UIMgr.GetUIWnd(UIFlag.UI_World).gameObject.SendMessage("OnClickSwitchLineBtn");
 		Assert.NotNull(m_Game.WaitRequest(new GameMsg_Account_C2S_GetGameServersInfo().getMsgType(), nBefore));
@@ -131,7 +129,6 @@ public class LoginWorldChatTests
 	[Fact]
 	public void TypeOneLinesGoByPackageAndOnlyAnotherLineIsRequested()
 	{
-		GiveLineItemsStateIcons();
 		m_Game.Show<SwitchLineUI_Controle>(UIFlag.UI_SwitchLine);
 		try
 		{
@@ -310,6 +307,41 @@ public class LoginWorldChatTests
 	}
 
 	[Fact]
+	public void AChatLinesPrivateOptionSendsTheNextTextToItsSender()
+	{
+		ChatWndParam param = new ChatWndParam();
+		param.m_Channel = ChatChannel.Current;
+		param.m_Name = string.Empty;
+		ChatUI_Ctrl wnd = m_Game.Show<ChatUI_Ctrl>(UIFlag.UI_Chat, param);
+		try
+		{
+			m_Game.Reply(new GameMsg_S2C_Chat().getMsgType(), w => PutChat(w, ChatChannel.Current, 23, "Dina", "over here"));
+			ChatInfo last = ChatData.GetChatsCurrent().Last();
+			ChatUI_ScreenList screen = Field<ChatUI_ScreenList>(wnd, "bigWindowRecord");
+			ChatUI_ContentItem line = null;
+			Assert.True(m_Game.RunUntil(() => (line = Field<List<ChatUI_ContentItem>>(screen, "m_UsedList").FirstOrDefault(i => i.CurChatInfo == last)) != null, 12));
+			line.gameObject.SendMessage("OnChatShowItemClickEvent");
+			FriendUI_OptionList options = Field<FriendUI_OptionList>(wnd, "optionChat");
+			Assert.True(options.OptionPrivate.activeSelf);
+			options.gameObject.SendMessage("OnPrivateClickEvent");
+
+			int nBefore = m_Game.Server.Requests.Count;
+			Field<UIInput>(wnd, "m_TxtInput").text = "hello Dina";
+			wnd.gameObject.SendMessage("OnSendBtnSubmit");
+			NetReadBuffer chat = m_Game.WaitRequest(new GameMsg_C2S_Chat().getMsgType(), nBefore).Reader();
+			Assert.Equal(GameFixture.RoleID, chat.GetUInt());
+			Assert.Equal(23u, chat.GetUInt());
+			chat.GetByte();
+			Assert.Equal((byte)ChatChannel.Private, chat.GetByte());
+			Assert.Equal("hello Dina", chat.GetPerfixString());
+		}
+		finally
+		{
+			UIMgr.HideUI(UIFlag.UI_Chat);
+		}
+	}
+
+	[Fact]
 	public void EmptyChatTextSendsNothing()
 	{
 		ChatWndParam param = new ChatWndParam();
@@ -448,29 +480,6 @@ public class LoginWorldChatTests
 		return Field<UILabel>(item, strField).text;
 	}
 
-	// The line item prefab's seven state bars (art the blank placeholder lacks), on the prefab and
-	// on the items made from it so far.
-	private static void GiveLineItemsStateIcons()
-	{
-		UIWnd wnd = UIMgr.GetUIWnd(UIFlag.UI_SwitchLine);
-		GameObject root = wnd != null ? wnd.gameObject : UIWndLoader.GetWnd(UIFlag.UI_SwitchLine.ToString());
-		SwitchLineUI_LineList list = Field<SwitchLineUI_LineList>(root.GetComponent<SwitchLineUI_Controle>(), "m_LineList");
-		List<SwitchLineUI_LineItem> items = new List<SwitchLineUI_LineItem>(Field<List<SwitchLineUI_LineItem>>(list, "m_LineList"));
-		items.Add(Field<GameObject>(list, "m_Preb").GetComponent<SwitchLineUI_LineItem>());
-		FieldInfo icons = typeof(SwitchLineUI_LineItem).GetField("m_StateIcon", BindingFlags.Instance | BindingFlags.NonPublic);
-		foreach (SwitchLineUI_LineItem item in items.Where(i => ((UISprite[])icons.GetValue(i)).Length == 0))
-		{
-			UISprite[] sprites = new UISprite[7];
-			for (int i = 0; i < sprites.Length; i++)
-			{
-				GameObject bar = new GameObject("m_StateIcon" + i);
-				bar.transform.parent = item.transform;
-				sprites[i] = bar.AddComponent<UISprite>();
-			}
-			icons.SetValue(item, sprites);
-		}
-	}
-
 	private static List<SwitchLineUI_LineItem> ShownLines()
 	{
 		SwitchLineUI_LineList list = Field<SwitchLineUI_LineList>(UIMgr.GetUIWnd(UIFlag.UI_SwitchLine), "m_LineList");
@@ -514,14 +523,6 @@ public class LoginWorldChatTests
 	{
 		UIWnd world = UIMgr.GetUIWnd(UIFlag.UI_World);
 		UIGameSetting_Control settings = Field<UIGameSetting_Control>(world, "m_UIGameSetting");
-		// The panel's rows (the prefab's, which the blank placeholder lacks; row 5 is location sharing).
-		List<GameObject> rows = Field<List<GameObject>>(settings, "m_DragList");
-		while (rows.Count < 6)
-		{
-			GameObject row = new GameObject("row" + rows.Count);
-			row.transform.parent = settings.transform;
-			rows.Add(row);
-		}
 		world.gameObject.SendMessage("OnClick_GameSetting");
 		m_Game.Frames(2);
 		Assert.True(settings.gameObject.activeSelf);

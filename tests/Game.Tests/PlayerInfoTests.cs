@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -111,6 +112,7 @@ public class PlayerInfoTests
 		});
 		Assert.Single(PlayerBuffData.GetByType((BuffType)1));
 		Assert.Equal(2, CountActive<PlayerBuffUI_Item>(wnd));
+		Assert.Equal(new[] { true, false, true }, Field<GameObject[]>(wnd, "m_TitleGroups").Select(g => g.activeSelf));
 		Assert.False(Shown(wnd, "m_LabelTips"));
 
 		m_Game.Reply(1415, w => w.PutUShort(0));
@@ -394,10 +396,12 @@ public class PlayerInfoTests
 			w.PutString("How eggs work");
 		});
 		Assert.Single(TimeEggData.GetTimeEggList());
+		TimeEggBtn_Ctrl egg = Field<TimeEggBtn_Ctrl>(UIMgr.GetUIWnd(UIFlag.UI_World), "m_TimeEggCtrl");
+		Assert.True(Field<GameObject>(egg, "m_TimeGrid").activeSelf);
 		TimeEggData.DestroyData();
 
 		int nFrom = m_Game.Server.Requests.Count;
-		UIMgr.ShowUISync(UIFlag.UI_TimeEggState, (int)TimeEggData.TimeEggLocation.World);
+		egg.gameObject.SendMessage("OnClickBtnTimeEgg");
 		m_Game.WaitRequest(7458, nFrom);
 		m_Game.Reply(7459, w =>
 		{
@@ -423,26 +427,11 @@ public class PlayerInfoTests
 	private PersonalBoard_Control Board()
 	{
 		WorldUI_Control world = (WorldUI_Control)UIMgr.GetUIWnd(UIFlag.UI_World);
-		PersonalBoard_Control board = world.transform.Find("PersonalBoard").gameObject.GetComponent<PersonalBoard_Control>();
-		// The prefab's info panel has its three buff icons.
-		Transform info = Field<PersonalBoard_Information>(board, "m_Infomation").transform;
-		SetField(info.GetComponent<PersonalBoard_Information>(), "m_BuffIcon", new UISprite[]
-		{
-			info.Find("Buff0").GetComponent<UISprite>(), info.Find("Buff1").GetComponent<UISprite>(), info.Find("Buff2").GetComponent<UISprite>(),
-		});
-		m_Game.Frames(2);
-		return board;
+		return Part<PersonalBoard_Control>(world, "PersonalBoard");
 	}
 
 	private SigninUI_Control OpenSignin()
 	{
-		// The prefab's day slots, each linked back to the window, are in place before it opens.
-		IEnumeratorRun(UIMgr.PrepareUIAsync(UIFlag.UI_Signin));
-		SigninUI_Control wnd = (SigninUI_Control)UIMgr.GetUIWnd(UIFlag.UI_Signin);
-		for (byte i = 0; i < 7; i++)
-		{
-			Field<GameObject>(wnd, "m_SigninDaysGroup").transform.Find("Day" + i).gameObject.GetComponent<SigninUI_DayItem>().m_Index = i;
-		}
 		int nFrom = m_Game.Server.Requests.Count;
 		UIMgr.GetUIWnd(UIFlag.UI_World).gameObject.SendMessage("OnClickSigninBtn");
 		m_Game.WaitRequest(6401, nFrom);
@@ -460,14 +449,7 @@ public class PlayerInfoTests
 			w.PutUShort(0);
 		});
 		Assert.True(UIMgr.IsUIShowing(UIFlag.UI_Signin));
-		return wnd;
-	}
-
-	private static void IEnumeratorRun(System.Collections.IEnumerator itor)
-	{
-		while (itor.MoveNext())
-		{
-		}
+		return (SigninUI_Control)UIMgr.GetUIWnd(UIFlag.UI_Signin);
 	}
 
 	private static void WriteReward(NetWriteBuffer w, ushort nItemID)
@@ -520,7 +502,7 @@ public class PlayerInfoTests
 		return nCount;
 	}
 
-	private static void WriteCard(NetWriteBuffer w, uint nRoleID, string strName, string strSign, byte nSex)
+	private static void WriteCard(NetWriteBuffer w, uint nRoleID, string strName, string strSign, byte nSex, uint nPoints = 0, params uint[] achieves)
 	{
 		w.PutUInt(nRoleID);
 		w.PutString(strName);
@@ -536,7 +518,7 @@ public class PlayerInfoTests
 		w.PutUInt(0);
 		w.PutByte(0);
 		w.PutByte(0);
-		w.PutUInt(0);
+		w.PutUInt(nPoints);
 		w.PutUInt(0);
 		w.PutInt(1);
 		w.PutString("Line 1");
@@ -548,7 +530,11 @@ public class PlayerInfoTests
 		w.PutString(string.Empty);
 		w.PutUInt(0);
 		w.PutUInt(0);
-		w.PutUShort(0);
+		w.PutUShort((ushort)achieves.Length);
+		foreach (uint nAchieve in achieves)
+		{
+			w.PutUInt(nAchieve);
+		}
 		w.PutUShort(0);
 		w.PutUShort(0);
 		w.PutFixLenBytes(new byte[0]);
