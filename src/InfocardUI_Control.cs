@@ -172,7 +172,10 @@ public class InfocardUI_Control : UIWnd
         }
 
         m_InfomationControl.InitInfo(m_PlayerInfo);
-        var itor = m_EquiptList.InitEquiptItemList(m_PlayerInfo.m_ListEquip);
+        var itor = m_AchieveControl.InitInfo(m_PlayerInfo);
+        while(itor.MoveNext())
+            yield return null;
+        itor = m_EquiptList.InitEquiptItemList(m_PlayerInfo.m_ListEquip);
         while(itor.MoveNext())
             yield return null;
 

@@ -51,6 +51,20 @@ public class PlayerInfoTests
 		Assert.Equal("Infocard_PlayerOffLine", TipsBoxControl.LastTips);
 	}
 
+	[Fact]
+	public void TheAchievementsTabShowsTheCountAndPointsOfTheCard()
+	{
+		MainLogic.RequestViewInfocard(44);
+		m_Game.Reply(1308, w => WriteCard(w, 44, "Lia", string.Empty, 2, 30, 2));
+		InfocardUI_Control card = (InfocardUI_Control)UIMgr.GetUIWnd(UIFlag.UI_InfoCard);
+		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_InfoCard)));
+		card.gameObject.SendMessage("OnClickAchieveBtn");
+		Assert.True(Shown(card, "m_AchieveControl"));
+		Assert.Equal("1[FFFFFF]/2", Label(card, "m_AchieveControl/m_CompleteCount"));
+		Assert.Equal("30", Label(card, "m_AchieveControl/m_CompletePoint"));
+		card.gameObject.SendMessage("OnClickCloseBtn");
+	}
+
 	#endregion
 
 	#region Personal board
