@@ -307,6 +307,27 @@ public class LoginWorldChatTests
 	}
 
 	[Fact]
+	public void AChosenMotionIsPutInTheChatInput()
+	{
+		ChatWndParam param = new ChatWndParam();
+		param.m_Channel = ChatChannel.Current;
+		param.m_Name = string.Empty;
+		ChatUI_Ctrl wnd = m_Game.Show<ChatUI_Ctrl>(UIFlag.UI_Chat, param);
+		try
+		{
+			Field<UIInput>(wnd, "m_TxtInput").text = "hi ";
+			wnd.gameObject.SendMessage("OnSubmitEmotionButton");
+			m_Game.Frames(2);
+			wnd.GetComponentsInChildren<ChatUI_MotionItem>().Single(i => i.m_Index == 2).gameObject.SendMessage("OnClickEmotionItem");
+			Assert.Equal("hi #2#", Field<UIInput>(wnd, "m_TxtInput").text);
+		}
+		finally
+		{
+			UIMgr.HideUI(UIFlag.UI_Chat);
+		}
+	}
+
+	[Fact]
 	public void AChatLinesPrivateOptionSendsTheNextTextToItsSender()
 	{
 		ChatWndParam param = new ChatWndParam();
