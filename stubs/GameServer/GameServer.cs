@@ -9,8 +9,9 @@ using System.Threading;
 /// A stand-in for the game server, not the real one. It serves one client at a time on 127.0.0.1
 /// in the client's own framing, records every request, answers the login sequence (account,
 /// server lines, role creation and the role data the world entry waits for) from the requests' own
-/// fields, and sends whatever replies its driver queues with Send. No game rules: every feature
-/// is off and every list empty; platform sign-in is taken on trust and nothing is ever paid.
+/// fields, and sends whatever replies its driver queues with Send. No game rules: the features are
+/// open as its config/GameServer.ini says (all by default) and every list empty; platform sign-in
+/// is taken on trust and nothing is ever paid.
 /// </summary>
 public class GameServer
 {
@@ -415,34 +416,47 @@ public class GameServer
 		DataOut.PutString(role.PlayerServerName);
 	}
 
-	// In the order of CSystemInfoManager.LoadSystemSetInfo: no function switches, recharge and
-	// every optional feature closed.
+	// In the order of CSystemInfoManager.LoadSystemSetInfo: the function switches and the features the
+	// client has are open unless the stand-in's own config/GameServer.ini closes one (0).
 	private static void WriteSystemSetting(NetWriteBuffer DataOut)
 	{
-		DataOut.PutUShort(0);
-		DataOut.PutBool(false);
-		DataOut.PutBool(false);
+		XQIni open = new XQIni();
+		open.LoadIni(GlobalValue.s_ConfDir + "GameServer.ini", false, true);
+		FunctionSwitch[] switches = (FunctionSwitch[])Enum.GetValues(typeof(FunctionSwitch));
+		DataOut.PutUShort((ushort)switches.Length);
+		foreach (FunctionSwitch s in switches)
+		{
+			DataOut.PutUShort((ushort)s);
+			DataOut.PutBool(IsOpen(open, s.ToString()));
+		}
+		DataOut.PutBool(IsOpen(open, "FirstRecharge"));
+		DataOut.PutBool(IsOpen(open, "Recharge"));
 		DataOut.PutUInt(0);
 		DataOut.PutUShort(0);
 		DataOut.PutInt(0);
 		DataOut.PutInt(0);
-		DataOut.PutBool(false);
+		DataOut.PutBool(IsOpen(open, "Invitation"));
 		DataOut.PutString(string.Empty);
 		DataOut.PutByte(0);
 		DataOut.PutBool(false);
 		DataOut.PutUShort(0);
 		DataOut.PutInt(0);
-		DataOut.PutBool(false);
-		DataOut.PutBool(false);
-		DataOut.PutBool(false);
+		DataOut.PutBool(IsOpen(open, "Charge"));
+		DataOut.PutBool(IsOpen(open, "LuckyDraw"));
+		DataOut.PutBool(IsOpen(open, "Wedding"));
 		DataOut.PutUShort(0);
 		DataOut.PutUShort(0);
 		DataOut.PutUShort(0);
-		DataOut.PutBool(false);
+		DataOut.PutBool(IsOpen(open, "Voice"));
 		DataOut.PutUShort(1000);
-		DataOut.PutBool(false);
+		DataOut.PutBool(IsOpen(open, "Lantern"));
 		DataOut.PutString(string.Empty);
 		DataOut.PutInt(0);
+	}
+
+	private static bool IsOpen(XQIni open, string strFeature)
+	{
+		return open.GetInt("Open", strFeature, 1) != 0;
 	}
 	#endregion
 }

@@ -188,6 +188,25 @@ public class LoginWorldChatTests
 	}
 
 	[Fact]
+	public void TheWeddingHallLanternAndBuffWindowOpenFromTheWorld()
+	{
+		CSceneBehaviour.Current.gameObject.SendMessage("OnWeddingClick");
+		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_WeddingHall)));
+		UIMgr.GetUIWnd(UIFlag.UI_WeddingHall).gameObject.SendMessage("OnClickBackBtn");
+		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
+
+		int nBefore = m_Game.Server.Requests.Count;
+		CSceneBehaviour.Current.gameObject.SendMessage("OnLanternClick");
+		Assert.NotNull(m_Game.WaitRequest(new GameMsg_C2S_RequestLanternBaseInfo().getMsgType(), nBefore));
+		MsgWaitControl.StopWaiting();
+
+		PersonalBoard_Control board = Part<PersonalBoard_Control>(UIMgr.GetUIWnd(UIFlag.UI_World), "PersonalBoard");
+		Field<PersonalBoard_Information>(board, "m_Infomation").gameObject.SendMessage("OnClickBuffBtn");
+		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_PlayerBuff)));
+		UIMgr.GetUIWnd(UIFlag.UI_PlayerBuff).gameObject.SendMessage("OnClickClose");
+	}
+
+	[Fact]
 	public void NearbyPlayersAreRequestedAndListed()
 	{
 		Dictionary<byte, int> saved = SetPlayerSettings(2, 1);
@@ -547,6 +566,8 @@ public class LoginWorldChatTests
 		world.gameObject.SendMessage("OnClick_GameSetting");
 		m_Game.Frames(2);
 		Assert.True(settings.gameObject.activeSelf);
+		// The server opens location sharing, so its row (row 5) shows.
+		Assert.True(Field<List<GameObject>>(settings, "m_DragList")[5].activeSelf);
 		return settings;
 	}
 	#endregion
