@@ -27,7 +27,6 @@ public class MatchModeTests
 	[Fact]
 	public void RhythmMatchJudgesPressesReportsRoundsAndEndsOnTheResults()
 	{
-		m_Room.RhythmArt();
 		m_Room.EnterRoom(601, "Rhythm");
 		int nFrom = m_Game.Server.Requests.Count;
 		CRhythmMatch match = m_Room.StartMatch(SongMode.Rhythm, UIFlag.UI_Rhythm, "RoundTime 0.5\nOffset 3\nKSpeed 0.25\nDanceTime 3\nMatchTime 5\nRound 1 0 0 0\nRound 1 0 0 0\n").GetComponent<CRhythmMatch>();
@@ -60,7 +59,6 @@ public class MatchModeTests
 	[Fact]
 	public void RhythmPressesAreJudgedByTheirDistanceFromTheCheckPoint()
 	{
-		m_Room.RhythmArt();
 		m_Room.EnterRoom(602, "Judge");
 		int nFrom = m_Game.Server.Requests.Count;
 		CRhythmMatch match = m_Room.StartMatch(SongMode.Rhythm, UIFlag.UI_Rhythm, "RoundTime 0.5\nOffset 3\nKSpeed 0.25\nDanceTime 3\nMatchTime 7\n"
@@ -92,7 +90,7 @@ public class MatchModeTests
 	[Fact]
 	public void OsuMatchJudgesTapsOnTheRingAndReportsTheRound()
 	{
-		OsuArt();
+		m_Room.ScoreArt();
 		m_Room.EnterRoom(603, "Osu");
 		int nFrom = m_Game.Server.Requests.Count;
 		COsuMatch match = m_Room.StartMatch(SongMode.Osu, UIFlag.UI_Osu, "RoundTime 0.5\nOffset 2\nMatchTime 4\nClick 2 256 192\nClick 2.5 100 100\nRoundTag 3 1 1 0\n").GetComponent<COsuMatch>();
@@ -143,29 +141,6 @@ public class MatchModeTests
 	}
 
 	#region helpers
-	/// <summary>
-	/// What the osu window's prefab carries: one rank popup a rank, and the click and short-slide
-	/// notes with their scripts.
-	/// </summary>
-	private void OsuArt()
-	{
-		GameObject prefab = m_Room.LoadPrefab(UIFlag.UI_Osu);
-		COsuAnimation anim = Field<COsuAnimation>(prefab.GetComponent<COsuMatch>(), "m_Ani");
-		if (Field<RhythmRankFx[]>(anim, "m_Ranks").Length > 0)
-		{
-			return;
-		}
-		SetField(anim, "m_Ranks", Enumerable.Range(1, 5).Select(i =>
-		{
-			RhythmRankFx fx = anim.transform.Find("m_Rank" + i).gameObject.GetComponent<RhythmRankFx>();
-			SetField(fx, "m_ResultRank", (BeatResultRank)i);
-			return fx;
-		}).ToArray());
-		Field<GameObject>(anim, "m_Click").GetComponent<COsuClickMono>();
-		Field<GameObject>(anim, "m_ShortSlide").GetComponent<COsuShortSliderMono>();
-		m_Room.ScoreArt();
-	}
-
 	/// <summary>
 	/// Waits for the song clock to reach the time, then taps the touch area.
 	/// </summary>

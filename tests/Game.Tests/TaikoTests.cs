@@ -28,7 +28,7 @@ public class TaikoTests
 	[Fact]
 	public void TaikoMatchJudgesDrumHitsReportsTheRoundAndEndsOnTheResults()
 	{
-		TaikoArt();
+		m_Room.ScoreArt();
 		m_Room.EnterRoom(701, "Taiko", SongMode.Taiko);
 		int nFrom = m_Game.Server.Requests.Count;
 		CTaiguMatch match = m_Room.StartMatch(SongMode.Taiko, UIFlag.UI_TaiGu, "RoundTime 1\nOffset 2\nDanceTime 2\nMatchTime 4\nRound 1 1 0 2 0\n").GetComponent<CTaiguMatch>();
@@ -61,7 +61,7 @@ public class TaikoTests
 	[Fact]
 	public void TaikoPadsMustFitTheBallAndPressesOutsideTheWindowsAreIgnored()
 	{
-		TaikoArt();
+		m_Room.ScoreArt();
 		m_Room.EnterRoom(702, "Drums", SongMode.Taiko);
 		int nFrom = m_Game.Server.Requests.Count;
 		CTaiguMatch match = m_Room.StartMatch(SongMode.Taiko, UIFlag.UI_TaiGu, "RoundTime 2\nOffset 2\nDanceTime 2\nMatchTime 5.5\nRound 1 1 2 3 0\nRound 2 0 0 0 0\n").GetComponent<CTaiguMatch>();
@@ -83,33 +83,6 @@ public class TaikoTests
 	}
 
 	#region helpers
-	/// <summary>
-	/// What the taiko window's prefab carries: one drum ball a ball type, and the left, right and
-	/// both-hands pads aimed at the window.
-	/// </summary>
-	private void TaikoArt()
-	{
-		GameObject prefab = m_Room.LoadPrefab(UIFlag.UI_TaiGu);
-		CTaiguMatch match = prefab.GetComponent<CTaiguMatch>();
-		if (Field<TaiguDrumBall[]>(match, "m_BallPrefabs").Length > 0)
-		{
-			return;
-		}
-		SetField(match, "m_BallPrefabs", Enumerable.Range(1, 3).Select(i =>
-		{
-			TaiguDrumBall ball = prefab.transform.Find("m_Ball" + i).gameObject.GetComponent<TaiguDrumBall>();
-			SetField(ball, "m_BallType", (TaiguBallType)i);
-			return ball;
-		}).ToArray());
-		foreach (TaiguBeatType type in new[] { TaiguBeatType.Left, TaiguBeatType.Right, TaiguBeatType.LRMix })
-		{
-			TaiguDrumBeat pad = prefab.transform.Find("m_Drum" + type).gameObject.GetComponent<TaiguDrumBeat>();
-			SetField(pad, "m_Target", prefab);
-			SetField(pad, "m_BeatType", type);
-		}
-		m_Room.ScoreArt();
-	}
-
 	/// <summary>
 	/// Waits for the song clock to reach the time, then presses and releases the pad.
 	/// </summary>
