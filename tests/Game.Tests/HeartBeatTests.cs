@@ -36,8 +36,7 @@ public class HeartBeatTests
 	/// <summary>
 	/// The traditional round beaten on the check line, the partner chosen in the select time (the
 	/// teams and heart values then come from the server), the drum ball hit on its beat with the
-	/// left pad, the show time of the leading team, and the end with Tess's team winning. The
-	/// drum beat goes to the time line's object, as the drum button's message does.
+	/// left pad, the show time of the leading team, and the end with Tess's team winning.
 	/// </summary>
 	[Fact]
 	public void HeartBeatMatchJudgesBothRoundsChoosesPartnersAndEndsOnTheWinningTeam()
@@ -47,7 +46,7 @@ public class HeartBeatTests
 		CHeartBeatMatch match = StartHeartBeat(Stage);
 		Assert.True(match.IsDancer);
 
-		DrumAt(match, 2.8f, Field<CHeartBeatTraAni>(match, "m_TraAni").gameObject, "OnDrumBeat", null);
+		DrumAt(match, 2.8f, match.transform.Find("m_Drum").gameObject, "OnClick", null);
 		NetReadBuffer tra = m_Game.WaitRequest(ReportRoundMark, nFrom).Reader();
 		tra.GetByte();
 		Assert.Equal(new object[] { (byte)1, (byte)BeatResultRank.Perfect, 300u, (ushort)1 }, new object[] { tra.GetByte(), tra.GetByte(), tra.GetUInt(), tra.GetUShort() });
@@ -57,7 +56,7 @@ public class HeartBeatTests
 		m_Game.Reply(new GameMsg_S2C_BeginToSelectPartner().getMsgType(), w => { });
 		HeartBeatSelectItem bob = Field<HeartBeatSelectItem[]>(Field<HeartBeatSelectControl>(match, "m_SelectControl"), "m_SelectBoy")[0];
 		Assert.True(bob.gameObject.activeSelf);
-		bob.gameObject.SendMessage("OnSelectPartner");
+		bob.gameObject.SendMessage("OnClick");
 		Assert.Equal(21u, m_Game.WaitRequest(new GameMsg_C2S_SelectPartner().getMsgType(), nFrom).Reader().GetUInt());
 		Assert.False(bob.gameObject.activeSelf);
 		m_Game.Reply(new GameMsg_S2C_SelectPartner().getMsgType(), w => { w.PutUInt(GameFixture.RoleID); w.PutUInt(21); });
@@ -127,14 +126,14 @@ public class HeartBeatTests
 	[Fact]
 	public void TraditionalDrumBeatIsJudgedByTheCursorsDistanceFromTheCheckLineOnceARound()
 	{
-		m_Room.TraditionalArt(true);
+		m_Room.ScoreArt(true);
 		m_Room.EnterRoomOfFour(703, "Tradition", SongMode.HeartBeat);
 		int nFrom = m_Game.Server.Requests.Count;
 		CTranditionalMatch match = (CTranditionalMatch)m_Room.StartMatch(SongMode.Tradition, UIFlag.UI_Tranditional, "RoundTime 1\nOffset 2\nDanceTime 2\nMatchTime 5\nRound 1 1,2\nRound 2 3,4\n").GetComponent<CMatchBase>();
-		GameObject drum = Field<CTranditionalAnimation>(match, "m_Ani").gameObject;
-		DrumAt(match, 2.8f, drum, "OnDrumBeat", null);
-		DrumAt(match, 3.8f + 5 * EngineLoop.Step, drum, "OnDrumBeat", null);
-		drum.SendMessage("OnDrumBeat", null);
+		GameObject drum = match.transform.Find("m_Drum").gameObject;
+		DrumAt(match, 2.8f, drum, "OnPress", true);
+		DrumAt(match, 3.8f + 5 * EngineLoop.Step, drum, "OnPress", true);
+		drum.SendMessage("OnPress", true);
 		Assert.True(m_Game.RunUntil(() => m_Game.Server.Requests.Skip(nFrom).Any(r => r.m_nMsgType == new GameMsg_C2S_EndRoom().getMsgType()), 200));
 		var rounds = m_Game.Server.Requests.Skip(nFrom).Where(r => r.m_nMsgType == ReportRoundMark).Select(r => r.Reader()).Select(r => new { Room = r.GetByte(), Round = r.GetByte(), Rank = r.GetByte(), Mark = r.GetUInt() }).ToArray();
 		Assert.Equal(new[] { 1, 2 }, rounds.Select(r => (int)r.Round));
@@ -247,14 +246,9 @@ public class HeartBeatTests
 		return match.transform.Find("m_Pad" + beat).gameObject;
 	}
 
-	/// <summary>
-	/// The stage scene's art carries its StageScene (the dancers' stand points and the screen
-	/// positions of the select markers); the window's art is supplied on its prefab.
-	/// </summary>
 	private CHeartBeatMatch StartHeartBeat(string strStage)
 	{
-		HeartBeatArt();
-		StageSceneArt();
+		m_Room.ScoreArt(true);
 		return m_Room.StartMatch(SongMode.HeartBeat, UIFlag.UI_HeartBeat, strStage).GetComponent<CHeartBeatMatch>();
 	}
 
@@ -265,59 +259,6 @@ public class HeartBeatTests
 	{
 		m_Room.WaitSongTime(match, fTime);
 		target.SendMessage(strMsg, value);
-	}
-
-	/// <summary>
-	/// What the heart-beat window's prefab carries: the traditional time line (begin 0, check line
-	/// 80, end 100), the drum track (begin 0, check 100), one drum ball a ball type, the select
-	/// markers, the team labels and effects, and the window's link to its match.
-	/// </summary>
-	private void HeartBeatArt()
-	{
-		GameObject prefab = m_Room.LoadPrefab(UIFlag.UI_HeartBeat);
-		CHeartBeatMatch match = prefab.GetComponent<CHeartBeatMatch>();
-		CHeartBeatTGAni tg = Field<CHeartBeatTGAni>(match, "m_TGAni");
-		if (Field<TaiguDrumBall[]>(tg, "m_BallPrefabs").Length > 0)
-		{
-			return;
-		}
-		HeartBeatUI_Control wnd = prefab.GetComponent<HeartBeatUI_Control>();
-		UnityEngine.Object.DestroyImmediate(Field<CHeartBeatMatch>(wnd, "m_Match").transform.parent.gameObject, true);
-		SetField(wnd, "m_Match", match);
-		CHeartBeatTraAni tra = Field<CHeartBeatTraAni>(match, "m_TraAni");
-		foreach (object owner in new object[] { match, tra, tg })
-		{
-			foreach (string strName in new[] { "m_TraTimeLineEnd", "m_TraCheckLine", "m_TraCheckEdgeRight", "m_TGCheckPos", "m_TimeLineEnd", "m_CheckLine", "m_CheckPos" })
-			{
-				if (owner.GetType().GetField(strName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic) != null)
-				{
-					Field<Transform>(owner, strName).position = new Vector3(strName.Contains("CheckLine") ? 80 : 100, 0, 0);
-				}
-			}
-		}
-		SetField(tg, "m_BallPrefabs", Enumerable.Range(1, 3).Select(i =>
-		{
-			TaiguDrumBall ball = tg.transform.Find("m_Ball" + i).gameObject.GetComponent<TaiguDrumBall>();
-			SetField(ball, "m_BallType", (TaiguBallType)i);
-			return ball;
-		}).ToArray());
-		foreach (TaiguBeatType beat in new[] { TaiguBeatType.Left, TaiguBeatType.Right, TaiguBeatType.LRMix })
-		{
-			TaiguDrumBeat pad = prefab.transform.Find("m_Pad" + beat).gameObject.GetComponent<TaiguDrumBeat>();
-			SetField(pad, "m_Target", tg.gameObject);
-			SetField(pad, "m_BeatType", beat);
-		}
-		HeartBeatSelectControl select = Field<HeartBeatSelectControl>(match, "m_SelectControl");
-		foreach (string strSide in new[] { "m_SelectBoy", "m_SelectGirl" })
-		{
-			SetField(select, strSide, Enumerable.Range(0, 2).Select(i => select.transform.Find(strSide + i).gameObject.GetComponent<HeartBeatSelectItem>()).ToArray());
-		}
-		HeartBeatMark mark = Field<HeartBeatMark>(match, "m_HeartBeatMark");
-		SetField(mark, "m_TeamLabels", Enumerable.Range(0, 3).Select(i => mark.transform.Find("m_Team" + i).gameObject.GetComponent<UILabel>()).ToArray());
-		HeartBeatEffectControl effect = Field<HeartBeatEffectControl>(match, "m_EffectControl");
-		SetField(effect, "m_ShowTimeEffects", Enumerable.Range(0, 3).Select(i => effect.transform.Find("m_Show" + i).gameObject).ToArray());
-		SetField(effect, "m_WinnerEffects", Enumerable.Range(0, 3).Select(i => effect.transform.Find("m_Winner" + i).gameObject).ToArray());
-		m_Room.ScoreArt(true);
 	}
 	#endregion
 }

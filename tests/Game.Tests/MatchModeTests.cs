@@ -114,7 +114,7 @@ public class MatchModeTests
 	[Fact]
 	public void TraditionalRoundLeftUnbeatenIsReportedAsAMiss()
 	{
-		m_Room.TraditionalArt();
+		m_Room.ScoreArt();
 		m_Room.EnterRoom(604, "Tradition");
 		int nFrom = m_Game.Server.Requests.Count;
 		CTranditionalMatch match = m_Room.StartMatch(SongMode.Tradition, UIFlag.UI_Tranditional, "RoundTime 1\nOffset 2\nDanceTime 2\nMatchTime 5\nRound 1 1,2 3,4\n").GetComponent<CTranditionalMatch>();

@@ -259,21 +259,6 @@ public class RoomDriver
 	}
 
 	/// <summary>
-	/// The traditional window's time line: begin at 0, end at 100, the check line at 80.
-	/// </summary>
-	public void TraditionalArt(bool bHeartTeams = false)
-	{
-		CTranditionalMatch match = LoadPrefab(UIFlag.UI_Tranditional).GetComponent<CTranditionalMatch>();
-		foreach (object owner in new object[] { match, Field<CTranditionalAnimation>(match, "m_Ani") })
-		{
-			Field<Transform>(owner, "m_TimeLineEnd").position = new Vector3(100, 0, 0);
-			Field<Transform>(owner, "m_CheckLine").position = new Vector3(80, 0, 0);
-		}
-		Field<Transform>(match, "m_CheckEdgeRight").position = new Vector3(100, 0, 0);
-		ScoreArt(bHeartTeams);
-	}
-
-	/// <summary>
 	/// The results window's prefab carries four rank rows, and two rows a heart-beat team.
 	/// </summary>
 	public void ScoreArt(bool bHeartTeams = false)
