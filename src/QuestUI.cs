@@ -115,6 +115,7 @@ public class QuestUI_Ctrl : UIWnd
             {
                 // Re-selecting the same row re-reads its stored state and rebuilds the detail
                 // panel, reusing the path of a normal click.
+                m_CurQuestItem.m_SelfQuestItem = QuestData.GetQuestByID(recvmsg.m_nQuestID);
                 SetSelectedData(m_CurQuestItem.GetSelectedArrow(), m_CurQuestItem);
             }
         }

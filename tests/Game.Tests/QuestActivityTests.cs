@@ -127,6 +127,43 @@ public class QuestActivityTests
 	}
 
 	[Fact]
+	public void AcceptedQuestRowShowsItAcceptedAndOffersCompletion()
+	{
+		foreach (ushort nID in new ushort[] { 903, 904 })
+		{
+			CQuestDocNew doc = new CQuestDocNew();
+			doc.BaseInfo.ID = nID;
+			StaticData.QuestNewMgr.QuestDocNew[nID] = doc;
+		}
+		try
+		{
+			m_Game.Reply(new GameMsg_S2C_GetQuestList().getMsgType(), w => { w.PutUShort(2); PutNoTargetQuest(w, 903, (byte)QuestState.UnRead); PutNoTargetQuest(w, 904, (byte)QuestState.UnRead); });
+			QuestUI_Ctrl wnd = m_Game.Show<QuestUI_Ctrl>(UIFlag.UI_Quest, UIFlag.UI_World);
+			m_Game.Frames(5);
+			QuestUI_Item row = Field<System.Collections.Generic.List<QuestUI_Item>>(Field<QuestUI_ItemList>(wnd, "m_ItemList"), "m_Items")[1];
+			row.GetCheckBox().gameObject.SendMessage("OnClick");
+			m_Game.Frames(3);
+			Assert.Same(row, wnd.m_CurQuestItem);
+			Assert.Equal(SystemTips.GetTipsContent("Quest_AcceptQuest"), Field<UILabel>(Field<QuestUI_StateBtn>(wnd, "m_StateBtn"), "m_TxtLabel").text);
+
+			ushort nQuestID = row.m_SelfQuestItem.m_nQuestID;
+			int nFrom = m_Game.Server.Requests.Count;
+			wnd.gameObject.SendMessage("OnStateBtnClickEvent");
+			Assert.Equal(nQuestID, m_Game.WaitRequest(new GameMsg_C2S_AcceptQuest().getMsgType(), nFrom).Reader().GetUShort());
+			m_Game.Reply(new GameMsg_S2C_AcceptQuestResult().getMsgType(), w => { w.PutUShort(nQuestID); w.PutByte(0); w.PutByte((byte)QuestState.Doing); w.PutUShort(0); });
+			Assert.Equal(SystemTips.GetTipsContent("Quest_Doing"), Field<UILabel>(row, "m_StateLabel").text);
+			Assert.Equal(SystemTips.GetTipsContent("Quest_AcceptPrize"), Field<UILabel>(Field<QuestUI_StateBtn>(wnd, "m_StateBtn"), "m_TxtLabel").text);
+		}
+		finally
+		{
+			UIMgr.HideUI(UIFlag.UI_Quest);
+			QuestData.ClearQuestCache();
+			StaticData.QuestNewMgr.QuestDocNew.Remove(903);
+			StaticData.QuestNewMgr.QuestDocNew.Remove(904);
+		}
+	}
+
+	[Fact]
 	public void RefusedQuestRewardShowsItsTipAndKeepsTheQuest()
 	{
 		m_Game.Reply(new GameMsg_S2C_GetQuestList().getMsgType(), w => { w.PutUShort(1); PutNoTargetQuest(w, 902, (byte)QuestState.UnAward); });
