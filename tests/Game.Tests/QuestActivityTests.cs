@@ -23,16 +23,6 @@ public class QuestActivityTests
 		w.PutByte(0);
 	}
 
-	/// <summary>
-	/// Clicks the first row of the activity centre's list, as its UIButtonMessage does (a blank
-	/// prefab's button names no function).
-	/// </summary>
-	private static void ClickFirstActivity(ActivityCenterUI_Control centre)
-	{
-		ActivityItemListInit list = Field<ActivityItemListInit>(centre, "m_ActList");
-		centre.gameObject.SendMessage("OnClickActItem", Field<System.Collections.Generic.List<ActivityItem>>(list, "m_ActList")[0].gameObject);
-	}
-
 	private static void PutChargeRule(NetWriteBuffer w, int nLower, int nMcoinRatio)
 	{
 		w.PutInt(nLower); w.PutInt(nLower * 10); w.PutInt(nMcoinRatio); w.PutInt(0); w.PutInt(0); w.PutInt(0);
@@ -67,14 +57,15 @@ public class QuestActivityTests
 	}
 
 	/// <summary>
-	/// The all-activities reply: every block closed (its type byte only) but the one of nOpenType.
+	/// The all-activities reply: every block closed (its type byte only) but those of openTypes.
 	/// </summary>
-	private static void PutActivities(NetWriteBuffer w, byte nOpenType)
+	private static void PutActivities(NetWriteBuffer w, params byte[] openTypes)
 	{
 		foreach (byte nType in new byte[] { 1, 2, 3, 4, 5, 9, 10 })
 		{
-			w.PutByte(nType == nOpenType ? nType : (byte)0);
-			if (nType != nOpenType)
+			bool bOpen = openTypes.Contains(nType);
+			w.PutByte(bOpen ? nType : (byte)0);
+			if (!bOpen)
 			{
 				continue;
 			}
@@ -244,16 +235,19 @@ public class QuestActivityTests
 		int nFrom = m_Game.Server.Requests.Count;
 		ActivityControl building = m_Game.Show<ActivityControl>(UIFlag.UI_Activity);
 		Assert.NotNull(m_Game.WaitRequest(new GameMsg_C2S_GetAllActivitiesInfo().getMsgType(), nFrom));
-		m_Game.Reply(new GameMsg_S2C_GetAllActivitiesInfoSuc().getMsgType(), w => PutActivities(w, 4));
-		Assert.Equal(new byte[] { 4 }, AllActivityData.m_AllActList.Select(a => a.m_ActivityType));
+		m_Game.Reply(new GameMsg_S2C_GetAllActivitiesInfoSuc().getMsgType(), w => PutActivities(w, 4, 9));
+		Assert.Equal(new byte[] { 4, 9 }, AllActivityData.m_AllActList.Select(a => a.m_ActivityType));
 
 		building.gameObject.SendMessage("OnActivateGift");
 		m_Game.Frames(3);
 		ActivityCenterUI_Control centre = (ActivityCenterUI_Control)UIMgr.GetUIWnd(UIFlag.UI_ActivityCenter);
-		ClickFirstActivity(centre);
 		ActivityUI_PlainTextControl text = Field<ActivityUI_PlainTextControl>(centre, "m_PlainText");
 		Assert.True(text.gameObject.activeSelf);
 		Assert.Equal("Spring sale", Field<UILabel>(text, "m_ActiveTitle").text);
+
+		Field<System.Collections.Generic.List<ActivityItem>>(Field<ActivityItemListInit>(centre, "m_ActList"), "m_ActList")[1].gameObject.SendMessage("OnClick");
+		Assert.False(text.gameObject.activeSelf);
+		Assert.Equal("Stay online", Field<UILabel>(Field<ActivityUI_OnLineTimeRewardControl>(centre, "m_OnLineTime"), "m_ActiveTitle").text);
 		UIMgr.HideUI(UIFlag.UI_ActivityCenter);
 		UIMgr.HideUI(UIFlag.UI_Activity);
 	}
@@ -267,7 +261,6 @@ public class QuestActivityTests
 		Assert.NotNull(m_Game.WaitRequest(new GameMsg_C2S_GetAllActivitiesInfo().getMsgType(), nFrom));
 		m_Game.Reply(new GameMsg_S2C_GetAllActivitiesInfoSuc().getMsgType(), w => PutActivities(w, 9));
 		ActivityCenterUI_Control centre = (ActivityCenterUI_Control)UIMgr.GetUIWnd(UIFlag.UI_ActivityCenter);
-		ClickFirstActivity(centre);
 		ActivityUI_OnLineTimeRewardControl page = Field<ActivityUI_OnLineTimeRewardControl>(centre, "m_OnLineTime");
 		Assert.True(page.gameObject.activeSelf);
 		Assert.Equal("Stay online", Field<UILabel>(page, "m_ActiveTitle").text);

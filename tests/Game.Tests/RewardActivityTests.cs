@@ -335,8 +335,6 @@ public class RewardActivityTests
 			Assert.NotNull(m_Game.WaitRequest(new GameMsg_C2S_GetAllActivitiesInfo().getMsgType(), nFrom));
 			ReplyActivities(w => w.PutBool(false), true);
 			ActivityCenterUI_Control centre = (ActivityCenterUI_Control)UIMgr.GetUIWnd(UIFlag.UI_ActivityCenter);
-			ActivityItemListInit list = Field<ActivityItemListInit>(centre, "m_ActList");
-			centre.gameObject.SendMessage("OnClickActItem", Field<List<ActivityItem>>(list, "m_ActList")[0].gameObject);
 			ActivityUI_MallShare page = Field<ActivityUI_MallShare>(centre, "m_MallShare");
 			Assert.True(page.gameObject.activeSelf);
 			Assert.Equal("Share your outfit", Field<UILabel>(page, "m_ActiveTitle").text);
