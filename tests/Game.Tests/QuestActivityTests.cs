@@ -298,13 +298,21 @@ public class QuestActivityTests
 	}
 
 	[Fact]
-	public void LuckDrawSyncsOnOpenAndAFreeDrawSendsTheVersion()
+	public void LuckDrawSyncsOnOpenAndAFreeDrawSpinsToThePrize()
 	{
 		LuckDrawData.ClearLuckDrawCache();
 		int nFrom = m_Game.Server.Requests.Count;
 		UIMgr.GetUIWnd(UIFlag.UI_World).gameObject.SendMessage("OnClickLuckDrawBtn");
 		Assert.NotNull(m_Game.WaitRequest(new GameMsg_C2S_SyncLuckDraw().getMsgType(), nFrom));
-		m_Game.Reply(new GameMsg_S2C_SyncLuckDrawRes().getMsgType(), w => { w.PutShort(3); w.PutByte(1); w.PutUShort(0); w.PutUShort(1); w.PutUShort(0); w.PutUShort(5); w.PutUShort(0); });
+		m_Game.Reply(new GameMsg_S2C_SyncLuckDrawRes().getMsgType(), w =>
+		{
+			w.PutShort(3); w.PutByte(1); w.PutUShort(0); w.PutUShort(1); w.PutUShort(0); w.PutUShort(5);
+			w.PutUShort(10);
+			for (int i = 0; i < 10; i++)
+			{
+				w.PutUShort(0); w.PutUShort(0); w.PutInt(0); w.PutByte(i < 2 ? (byte)0 : (byte)1);
+			}
+		});
 		LuckDrawUI_Control wnd = (LuckDrawUI_Control)UIMgr.GetUIWnd(UIFlag.UI_LuckDraw);
 		Assert.Equal(SystemTips.GetTipsContent("LuckDraw_FreeChance", new string[] { string.Empty, "1" }), Field<UILabel>(wnd, "m_FreeChance").text);
 
@@ -313,8 +321,15 @@ public class QuestActivityTests
 		NetReadBuffer draw = m_Game.WaitRequest(new GameMsg_C2S_DoLuckDraw().getMsgType(), nFrom).Reader();
 		Assert.Equal(3, draw.GetShort());
 		Assert.Equal(1, draw.GetShort());
-		m_Game.Reply(new GameMsg_S2C_DoLuckDrawFail().getMsgType(), w => { w.PutByte(0); w.PutByte(2); });
+		m_Game.Reply(new GameMsg_S2C_DoLuckDrawFail().getMsgType(), w => { w.PutByte(1); w.PutByte(2); });
 		Assert.Equal(SystemTips.GetTipsContent("LuckDraw_Error_2"), TipsBoxControl.LastTips);
+
+		wnd.gameObject.SendMessage("OnClickStartBtn");
+		m_Game.Reply(new GameMsg_S2C_DoLuckDrawSuc().getMsgType(), w => { w.PutByte(0); w.PutShort(1); w.PutInt(1); w.PutUShort(1001); w.PutUShort(1); w.PutInt(0); });
+		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_Reward), 600));
+		LuckDrawUI_Item[] slots = Field<LuckDrawUI_Item[]>(wnd, "m_LuckDrawSpring/m_ItemGroup");
+		Assert.Equal(new[] { 1 }, Enumerable.Range(0, 10).Where(i => slots[i].LuckDrawCheckBox.isChecked));
+		UIMgr.HideUI(UIFlag.UI_Reward);
 		wnd.gameObject.SendMessage("OnClickCloseBtn");
 		LuckDrawData.ClearLuckDrawCache();
 	}
