@@ -95,7 +95,7 @@ public class PuzzleUI_PuzzleList : MonoBehaviour
 		}
 	}
 	
-	private void Start()
+	private void Awake()
 	{
         m_Grid.InitOffset(m_Shifting);
 		m_Grid.AttachData(m_Control);
