@@ -335,26 +335,35 @@ public class QuestActivityTests
 	}
 
 	[Fact]
-	public void PuzzlePieceRequestCarriesThePieceAndItsReplyFillsIt()
+	public void TappedPuzzlePieceIsRequestedAndItsReplyOpensIt()
 	{
 		m_Game.Reply(new GameMsg_S2C_SyncPuzzleData().getMsgType(), w =>
 		{
 			w.PutString("Help"); w.PutString(""); w.PutUShort(1);
 			w.PutInt(8); w.PutString("Stars"); w.PutString("");
 			w.PutUShort(5001); w.PutUShort(1); w.PutInt(0); w.PutUShort(5002); w.PutUShort(0); w.PutInt(0);
-			w.PutInt(0); w.PutUShort(4); w.PutByte(0); w.PutByte(0); w.PutByte(0); w.PutByte(0); w.PutUShort(0); w.PutInt(0);
+			w.PutInt(0); w.PutUShort(9);
+			for (int i = 0; i < 9; i++)
+			{
+				w.PutByte((byte)'0');
+			}
+			w.PutUShort(0); w.PutInt(0);
 		});
 		UIMgr.GetUIWnd(UIFlag.UI_World).gameObject.SendMessage("OnClickPuzzleBtn");
+		m_Game.Frames(5);
 		PuzzleUI_Control wnd = (PuzzleUI_Control)UIMgr.GetUIWnd(UIFlag.UI_Puzzle);
 		Assert.True(UIMgr.IsUIShowing(UIFlag.UI_Puzzle));
+		PuzzleUI_Piece piece = Field<PuzzleUI_Piece[]>(Field<UIDraggableGrid>(wnd, "m_PuzzleList/m_Grid").GetComponentsInChildren<PuzzleUI_PuzzleItem>().Single(), "m_Pieces")[2];
+		Assert.True(piece.gameObject.activeSelf);
 
 		int nFrom = m_Game.Server.Requests.Count;
-		wnd.RequestOpenPiece(8, 2);
+		piece.gameObject.SendMessage("OnClick");
 		NetReadBuffer fill = m_Game.WaitRequest(new GameMsg_C2S_FillPuzzle().getMsgType(), nFrom).Reader();
 		Assert.Equal(8, fill.GetInt());
 		Assert.Equal(2, fill.GetInt());
 		m_Game.Reply(new GameMsg_S2C_FillPuzzleSuc().getMsgType(), w => { w.PutInt(8); w.PutInt(2); w.PutInt(0); });
-		Assert.Equal(new byte[] { 0, 0, 1, 0 }, PuzzleData.GetPuzzleInfoByID(8).m_PieceState);
+		Assert.Equal(1, PuzzleData.GetPuzzleInfoByID(8).m_PieceState[2]);
+		Assert.True(m_Game.RunUntil(() => !piece.gameObject.activeSelf));
 		m_Game.Reply(new GameMsg_S2C_FillPuzzleFail().getMsgType(), w => w.PutByte(3));
 		Assert.Equal(SystemTips.GetTipsContent("Puzzle_Error_3"), TipsBoxControl.LastTips);
 		wnd.gameObject.SendMessage("OnClickCloseBtn");
