@@ -1,7 +1,8 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
-using QuestEditor.LogicScripts;
+using System.Text;
 using UnityEngine;
 using Xunit;
 using static GameFixture;
@@ -26,6 +27,25 @@ public class QuestActivityTests
 	private static void PutChargeRule(NetWriteBuffer w, int nLower, int nMcoinRatio)
 	{
 		w.PutInt(nLower); w.PutInt(nLower * 10); w.PutInt(nMcoinRatio); w.PutInt(0); w.PutInt(0); w.PutInt(0);
+	}
+
+	/// <summary>
+	/// The new-style quest table as the server sends it: no groups, each quest its id and
+	/// description, with no conditions, completions, rewards or destroys.
+	/// </summary>
+	private void ReplyQuestTable(params (ushort nID, string strDesc)[] quests)
+	{
+		MemoryStream data = new MemoryStream();
+		BinaryWriter file = new BinaryWriter(data);
+		file.Write((ushort)0); file.Write((ushort)0); file.Write((ushort)0);
+		file.Write((ushort)quests.Length);
+		foreach ((ushort nID, string strDesc) in quests)
+		{
+			byte[] desc = Encoding.UTF8.GetBytes(strDesc);
+			file.Write(nID); file.Write((byte)0); file.Write((ushort)0); file.Write((ushort)desc.Length); file.Write(desc);
+			file.Write((ushort)0); file.Write((ushort)0); file.Write((ushort)0); file.Write((ushort)0);
+		}
+		m_Game.Reply(new GameMsg_S2C_SendQuestNewStaticBinData().getMsgType(), w => w.PutFixLenBytes(data.ToArray()));
 	}
 
 	/// <summary>
@@ -89,10 +109,7 @@ public class QuestActivityTests
 	[Fact]
 	public void QuestListFillsTheWindowAndClaimingRefetchesIt()
 	{
-		CQuestDocNew doc = new CQuestDocNew();
-		doc.BaseInfo.ID = 901;
-		doc.BaseInfo.Description = "Dance two songs";
-		StaticData.QuestNewMgr.QuestDocNew[901] = doc;
+		ReplyQuestTable((901, "Dance two songs"));
 		try
 		{
 			m_Game.Reply(new GameMsg_S2C_GetQuestList().getMsgType(), w => { w.PutUShort(1); PutNoTargetQuest(w, 901, (byte)QuestState.UnAward); });
@@ -113,19 +130,13 @@ public class QuestActivityTests
 		{
 			UIMgr.HideUI(UIFlag.UI_Quest);
 			QuestData.ClearQuestCache();
-			StaticData.QuestNewMgr.QuestDocNew.Remove(901);
 		}
 	}
 
 	[Fact]
 	public void AcceptedQuestRowShowsItAcceptedAndOffersCompletion()
 	{
-		foreach (ushort nID in new ushort[] { 903, 904 })
-		{
-			CQuestDocNew doc = new CQuestDocNew();
-			doc.BaseInfo.ID = nID;
-			StaticData.QuestNewMgr.QuestDocNew[nID] = doc;
-		}
+		ReplyQuestTable((903, "Dance a song"), (904, "Dance two songs"));
 		try
 		{
 			m_Game.Reply(new GameMsg_S2C_GetQuestList().getMsgType(), w => { w.PutUShort(2); PutNoTargetQuest(w, 903, (byte)QuestState.UnRead); PutNoTargetQuest(w, 904, (byte)QuestState.UnRead); });
@@ -149,8 +160,6 @@ public class QuestActivityTests
 		{
 			UIMgr.HideUI(UIFlag.UI_Quest);
 			QuestData.ClearQuestCache();
-			StaticData.QuestNewMgr.QuestDocNew.Remove(903);
-			StaticData.QuestNewMgr.QuestDocNew.Remove(904);
 		}
 	}
 
