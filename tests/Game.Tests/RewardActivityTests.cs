@@ -159,7 +159,7 @@ public class RewardActivityTests
 			row.gameObject.SendMessage("OnClickGetReward");
 			Assert.Equal(Tip("SevenDay_LessMoney"), TipsBoxControl.LastTips);
 
-			AllActivityData.m_FresherRewardDataInfo.m_nRecvAgainMoney = 100;
+			ReplyActivities(w => PutFresher(w, 100, FresherRewardState.ReceiveAgain));
 			row.gameObject.SendMessage("OnClickGetReward");
 			m_Game.Frames(3);
 			Assert.DoesNotContain(m_Game.Server.Requests.Skip(nFrom), r => r.m_nMsgType == new GameMsg_C2S_GetFresherReward().getMsgType());
