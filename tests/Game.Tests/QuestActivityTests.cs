@@ -1,7 +1,8 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
-using QuestEditor.LogicScripts;
+using System.Text;
 using UnityEngine;
 using Xunit;
 using static GameFixture;
@@ -23,19 +24,28 @@ public class QuestActivityTests
 		w.PutByte(0);
 	}
 
-	/// <summary>
-	/// Clicks the first row of the activity centre's list, as its UIButtonMessage does (a blank
-	/// prefab's button names no function).
-	/// </summary>
-	private static void ClickFirstActivity(ActivityCenterUI_Control centre)
-	{
-		ActivityItemListInit list = Field<ActivityItemListInit>(centre, "m_ActList");
-		centre.gameObject.SendMessage("OnClickActItem", Field<System.Collections.Generic.List<ActivityItem>>(list, "m_ActList")[0].gameObject);
-	}
-
 	private static void PutChargeRule(NetWriteBuffer w, int nLower, int nMcoinRatio)
 	{
 		w.PutInt(nLower); w.PutInt(nLower * 10); w.PutInt(nMcoinRatio); w.PutInt(0); w.PutInt(0); w.PutInt(0);
+	}
+
+	/// <summary>
+	/// The new-style quest table as the server sends it: no groups, each quest its id and
+	/// description, with no conditions, completions, rewards or destroys.
+	/// </summary>
+	private void ReplyQuestTable(params (ushort nID, string strDesc)[] quests)
+	{
+		MemoryStream data = new MemoryStream();
+		BinaryWriter file = new BinaryWriter(data);
+		file.Write((ushort)0); file.Write((ushort)0); file.Write((ushort)0);
+		file.Write((ushort)quests.Length);
+		foreach ((ushort nID, string strDesc) in quests)
+		{
+			byte[] desc = Encoding.UTF8.GetBytes(strDesc);
+			file.Write(nID); file.Write((byte)0); file.Write((ushort)0); file.Write((ushort)desc.Length); file.Write(desc);
+			file.Write((ushort)0); file.Write((ushort)0); file.Write((ushort)0); file.Write((ushort)0);
+		}
+		m_Game.Reply(new GameMsg_S2C_SendQuestNewStaticBinData().getMsgType(), w => w.PutFixLenBytes(data.ToArray()));
 	}
 
 	/// <summary>
@@ -67,14 +77,15 @@ public class QuestActivityTests
 	}
 
 	/// <summary>
-	/// The all-activities reply: every block closed (its type byte only) but the one of nOpenType.
+	/// The all-activities reply: every block closed (its type byte only) but those of openTypes.
 	/// </summary>
-	private static void PutActivities(NetWriteBuffer w, byte nOpenType)
+	private static void PutActivities(NetWriteBuffer w, params byte[] openTypes)
 	{
 		foreach (byte nType in new byte[] { 1, 2, 3, 4, 5, 9, 10 })
 		{
-			w.PutByte(nType == nOpenType ? nType : (byte)0);
-			if (nType != nOpenType)
+			bool bOpen = openTypes.Contains(nType);
+			w.PutByte(bOpen ? nType : (byte)0);
+			if (!bOpen)
 			{
 				continue;
 			}
@@ -98,10 +109,7 @@ public class QuestActivityTests
 	[Fact]
 	public void QuestListFillsTheWindowAndClaimingRefetchesIt()
 	{
-		CQuestDocNew doc = new CQuestDocNew();
-		doc.BaseInfo.ID = 901;
-		doc.BaseInfo.Description = "Dance two songs";
-		StaticData.QuestNewMgr.QuestDocNew[901] = doc;
+		ReplyQuestTable((901, "Dance two songs"));
 		try
 		{
 			m_Game.Reply(new GameMsg_S2C_GetQuestList().getMsgType(), w => { w.PutUShort(1); PutNoTargetQuest(w, 901, (byte)QuestState.UnAward); });
@@ -122,7 +130,36 @@ public class QuestActivityTests
 		{
 			UIMgr.HideUI(UIFlag.UI_Quest);
 			QuestData.ClearQuestCache();
-			StaticData.QuestNewMgr.QuestDocNew.Remove(901);
+		}
+	}
+
+	[Fact]
+	public void AcceptedQuestRowShowsItAcceptedAndOffersCompletion()
+	{
+		ReplyQuestTable((903, "Dance a song"), (904, "Dance two songs"));
+		try
+		{
+			m_Game.Reply(new GameMsg_S2C_GetQuestList().getMsgType(), w => { w.PutUShort(2); PutNoTargetQuest(w, 903, (byte)QuestState.UnRead); PutNoTargetQuest(w, 904, (byte)QuestState.UnRead); });
+			QuestUI_Ctrl wnd = m_Game.Show<QuestUI_Ctrl>(UIFlag.UI_Quest, UIFlag.UI_World);
+			m_Game.Frames(5);
+			QuestUI_Item row = Field<System.Collections.Generic.List<QuestUI_Item>>(Field<QuestUI_ItemList>(wnd, "m_ItemList"), "m_Items")[1];
+			row.GetCheckBox().gameObject.SendMessage("OnClick");
+			m_Game.Frames(3);
+			Assert.Same(row, wnd.m_CurQuestItem);
+			Assert.Equal(SystemTips.GetTipsContent("Quest_AcceptQuest"), Field<UILabel>(Field<QuestUI_StateBtn>(wnd, "m_StateBtn"), "m_TxtLabel").text);
+
+			ushort nQuestID = row.m_SelfQuestItem.m_nQuestID;
+			int nFrom = m_Game.Server.Requests.Count;
+			wnd.gameObject.SendMessage("OnStateBtnClickEvent");
+			Assert.Equal(nQuestID, m_Game.WaitRequest(new GameMsg_C2S_AcceptQuest().getMsgType(), nFrom).Reader().GetUShort());
+			m_Game.Reply(new GameMsg_S2C_AcceptQuestResult().getMsgType(), w => { w.PutUShort(nQuestID); w.PutByte(0); w.PutByte((byte)QuestState.Doing); w.PutUShort(0); });
+			Assert.Equal(SystemTips.GetTipsContent("Quest_Doing"), Field<UILabel>(row, "m_StateLabel").text);
+			Assert.Equal(SystemTips.GetTipsContent("Quest_AcceptPrize"), Field<UILabel>(Field<QuestUI_StateBtn>(wnd, "m_StateBtn"), "m_TxtLabel").text);
+		}
+		finally
+		{
+			UIMgr.HideUI(UIFlag.UI_Quest);
+			QuestData.ClearQuestCache();
 		}
 	}
 
@@ -207,16 +244,19 @@ public class QuestActivityTests
 		int nFrom = m_Game.Server.Requests.Count;
 		ActivityControl building = m_Game.Show<ActivityControl>(UIFlag.UI_Activity);
 		Assert.NotNull(m_Game.WaitRequest(new GameMsg_C2S_GetAllActivitiesInfo().getMsgType(), nFrom));
-		m_Game.Reply(new GameMsg_S2C_GetAllActivitiesInfoSuc().getMsgType(), w => PutActivities(w, 4));
-		Assert.Equal(new byte[] { 4 }, AllActivityData.m_AllActList.Select(a => a.m_ActivityType));
+		m_Game.Reply(new GameMsg_S2C_GetAllActivitiesInfoSuc().getMsgType(), w => PutActivities(w, 4, 9));
+		Assert.Equal(new byte[] { 4, 9 }, AllActivityData.m_AllActList.Select(a => a.m_ActivityType));
 
 		building.gameObject.SendMessage("OnActivateGift");
 		m_Game.Frames(3);
 		ActivityCenterUI_Control centre = (ActivityCenterUI_Control)UIMgr.GetUIWnd(UIFlag.UI_ActivityCenter);
-		ClickFirstActivity(centre);
 		ActivityUI_PlainTextControl text = Field<ActivityUI_PlainTextControl>(centre, "m_PlainText");
 		Assert.True(text.gameObject.activeSelf);
 		Assert.Equal("Spring sale", Field<UILabel>(text, "m_ActiveTitle").text);
+
+		Field<System.Collections.Generic.List<ActivityItem>>(Field<ActivityItemListInit>(centre, "m_ActList"), "m_ActList")[1].gameObject.SendMessage("OnClick");
+		Assert.False(text.gameObject.activeSelf);
+		Assert.Equal("Stay online", Field<UILabel>(Field<ActivityUI_OnLineTimeRewardControl>(centre, "m_OnLineTime"), "m_ActiveTitle").text);
 		UIMgr.HideUI(UIFlag.UI_ActivityCenter);
 		UIMgr.HideUI(UIFlag.UI_Activity);
 	}
@@ -230,7 +270,6 @@ public class QuestActivityTests
 		Assert.NotNull(m_Game.WaitRequest(new GameMsg_C2S_GetAllActivitiesInfo().getMsgType(), nFrom));
 		m_Game.Reply(new GameMsg_S2C_GetAllActivitiesInfoSuc().getMsgType(), w => PutActivities(w, 9));
 		ActivityCenterUI_Control centre = (ActivityCenterUI_Control)UIMgr.GetUIWnd(UIFlag.UI_ActivityCenter);
-		ClickFirstActivity(centre);
 		ActivityUI_OnLineTimeRewardControl page = Field<ActivityUI_OnLineTimeRewardControl>(centre, "m_OnLineTime");
 		Assert.True(page.gameObject.activeSelf);
 		Assert.Equal("Stay online", Field<UILabel>(page, "m_ActiveTitle").text);
@@ -268,13 +307,21 @@ public class QuestActivityTests
 	}
 
 	[Fact]
-	public void LuckDrawSyncsOnOpenAndAFreeDrawSendsTheVersion()
+	public void LuckDrawSyncsOnOpenAndAFreeDrawSpinsToThePrize()
 	{
 		LuckDrawData.ClearLuckDrawCache();
 		int nFrom = m_Game.Server.Requests.Count;
 		UIMgr.GetUIWnd(UIFlag.UI_World).gameObject.SendMessage("OnClickLuckDrawBtn");
 		Assert.NotNull(m_Game.WaitRequest(new GameMsg_C2S_SyncLuckDraw().getMsgType(), nFrom));
-		m_Game.Reply(new GameMsg_S2C_SyncLuckDrawRes().getMsgType(), w => { w.PutShort(3); w.PutByte(1); w.PutUShort(0); w.PutUShort(1); w.PutUShort(0); w.PutUShort(5); w.PutUShort(0); });
+		m_Game.Reply(new GameMsg_S2C_SyncLuckDrawRes().getMsgType(), w =>
+		{
+			w.PutShort(3); w.PutByte(1); w.PutUShort(0); w.PutUShort(1); w.PutUShort(0); w.PutUShort(5);
+			w.PutUShort(10);
+			for (int i = 0; i < 10; i++)
+			{
+				w.PutUShort(0); w.PutUShort(0); w.PutInt(0); w.PutByte(i < 2 ? (byte)0 : (byte)1);
+			}
+		});
 		LuckDrawUI_Control wnd = (LuckDrawUI_Control)UIMgr.GetUIWnd(UIFlag.UI_LuckDraw);
 		Assert.Equal(SystemTips.GetTipsContent("LuckDraw_FreeChance", new string[] { string.Empty, "1" }), Field<UILabel>(wnd, "m_FreeChance").text);
 
@@ -283,33 +330,49 @@ public class QuestActivityTests
 		NetReadBuffer draw = m_Game.WaitRequest(new GameMsg_C2S_DoLuckDraw().getMsgType(), nFrom).Reader();
 		Assert.Equal(3, draw.GetShort());
 		Assert.Equal(1, draw.GetShort());
-		m_Game.Reply(new GameMsg_S2C_DoLuckDrawFail().getMsgType(), w => { w.PutByte(0); w.PutByte(2); });
+		m_Game.Reply(new GameMsg_S2C_DoLuckDrawFail().getMsgType(), w => { w.PutByte(1); w.PutByte(2); });
 		Assert.Equal(SystemTips.GetTipsContent("LuckDraw_Error_2"), TipsBoxControl.LastTips);
+
+		wnd.gameObject.SendMessage("OnClickStartBtn");
+		m_Game.Reply(new GameMsg_S2C_DoLuckDrawSuc().getMsgType(), w => { w.PutByte(0); w.PutShort(1); w.PutInt(1); w.PutUShort(1001); w.PutUShort(1); w.PutInt(0); });
+		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_Reward), 600));
+		LuckDrawUI_Item[] slots = Field<LuckDrawUI_Item[]>(wnd, "m_LuckDrawSpring/m_ItemGroup");
+		Assert.Equal(new[] { 1 }, Enumerable.Range(0, 10).Where(i => slots[i].LuckDrawCheckBox.isChecked));
+		UIMgr.HideUI(UIFlag.UI_Reward);
 		wnd.gameObject.SendMessage("OnClickCloseBtn");
 		LuckDrawData.ClearLuckDrawCache();
 	}
 
 	[Fact]
-	public void PuzzlePieceRequestCarriesThePieceAndItsReplyFillsIt()
+	public void TappedPuzzlePieceIsRequestedAndItsReplyOpensIt()
 	{
 		m_Game.Reply(new GameMsg_S2C_SyncPuzzleData().getMsgType(), w =>
 		{
 			w.PutString("Help"); w.PutString(""); w.PutUShort(1);
 			w.PutInt(8); w.PutString("Stars"); w.PutString("");
 			w.PutUShort(5001); w.PutUShort(1); w.PutInt(0); w.PutUShort(5002); w.PutUShort(0); w.PutInt(0);
-			w.PutInt(0); w.PutUShort(4); w.PutByte(0); w.PutByte(0); w.PutByte(0); w.PutByte(0); w.PutUShort(0); w.PutInt(0);
+			w.PutInt(0); w.PutUShort(9);
+			for (int i = 0; i < 9; i++)
+			{
+				w.PutByte((byte)'0');
+			}
+			w.PutUShort(0); w.PutInt(0);
 		});
 		UIMgr.GetUIWnd(UIFlag.UI_World).gameObject.SendMessage("OnClickPuzzleBtn");
+		m_Game.Frames(5);
 		PuzzleUI_Control wnd = (PuzzleUI_Control)UIMgr.GetUIWnd(UIFlag.UI_Puzzle);
 		Assert.True(UIMgr.IsUIShowing(UIFlag.UI_Puzzle));
+		PuzzleUI_Piece piece = Field<PuzzleUI_Piece[]>(Field<UIDraggableGrid>(wnd, "m_PuzzleList/m_Grid").GetComponentsInChildren<PuzzleUI_PuzzleItem>().Single(), "m_Pieces")[2];
+		Assert.True(piece.gameObject.activeSelf);
 
 		int nFrom = m_Game.Server.Requests.Count;
-		wnd.RequestOpenPiece(8, 2);
+		piece.gameObject.SendMessage("OnClick");
 		NetReadBuffer fill = m_Game.WaitRequest(new GameMsg_C2S_FillPuzzle().getMsgType(), nFrom).Reader();
 		Assert.Equal(8, fill.GetInt());
 		Assert.Equal(2, fill.GetInt());
 		m_Game.Reply(new GameMsg_S2C_FillPuzzleSuc().getMsgType(), w => { w.PutInt(8); w.PutInt(2); w.PutInt(0); });
-		Assert.Equal(new byte[] { 0, 0, 1, 0 }, PuzzleData.GetPuzzleInfoByID(8).m_PieceState);
+		Assert.Equal(1, PuzzleData.GetPuzzleInfoByID(8).m_PieceState[2]);
+		Assert.True(m_Game.RunUntil(() => !piece.gameObject.activeSelf));
 		m_Game.Reply(new GameMsg_S2C_FillPuzzleFail().getMsgType(), w => w.PutByte(3));
 		Assert.Equal(SystemTips.GetTipsContent("Puzzle_Error_3"), TipsBoxControl.LastTips);
 		wnd.gameObject.SendMessage("OnClickCloseBtn");
