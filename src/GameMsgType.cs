@@ -64,6 +64,7 @@ public enum GameMsgType
     OP_RoleOnlineGetAnnounceNotify = 1362,
     GM_ANNOUNCEMENT_UPDATED = 1363,
     MSG_S2C_AnnoucementUpdated = 1363,
+    OP_Req_UploadTeachGuideProce = 1365,    // guessed
     OP_Ans_UploadTeachGuideProceSucc = 1366,
     OP_Ans_UploadProcedureGuideProceSucc = 1368,
     MSG_OptionSetting_Send = 1369,

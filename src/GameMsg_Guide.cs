@@ -102,6 +102,16 @@ public class GameMsg_S2C_CompleteProcGuideSec : GameMsgBase
 	}
 };
 
+/// <summary>
+/// 完成新手教学
+/// </summary>
+public class GameMsg_C2S_CompleteTeachGuide : GameMsgBase
+{
+	public GameMsg_C2S_CompleteTeachGuide() : base( (int)GameMsg.MSG_CLIENT_TO_SERVER_COMPLETE_TEACH_GUIDE )
+	{
+	}
+};
+
 public class GameMsg_S2C_CompleteTeachGuideSec : GameMsgBase
 {
 	public GameMsg_S2C_CompleteTeachGuideSec() : base( 1366 )

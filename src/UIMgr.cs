@@ -96,6 +96,8 @@ public class UIMgr
 		{ UIFlag.UI_EncounterReward, typeof(UI_EncounterReward_Ctrl) },
 		{ UIFlag.UI_EncounterStart, typeof(UI_EncounterStart_Ctrl) },
 		{ UIFlag.UI_NoviceTeaching, typeof(NoviceTeachContr) },
+		{ UIFlag.UI_Guide, typeof(GuideUI_Control) },
+		{ UIFlag.UI_GuideRhythm, typeof(GuideUI_Control) },
 		{ UIFlag.UI_LanternWorld, typeof(LanternWorldUI_Control) },
 		{ UIFlag.UI_LanternCrystalTrade, typeof(LanternCrystalUI_Control) },
 		{ UIFlag.UI_LanternZone, typeof(LanternZoneUI_Control) },
