@@ -8,9 +8,10 @@ using System.Threading;
 /// <summary>
 /// A stand-in for the game server, not the real one. It serves one client at a time on 127.0.0.1
 /// in the client's own framing, records every request, answers the login sequence (account,
-/// server lines, role creation and the role data the world entry waits for) from the requests' own
-/// fields, and sends whatever replies its driver queues with Send. No game rules: every feature
-/// is off and every list empty; platform sign-in is taken on trust and nothing is ever paid.
+/// server lines, role creation and the role data the world entry waits for) and the novice guides'
+/// steps from the requests' own fields, and sends whatever replies its driver queues with Send. No
+/// game rules: every feature is off and every list empty; platform sign-in is taken on trust and
+/// nothing is ever paid.
 /// </summary>
 public class GameServer
 {
@@ -22,6 +23,10 @@ public class GameServer
 	private static readonly ushort s_MsgCreateAccount = new GameMsg_C2S_CreateAccount().getMsgType();
 	private static readonly ushort s_MsgGetServers = new GameMsg_Account_C2S_GetGameServersInfo().getMsgType();
 	private static readonly ushort s_MsgCreateRole = new GameMsg_C2S_CreateRole().getMsgType();
+	private static readonly ushort s_MsgSelectFace = new GameMsg_C2S_SelectFace().getMsgType();
+	private static readonly ushort s_MsgCompleteDanceAni = new GameMsg_C2S_CompleteDanceAni().getMsgType();
+	private static readonly ushort s_MsgCompleteTeachGuide = new GameMsg_C2S_CompleteTeachGuide().getMsgType();
+	private static readonly ushort s_MsgCompleteProcGuide = new GameMsg_C2S_CompleteProcGuide().getMsgType();
 
 	private TcpListener m_Listener;
 	private Thread m_AcceptThread;
@@ -174,7 +179,7 @@ public class GameServer
 		}
 	}
 
-	#region login sequence
+	#region login sequence and novice guides
 	private void Answer(GameServerRequest request)
 	{
 		if (request.m_nMsgType == s_MsgLogin)
@@ -192,6 +197,22 @@ public class GameServer
 		else if (request.m_nMsgType == s_MsgCreateRole)
 		{
 			OnCreateRole(request.Reader());
+		}
+		else if (request.m_nMsgType == s_MsgSelectFace)
+		{
+			OnSelectFace();
+		}
+		else if (request.m_nMsgType == s_MsgCompleteDanceAni)
+		{
+			OnCompleteDanceAni();
+		}
+		else if (request.m_nMsgType == s_MsgCompleteTeachGuide)
+		{
+			OnCompleteTeachGuide();
+		}
+		else if (request.m_nMsgType == s_MsgCompleteProcGuide)
+		{
+			OnCompleteProcGuide(request.Reader());
 		}
 	}
 
@@ -288,16 +309,53 @@ public class GameServer
 		role.IsBoy = (Sex_Type)DataIn.GetByte() == Sex_Type.Male;
 		role.SkinColor = DataIn.GetByte();
 		role.Level = 1;
-		// The novice guides count as done, so the client goes on to the world.
-		role.CompleteTeachGuide = true;
-		role.CompleteDanceAni = true;
-		role.CompleteProcGuide = ProcGuide.Finish;
 		role.CurLineID = LineId;
 		role.CurLineName = LineName;
 		role.PlayerServerName = LineName;
 		m_Roles[m_strAccount] = role;
 
 		SendRoleData(role);
+	}
+
+	/// <summary>
+	/// The style is taken, with no clothes given.
+	/// </summary>
+	private void OnSelectFace()
+	{
+		NetWriteBuffer res = new NetWriteBuffer();
+		res.PutByte(1);
+		res.PutUShort(0);
+		Send(new GameMsg_S2C_SelectFaceRes().getMsgType(), res.ToArray());
+	}
+
+	private void OnCompleteDanceAni()
+	{
+		PlayerAttr role;
+		if (m_strAccount != null && m_Roles.TryGetValue(m_strAccount, out role))
+		{
+			role.CompleteDanceAni = true;
+		}
+		Send(new GameMsg_S2C_CompleteDanceAniSuc());
+	}
+
+	private void OnCompleteTeachGuide()
+	{
+		PlayerAttr role;
+		if (m_strAccount != null && m_Roles.TryGetValue(m_strAccount, out role))
+		{
+			role.CompleteTeachGuide = true;
+		}
+		Send(new GameMsg_S2C_CompleteTeachGuideSec());
+	}
+
+	private void OnCompleteProcGuide(NetReadBuffer DataIn)
+	{
+		PlayerAttr role;
+		if (m_strAccount != null && m_Roles.TryGetValue(m_strAccount, out role))
+		{
+			role.CompleteProcGuide = (ProcGuide)DataIn.GetByte();
+		}
+		Send(new GameMsg_S2C_CompleteProcGuideSec());
 	}
 
 	/// <summary>
