@@ -67,6 +67,11 @@ public static class Example
 		bool bSeenThirdLogin = false;
 		bool bSignedIn = false;
 		bool bRoleMade = false;
+		bool bStyleChosen = false;
+		bool bWelcomeEnded = false;
+		bool bGuideFinished = false;
+		bool bBoardPressed = false;
+		int nSettledFrames = 0;
 		bool bInGame = false;
 		for (int nFrame = 0; nFrame < FrameLimit && !bInGame && !Application.quitRequested; nFrame++)
 		{
@@ -96,6 +101,40 @@ public static class Example
 				wnd.gameObject.SendMessage("OnClickCreateBtn");
 				bRoleMade = true;
 			}
+			// A new role is welcomed: the player taps a style once the welcome has started, and the
+			// scene's FSM ends the welcome once the style's clothes are on.
+			NoviceTeachSceneBehaviour welcome = CSceneBehaviour.Current as NoviceTeachSceneBehaviour;
+			if (welcome != null && UIMgr.IsUIShowing(UIFlag.UI_NoviceTeaching))
+			{
+				GameObject teaching = UIMgr.GetUIWnd(UIFlag.UI_NoviceTeaching).gameObject;
+				List<string> events = welcome.NoviceTeachCtrlFsm.Fsm.m_SentEvents;
+				if (!bStyleChosen && events.Contains("start"))
+				{
+					teaching.SendMessage("OnSelectStyle", 1);
+					bStyleChosen = true;
+				}
+				if (!bWelcomeEnded && events.Contains("finish_cloth"))
+				{
+					teaching.SendMessage("OnWelcomEndEvent");
+					bWelcomeEnded = true;
+				}
+			}
+			// The player goes through the dance guide to its end.
+			if (!bGuideFinished && UIMgr.IsUIShowing(UIFlag.UI_Guide))
+			{
+				UIMgr.GetUIWnd(UIFlag.UI_Guide).gameObject.SendMessage("OnClickFinish");
+				bGuideFinished = true;
+			}
+			// The world's procedural guide points at the personal board first; the player presses it.
+			if (!bBoardPressed && MainLogic.ProcGuideStep == ProcGuide.World_ToPressBoard && UIMgr.IsUIShowing(UIFlag.UI_World) && UIMgr.GetUIWnd(UIFlag.UI_World).ReadyShow)
+			{
+				Transform board = UIMgr.GetUIWnd(UIFlag.UI_World).transform.Find("PersonalBoard");
+				if (board != null)
+				{
+					board.gameObject.SendMessage("OnBoardClick", SendMessageOptions.DontRequireReceiver);
+				}
+				bBoardPressed = true;
+			}
 			// The first entry opens the activity building; the player returns from it to the world.
 			if (NewPlayer.MainPlayer != null && UIMgr.IsUIShowing(UIFlag.UI_Activity))
 			{
@@ -119,7 +158,12 @@ public static class Example
 				}
 			}
 
-			bInGame = NewPlayer.MainPlayer != null && UIMgr.IsUIShowing(UIFlag.UI_World);
+			// In the world once its window is ready and the procedural guide's first step done or not
+			// begun, with a few frames more for the last requests to arrive.
+			bool bSettled = NewPlayer.MainPlayer != null && UIMgr.IsUIShowing(UIFlag.UI_World) && UIMgr.GetUIWnd(UIFlag.UI_World).ReadyShow
+				&& (bBoardPressed || MainLogic.ProcGuideStep != ProcGuide.World_ToPressBoard);
+			nSettledFrames = bSettled ? nSettledFrames + 1 : 0;
+			bInGame = nSettledFrames > 10;
 		}
 		return bInGame;
 	}
