@@ -30,6 +30,10 @@ write('iteminfo.bytes', table([
     item(20001, BADGE + (1,), 'Star Badge', 'A shiny star badge.'),
     item(30001, FUNC + (0,), 'Re-sign Card', 'Signs in for a missed day.'),
     item(30002, FUNC + (0,), 'Rename Card', 'Changes your name once.'),
+    item(31010, FUNC + (0,), 'Dance Group Card', 'Founds a dance group.'),
+    item(31012, FUNC + (0,), 'Group Brick', 'A dance group resource.'),
+    item(31013, FUNC + (0,), 'Group Timber', 'A dance group resource.'),
+    item(31014, FUNC + (0,), 'Group Crystal', 'A dance group resource.'),
     item(31020, FUNC + (0,), 'Studio Licence', 'Opens a photo studio.'),
 ]))
 
