@@ -66,22 +66,27 @@ public class GroupsCouplesTests
 			WriteGroup(w, 11, "Stars", false);
 			WriteGroup(w, 12, "Moons", false);
 		});
-		Assert.Equal(new[] { "Stars", "Moons" }, DanceGroupHallData.GetDanceGroupList().Select(g => g.m_strGroupName));
-
 		DanceGroupHallUI_Control hall = (DanceGroupHallUI_Control)UIMgr.GetUIWnd(UIFlag.UI_DanceGroupHall);
-		Part<UIInput>(hall, "m_DanceGroupId").text = "12";
+		DanceGroupHallUI_DanceGroupItem[] cells = hall.GetComponentsInChildren<DanceGroupHallUI_DanceGroupItem>();
+		Assert.Equal(new[] { "Stars", "Moons" }, cells.Select(c => Part<UILabel>(c, "m_DanceGroupName").text));
+
+		cells[1].gameObject.SendMessage("OnClick");
+		nFrom = Count;
+		Field<UIImageButton>(hall, "m_OptionList/m_PositiveBtn").gameObject.SendMessage("OnClick");
+		Assert.Equal(12u, m_Game.WaitRequest(new GameMsg_C2S_RequestEnterDanceGroup().getMsgType(), nFrom).Reader().GetUInt());
+		m_Game.Reply(new GameMsg_S2C_RequestEnterDanceGroupResult().getMsgType(), w => w.PutUShort(0));
+		Assert.True(Part<UISprite>(cells[1], "m_ApplyingIcon").gameObject.activeSelf);
+		Assert.Equal(1, DanceGroupHallData.m_ApplyCount);
+
+		Part<UIInput>(hall, "m_DanceGroupId").text = "11";
 		hall.gameObject.SendMessage("OnClickFindBtn");
 		m_Game.Frames(3);
 		UIWnd info = UIMgr.GetUIWnd(UIFlag.UI_DanceGroupInfo);
 		Assert.True(UIMgr.IsUIShowing(UIFlag.UI_DanceGroupInfo));
-		Assert.Equal("Moons", Part<UILabel>(info, "m_DanceGroupName").text);
+		Assert.Equal("Stars", Part<UILabel>(info, "m_DanceGroupName").text);
 		nFrom = Count;
 		info.gameObject.SendMessage("OnClickApplyBtn");
-		Assert.Equal(12u, m_Game.WaitRequest(new GameMsg_C2S_RequestEnterDanceGroup().getMsgType(), nFrom).Reader().GetUInt());
-		m_Game.Reply(new GameMsg_S2C_RequestEnterDanceGroupResult().getMsgType(), w => w.PutUShort(0));
-		Assert.True(DanceGroupHallData.GetDanceGroupInfoById(12).m_bHaveRequest);
-		Assert.Equal(1, DanceGroupHallData.m_ApplyCount);
-
+		Assert.Equal(11u, m_Game.WaitRequest(new GameMsg_C2S_RequestEnterDanceGroup().getMsgType(), nFrom).Reader().GetUInt());
 		m_Game.Reply(new GameMsg_S2C_RequestEnterDanceGroupResult().getMsgType(), w => w.PutUShort(3));
 		Assert.Equal("DanceGroup_ApplyError_3", TipsBoxControl.LastTips);
 		hall.gameObject.SendMessage("OnClickBackBtn");
@@ -113,6 +118,31 @@ public class GroupsCouplesTests
 		Assert.Equal(1, MyDanceGroupData.m_MyPosition);
 		Assert.True(Part<UIImageButton>(hall, "m_MyGroupBtn").gameObject.activeSelf);
 		Assert.False(Part<UIImageButton>(hall, "m_CreateBtn").gameObject.activeSelf);
+
+		hall.gameObject.SendMessage("OnClickMyGroupBtn");
+		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_MyDanceGroup)));
+		UIWnd mine = UIMgr.GetUIWnd(UIFlag.UI_MyDanceGroup);
+		mine.gameObject.SendMessage("OnClickMemberBtn", true);
+		Assert.Equal(new[] { "Lead", "Tess" }, mine.GetComponentsInChildren<MyDanceGroupUI_MemberItem>().Select(m => Part<UILabel>(m, "m_MemberName").text));
+
+		m_Game.Reply(1291, w => LeisureTests.PutItem(w, 31012, 5));
+		try
+		{
+			mine.gameObject.SendMessage("OnClickInfoBtn", true);
+			Field<MyDanceGroupUI_Infomation>(mine, "m_Infomation").gameObject.SendMessage("OnClickContributeBtn");
+			MyDanceGroupUI_Contribute contribute = Field<MyDanceGroupUI_Contribute>(mine, "m_Contribute");
+			Assert.True(contribute.gameObject.activeSelf);
+			Assert.Equal("/5", Part<UILabel>(contribute, "m_MaxResA").text);
+			int nFrom = Count;
+			contribute.gameObject.SendMessage("OnClickContributeBtn");
+			NetReadBuffer give = m_Game.WaitRequest(new GameMsg_C2S_RequestContribute().getMsgType(), nFrom).Reader();
+			Assert.Equal(new[] { 5u, 0u, 0u }, new[] { give.GetUInt(), give.GetUInt(), give.GetUInt() });
+		}
+		finally
+		{
+			m_Game.Reply(1291, w => LeisureTests.PutItem(w, 0, 0));
+		}
+		mine.gameObject.SendMessage("OnClickCloseBtn");
 
 		m_Game.Reply(new GameMsg_S2C_DanceGroupRemoved().getMsgType(), w => { });
 		Assert.False(MyDanceGroupData.m_HasDanceGroup);
@@ -149,7 +179,6 @@ public class GroupsCouplesTests
 		StaticData.SysMgr.m_OpenWedding = true;
 		try
 		{
-			m_Game.PrepareCell<WeddingHallUI_WeddingRoomUnit>(UIFlag.UI_WeddingHall);
 			int nFrom = Count;
 			ClickWorld("OnWeddingClick", UIFlag.UI_WeddingHall);
 			Assert.Equal(0, m_Game.WaitRequest(new GameMsg_C2S_RequestWeddingRoomList().getMsgType(), nFrom).Reader().GetUShort());
@@ -162,10 +191,10 @@ public class GroupsCouplesTests
 			});
 			UIWnd hall = UIMgr.GetUIWnd(UIFlag.UI_WeddingHall);
 			WeddingHallUI_WeddingRoomItem room = hall.GetComponentsInChildren<WeddingHallUI_WeddingRoomItem>().Single();
-			Assert.Equal(31u, room.m_nRoomID);
+			Assert.Equal("Vows", Part<UILabel>(room, "m_RoomName").text);
 
 			nFrom = Count;
-			hall.gameObject.SendMessage("OnClickRoom", room.gameObject);
+			room.gameObject.SendMessage("OnClick");
 			Assert.Equal(31u, m_Game.WaitRequest(new GameMsg_C2S_TryEnterWeddingRoom().getMsgType(), nFrom).Reader().GetUInt());
 			m_Game.Reply(new GameMsg_S2C_TryEnterWeddingRoomFail().getMsgType(), w => { w.PutByte(3); w.PutString("Wedding_NeedPwd"); w.PutUInt(31); });
 			WeddingHallUI_Password pwd = Part<WeddingHallUI_Password>(hall, "m_RoomPwd");

@@ -442,7 +442,7 @@ public class LeisureTests
 	/// <summary>
 	/// One prop in the bag's first props slot; type 0 empties the slot.
 	/// </summary>
-	private static void PutItem(NetWriteBuffer w, ushort nType, ushort nCount)
+	internal static void PutItem(NetWriteBuffer w, ushort nType, ushort nCount)
 	{
 		ushort nColumn = (ushort)Item_Column.ItemBagColumn_Expandable;
 		w.PutUShort(nColumn); w.PutUShort(5); w.PutUShort(nType);
