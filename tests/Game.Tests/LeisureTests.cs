@@ -24,9 +24,10 @@ public class LeisureTests
 		ClickWorld("OnStudioClick", UIFlag.UI_Studio_Create);
 		m_Game.WaitRequest(new GameMsg_C2S_GetMyStudioInfo().getMsgType(), nFrom);
 		m_Game.Reply(new GameMsg_S2C_GetMyStudioInfoSuc().getMsgType(), w => w.PutByte((byte)StudioType.Single));
-		StudioUI_CreateCtrl create = (StudioUI_CreateCtrl)UIMgr.GetUIWnd(UIFlag.UI_Studio_Create);
+		StudioUI_CreateItem[] themes = Field<StudioUI_CreateItem[]>(UIMgr.GetUIWnd(UIFlag.UI_Studio_Create), "m_CreateItems");
+		Assert.Equal(new[] { true, false, false }, themes.Select(i => Field<GameObject>(i, "m_Select").activeSelf));
 		nFrom = Count;
-		create.OnItemClickEvent(StudioType.Single, true);
+		themes[0].gameObject.SendMessage("OnBtnClickEvent");
 		Assert.Equal((byte)StudioType.Single, m_Game.WaitRequest(new GameMsg_C2S_TryEnterMyStudio().getMsgType(), nFrom).Reader().GetByte());
 		m_Game.Reply(new GameMsg_S2C_EnterStudioSuc().getMsgType(), w =>
 		{
@@ -61,7 +62,6 @@ public class LeisureTests
 	[Fact]
 	public void AmusementHallListsRoomsAndTheRoomPlaysAPose()
 	{
-		m_Game.PrepareCell<AmusementHall_RoomUnit>(UIFlag.UI_AmusementHall);
 		int nFrom = Count;
 		ClickWorld("OnAmusementClick", UIFlag.UI_AmusementHall);
 		Assert.Equal(0, m_Game.WaitRequest(new GameMsg_C2S_RequestAmusementRoomList().getMsgType(), nFrom).Reader().GetUShort());
@@ -73,10 +73,10 @@ public class LeisureTests
 		});
 		UIWnd hall = UIMgr.GetUIWnd(UIFlag.UI_AmusementHall);
 		AmusementHall_RoomItem room = hall.GetComponentsInChildren<AmusementHall_RoomItem>().Single();
-		Assert.Equal(41u, room.m_nRoomID);
+		Assert.Equal("041 Fair", Part<UILabel>(room, "m_RoomName").text);
 
 		nFrom = Count;
-		hall.gameObject.SendMessage("OnClickRoom", room.gameObject);
+		room.gameObject.SendMessage("OnClick");
 		Assert.Equal(41u, m_Game.WaitRequest(new GameMsg_C2S_TryEnterAmusementRoom().getMsgType(), nFrom).Reader().GetUInt());
 		m_Game.Reply(new GameMsg_S2C_RequestCreateAmusementRoomSuc().getMsgType(), w =>
 		{
@@ -116,7 +116,6 @@ public class LeisureTests
 	[Fact]
 	public void LiveLobbyListsRoomsAndAnAudienceVotesForADancer()
 	{
-		m_Game.PrepareCell<LiveLobbyUI_DRoomUnit>(UIFlag.UI_LiveLobby);
 		int nFrom = Count;
 		ClickWorld("OnLivingRoomClick", UIFlag.UI_LiveLobby);
 		m_Game.WaitRequest(new GameMsg_C2S_EnterLiveLobby().getMsgType(), nFrom);
@@ -202,11 +201,12 @@ public class LeisureTests
 	{
 		ClickWorld("OnStudioClick", UIFlag.UI_Studio_Create);
 		m_Game.Reply(new GameMsg_S2C_GetMyStudioInfoSuc().getMsgType(), w => w.PutByte((byte)StudioType.None));
-		StudioUI_CreateCtrl create = (StudioUI_CreateCtrl)UIMgr.GetUIWnd(UIFlag.UI_Studio_Create);
+		UIWnd create = UIMgr.GetUIWnd(UIFlag.UI_Studio_Create);
+		StudioUI_CreateItem[] themes = Field<StudioUI_CreateItem[]>(create, "m_CreateItems");
 		int nFrom = Count;
-		create.OnItemClickEvent(StudioType.Lover, false);
+		themes[2].gameObject.SendMessage("OnBtnClickEvent");
 		Assert.Equal("Studio_NoCouple", TipsBoxControl.LastTips);
-		create.OnItemClickEvent(StudioType.Single, false);
+		themes[0].gameObject.SendMessage("OnBtnClickEvent");
 		Assert.Equal("Signin_NoReSignCard", TipsBoxControl.LastTips);
 		m_Game.Frames(5);
 		Assert.DoesNotContain(m_Game.Server.Requests.Skip(nFrom), r => r.m_nMsgType == new GameMsg_C2S_CreateStudio().getMsgType());
@@ -214,7 +214,7 @@ public class LeisureTests
 		m_Game.Reply(1291, w => PutItem(w, 31020, 1));
 		try
 		{
-			create.OnItemClickEvent(StudioType.Multiple, false);
+			themes[1].gameObject.SendMessage("OnBtnClickEvent");
 			Assert.Equal("Studio_CreateTips", TipsBoxControl.LastTips);
 			PressYes();
 			Assert.Equal((byte)StudioType.Multiple, m_Game.WaitRequest(new GameMsg_C2S_CreateStudio().getMsgType(), nFrom).Reader().GetByte());
@@ -252,7 +252,6 @@ public class LeisureTests
 	[Fact]
 	public void AmusementHallCreatesARoomAndAsksForAPassword()
 	{
-		m_Game.PrepareCell<AmusementHall_RoomUnit>(UIFlag.UI_AmusementHall);
 		ClickWorld("OnAmusementClick", UIFlag.UI_AmusementHall);
 		UIWnd hall = UIMgr.GetUIWnd(UIFlag.UI_AmusementHall);
 		hall.gameObject.SendMessage("OnClickCreateBtn");
@@ -287,7 +286,6 @@ public class LeisureTests
 	[Fact]
 	public void AVoteNeedsAPositiveNumberAndEnoughCards()
 	{
-		m_Game.PrepareCell<LiveLobbyUI_DRoomUnit>(UIFlag.UI_LiveLobby);
 		ClickWorld("OnLivingRoomClick", UIFlag.UI_LiveLobby);
 		EnterLiveRoom(62);
 		LiveRoomVoteUI_Ctrl vote = OpenVote();
@@ -318,7 +316,6 @@ public class LeisureTests
 		Assert.Equal("EnterLiveLobby_LevelTooLow", TipsBoxControl.LastTips);
 		Assert.False(UIMgr.IsUIShowing(UIFlag.UI_LiveLobby));
 
-		m_Game.PrepareCell<LiveLobbyUI_DRoomUnit>(UIFlag.UI_LiveLobby);
 		ClickWorld("OnLivingRoomClick", UIFlag.UI_LiveLobby);
 		m_Game.Reply(new GameMsg_S2C_EnterLiveLobbyRes().getMsgType(), w => { w.PutBool(false); w.PutString(""); w.PutString(""); w.PutUShort(0); w.PutUShort(0); w.PutString("LiveLobby_Closed"); });
 		Assert.Equal("LiveLobby_Closed", TipsBoxControl.LastTips);
