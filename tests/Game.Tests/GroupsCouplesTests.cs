@@ -153,7 +153,7 @@ public class GroupsCouplesTests
 	}
 
 	[Fact]
-	public void CreatingAGroupNeedsANameAndTheGroupCard()
+	public void CreatingAGroupNeedsANameAndTheGroupCardThenAsksTheServer()
 	{
 		ClickWorld("OnFirmClick", UIFlag.UI_DanceGroupHall);
 		UIWnd hall = UIMgr.GetUIWnd(UIFlag.UI_DanceGroupHall);
@@ -168,6 +168,17 @@ public class GroupsCouplesTests
 		Assert.Equal("DanceGroup_CreateNoItem", TipsBoxControl.LastTips);
 		m_Game.Frames(5);
 		Assert.DoesNotContain(m_Game.Server.Requests.Skip(nFrom), r => r.m_nMsgType == new GameMsg_C2S_CreateDanceGroup().getMsgType());
+
+		m_Game.Reply(1291, w => LeisureTests.PutItem(w, 31010, 1));
+		try
+		{
+			create.gameObject.SendMessage("OnClickCreateBtn");
+			Assert.Equal("Comets", m_Game.WaitRequest(new GameMsg_C2S_CreateDanceGroup().getMsgType(), nFrom).Reader().GetPerfixString());
+		}
+		finally
+		{
+			m_Game.Reply(1291, w => LeisureTests.PutItem(w, 0, 0));
+		}
 		hall.gameObject.SendMessage("OnClickBackBtn");
 		BackToWorld();
 	}

@@ -306,6 +306,67 @@ public class LeisureTests
 	}
 
 	[Fact]
+	public void AGameMasterCreatesALiveRoomForADanceGroup()
+	{
+		ClickWorld("OnLivingRoomClick", UIFlag.UI_LiveLobby);
+		UIWnd lobby = UIMgr.GetUIWnd(UIFlag.UI_LiveLobby);
+		m_Game.Reply(new GameMsg_S2C_EnterLiveLobbyRes().getMsgType(), w => { w.PutBool(true); w.PutString("Moon Live"); w.PutString(""); w.PutUShort(0); w.PutUShort(0); w.PutString(""); });
+		Assert.True(Field<GameObject>(lobby, "m_BtnCreateRoom").activeSelf);
+		lobby.gameObject.SendMessage("OnClickCreate");
+		m_Game.Frames(2);
+		LiveLobbyUI_DMatchModeItem[] modes = lobby.GetComponentsInChildren<LiveLobbyUI_DMatchModeItem>();
+		Assert.Equal(new[] { CreateRoomType.Personal, CreateRoomType.DanceGroup, CreateRoomType.Other }, modes.Select(m => m.Mode));
+		modes[1].gameObject.SendMessage("OnChangeClickEvent");
+
+		UIInput[] ids = Field<UIInput[]>(lobby, "mCreateUI/mPersonlInput");
+		ids[0].text = "21";
+		ids[2].text = "22";
+		int nFrom = Count;
+		Field<Component>(lobby, "mCreateUI").gameObject.SendMessage("OnConfirmClick");
+		NetReadBuffer req = m_Game.WaitRequest(new GameMsg_C2S_CreateLiveRoom().getMsgType(), nFrom).Reader();
+		Assert.Equal((byte)CreateRoomType.DanceGroup, req.GetByte());
+		Assert.Equal(new[] { 21u, 0u, 22u, 0u }, new[] { req.GetUInt(), req.GetUInt(), req.GetUInt(), req.GetUInt() });
+		Assert.False(Field<Component>(lobby, "mCreateUI").gameObject.activeSelf);
+		lobby.gameObject.SendMessage("OnClickBack");
+		BackToWorld();
+	}
+
+	[Fact]
+	public void LiveLobbyShowsTheDancersHotAndAuditionScoreLists()
+	{
+		ClickWorld("OnLivingRoomClick", UIFlag.UI_LiveLobby);
+		UIWnd lobby = UIMgr.GetUIWnd(UIFlag.UI_LiveLobby);
+		int nFrom = Count;
+		lobby.gameObject.SendMessage("OnClickShowHot");
+		NetReadBuffer hotReq = m_Game.WaitRequest(new GameMsg_C2S_GetLiveRoomHotList().getMsgType(), nFrom).Reader();
+		Assert.Equal((byte)HotType.AllServer, hotReq.GetByte());
+		m_Game.Reply(new GameMsg_S2C_GetLiveRoomHotListRes().getMsgType(), w =>
+		{
+			w.PutUShort(0); w.PutUShort(1); w.PutUShort(2);
+			w.PutUInt(OtherID); w.PutString("Ann"); w.PutUShort(2); w.PutUInt(80);
+			w.PutUInt(22); w.PutString("Bob"); w.PutUShort(1); w.PutUInt(95);
+		});
+		UIWnd hot = UIMgr.GetUIWnd(UIFlag.UI_LiveRoomDancerHot);
+		Assert.Equal(new[] { "Bob", "Ann" }, hot.GetComponentsInChildren<LiveRoomDancerHotItem>().Select(i => Part<UILabel>(i, "m_LabelRoleName").text));
+		hot.gameObject.SendMessage("OnClickCloseBtn");
+
+		nFrom = Count;
+		lobby.gameObject.SendMessage("OnClickShowAuditionScore");
+		m_Game.WaitRequest(new GameMsg_C2S_GetLiveRoomAuditionScoreList().getMsgType(), nFrom);
+		m_Game.Reply(new GameMsg_S2C_GetLiveRoomAuditionScoreListRes().getMsgType(), w =>
+		{
+			w.PutUShort(0); w.PutUShort(1); w.PutUShort(1);
+			w.PutUInt(OtherID); w.PutString("Ann"); w.PutUShort(1); w.PutUInt(990); w.PutByte(0);
+		});
+		UIWnd score = UIMgr.GetUIWnd(UIFlag.UI_LiveRoomAuditionScore);
+		LiveRoomAuditionScoreItem ann = score.GetComponentsInChildren<LiveRoomAuditionScoreItem>().Single();
+		Assert.Equal("990", Part<UILabel>(ann, "m_LabelAuditionScore").text);
+		score.gameObject.SendMessage("OnClickCloseBtn");
+		lobby.gameObject.SendMessage("OnClickBack");
+		BackToWorld();
+	}
+
+	[Fact]
 	public void LiveLobbyKeepsOutLowLevelsAndAServerRefusalSendsThePlayerBack()
 	{
 		int nLevel = StaticData.SysMgr.m_RequiredLevelToLive;
