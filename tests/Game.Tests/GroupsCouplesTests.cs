@@ -95,7 +95,7 @@ public class GroupsCouplesTests
 	}
 
 	[Fact]
-	public void MyGroupInfoFillsMembersAndDissolvingEmptiesThem()
+	public void MyGroupListsItsMembersTakesResourcesAndDissolvingEmptiesIt()
 	{
 		ClickWorld("OnFirmClick", UIFlag.UI_DanceGroupHall);
 		UIWnd hall = UIMgr.GetUIWnd(UIFlag.UI_DanceGroupHall);
