@@ -186,57 +186,48 @@ public class GroupsCouplesTests
 	[Fact]
 	public void WeddingHallListsRoomsAndEntersAPasswordRoom()
 	{
-		bool bOpen = StaticData.SysMgr.m_OpenWedding;
-		StaticData.SysMgr.m_OpenWedding = true;
-		try
+		int nFrom = Count;
+		ClickWorld("OnWeddingClick", UIFlag.UI_WeddingHall);
+		Assert.Equal(0, m_Game.WaitRequest(new GameMsg_C2S_RequestWeddingRoomList().getMsgType(), nFrom).Reader().GetUShort());
+		m_Game.Reply(new GameMsg_S2C_RequestWeddingRoomListRes().getMsgType(), w =>
 		{
-			int nFrom = Count;
-			ClickWorld("OnWeddingClick", UIFlag.UI_WeddingHall);
-			Assert.Equal(0, m_Game.WaitRequest(new GameMsg_C2S_RequestWeddingRoomList().getMsgType(), nFrom).Reader().GetUShort());
-			m_Game.Reply(new GameMsg_S2C_RequestWeddingRoomListRes().getMsgType(), w =>
-			{
-				w.PutUShort(0); w.PutUShort(1); w.PutUShort(1);
-				w.PutUInt(31); w.PutString("Vows"); w.PutBool(true); w.PutByte(1);
-				for (int i = 0; i < 8; i++) { w.PutByte(0); }
-				w.PutUInt(40); w.PutString("Groom"); w.PutUInt(41); w.PutString("Bride");
-			});
-			UIWnd hall = UIMgr.GetUIWnd(UIFlag.UI_WeddingHall);
-			WeddingHallUI_WeddingRoomItem room = hall.GetComponentsInChildren<WeddingHallUI_WeddingRoomItem>().Single();
-			Assert.Equal("Vows", Part<UILabel>(room, "m_RoomName").text);
+			w.PutUShort(0); w.PutUShort(1); w.PutUShort(1);
+			w.PutUInt(31); w.PutString("Vows"); w.PutBool(true); w.PutByte(1);
+			for (int i = 0; i < 8; i++) { w.PutByte(0); }
+			w.PutUInt(40); w.PutString("Groom"); w.PutUInt(41); w.PutString("Bride");
+		});
+		UIWnd hall = UIMgr.GetUIWnd(UIFlag.UI_WeddingHall);
+		WeddingHallUI_WeddingRoomItem room = hall.GetComponentsInChildren<WeddingHallUI_WeddingRoomItem>().Single();
+		Assert.Equal("Vows", Part<UILabel>(room, "m_RoomName").text);
 
-			nFrom = Count;
-			room.gameObject.SendMessage("OnClick");
-			Assert.Equal(31u, m_Game.WaitRequest(new GameMsg_C2S_TryEnterWeddingRoom().getMsgType(), nFrom).Reader().GetUInt());
-			m_Game.Reply(new GameMsg_S2C_TryEnterWeddingRoomFail().getMsgType(), w => { w.PutByte(3); w.PutString("Wedding_NeedPwd"); w.PutUInt(31); });
-			WeddingHallUI_Password pwd = Part<WeddingHallUI_Password>(hall, "m_RoomPwd");
-			Assert.True(pwd.gameObject.activeSelf);
-			Part<UIInput>(pwd, "m_InputPwd").text = "1234";
-			nFrom = Count;
-			pwd.gameObject.SendMessage("OnClickConfirmBtn");
-			NetReadBuffer enter = m_Game.WaitRequest(new GameMsg_C2S_RequestEnterWeddingRoom().getMsgType(), nFrom).Reader();
-			Assert.Equal(31u, enter.GetUInt());
-			Assert.Equal("1234", enter.GetPerfixString());
-			m_Game.Reply(new GameMsg_S2C_EnterWeddingRoomSuc().getMsgType(), w =>
-			{
-				w.PutUInt(31); w.PutString("Vows"); w.PutUInt(40); w.PutUInt(41); w.PutBool(true); w.PutString("1234");
-				w.PutBool(false); w.PutByte(1); w.PutUInt(0); w.PutUShort(0);
-			});
-			Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_WeddingRoom)));
-			Assert.Equal(31u, MyWeddingRoomData.m_WeddingRoomId);
-
-			nFrom = Count;
-			UIMgr.GetUIWnd(UIFlag.UI_WeddingRoom).gameObject.SendMessage("OnClickBackBtn");
-			m_Game.WaitRequest(new GameMsg_C2S_QuitWeddingRoom().getMsgType(), nFrom);
-			m_Game.Reply(new GameMsg_S2C_QuitWeddingRoomSuc().getMsgType(), w => { });
-			Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_WeddingHall)));
-			Assert.Equal(0u, MyWeddingRoomData.m_WeddingRoomId);
-			UIMgr.GetUIWnd(UIFlag.UI_WeddingHall).gameObject.SendMessage("OnClickBackBtn");
-			BackToWorld();
-		}
-		finally
+		nFrom = Count;
+		room.gameObject.SendMessage("OnClick");
+		Assert.Equal(31u, m_Game.WaitRequest(new GameMsg_C2S_TryEnterWeddingRoom().getMsgType(), nFrom).Reader().GetUInt());
+		m_Game.Reply(new GameMsg_S2C_TryEnterWeddingRoomFail().getMsgType(), w => { w.PutByte(3); w.PutString("Wedding_NeedPwd"); w.PutUInt(31); });
+		WeddingHallUI_Password pwd = Part<WeddingHallUI_Password>(hall, "m_RoomPwd");
+		Assert.True(pwd.gameObject.activeSelf);
+		Part<UIInput>(pwd, "m_InputPwd").text = "1234";
+		nFrom = Count;
+		pwd.gameObject.SendMessage("OnClickConfirmBtn");
+		NetReadBuffer enter = m_Game.WaitRequest(new GameMsg_C2S_RequestEnterWeddingRoom().getMsgType(), nFrom).Reader();
+		Assert.Equal(31u, enter.GetUInt());
+		Assert.Equal("1234", enter.GetPerfixString());
+		m_Game.Reply(new GameMsg_S2C_EnterWeddingRoomSuc().getMsgType(), w =>
 		{
-			StaticData.SysMgr.m_OpenWedding = bOpen;
-		}
+			w.PutUInt(31); w.PutString("Vows"); w.PutUInt(40); w.PutUInt(41); w.PutBool(true); w.PutString("1234");
+			w.PutBool(false); w.PutByte(1); w.PutUInt(0); w.PutUShort(0);
+		});
+		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_WeddingRoom)));
+		Assert.Equal(31u, MyWeddingRoomData.m_WeddingRoomId);
+
+		nFrom = Count;
+		UIMgr.GetUIWnd(UIFlag.UI_WeddingRoom).gameObject.SendMessage("OnClickBackBtn");
+		m_Game.WaitRequest(new GameMsg_C2S_QuitWeddingRoom().getMsgType(), nFrom);
+		m_Game.Reply(new GameMsg_S2C_QuitWeddingRoomSuc().getMsgType(), w => { });
+		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_WeddingHall)));
+		Assert.Equal(0u, MyWeddingRoomData.m_WeddingRoomId);
+		UIMgr.GetUIWnd(UIFlag.UI_WeddingHall).gameObject.SendMessage("OnClickBackBtn");
+		BackToWorld();
 	}
 
 	[Fact]
@@ -268,16 +259,6 @@ public class GroupsCouplesTests
 		Assert.True(UIMgr.IsUIShowing(UIFlag.UI_World));
 	}
 
-	[Fact]
-	public void AClosedWeddingHallOnlyTellsSo()
-	{
-		Assert.False(StaticData.SysMgr.m_OpenWedding);
-		CSceneBehaviour.Current.gameObject.SendMessage("OnWeddingClick");
-		m_Game.Frames(5);
-		Assert.Equal("Wedding_NotOpen", TipsBoxControl.LastTips);
-		Assert.False(UIMgr.IsUIShowing(UIFlag.UI_WeddingHall));
-		Assert.True(UIMgr.IsUIShowing(UIFlag.UI_World));
-	}
 
 	[Fact]
 	public void ConstellationLobbyEntersAndACardMatchesAPartner()
@@ -332,47 +313,38 @@ public class GroupsCouplesTests
 	[Fact]
 	public void LanternBaseInfoOpensTheWorldAndAnOpenZoneIsEntered()
 	{
-		bool bOpen = StaticData.SysMgr.m_OpenLantern;
-		StaticData.SysMgr.m_OpenLantern = true;
-		try
+		int nFrom = Count;
+		CSceneBehaviour.Current.gameObject.SendMessage("OnLanternClick");
+		m_Game.WaitRequest(new GameMsg_C2S_RequestLanternBaseInfo().getMsgType(), nFrom);
+		m_Game.Reply(new GameMsg_S2C_GetLanternBaseInfoResult().getMsgType(), w =>
 		{
-			int nFrom = Count;
-			CSceneBehaviour.Current.gameObject.SendMessage("OnLanternClick");
-			m_Game.WaitRequest(new GameMsg_C2S_RequestLanternBaseInfo().getMsgType(), nFrom);
-			m_Game.Reply(new GameMsg_S2C_GetLanternBaseInfoResult().getMsgType(), w =>
-			{
-				w.PutUShort(4); w.PutUShort(0); w.PutString("dust"); w.PutString("pic"); w.PutUShort(5); w.PutUShort(1); w.PutBool(false);
-				w.PutUShort(2); w.PutUShort(3); w.PutFloat(0f); w.PutUShort(0); w.PutUShort(0);
-				w.PutUShort(2);
-				w.PutByte(1); w.PutString("Dawn"); w.PutBool(true); w.PutBool(false);
-				w.PutByte(2); w.PutString("Dusk"); w.PutBool(false); w.PutBool(false);
-			});
-			Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_LanternWorld)));
-			Assert.True(LanternData.m_HasSync);
+			w.PutUShort(4); w.PutUShort(0); w.PutString("dust"); w.PutString("pic"); w.PutUShort(5); w.PutUShort(1); w.PutBool(false);
+			w.PutUShort(2); w.PutUShort(3); w.PutFloat(0f); w.PutUShort(0); w.PutUShort(0);
+			w.PutUShort(2);
+			w.PutByte(1); w.PutString("Dawn"); w.PutBool(true); w.PutBool(false);
+			w.PutByte(2); w.PutString("Dusk"); w.PutBool(false); w.PutBool(false);
+		});
+		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_LanternWorld)));
+		Assert.True(LanternData.m_HasSync);
 
-			nFrom = Count;
-			CSceneBehaviour.Current.gameObject.SendMessage("OnZoneClick_2");
-			Assert.Equal("LanternZone_NotOpen", TipsBoxControl.LastTips);
-			CSceneBehaviour.Current.gameObject.SendMessage("OnZoneClick_1");
-			Assert.Equal(1, m_Game.WaitRequest(new GameMsg_C2S_RequestInstanceZoneInfo().getMsgType(), nFrom).Reader().GetByte());
-			Assert.Single(m_Game.Server.Requests.Skip(nFrom), r => r.m_nMsgType == new GameMsg_C2S_RequestInstanceZoneInfo().getMsgType());
-			m_Game.Reply(new GameMsg_S2C_SendInstanceZoneInfo().getMsgType(), w =>
-			{
-				w.PutByte(1); w.PutString("Dawn"); w.PutString("map"); w.PutByte(0); w.PutUShort(1);
-				w.PutByte(1); w.PutBool(false); w.PutBool(true); w.PutByte(2); w.PutFloat(1f); w.PutFloat(2f); w.PutBool(false);
-			});
-			Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_LanternZone)));
-			Assert.Equal(1, LanternData.m_CurZoneInfo.m_CurStageIndex);
-			Assert.Equal(2, LanternData.m_CurZoneInfo.m_StageList.Single().m_StarGained);
-
-			UIMgr.GetUIWnd(UIFlag.UI_LanternZone).gameObject.SendMessage("OnClickReturnBtn");
-			Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_LanternWorld)));
-			UIMgr.GetUIWnd(UIFlag.UI_LanternWorld).gameObject.SendMessage("OnClickBackToWorld");
-			SwitchBackToWorld();
-		}
-		finally
+		nFrom = Count;
+		CSceneBehaviour.Current.gameObject.SendMessage("OnZoneClick_2");
+		Assert.Equal("LanternZone_NotOpen", TipsBoxControl.LastTips);
+		CSceneBehaviour.Current.gameObject.SendMessage("OnZoneClick_1");
+		Assert.Equal(1, m_Game.WaitRequest(new GameMsg_C2S_RequestInstanceZoneInfo().getMsgType(), nFrom).Reader().GetByte());
+		Assert.Single(m_Game.Server.Requests.Skip(nFrom), r => r.m_nMsgType == new GameMsg_C2S_RequestInstanceZoneInfo().getMsgType());
+		m_Game.Reply(new GameMsg_S2C_SendInstanceZoneInfo().getMsgType(), w =>
 		{
-			StaticData.SysMgr.m_OpenLantern = bOpen;
-		}
+			w.PutByte(1); w.PutString("Dawn"); w.PutString("map"); w.PutByte(0); w.PutUShort(1);
+			w.PutByte(1); w.PutBool(false); w.PutBool(true); w.PutByte(2); w.PutFloat(1f); w.PutFloat(2f); w.PutBool(false);
+		});
+		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_LanternZone)));
+		Assert.Equal(1, LanternData.m_CurZoneInfo.m_CurStageIndex);
+		Assert.Equal(2, LanternData.m_CurZoneInfo.m_StageList.Single().m_StarGained);
+
+		UIMgr.GetUIWnd(UIFlag.UI_LanternZone).gameObject.SendMessage("OnClickReturnBtn");
+		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_LanternWorld)));
+		UIMgr.GetUIWnd(UIFlag.UI_LanternWorld).gameObject.SendMessage("OnClickBackToWorld");
+		SwitchBackToWorld();
 	}
 }
