@@ -21,6 +21,8 @@ namespace UnityEngine
 	{
 		private const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 		private static readonly Dictionary<string, Type> s_types = new Dictionary<string, Type>();
+		// The nearest object on the path walked, which holds the parts made under a plain value.
+		private static GameObject s_holder;
 
 		// A prefab's root is a blank placeholder; a scene's root holds only what its layout puts there.
 		internal static GameObject Read(string name, string text, bool scene)
@@ -84,6 +86,10 @@ namespace UnityEngine
 			if (owner == null)
 			{
 				throw new InvalidDataException("nothing before '" + step + "'");
+			}
+			if (owner is GameObject || owner is Component)
+			{
+				s_holder = Holder(owner);
 			}
 			GameObject go = owner as GameObject;
 			if (go != null && step.StartsWith("/"))
@@ -154,6 +160,11 @@ namespace UnityEngine
 					if (element == typeof(GameObject) || (typeof(Component).IsAssignableFrom(element) && !element.IsAbstract))
 					{
 						array.SetValue(MakePart(Holder(owner), step + i, element, element), i);
+					}
+					else if (element.IsClass && element.IsDefined(typeof(SerializableAttribute), false) && element != typeof(string))
+					{
+						// A serializable plain class, as the engine makes it: never null.
+						array.SetValue(Activator.CreateInstance(element), i);
 					}
 				}
 				result = array;
@@ -233,7 +244,7 @@ namespace UnityEngine
 			{
 				return ((Component)owner).gameObject;
 			}
-			throw new InvalidDataException("no object to hold a part of " + owner.GetType().Name);
+			return s_holder;
 		}
 
 		#region Members
