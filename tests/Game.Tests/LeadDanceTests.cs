@@ -101,20 +101,12 @@ public class LeadDanceTests
 	}
 
 	/// <summary>
-	/// The stage's scene carries its StageScene and stand points 4 apart; the scene sends
-	/// PlayerEnterScene to it as it does on loading. Then the server prepares and starts a rhythm
-	/// match of one long round (no round of Tess's ends before the checks).
+	/// The room's scene is the stage, which stood the dancers on its points as they entered. Then
+	/// the server prepares and starts a rhythm match of one long round (no round of Tess's ends
+	/// before the checks).
 	/// </summary>
 	private void StartRhythm()
 	{
-		m_Room.RhythmArt();
-		Transform[] points = CSceneBehaviour.Current.StandPlayerPosition[0].m_PlayerPosition;
-		for (int i = 0; i < points.Length; i++)
-		{
-			points[i].position = new Vector3(4 * i - 6, 0, 3 + i);
-		}
-		StageSceneArt();
-		CSceneBehaviour.Current.gameObject.SendMessage("PlayerEnterScene", true);
 		Assert.Equal(RoomData.DancerCount(), CSceneBehaviour.Current.GetComponent<StageScene>().DancerCount);
 
 		Assert.True(m_Room.StartMatch(SongMode.Rhythm, UIFlag.UI_Rhythm, "RoundTime 0.5\nOffset 2\nKSpeed 0.25\nDanceTime 2\nMatchTime 3\nRound 1 0 0 0\n").GetComponent<CRhythmMatch>().IsStart);

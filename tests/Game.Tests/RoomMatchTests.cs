@@ -90,8 +90,9 @@ public class RoomMatchTests
 	public void HostKicksADancerAndTheRoomDropsIt()
 	{
 		RoomUI_Control room = m_Room.EnterRoom(502, "Kick");
+		Field<RoomUI_PlayerPosition[]>(room, "m_PlayerPos")[1].gameObject.SendMessage("OnClick");
 		RoomUI_PlayerAction act = room.GetComponentInChildren<RoomUI_PlayerAction>();
-		act.ClickPlayer(RoomData.GetPlayerInfoByPos(RoleRoomType.Dancer, 1), RoomData.IsHost);
+		Assert.True(act.gameObject.activeSelf);
 		int nFrom = m_Game.Server.Requests.Count;
 		act.gameObject.SendMessage("OnKickBtnClick");
 		NetReadBuffer kick = m_Game.WaitRequest(new GameMsg_C2S_KickPlayer().getMsgType(), nFrom).Reader();
@@ -119,7 +120,26 @@ public class RoomMatchTests
 		int nFrom = m_Game.Server.Requests.Count;
 		room.GetComponentInChildren<RoomUI_StartAreaControl>().gameObject.SendMessage("OnClickInviteBtn");
 		Assert.NotNull(m_Game.WaitRequest(new GameMsg_C2S_GetInviteeList().getMsgType(), nFrom));
-		room.gameObject.SendMessage("RequestInvite", new object[] { new System.Collections.Generic.List<uint> { 31, 32 }, (byte)1 });
+		m_Game.Reply(new GameMsg_S2C_GetInviteeListSuc().getMsgType(), w =>
+		{
+			w.PutUShort(2);
+			foreach (uint nRoleID in new uint[] { 31, 32 })
+			{
+				w.PutUInt(nRoleID);
+				w.PutString("Guest" + nRoleID);
+				w.PutByte(5);
+				w.PutByte((byte)Sex_Type.Male);
+				w.PutBool(false);
+				w.PutUShort(0);
+			}
+		});
+		RoomUI_Invite panel = room.GetComponentInChildren<RoomUI_Invite>();
+		panel.gameObject.SendMessage("OnClickRandom", true);
+		foreach (RoomUI_InviteItems row in panel.GetComponentsInChildren<RoomUI_InviteItems>())
+		{
+			row.gameObject.SendMessage("OnInviteChoose");
+		}
+		panel.gameObject.SendMessage("OnClickInviteTick");
 		NetReadBuffer invite = m_Game.WaitRequest(new GameMsg_C2S_InvitePlayer().getMsgType(), nFrom).Reader();
 		Assert.Equal(1, invite.GetByte());
 		Assert.Equal(2, invite.GetUShort());
@@ -178,8 +198,7 @@ public class RoomMatchTests
 
 	/// <summary>
 	/// The player watches the match as audience: the server prepares and starts it, and its end
-	/// closes the match and shows the score. The dancers' timeline does not run here: the rhythm
-	/// track's click effects are art of the match prefab (see the report).
+	/// closes the match and shows the score.
 	/// </summary>
 	[Fact]
 	public void RhythmMatchPreparedAndStartedByTheServerEndsOnTheScoreWindow()
@@ -249,12 +268,10 @@ public class RoomMatchTests
 
 	#region helpers
 	/// <summary>
-	/// Opens the lobby from the world's button. The room list's cell comes from the lobby prefab,
-	/// which is absent here; its blank stand-in is given the cell component the prefab carries.
+	/// Opens the lobby from the world's button.
 	/// </summary>
 	private LobbyUI_Ctrl OpenLobby()
 	{
-		m_Game.PrepareCell<LobbyUI_DRoomUnit>(UIFlag.UI_Lobby);
 		UIMgr.GetUIWnd(UIFlag.UI_World).gameObject.SendMessage("ClickLobbyBtn");
 		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_Lobby)));
 		return (LobbyUI_Ctrl)UIMgr.GetUIWnd(UIFlag.UI_Lobby);
