@@ -172,22 +172,34 @@ public class RoomMatchTests
 	[Fact]
 	public void ChoosingAnotherSongChangesTheRoomMusic()
 	{
-		m_Room.EnterRoom(505, "Music");
-		MusicChooseUI_Control choose = m_Game.Show<MusicChooseUI_Control>(UIFlag.UI_MusicChoose);
-		m_Game.Frames(5);
-		choose.mTempSong = 2;
+		RoomUI_Control room = m_Room.EnterRoom(505, "Music");
+		room.gameObject.SendMessage("OnClickSetBtn");
+		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_MusicChoose)));
+		MusicChooseUI_Control choose = (MusicChooseUI_Control)UIMgr.GetUIWnd(UIFlag.UI_MusicChoose);
+		m_Game.Frames(2);
+		Tap(choose.GetComponentsInChildren<MusicChooseUI_SceneItem>().Single(s => s.SceneID == 1));
+		Tap(choose.GetComponentsInChildren<MusicChooseUI_ModeItem>().Single(m => m.Mode == SongMode.Rhythm));
+		m_Game.Frames(2);
+		Assert.Contains("First Step", choose.GetComponentsInChildren<MusicChooseUI_SongItem>().Select(i => i.Song));
+
+		Tap(choose.GetComponentsInChildren<MusicChooseUI_SceneItem>().Single(s => s.SceneID == 2));
+		Tap(choose.GetComponentsInChildren<MusicChooseUI_ModeItem>().Single(m => m.Mode == SongMode.Osu));
+		m_Game.Frames(2);
+		Tap(choose.GetComponentsInChildren<MusicChooseUI_SongItem>().Single(i => i.Song == "Night Lights"));
 		int nFrom = m_Game.Server.Requests.Count;
 		choose.gameObject.SendMessage("OnClickConfirmBtn");
 		NetReadBuffer req = m_Game.WaitRequest(new GameMsg_C2S_ChangeMusicInfo().getMsgType(), nFrom).Reader();
-		req.GetByte();
+		Assert.Equal(2, req.GetByte());
 		Assert.Equal(2, req.GetShort());
+		Assert.Equal((byte)SongMode.Osu, req.GetByte());
+		Assert.Equal((byte)SongLevel.Easy, req.GetByte());
 
 		m_Game.Reply(new GameMsg_S2C_ChangeMusicInfoSuc().getMsgType(), w =>
 		{
-			w.PutByte(1);
+			w.PutByte(2);
 			w.PutShort(2);
 			w.PutByte((byte)SongMode.Osu);
-			w.PutByte(2);
+			w.PutByte((byte)SongLevel.Easy);
 		});
 		Assert.False(UIMgr.IsUIShowing(UIFlag.UI_MusicChoose));
 		Assert.Equal(2, RoomData.ChoosedSongID);
@@ -275,6 +287,11 @@ public class RoomMatchTests
 		UIMgr.GetUIWnd(UIFlag.UI_World).gameObject.SendMessage("ClickLobbyBtn");
 		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_Lobby)));
 		return (LobbyUI_Ctrl)UIMgr.GetUIWnd(UIFlag.UI_Lobby);
+	}
+
+	private static void Tap(Component item)
+	{
+		item.gameObject.SendMessage("OnClick");
 	}
 
 	private void LeaveLobby(LobbyUI_Ctrl lobby)
