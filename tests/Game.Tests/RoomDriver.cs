@@ -6,8 +6,7 @@ using static GameFixture;
 
 /// <summary>
 /// The room and match steps the room, match and dance tests share: the server's replies that put
-/// the player in a room, prepare, start and end a match and take the player out again, and the art
-/// the absent prefabs of the match and results windows carry, given to their blank stand-ins.
+/// the player in a room, prepare, start and end a match and take the player out again.
 /// </summary>
 public class RoomDriver
 {
@@ -214,89 +213,17 @@ public class RoomDriver
 	}
 
 	/// <summary>
-	/// The stage scene's art carries its StageScene.
-	/// </summary>
-	public static void StageSceneArt()
-	{
-		if (CSceneBehaviour.Current.GetComponent<StageScene>() == null)
-		{
-			CSceneBehaviour.Current.gameObject.AddComponent<StageScene>();
-		}
-	}
-
-	public GameObject LoadPrefab(UIFlag flag)
-	{
-		MainGame.maingame.StartCoroutine(UIWndLoader.LoadWndAsync(flag.ToString()));
-		m_Game.RunUntil(() => UIWndLoader.GetWnd(flag.ToString()) != null);
-		return UIWndLoader.GetWnd(flag.ToString());
-	}
-
-	/// <summary>
-	/// What the rhythm window's prefab carries: the click effects, one ball a ball type, a track
-	/// 540 long and the touch area on the window's animation. The window is built from this prefab
-	/// at every match.
-	/// </summary>
-	public void RhythmArt()
-	{
-		GameObject prefab = LoadPrefab(UIFlag.UI_Rhythm);
-		RhythmAnimation anim = Field<RhythmAnimation>(prefab.GetComponent<CRhythmMatch>(), "m_Animation");
-		if (Field<GameObject[]>(anim, "m_ClickEffects").Length > 0)
-		{
-			return;
-		}
-		SetField(anim, "m_ClickEffects", Enumerable.Range(0, 3).Select(i => anim.transform.Find("m_Effect" + i).gameObject).ToArray());
-		SetField(anim, "m_BallPrefabs", Enumerable.Range(1, 8).Select(i =>
-		{
-			RhythmBall ball = anim.transform.Find("m_Ball" + i).gameObject.GetComponent<RhythmBall>();
-			SetField(ball, "m_BallType", (RhythmBallType)i);
-			return ball;
-		}).ToArray());
-		Field<Transform>(anim, "m_TrackBegin").position = new Vector3(-540, 0, 0);
-		RhythmTouch touch = prefab.transform.Find("m_Touch").gameObject.GetComponent<RhythmTouch>();
-		UnityEngine.Object.DestroyImmediate(Field<RhythmAnimation>(touch, "m_Animation").transform.parent.gameObject, true);
-		SetField(touch, "m_Animation", anim);
-		ScoreArt();
-	}
-
-	/// <summary>
 	/// The traditional window's time line: begin at 0, end at 100, the check line at 80.
 	/// </summary>
 	public void TraditionalArt(bool bHeartTeams = false)
 	{
-		CTranditionalMatch match = LoadPrefab(UIFlag.UI_Tranditional).GetComponent<CTranditionalMatch>();
+		CTranditionalMatch match = UIWndLoader.GetWnd(UIFlag.UI_Tranditional.ToString()).GetComponent<CTranditionalMatch>();
 		foreach (object owner in new object[] { match, Field<CTranditionalAnimation>(match, "m_Ani") })
 		{
 			Field<Transform>(owner, "m_TimeLineEnd").position = new Vector3(100, 0, 0);
 			Field<Transform>(owner, "m_CheckLine").position = new Vector3(80, 0, 0);
 		}
 		Field<Transform>(match, "m_CheckEdgeRight").position = new Vector3(100, 0, 0);
-		ScoreArt(bHeartTeams);
-	}
-
-	/// <summary>
-	/// The results window's prefab carries four rank rows, and two rows a heart-beat team.
-	/// </summary>
-	public void ScoreArt(bool bHeartTeams = false)
-	{
-		GameObject prefab = LoadPrefab(UIFlag.UI_Score);
-		MatchResultUI_Control score = prefab.GetComponent<MatchResultUI_Control>();
-		if (Field<MatchResultUI_Rank[]>(score, "m_MatchRank").Length == 0)
-		{
-			SetField(score, "m_MatchRank", Enumerable.Range(0, 4).Select(i => prefab.transform.Find("m_Rank" + i).gameObject.GetComponent<MatchResultUI_Rank>()).ToArray());
-		}
-		if (!bHeartTeams)
-		{
-			return;
-		}
-		HeartBeatScoreUI_Control heart = Field<HeartBeatScoreUI_Control>(score, "m_HeartBeatResult");
-		if (Field<TeamMatchResultUI_Rank[]>(heart, "m_WinTeamRank").Length > 0)
-		{
-			return;
-		}
-		foreach (string strSide in new[] { "m_WinTeamRank", "m_LoseTeamRank" })
-		{
-			SetField(heart, strSide, Enumerable.Range(0, 2).Select(i => heart.transform.Find(strSide + i).gameObject.GetComponent<TeamMatchResultUI_Rank>()).ToArray());
-		}
 	}
 
 	public static string Label(Component owner, string strField)
