@@ -3,7 +3,6 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 using static GameFixture;
-using static RoomDriver;
 
 /// <summary>
 /// The lead dance of the matches: in a room of four (Tess, Bob, Ann, Ken at positions 0 to 3) on a
@@ -151,6 +150,11 @@ public class LeadDanceTests
 			w.PutUShort(0);
 		});
 		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_Score)));
+		if (RoomData.DanceMode == RoomDanceMode.TEAM)
+		{
+			UILabel[] teamScores = Field<UILabel[]>(UIMgr.GetUIWnd(UIFlag.UI_Score), "mTeamMatchResultCtrl/mLabelTeamScore");
+			Assert.Equal(new[] { "300", "500" }, teamScores.Select(l => l.text));
+		}
 		m_Room.LeaveScore();
 	}
 
