@@ -90,7 +90,7 @@ public class RoomMatchTests
 	public void HostKicksADancerAndTheRoomDropsIt()
 	{
 		RoomUI_Control room = m_Room.EnterRoom(502, "Kick");
-		Field<RoomUI_PlayerPosition[]>(room, "m_PlayerPos")[1].gameObject.SendMessage("OnClick");
+		Tap(Field<RoomUI_PlayerPosition[]>(room, "m_PlayerPos")[1]);
 		RoomUI_PlayerAction act = room.GetComponentInChildren<RoomUI_PlayerAction>();
 		Assert.True(act.gameObject.activeSelf);
 		int nFrom = m_Game.Server.Requests.Count;
@@ -177,6 +177,7 @@ public class RoomMatchTests
 		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_MusicChoose)));
 		MusicChooseUI_Control choose = (MusicChooseUI_Control)UIMgr.GetUIWnd(UIFlag.UI_MusicChoose);
 		m_Game.Frames(2);
+		// The room's stage and mode, docked in their lists, are taken as the player taps them; the songs follow.
 		Tap(choose.GetComponentsInChildren<MusicChooseUI_SceneItem>().Single(s => s.SceneID == 1));
 		Tap(choose.GetComponentsInChildren<MusicChooseUI_ModeItem>().Single(m => m.Mode == SongMode.Rhythm));
 		m_Game.Frames(2);
