@@ -218,6 +218,19 @@ namespace UnityEngine
 				}
 				return dst;
 			}
+			// A serializable plain class of the game's is copied by value, as the engine serializes it.
+			if (value != null && value.GetType().IsClass && value.GetType().IsDefined(typeof(SerializableAttribute), false) && !value.GetType().FullName.StartsWith("System."))
+			{
+				object dst = Activator.CreateInstance(value.GetType(), true);
+				foreach (FieldInfo f in value.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+				{
+					if (IsSerialized(f))
+					{
+						f.SetValue(dst, CopyValue(f.GetValue(value), map));
+					}
+				}
+				return dst;
+			}
 			return value;
 		}
 		#endregion

@@ -113,11 +113,6 @@ public class GameFixture : IDisposable
 		return (T)part;
 	}
 
-	public static void SetField(object owner, string strName, object value)
-	{
-		FindField(owner.GetType(), strName).SetValue(owner, value);
-	}
-
 	private static FieldInfo FindField(Type type, string strName)
 	{
 		for (Type t = type; t != null; t = t.BaseType)
@@ -137,20 +132,6 @@ public class GameFixture : IDisposable
 	public static T Part<T>(Component owner, string strName) where T : Component
 	{
 		return owner.GetComponentsInChildren<T>(true).Last(c => c.name == strName);
-	}
-
-	/// <summary>
-	/// Loads a window without showing it and gives its list's blank cell stand-in the cell component
-	/// the absent prefab carries.
-	/// </summary>
-	public void PrepareCell<TCell>(UIFlag flag) where TCell : Component
-	{
-		if (UIMgr.GetUIWnd(flag) == null)
-		{
-			MainGame.maingame.StartCoroutine(UIMgr.PrepareUIAsync(flag));
-			RunUntil(() => UIMgr.GetUIWnd(flag) != null);
-		}
-		UIMgr.GetUIWnd(flag).GetComponentsInChildren<UIOverlappedGrid>(true).Single().transform.Find("m_CellPrefab").gameObject.GetComponent<TCell>();
 	}
 
 	private static string CopyApp()

@@ -126,7 +126,6 @@ public class HeartBeatTests
 	[Fact]
 	public void TraditionalDrumBeatIsJudgedByTheCursorsDistanceFromTheCheckLineOnceARound()
 	{
-		m_Room.ScoreArt(true);
 		m_Room.EnterRoomOfFour(703, "Tradition", SongMode.HeartBeat);
 		int nFrom = m_Game.Server.Requests.Count;
 		CTranditionalMatch match = (CTranditionalMatch)m_Room.StartMatch(SongMode.Tradition, UIFlag.UI_Tranditional, "RoundTime 1\nOffset 2\nDanceTime 2\nMatchTime 5\nRound 1 1,2\nRound 2 3,4\n").GetComponent<CMatchBase>();
@@ -248,7 +247,6 @@ public class HeartBeatTests
 
 	private CHeartBeatMatch StartHeartBeat(string strStage)
 	{
-		m_Room.ScoreArt(true);
 		return m_Room.StartMatch(SongMode.HeartBeat, UIFlag.UI_HeartBeat, strStage).GetComponent<CHeartBeatMatch>();
 	}
 

@@ -3,7 +3,6 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 using static GameFixture;
-using static RoomDriver;
 
 /// <summary>
 /// The lead dance of the matches: in a room of four (Tess, Bob, Ann, Ken at positions 0 to 3) on a
@@ -101,20 +100,12 @@ public class LeadDanceTests
 	}
 
 	/// <summary>
-	/// The stage's scene carries its StageScene and stand points 4 apart; the scene sends
-	/// PlayerEnterScene to it as it does on loading. Then the server prepares and starts a rhythm
-	/// match of one long round (no round of Tess's ends before the checks).
+	/// The room's scene is the stage, which stood the dancers on its points as they entered. Then
+	/// the server prepares and starts a rhythm match of one long round (no round of Tess's ends
+	/// before the checks).
 	/// </summary>
 	private void StartRhythm()
 	{
-		m_Room.RhythmArt();
-		Transform[] points = CSceneBehaviour.Current.StandPlayerPosition[0].m_PlayerPosition;
-		for (int i = 0; i < points.Length; i++)
-		{
-			points[i].position = new Vector3(4 * i - 6, 0, 3 + i);
-		}
-		StageSceneArt();
-		CSceneBehaviour.Current.gameObject.SendMessage("PlayerEnterScene", true);
 		Assert.Equal(RoomData.DancerCount(), CSceneBehaviour.Current.GetComponent<StageScene>().DancerCount);
 
 		Assert.True(m_Room.StartMatch(SongMode.Rhythm, UIFlag.UI_Rhythm, "RoundTime 0.5\nOffset 2\nKSpeed 0.25\nDanceTime 2\nMatchTime 3\nRound 1 0 0 0\n").GetComponent<CRhythmMatch>().IsStart);
@@ -159,6 +150,11 @@ public class LeadDanceTests
 			w.PutUShort(0);
 		});
 		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_Score)));
+		if (RoomData.DanceMode == RoomDanceMode.TEAM)
+		{
+			UILabel[] teamScores = Field<UILabel[]>(UIMgr.GetUIWnd(UIFlag.UI_Score), "mTeamMatchResultCtrl/mLabelTeamScore");
+			Assert.Equal(new[] { "300", "500" }, teamScores.Select(l => l.text));
+		}
 		m_Room.LeaveScore();
 	}
 

@@ -90,7 +90,6 @@ public class MatchModeTests
 	[Fact]
 	public void OsuMatchJudgesTapsOnTheRingAndReportsTheRound()
 	{
-		m_Room.ScoreArt();
 		m_Room.EnterRoom(603, "Osu");
 		int nFrom = m_Game.Server.Requests.Count;
 		COsuMatch match = m_Room.StartMatch(SongMode.Osu, UIFlag.UI_Osu, "RoundTime 0.5\nOffset 2\nMatchTime 4\nClick 2 256 192\nClick 2.5 100 100\nRoundTag 3 1 1 0\n").GetComponent<COsuMatch>();
@@ -114,7 +113,6 @@ public class MatchModeTests
 	[Fact]
 	public void TraditionalRoundLeftUnbeatenIsReportedAsAMiss()
 	{
-		m_Room.ScoreArt();
 		m_Room.EnterRoom(604, "Tradition");
 		int nFrom = m_Game.Server.Requests.Count;
 		CTranditionalMatch match = m_Room.StartMatch(SongMode.Tradition, UIFlag.UI_Tranditional, "RoundTime 1\nOffset 2\nDanceTime 2\nMatchTime 5\nRound 1 1,2 3,4\n").GetComponent<CTranditionalMatch>();

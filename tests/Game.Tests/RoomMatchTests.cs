@@ -90,8 +90,9 @@ public class RoomMatchTests
 	public void HostKicksADancerAndTheRoomDropsIt()
 	{
 		RoomUI_Control room = m_Room.EnterRoom(502, "Kick");
+		Tap(Field<RoomUI_PlayerPosition[]>(room, "m_PlayerPos")[1]);
 		RoomUI_PlayerAction act = room.GetComponentInChildren<RoomUI_PlayerAction>();
-		act.ClickPlayer(RoomData.GetPlayerInfoByPos(RoleRoomType.Dancer, 1), RoomData.IsHost);
+		Assert.True(act.gameObject.activeSelf);
 		int nFrom = m_Game.Server.Requests.Count;
 		act.gameObject.SendMessage("OnKickBtnClick");
 		NetReadBuffer kick = m_Game.WaitRequest(new GameMsg_C2S_KickPlayer().getMsgType(), nFrom).Reader();
@@ -119,7 +120,26 @@ public class RoomMatchTests
 		int nFrom = m_Game.Server.Requests.Count;
 		room.GetComponentInChildren<RoomUI_StartAreaControl>().gameObject.SendMessage("OnClickInviteBtn");
 		Assert.NotNull(m_Game.WaitRequest(new GameMsg_C2S_GetInviteeList().getMsgType(), nFrom));
-		room.gameObject.SendMessage("RequestInvite", new object[] { new System.Collections.Generic.List<uint> { 31, 32 }, (byte)1 });
+		m_Game.Reply(new GameMsg_S2C_GetInviteeListSuc().getMsgType(), w =>
+		{
+			w.PutUShort(2);
+			foreach (uint nRoleID in new uint[] { 31, 32 })
+			{
+				w.PutUInt(nRoleID);
+				w.PutString("Guest" + nRoleID);
+				w.PutByte(5);
+				w.PutByte((byte)Sex_Type.Male);
+				w.PutBool(false);
+				w.PutUShort(0);
+			}
+		});
+		RoomUI_Invite panel = room.GetComponentInChildren<RoomUI_Invite>();
+		panel.gameObject.SendMessage("OnClickRandom", true);
+		foreach (RoomUI_InviteItems row in panel.GetComponentsInChildren<RoomUI_InviteItems>())
+		{
+			row.gameObject.SendMessage("OnInviteChoose");
+		}
+		panel.gameObject.SendMessage("OnClickInviteTick");
 		NetReadBuffer invite = m_Game.WaitRequest(new GameMsg_C2S_InvitePlayer().getMsgType(), nFrom).Reader();
 		Assert.Equal(1, invite.GetByte());
 		Assert.Equal(2, invite.GetUShort());
@@ -152,22 +172,35 @@ public class RoomMatchTests
 	[Fact]
 	public void ChoosingAnotherSongChangesTheRoomMusic()
 	{
-		m_Room.EnterRoom(505, "Music");
-		MusicChooseUI_Control choose = m_Game.Show<MusicChooseUI_Control>(UIFlag.UI_MusicChoose);
-		m_Game.Frames(5);
-		choose.mTempSong = 2;
+		RoomUI_Control room = m_Room.EnterRoom(505, "Music");
+		room.gameObject.SendMessage("OnClickSetBtn");
+		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_MusicChoose)));
+		MusicChooseUI_Control choose = (MusicChooseUI_Control)UIMgr.GetUIWnd(UIFlag.UI_MusicChoose);
+		m_Game.Frames(2);
+		// The room's stage and mode, docked in their lists, are taken as the player taps them; the songs follow.
+		Tap(choose.GetComponentsInChildren<MusicChooseUI_SceneItem>().Single(s => s.SceneID == 1));
+		Tap(choose.GetComponentsInChildren<MusicChooseUI_ModeItem>().Single(m => m.Mode == SongMode.Rhythm));
+		m_Game.Frames(2);
+		Assert.Contains("First Step", choose.GetComponentsInChildren<MusicChooseUI_SongItem>().Select(i => i.Song));
+
+		Tap(choose.GetComponentsInChildren<MusicChooseUI_SceneItem>().Single(s => s.SceneID == 2));
+		Tap(choose.GetComponentsInChildren<MusicChooseUI_ModeItem>().Single(m => m.Mode == SongMode.Osu));
+		m_Game.Frames(2);
+		Tap(choose.GetComponentsInChildren<MusicChooseUI_SongItem>().Single(i => i.Song == "Night Lights"));
 		int nFrom = m_Game.Server.Requests.Count;
 		choose.gameObject.SendMessage("OnClickConfirmBtn");
 		NetReadBuffer req = m_Game.WaitRequest(new GameMsg_C2S_ChangeMusicInfo().getMsgType(), nFrom).Reader();
-		req.GetByte();
+		Assert.Equal(2, req.GetByte());
 		Assert.Equal(2, req.GetShort());
+		Assert.Equal((byte)SongMode.Osu, req.GetByte());
+		Assert.Equal((byte)SongLevel.Easy, req.GetByte());
 
 		m_Game.Reply(new GameMsg_S2C_ChangeMusicInfoSuc().getMsgType(), w =>
 		{
-			w.PutByte(1);
+			w.PutByte(2);
 			w.PutShort(2);
 			w.PutByte((byte)SongMode.Osu);
-			w.PutByte(2);
+			w.PutByte((byte)SongLevel.Easy);
 		});
 		Assert.False(UIMgr.IsUIShowing(UIFlag.UI_MusicChoose));
 		Assert.Equal(2, RoomData.ChoosedSongID);
@@ -178,8 +211,7 @@ public class RoomMatchTests
 
 	/// <summary>
 	/// The player watches the match as audience: the server prepares and starts it, and its end
-	/// closes the match and shows the score. The dancers' timeline does not run here: the rhythm
-	/// track's click effects are art of the match prefab (see the report).
+	/// closes the match and shows the score.
 	/// </summary>
 	[Fact]
 	public void RhythmMatchPreparedAndStartedByTheServerEndsOnTheScoreWindow()
@@ -249,15 +281,18 @@ public class RoomMatchTests
 
 	#region helpers
 	/// <summary>
-	/// Opens the lobby from the world's button. The room list's cell comes from the lobby prefab,
-	/// which is absent here; its blank stand-in is given the cell component the prefab carries.
+	/// Opens the lobby from the world's button.
 	/// </summary>
 	private LobbyUI_Ctrl OpenLobby()
 	{
-		m_Game.PrepareCell<LobbyUI_DRoomUnit>(UIFlag.UI_Lobby);
 		UIMgr.GetUIWnd(UIFlag.UI_World).gameObject.SendMessage("ClickLobbyBtn");
 		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_Lobby)));
 		return (LobbyUI_Ctrl)UIMgr.GetUIWnd(UIFlag.UI_Lobby);
+	}
+
+	private static void Tap(Component item)
+	{
+		item.gameObject.SendMessage("OnClick");
 	}
 
 	private void LeaveLobby(LobbyUI_Ctrl lobby)

@@ -28,7 +28,6 @@ public class TaikoTests
 	[Fact]
 	public void TaikoMatchJudgesDrumHitsReportsTheRoundAndEndsOnTheResults()
 	{
-		m_Room.ScoreArt();
 		m_Room.EnterRoom(701, "Taiko", SongMode.Taiko);
 		int nFrom = m_Game.Server.Requests.Count;
 		CTaiguMatch match = m_Room.StartMatch(SongMode.Taiko, UIFlag.UI_TaiGu, "RoundTime 1\nOffset 2\nDanceTime 2\nMatchTime 4\nRound 1 1 0 2 0\n").GetComponent<CTaiguMatch>();
@@ -61,7 +60,6 @@ public class TaikoTests
 	[Fact]
 	public void TaikoPadsMustFitTheBallAndPressesOutsideTheWindowsAreIgnored()
 	{
-		m_Room.ScoreArt();
 		m_Room.EnterRoom(702, "Drums", SongMode.Taiko);
 		int nFrom = m_Game.Server.Requests.Count;
 		CTaiguMatch match = m_Room.StartMatch(SongMode.Taiko, UIFlag.UI_TaiGu, "RoundTime 2\nOffset 2\nDanceTime 2\nMatchTime 5.5\nRound 1 1 2 3 0\nRound 2 0 0 0 0\n").GetComponent<CTaiguMatch>();
