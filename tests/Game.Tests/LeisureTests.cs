@@ -131,6 +131,9 @@ public class LeisureTests
 		LiveLobbyUI_DRoomItem room = lobby.GetComponentsInChildren<LiveLobbyUI_DRoomItem>().Single();
 		Assert.Equal("Stage", Part<UILabel>(room, "m_RoomName").text);
 		Assert.Equal("12", Part<UILabel>(room, "mLabelAudienceCount").text);
+		LiveLobbyUI_DRoomPlayerItem[] slots = Field<LiveLobbyUI_DRoomPlayerItem[]>(room, "mPlayerItem");
+		Assert.Equal("Ann", Field<UILabel>(slots[0], "mRoleName").text);
+		Assert.False(Field<GameObject>(slots[1], "mParent").activeSelf);
 
 		nFrom = Count;
 		room.gameObject.SendMessage("OnRoomClick");
