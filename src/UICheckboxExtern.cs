@@ -86,15 +86,30 @@ public class UICheckboxExtern : MonoBehaviour
 
 		m_bChecked = state;
 		ShowState(instantly);
+		Notify();
+	}
+
+	protected virtual void Notify()
+	{
 		if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
 		{
 			eventReceiver.SendMessage(functionName, m_bChecked, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 
+	// Fades the check sprites without changing the state (the luck draw's highlight).
+	private void TweenCheckSprite(float alpha)
+	{
+		ShowAlpha(alpha, false);
+	}
+
 	private void ShowState(bool instantly)
 	{
-		float alpha = m_bChecked ? 1f : 0f;
+		ShowAlpha(m_bChecked ? 1f : 0f, instantly);
+	}
+
+	private void ShowAlpha(float alpha, bool instantly)
+	{
 		foreach (UISprite sprite in checkSprite)
 		{
 			if (sprite == null)

@@ -137,7 +137,7 @@ public class RoomMatchTests
 		panel.gameObject.SendMessage("OnClickRandom", true);
 		foreach (RoomUI_InviteItems row in panel.GetComponentsInChildren<RoomUI_InviteItems>())
 		{
-			row.gameObject.SendMessage("OnInviteChoose");
+			Field<UIMultiCheckbox>(row, "m_ChooseRadio").gameObject.SendMessage("OnClick");
 		}
 		panel.gameObject.SendMessage("OnClickInviteTick");
 		NetReadBuffer invite = m_Game.WaitRequest(new GameMsg_C2S_InvitePlayer().getMsgType(), nFrom).Reader();
