@@ -6,7 +6,7 @@ public class DanceGroupHallUI_LogoList : MonoBehaviour {
     [SerializeField]private UIDraggableGrid m_LogoGrid;
     [SerializeField]private Vector3 m_Shifting = Vector3.zero;
     private Vector3 mScale = Vector3.zero;
-    void Start()
+    void Awake()
     {
         m_LogoGrid.InitOffset(m_Shifting);
         m_LogoGrid.AttachData(m_Control);

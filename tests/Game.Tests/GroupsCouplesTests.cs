@@ -164,6 +164,11 @@ public class GroupsCouplesTests
 		create.gameObject.SendMessage("OnClickCreateBtn");
 		Assert.Equal("DanceGroup_CreateNoName", TipsBoxControl.LastTips);
 		Part<UIInput>(create, "m_DanceGroupName").text = "Comets";
+		m_Game.Frames(2);
+		DanceGroupHallUI_LogoItem[] logos = create.GetComponentsInChildren<DanceGroupHallUI_LogoItem>();
+		Assert.Equal(new ushort[] { 1, 2, 3, 4, 5 }, logos.Select(l => l.m_LogoId));
+		logos[2].gameObject.SendMessage("OnClick");
+		Assert.Equal(new[] { false, false, true, false, false }, logos.Select(l => Field<UICheckboxExtern>(l, "m_LogoCheckbox").isChecked));
 		create.gameObject.SendMessage("OnClickCreateBtn");
 		Assert.Equal("DanceGroup_CreateNoItem", TipsBoxControl.LastTips);
 		m_Game.Frames(5);
@@ -173,7 +178,9 @@ public class GroupsCouplesTests
 		try
 		{
 			create.gameObject.SendMessage("OnClickCreateBtn");
-			Assert.Equal("Comets", m_Game.WaitRequest(new GameMsg_C2S_CreateDanceGroup().getMsgType(), nFrom).Reader().GetPerfixString());
+			NetReadBuffer request = m_Game.WaitRequest(new GameMsg_C2S_CreateDanceGroup().getMsgType(), nFrom).Reader();
+			Assert.Equal("Comets", request.GetPerfixString());
+			Assert.Equal(3, request.GetUShort());
 		}
 		finally
 		{
