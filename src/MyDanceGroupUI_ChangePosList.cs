@@ -15,7 +15,7 @@ public class MyDanceGroupUI_ChangePosList : MonoBehaviour
 	private Vector3 m_Shifting = Vector3.zero;
 	private Vector3 mScale = Vector3.zero;
 	
-	void Start ()
+	void Awake ()
 	{
 		m_PosGrid.InitOffset(m_Shifting);
 		m_PosGrid.AttachData(m_Control);

@@ -17,7 +17,7 @@ public class MyDanceGroupUI_Manage_ApplyList : MonoBehaviour
 	/// <summary>
 	/// The order of the AttachData calls sets the indices that OnCellCreate reads.
 	/// </summary>
-	void Start()
+	void Awake()
 	{
 		m_MemberGrid.InitOffset( m_Shifting );
 		m_MemberGrid.AttachData( m_Control );

@@ -15,7 +15,7 @@ public class MyDanceGroupUI_Manage_MemberList : MonoBehaviour {
     [SerializeField]
     private Vector3 m_Shifting = Vector3.zero;
 
-    void Start() {
+    void Awake() {
         this.m_MemberGrid.InitOffset(this.m_Shifting);
         // The order of these two calls sets the attachData indexes that the member rows read in
         // OnCellCreate.

@@ -99,19 +99,7 @@ public class GroupsCouplesTests
 	{
 		ClickWorld("OnFirmClick", UIFlag.UI_DanceGroupHall);
 		UIWnd hall = UIMgr.GetUIWnd(UIFlag.UI_DanceGroupHall);
-		m_Game.Reply(new GameMsg_S2C_SendDanceGroupInfo().getMsgType(), w =>
-		{
-			w.PutUInt(21); w.PutString("Suns"); w.PutUInt(50); w.PutString("Lead");
-			for (int i = 0; i < 4; i++) { w.PutUShort(1); }
-			for (int i = 0; i < 7; i++) { w.PutUInt(100); }
-			w.PutString("profile"); w.PutString(""); w.PutUInt(0); w.PutBool(true); w.PutUInt(0); w.PutUInt(0);
-			for (int i = 0; i < 5; i++) { w.PutString("t" + i); }
-			w.PutUInt(30);
-			w.PutUShort(2);
-			WriteMember(w, 1, GameFixture.RoleID, "Tess");
-			WriteMember(w, 5, 50, "Lead");
-			w.PutUShort(0);
-		});
+		ReplyMyGroup(1, 5, "Lead");
 		Assert.True(MyDanceGroupData.m_HasDanceGroup);
 		Assert.Equal("Suns", NewPlayer.MainPlayer.RoleAttr.DanceGroup);
 		Assert.Equal(new[] { "Lead", "Tess" }, MyDanceGroupData.m_DanceGroupMemberList.Select(m => m.m_strRoleName));
@@ -188,6 +176,164 @@ public class GroupsCouplesTests
 		}
 		hall.gameObject.SendMessage("OnClickBackBtn");
 		BackToWorld();
+	}
+
+	/// <summary>
+	/// The server's answer to the hall: the player's group, the player and one other member, and
+	/// one applicant.
+	/// </summary>
+	private void ReplyMyGroup(byte nMyPosition, byte nOtherPosition, string strOther)
+	{
+		m_Game.Reply(new GameMsg_S2C_SendDanceGroupInfo().getMsgType(), w =>
+		{
+			w.PutUInt(21); w.PutString("Suns"); w.PutUInt(50); w.PutString("Lead");
+			for (int i = 0; i < 4; i++) { w.PutUShort(1); }
+			for (int i = 0; i < 7; i++) { w.PutUInt(100); }
+			w.PutString("profile"); w.PutString(""); w.PutUInt(0); w.PutBool(true); w.PutUInt(0); w.PutUInt(0);
+			for (int i = 0; i < 5; i++) { w.PutString("t" + i); }
+			w.PutUInt(30);
+			w.PutUShort(2);
+			WriteMember(w, nMyPosition, GameFixture.RoleID, "Tess");
+			WriteMember(w, nOtherPosition, 50, strOther);
+			w.PutUShort(1);
+			w.PutUInt(52); w.PutString("Zoe"); w.PutByte(0); w.PutUShort(12); w.PutUInt(3600); w.PutBool(false); w.PutUShort(0);
+		});
+	}
+
+	/// <summary>
+	/// My dance group, opened from the hall as the group's leader, on its manage tab.
+	/// </summary>
+	private MyDanceGroupUI_Manage OpenManageTab()
+	{
+		ClickWorld("OnFirmClick", UIFlag.UI_DanceGroupHall);
+		ReplyMyGroup(4, 1, "Mia");
+		UIMgr.GetUIWnd(UIFlag.UI_DanceGroupHall).gameObject.SendMessage("OnClickMyGroupBtn");
+		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_MyDanceGroup)));
+		UIMgr.GetUIWnd(UIFlag.UI_MyDanceGroup).gameObject.SendMessage("OnClickManageBtn", true);
+		m_Game.Frames(2);
+		return Field<MyDanceGroupUI_Manage>(UIMgr.GetUIWnd(UIFlag.UI_MyDanceGroup), "m_Manage");
+	}
+
+	private void TapManageTab(MyDanceGroupUI_Manage manage, int nTab)
+	{
+		Field<UICheckboxExtern[]>(manage, "m_BtnGroup")[nTab].gameObject.SendMessage("OnClick");
+	}
+
+	private void LeaveMyGroup()
+	{
+		UIMgr.GetUIWnd(UIFlag.UI_MyDanceGroup).gameObject.SendMessage("OnClickCloseBtn");
+		m_Game.Reply(new GameMsg_S2C_DanceGroupRemoved().getMsgType(), w => { });
+		Assert.False(MyDanceGroupData.m_HasDanceGroup);
+		UIMgr.GetUIWnd(UIFlag.UI_DanceGroupHall).gameObject.SendMessage("OnClickBackBtn");
+		BackToWorld();
+	}
+
+	[Fact]
+	public void AManagedMemberIsGivenAPositionAndKickedThroughItsOptions()
+	{
+		MyDanceGroupUI_Manage manage = OpenManageTab();
+		TapManageTab(manage, 3);
+		MyDanceGroupUI_Manage_MemberItem[] rows = manage.GetComponentsInChildren<MyDanceGroupUI_Manage_MemberItem>();
+		Assert.Equal(new[] { "Tess", "Mia" }, rows.Select(r => Part<UILabel>(r, "m_MemberName").text));
+		rows[1].gameObject.SendMessage("OnClick");
+		Field<UIImageButton>(manage, "m_MemberControl/m_OptionList/m_PositiveBtn").gameObject.SendMessage("OnClick");
+		MyDanceGroupUI_ChangePos change = Field<MyDanceGroupUI_ChangePos>(UIMgr.GetUIWnd(UIFlag.UI_MyDanceGroup), "m_ChangePos");
+		Assert.True(change.gameObject.activeSelf);
+		MyDanceGroupUI_ChangePosItem[] positions = change.GetComponentsInChildren<MyDanceGroupUI_ChangePosItem>();
+		Assert.Equal(new byte[] { 3, 2, 1, 0 }, positions.Select(p => p.m_Position));
+		positions[1].gameObject.SendMessage("OnClick");
+		int nFrom = Count;
+		change.gameObject.SendMessage("OnClickConfirmBtn");
+		NetReadBuffer title = m_Game.WaitRequest(new GameMsg_C2S_ChangeDanceGroupTitle().getMsgType(), nFrom).Reader();
+		Assert.Equal(new[] { 50u, 2u }, new[] { title.GetUInt(), title.GetUInt() });
+
+		rows[1].gameObject.SendMessage("OnClick");
+		Field<UIImageButton>(manage, "m_MemberControl/m_OptionList/m_NegativeBtn").gameObject.SendMessage("OnClick");
+		MyDanceGroupUI_KickOut kick = Field<MyDanceGroupUI_KickOut>(UIMgr.GetUIWnd(UIFlag.UI_MyDanceGroup), "m_KickOut");
+		Assert.True(kick.gameObject.activeSelf);
+		Assert.Equal("Mia", Part<UILabel>(kick, "m_RoleName").text);
+		nFrom = Count;
+		kick.gameObject.SendMessage("OnClickConfirmBtn");
+		Assert.Equal(50u, m_Game.WaitRequest(new GameMsg_C2S_KickOutDanceGroupMember().getMsgType(), nFrom).Reader().GetUInt());
+		LeaveMyGroup();
+	}
+
+	[Fact]
+	public void AnApplicationIsAgreedToThroughItsOptions()
+	{
+		MyDanceGroupUI_Manage manage = OpenManageTab();
+		TapManageTab(manage, 4);
+		MyDanceGroupUI_Manage_ApplyItem row = manage.GetComponentsInChildren<MyDanceGroupUI_Manage_ApplyItem>().Single();
+		Assert.Equal("Zoe", Part<UILabel>(row, "m_MemberName").text);
+		row.gameObject.SendMessage("OnClick");
+		int nFrom = Count;
+		Field<UIImageButton>(manage, "m_Application/m_OptionList/m_PositiveBtn").gameObject.SendMessage("OnClick");
+		NetReadBuffer reply = m_Game.WaitRequest(new GameMsg_C2S_ReplyRequestEnterDanceGroup().getMsgType(), nFrom).Reader();
+		Assert.Equal(52u, reply.GetUInt());
+		Assert.True(reply.GetBool());
+		LeaveMyGroup();
+	}
+
+	[Fact]
+	public void TheLeaderHandsOverToACandidateChosenFromTheList()
+	{
+		MyDanceGroupUI_Manage manage = OpenManageTab();
+		TapManageTab(manage, 5);
+		MyDanceGroupUI_Manage_ChangeLeaderItem row = manage.GetComponentsInChildren<MyDanceGroupUI_Manage_ChangeLeaderItem>().Single();
+		row.gameObject.SendMessage("OnClick");
+		MyDanceGroupUI_Manage_ChangeLeader change = Field<MyDanceGroupUI_Manage_ChangeLeader>(manage, "m_ChangeLeader");
+		Assert.Equal("Mia", Part<UILabel>(change, "m_Member").text);
+		int nFrom = Count;
+		change.gameObject.SendMessage("OnClickChangeBtn");
+		Object.FindObjectOfType<TipsBoxControl>().gameObject.SendMessage("OnClickYes");
+		Assert.Equal(50u, m_Game.WaitRequest(new GameMsg_C2S_ChangeDanceGroupLeader().getMsgType(), nFrom).Reader().GetUInt());
+		LeaveMyGroup();
+	}
+
+	[Fact]
+	public void RecordsAreAskedForAndADayTabShowsItsRecords()
+	{
+		MyDanceGroupUI_Manage manage = OpenManageTab();
+		int nFrom = Count;
+		TapManageTab(manage, 7);
+		m_Game.WaitRequest(new GameMsg_C2S_DanceGroupGetRecords().getMsgType(), nFrom);
+		m_Game.Reply(new GameMsg_S2C_DanceGroupGetRecrodsResult().getMsgType(), w =>
+		{
+			w.PutUShort(0); w.PutUShort(2);
+			w.PutUInt(21); w.PutUInt(50); w.PutString("Mia joined"); w.PutUInt(100); w.PutUShort(1);
+			w.PutUInt(21); w.PutUInt(50); w.PutString("Mia gave"); w.PutUInt(90); w.PutUShort(2);
+		});
+		MyDanceGroupUI_Record record = Field<MyDanceGroupUI_Record>(manage, "m_Record");
+		Assert.Equal(new[] { "Mia joined" }, record.GetComponentsInChildren<MyDanceGroupUI_RecordItem>().Select(r => Part<UILabel>(r, "m_des").text));
+		MyDanceGroupUI_RecordPageItem[] pages = record.GetComponentsInChildren<MyDanceGroupUI_RecordPageItem>();
+		Assert.Equal(3, pages.Length);
+		pages[1].gameObject.SendMessage("OnClick");
+		Assert.Equal(new[] { "Mia gave" }, record.GetComponentsInChildren<MyDanceGroupUI_RecordItem>().Select(r => Part<UILabel>(r, "m_des").text));
+		LeaveMyGroup();
+	}
+
+	[Fact]
+	public void TheGroupShopListsItsWaresAndExchangesOne()
+	{
+		ClickWorld("OnFirmClick", UIFlag.UI_DanceGroupHall);
+		ReplyMyGroup(1, 4, "Lead");
+		UIMgr.GetUIWnd(UIFlag.UI_DanceGroupHall).gameObject.SendMessage("OnClickMyGroupBtn");
+		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_MyDanceGroup)));
+		UIWnd mine = UIMgr.GetUIWnd(UIFlag.UI_MyDanceGroup);
+		int nFrom = Count;
+		Field<MyDanceGroupUI_Infomation>(mine, "m_Infomation").gameObject.SendMessage("OnClickShopBtn");
+		m_Game.WaitRequest(new GameMsg_C2S_DanceGroupShopGetInfo().getMsgType(), nFrom);
+		m_Game.Reply(new GameMsg_S2C_DanceGroupShopGetInfoResult().getMsgType(), w =>
+		{
+			w.PutUShort(0); w.PutUShort(1);
+			w.PutUShort(6); w.PutUShort(31012); w.PutUShort(2); w.PutInt(-1); w.PutUShort(3); w.PutUShort(10);
+		});
+		MyDanceGroupUI_ShopItem ware = mine.GetComponentsInChildren<MyDanceGroupUI_ShopItem>().Single();
+		Assert.Equal(6, ware.m_nId);
+		nFrom = Count;
+		Field<UIImageButton>(ware, "m_exchangeBtn").gameObject.SendMessage("OnClick");
+		Assert.Equal(6, m_Game.WaitRequest(new GameMsg_C2S_DanceGroupShopExchange().getMsgType(), nFrom).Reader().GetUShort());
+		LeaveMyGroup();
 	}
 
 	[Fact]
