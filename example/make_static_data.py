@@ -70,7 +70,7 @@ write('EffectInfo.bytes',
       table([u16(1) + s('effect_star') + u16(0) + i32(0) + i32(0)])
       + table([u16(1) + s('ChatBubbleAtlas') + s('bubble_default') + i32(255) + i32(255) + i32(255) + i32(255)])
       + table([u16(1) + atlas_sprite('fore_1') + atlas_sprite('back_1') + atlas_sprite('text_1') + atlas_sprite('room_1')])
-      + table([u8(1) + u16(0) + s('horn_btn_1') + s('horn_effect_1'), u8(2) + u16(0) + s('horn_btn_2') + s('horn_effect_2')])
+      + table([u8(1) + u16(32002) + s('horn_btn_1') + s('horn_effect_1'), u8(2) + u16(32002) + s('horn_btn_2') + s('horn_effect_2')])
       + table([u16(1) + s('Heart Badge') + s('tuanhui_1') + s('TuanhuiAtlas') + u16(1) + b''.join(i32(0) for _ in range(9))])
       + table([u16(1) + s('Glow') + s('tuanhui_effect_1') + s('TuanhuiAtlas') + b''.join(i32(0) for _ in range(9))]))
 

@@ -12,7 +12,7 @@ public class ChatUI_HornTypeList : MonoBehaviour {
     [SerializeField]
     private Vector3 m_Shifting = Vector3.zero;
 
-    void Start()
+    void Awake()
     {
         // The offset and attached data must be set before any cells are created, because
         // OnCellCreate reads the data by index.

@@ -303,9 +303,39 @@ public class LoginWorldChatTests
 			// The window redraws its list every sixth frame.
 			ChatUI_ScreenList screen = Field<ChatUI_ScreenList>(wnd, "bigWindowRecord");
 			Assert.True(m_Game.RunUntil(() => Field<List<ChatUI_ContentItem>>(screen, "m_UsedList").Any(i => i.CurChatInfo == last), 12));
+
+			// The big horn asks for a horn first; with one in the bag it sends the horn type chosen.
+			wnd.gameObject.SendMessage("OnSendBigHornChannel");
+			nBefore = m_Game.Server.Requests.Count;
+			Field<UIInput>(wnd, "m_TxtInput").text = "hello world";
+			wnd.gameObject.SendMessage("OnSendBtnSubmit");
+			m_Game.Frames(3);
+			Assert.Equal("Chat_HasNoBigSpeaker_Effect", TipsBoxControl.LastTips);
+			Assert.DoesNotContain(m_Game.Server.Requests.Skip(nBefore), r => r.m_nMsgType == new GameMsg_C2S_Chat().getMsgType());
+			UnityEngine.Object.FindObjectOfType<TipsBoxControl>().gameObject.SendMessage("OnClickNo");
+
+			m_Game.Reply(1291, w => LeisureTests.PutItem(w, 32002, 1));
+			ChatUI_HornTypeCtrl horn = Field<ChatUI_HornTypeCtrl>(wnd, "m_HornTypeCtrl");
+			horn.gameObject.SendMessage("OnClickHornTypeBtn");
+			m_Game.Frames(2);
+			ChatUI_HornTypeItem big2 = horn.GetComponentsInChildren<ChatUI_HornTypeItem>().Single(i => i.m_HornInfo.m_HornType == 2);
+			Field<UICheckboxExtern>(big2, "m_CheckBox").gameObject.SendMessage("OnClick");
+			horn.gameObject.SendMessage("OnClickConfirmHornType");
+			nBefore = m_Game.Server.Requests.Count;
+			Field<UIInput>(wnd, "m_TxtInput").text = "hello world";
+			wnd.gameObject.SendMessage("OnSendBtnSubmit");
+			chat = m_Game.WaitRequest(new GameMsg_C2S_Chat().getMsgType(), nBefore).Reader();
+			chat.GetUInt();
+			chat.GetUInt();
+			chat.GetByte();
+			Assert.Equal((byte)ChatChannel.World, chat.GetByte());
+			Assert.Equal("hello world", chat.GetPerfixString());
+			Assert.False(chat.GetBool());
+			Assert.Equal(2, chat.GetByte());
 		}
 		finally
 		{
+			m_Game.Reply(1291, w => LeisureTests.PutItem(w, 0, 0));
 			UIMgr.HideUI(UIFlag.UI_Chat);
 		}
 	}
