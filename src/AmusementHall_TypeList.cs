@@ -13,7 +13,7 @@ public class AmusementHall_TypeList : MonoBehaviour
 	Vector3 m_Shifting = Vector3.zero;
 
 	// Use this for initialization
-	void Start ()
+	void Awake ()
 	{
 		m_TypeGrid.InitOffset(m_Shifting);
 		m_TypeGrid.AttachData(m_Control);

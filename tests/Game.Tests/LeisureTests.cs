@@ -259,12 +259,17 @@ public class LeisureTests
 		UIWnd hall = UIMgr.GetUIWnd(UIFlag.UI_AmusementHall);
 		hall.gameObject.SendMessage("OnClickCreateBtn");
 		AmusementHall_Create create = hall.GetComponentInChildren<AmusementHall_Create>();
+		// A room type is chosen from the types, which drag their list.
+		AmusementHall_TypeItem type = create.GetComponentsInChildren<AmusementHall_TypeItem>().Single();
+		type.gameObject.SendMessage("OnDrag", new Vector2(0f, 30f));
+		Assert.Equal(30f, Field<UIDraggablePanel>(create, "m_TypeList/m_DragPanel").transform.localPosition.y);
+		type.gameObject.SendMessage("OnClick");
 		Part<UIInput>(create, "m_RoomName").text = "Picnic";
 		Part<UIInput>(create, "m_InputPwd").text = "77";
 		int nFrom = Count;
 		create.gameObject.SendMessage("OnClickConfirmBtn");
 		NetReadBuffer req = m_Game.WaitRequest(new GameMsg_C2S_RequestCreateAmusementRoom().getMsgType(), nFrom).Reader();
-		Assert.Equal(0, req.GetByte());
+		Assert.Equal(1, req.GetByte());
 		Assert.Equal(1, req.GetByte());
 		Assert.Equal("Picnic", req.GetPerfixString());
 		Assert.Equal("77", req.GetPerfixString());
