@@ -82,11 +82,9 @@ public class LeisureTests
 		{
 			w.PutUInt(41); w.PutString("Fair"); w.PutString(""); w.PutBool(false); w.PutBool(true);
 			w.PutByte(1); w.PutByte(1); w.PutByte(8); w.PutByte(1);
-			w.PutUShort(1);
-			w.PutUInt(GameFixture.RoleID); w.PutString("Tess"); w.PutBool(true); w.PutByte(2); w.PutByte(1); w.PutByte(0); w.PutString("");
-			w.PutUShort(0); w.PutUShort(0); w.PutBool(false); w.PutUShort(0); w.PutByte(0);
-			w.PutFloat(0f); w.PutFloat(0f); w.PutFloat(0f); w.PutFloat(0f);
-			w.PutFixLenBytes(new byte[] { 0, 0 }); w.PutFixLenBytes(new byte[] { 0, 0 });
+			w.PutUShort(2);
+			PutAmusementPlayer(w, GameFixture.RoleID, "Tess", true, 2);
+			PutAmusementPlayer(w, OtherID, "Tom", false, 1);
 			w.PutUShort(0); w.PutUShort(0); w.PutUShort(0);
 		});
 		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_AmusementRoom)));
@@ -101,6 +99,12 @@ public class LeisureTests
 		Assert.Equal(1, pose.GetByte());
 		m_Game.Reply(new GameMsg_S2C_DoAmusementActionSuc().getMsgType(), w => { w.PutByte((byte)AmuseActionType.UsePose); w.PutUInt(GameFixture.RoleID); w.PutByte(1); });
 		Assert.Equal(1, AmusementData.m_MePoseID);
+
+		// The host taps a guest in the guest list and gets the host's options for him.
+		amuse.gameObject.SendMessage("OnClickGuestBtn");
+		AmusementUI_GuestItem tom = amuse.GetComponentsInChildren<AmusementUI_GuestItem>().Single(g => g.m_GuestId == OtherID);
+		Field<UIButtonMessage>(tom, "m_Button").gameObject.SendMessage("OnClick");
+		Assert.True(Field<UIImageButton>(amuse, "m_OptionList/m_KickBtn").gameObject.activeInHierarchy);
 
 		nFrom = Count;
 		amuse.gameObject.SendMessage("OnClickBackBtn");
@@ -495,6 +499,14 @@ public class LeisureTests
 		w.PutUInt(nRoleID); w.PutString(strName); w.PutBool(false); w.PutByte((byte)type); w.PutByte(nPos);
 		w.PutByte((byte)RoleRoomState.Wait); w.PutByte((byte)RoomTeamColor.NONE); w.PutByte(0); w.PutByte(0);
 		w.PutString(""); w.PutByte(0); w.PutUShort(0); w.PutUShort(0); w.PutBool(false); w.PutUShort(0);
+		w.PutFixLenBytes(new byte[] { 0, 0 }); w.PutFixLenBytes(new byte[] { 0, 0 });
+	}
+
+	private static void PutAmusementPlayer(NetWriteBuffer w, uint nRoleID, string strName, bool bHost, byte nSex)
+	{
+		w.PutUInt(nRoleID); w.PutString(strName); w.PutBool(bHost); w.PutByte(nSex); w.PutByte(1); w.PutByte(0); w.PutString("");
+		w.PutUShort(0); w.PutUShort(0); w.PutBool(false); w.PutUShort(0); w.PutByte(0);
+		w.PutFloat(0f); w.PutFloat(0f); w.PutFloat(0f); w.PutFloat(0f);
 		w.PutFixLenBytes(new byte[] { 0, 0 }); w.PutFixLenBytes(new byte[] { 0, 0 });
 	}
 
