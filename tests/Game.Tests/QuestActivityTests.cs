@@ -247,7 +247,25 @@ public class QuestActivityTests
 		m_Game.Reply(new GameMsg_S2C_GetAllActivitiesInfoSuc().getMsgType(), w => PutActivities(w, 4, 9));
 		Assert.Equal(new byte[] { 4, 9 }, AllActivityData.m_AllActList.Select(a => a.m_ActivityType));
 
-		building.gameObject.SendMessage("OnActivateGift");
+		// The activities are followed by the announcements, whose hot headline opens its page.
+		Assert.NotNull(m_Game.WaitRequest(new GameMsg_C2S_GetAnnouncement().getMsgType(), nFrom));
+		m_Game.Reply(new GameMsg_S2C_UpdateAnnouncement().getMsgType(), w =>
+		{
+			w.PutInt(2); w.PutUShort(1);
+			w.PutByte(1); w.PutString("Dance week"); w.PutString("Double points all week."); w.PutString("Monday"); w.PutBool(true); w.PutUShort(0); w.PutByte(0);
+		});
+		ActivityUI_BriefItem brief = building.GetComponentsInChildren<ActivityUI_BriefItem>().Single();
+		Assert.Equal("Dance week", Field<UILabel>(brief, "m_Brief").text);
+		Field<UIButtonMessage>(brief, "m_Button").gameObject.SendMessage("OnClick");
+		AnnounTab page = Field<AnnounTab>(building, "annsTab");
+		Assert.True(page.gameObject.activeSelf);
+		Assert.Equal("Double points all week.", Field<UILabel>(page, "m_Content").text);
+		page.gameObject.SendMessage("OnClickReturn");
+
+		// With no hot pictures a tap on the picture strip opens the first activity.
+		ActivityUI_PictureList pictures = Field<ActivityUI_PictureList>(building, "m_PicList");
+		pictures.gameObject.SendMessage("OnPress", true);
+		pictures.gameObject.SendMessage("OnPress", false);
 		m_Game.Frames(3);
 		ActivityCenterUI_Control centre = (ActivityCenterUI_Control)UIMgr.GetUIWnd(UIFlag.UI_ActivityCenter);
 		ActivityUI_PlainTextControl text = Field<ActivityUI_PlainTextControl>(centre, "m_PlainText");
