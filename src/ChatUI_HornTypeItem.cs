@@ -48,7 +48,7 @@ public class ChatUI_HornTypeItem : MonoBehaviour {
 
     void OnCellCreate(List<object> attachData)
     {
-        // Order matches the AttachData calls in ChatUI_HornTypeList.Start: the control first, then
+        // Order matches the AttachData calls in ChatUI_HornTypeList.Awake: the control first, then
         // the drag panel.
         m_Control = (ChatUI_HornTypeCtrl)attachData[0];
         UIDraggablePanel dragPanel = (UIDraggablePanel)attachData[1];

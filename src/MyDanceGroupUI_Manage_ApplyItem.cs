@@ -94,7 +94,7 @@ public class MyDanceGroupUI_Manage_ApplyItem : MonoBehaviour
 	#region item grid interface
 	void OnCellCreate( List<object> attachData )
 	{
-		// The attachData order matches the AttachData calls in ApplyList.Start: the application
+		// The attachData order matches the AttachData calls in ApplyList.Awake: the application
 		// first, the drag panel second.
 		m_MemberControl = (MyDanceGroupUI_Manage_Application)attachData[ 0 ];
 		m_MemberButton.target = m_MemberControl.gameObject;

@@ -165,7 +165,7 @@ public class MyDanceGroupUI_Manage_MemberItem : MonoBehaviour {
 
     /// <summary>
     /// attachData follows the order of the AttachData calls in
-    /// MyDanceGroupUI_Manage_MemberList.Start: index 0 is the control that receives clicks, index 1
+    /// MyDanceGroupUI_Manage_MemberList.Awake: index 0 is the control that receives clicks, index 1
     /// is the drag panel.
     /// </summary>
     void OnCellCreate(List<object> attachData) 

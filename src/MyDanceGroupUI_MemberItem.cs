@@ -155,7 +155,7 @@ public class MyDanceGroupUI_MemberItem : MonoBehaviour {
 
     /// <summary>
     /// Index 0 is the MyDanceGroupUI_Member that receives the click and index 1 is the drag panel,
-    /// matching the order of the calls in MyDanceGroupUI_MemberList.Start.
+    /// matching the order of the calls in MyDanceGroupUI_MemberList.Awake.
     /// </summary>
     void OnCellCreate(List<object> attachData) 
     {
