@@ -71,8 +71,10 @@ write('EffectInfo.bytes',
       + table([u16(1) + s('ChatBubbleAtlas') + s('bubble_default') + i32(255) + i32(255) + i32(255) + i32(255)])
       + table([u16(1) + atlas_sprite('fore_1') + atlas_sprite('back_1') + atlas_sprite('text_1') + atlas_sprite('room_1')])
       + table([u8(1) + u16(0) + s('horn_btn_1') + s('horn_effect_1'), u8(2) + u16(0) + s('horn_btn_2') + s('horn_effect_2')])
-      + table([u16(1) + s('Heart Badge') + s('tuanhui_1') + s('TuanhuiAtlas') + u16(1) + b''.join(i32(0) for _ in range(9))])
-      + table([u16(1) + s('Glow') + s('tuanhui_effect_1') + s('TuanhuiAtlas') + b''.join(i32(0) for _ in range(9))]))
+      + table([u16(1) + s('Heart Badge') + s('tuanhui_1') + s('TuanhuiAtlas') + u16(1) + b''.join(i32(0) for _ in range(9)),
+               u16(2) + s('Wing Badge') + s('tuanhui_2') + s('TuanhuiAtlas') + u16(1) + b''.join(i32(0) for _ in range(9))])
+      + table([u16(1) + s('Glow') + s('tuanhui_effect_1') + s('TuanhuiAtlas') + b''.join(i32(0) for _ in range(9)),
+               u16(2) + s('Spark') + s('tuanhui_effect_2') + s('TuanhuiAtlas') + b''.join(i32(p) for p in (20, 0, 0, 0, 0, 0, 0, 0, 0))]))
 
 # LevExp.bytes: level, experience
 write('LevExp.bytes', table([u16(l) + i32(100 * l * l) for l in range(1, 11)]))

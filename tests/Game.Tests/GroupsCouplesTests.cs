@@ -313,6 +313,46 @@ public class GroupsCouplesTests
 	}
 
 	[Fact]
+	public void TheBadgeAndALockedEffectAreChosenInTheirListsAndSaved()
+	{
+		MyDanceGroupUI_Manage manage = OpenManageTab();
+		TapManageTab(manage, 2);
+		MyDanceGroupUI_Manage_ChangeInfo info = Field<MyDanceGroupUI_Manage_ChangeInfo>(manage, "m_ChangeInfo");
+		int nFrom = Count;
+		info.gameObject.SendMessage("OnClickLogo");
+		m_Game.WaitRequest(new GameMsg_C2S_SelectDanceGroupTuanhui().getMsgType(), nFrom);
+		m_Game.Reply(new GameMsg_S2C_SelectDanceGroupTuanhuiResult().getMsgType(), w => { w.PutUShort(0); w.PutUShort(1); w.PutUShort(2); w.PutUShort(1); w.PutBool(true); });
+		MyDanceGroupUI_ChangeTuanhui tuanhui = Field<MyDanceGroupUI_ChangeTuanhui>(UIMgr.GetUIWnd(UIFlag.UI_MyDanceGroup), "m_ChangeTuanhui");
+		MyDanceGroupUI_ChangeTuanhuiItem[] cells = tuanhui.GetComponentsInChildren<MyDanceGroupUI_ChangeTuanhuiItem>();
+		Assert.Equal(new ushort[] { 1, 2 }, cells.Select(c => c.m_nId));
+		cells[1].gameObject.SendMessage("OnClick");
+		Assert.Equal(2, tuanhui.m_newBadgeId);
+
+		Field<UICheckboxExtern>(tuanhui, "m_effectBtn").gameObject.SendMessage("OnClick");
+		cells = tuanhui.GetComponentsInChildren<MyDanceGroupUI_ChangeTuanhuiItem>();
+		Assert.Equal(new[] { "tuanhui_effect_1", "tuanhui_effect_2" }, cells.Select(c => c.TuanhuiBaseInfo.m_spriteName));
+		cells[1].gameObject.SendMessage("OnClick");
+		nFrom = Count;
+		Object.FindObjectOfType<TipsBoxControl>().gameObject.SendMessage("OnClickYes");
+		NetReadBuffer unlock = m_Game.WaitRequest(new GameMsg_C2S_UnlockDanceGroupTuanhui().getMsgType(), nFrom).Reader();
+		Assert.Equal(new ushort[] { 2, 2 }, new[] { unlock.GetUShort(), unlock.GetUShort() });
+		m_Game.Reply(new GameMsg_S2C_UnlockDanceGroupTuanhuiResult().getMsgType(), w => { w.PutUShort(0); w.PutUShort(2); w.PutUShort(2); });
+		tuanhui.gameObject.SendMessage("OnConfirmBtn");
+		Assert.False(tuanhui.gameObject.activeSelf);
+		Assert.True(Field<UIImageButton>(info, "m_ChangeLogoBtn").isEnabled);
+
+		nFrom = Count;
+		info.gameObject.SendMessage("OnClickChangeLogo");
+		Object.FindObjectOfType<TipsBoxControl>().gameObject.SendMessage("OnClickYes");
+		NetReadBuffer save = m_Game.WaitRequest(new GameMsg_C2S_SaveDanceGroupTuanhui().getMsgType(), nFrom).Reader();
+		Assert.Equal(new ushort[] { 2, 2 }, new[] { save.GetUShort(), save.GetUShort() });
+		m_Game.Reply(new GameMsg_S2C_SaveDanceGroupTuanhuiResult().getMsgType(), w => w.PutUShort(0));
+		Assert.Equal("DanceGroup_TuanhuiChangeSaveSucess", TipsBoxControl.LastTips);
+		Assert.False(Field<UIImageButton>(info, "m_ChangeLogoBtn").isEnabled);
+		LeaveMyGroup();
+	}
+
+	[Fact]
 	public void TheGroupShopListsItsWaresAndExchangesOne()
 	{
 		ClickWorld("OnFirmClick", UIFlag.UI_DanceGroupHall);
