@@ -353,6 +353,50 @@ public class GroupsCouplesTests
 	}
 
 	[Fact]
+	public void APositionTitleTheIntroAndTheNameAreRenamedOnTheChangeInfoPage()
+	{
+		MyDanceGroupUI_Manage manage = OpenManageTab();
+		TapManageTab(manage, 2);
+		MyDanceGroupUI_Manage_ChangeInfo info = Field<MyDanceGroupUI_Manage_ChangeInfo>(manage, "m_ChangeInfo");
+		MyDanceGroupUI_Manage_PosTitleItem[] titles = Field<MyDanceGroupUI_Manage_PosTitleItem[]>(info, "m_PosTitleItem");
+		Assert.Equal(new[] { "t0", "t1", "t2", "t3", "t4" }, titles.Select(t => Field<UILabel>(t, "m_PosTitle").text));
+		titles[2].gameObject.SendMessage("OnClick");
+		Assert.Equal("t2", Field<UILabel>(info, "m_PosTitle").text);
+		UIInput title = Field<UIInput>(info, "m_NewTitle");
+		title.selected = true;
+		title.gameObject.SendMessage("OnInput", "Guards");
+		m_Game.Frames(2);
+		Assert.True(Field<UIImageButton>(info, "m_ChangePosTitleBtn").isEnabled);
+		int nFrom = Count;
+		info.gameObject.SendMessage("OnClickChangePosTitle");
+		NetReadBuffer rename = m_Game.WaitRequest(new GameMsg_C2S_UpdateDanceGroupTitleName().getMsgType(), nFrom).Reader();
+		Assert.Equal(2, rename.GetUShort());
+		Assert.Equal("Guards", rename.GetPerfixString());
+
+		UIInput intro = Field<UIInput>(info, "m_GroupIntro");
+		intro.selected = true;
+		intro.gameObject.SendMessage("OnInput", " more");
+		m_Game.Frames(2);
+		Assert.Equal("6/100", Field<UILabel>(info, "m_IntroCount").text);
+		Assert.True(Field<UIImageButton>(info, "m_ChangeIntroBtn").isEnabled);
+		nFrom = Count;
+		info.gameObject.SendMessage("OnClickChangeIntro");
+		Assert.Equal("profile more", m_Game.WaitRequest(new GameMsg_C2S_UpdateDanceGroupProfile().getMsgType(), nFrom).Reader().GetPerfixString());
+
+		UIInput name = Field<UIInput>(info, "m_ChangeName");
+		info.gameObject.SendMessage("OnStartInputName");
+		name.selected = true;
+		name.gameObject.SendMessage("OnInput", "Novas");
+		name.selected = false;
+		m_Game.Frames(2);
+		Assert.True(Field<UIImageButton>(info, "m_ChangeNameBtn").isEnabled);
+		nFrom = Count;
+		info.gameObject.SendMessage("OnClickChangeName");
+		Assert.Equal("Novas", m_Game.WaitRequest(new GameMsg_C2S_RequestChangeDanceGroupName().getMsgType(), nFrom).Reader().GetPerfixString());
+		LeaveMyGroup();
+	}
+
+	[Fact]
 	public void TheGroupShopListsItsWaresAndExchangesOne()
 	{
 		ClickWorld("OnFirmClick", UIFlag.UI_DanceGroupHall);
