@@ -551,8 +551,9 @@ public class PlayerInfoTests
 		}
 		w.PutUShort(0);
 		w.PutUShort(0);
-		w.PutFixLenBytes(new byte[0]);
-		w.PutFixLenBytes(new byte[0]);
+		// The item and gene packets, each an empty list (a ushort count of 0).
+		w.PutFixLenBytes(new byte[2]);
+		w.PutFixLenBytes(new byte[2]);
 	}
 
 	private static void WriteBuff(NetWriteBuffer w, byte nType, ushort nGeneID)
