@@ -166,6 +166,7 @@ public class QuestActivityTests
 	[Fact]
 	public void RefusedQuestRewardShowsItsTipAndKeepsTheQuest()
 	{
+		ReplyQuestTable((902, "Dance three songs"));
 		m_Game.Reply(new GameMsg_S2C_GetQuestList().getMsgType(), w => { w.PutUShort(1); PutNoTargetQuest(w, 902, (byte)QuestState.UnAward); });
 		m_Game.Show<QuestUI_Ctrl>(UIFlag.UI_Quest, UIFlag.UI_World);
 		m_Game.Reply(new GameMsg_S2C_GetQuestRewardResult().getMsgType(), w => { w.PutUShort(902); w.PutByte(1); w.PutString(""); });
@@ -367,7 +368,7 @@ public class QuestActivityTests
 		m_Game.Reply(new GameMsg_S2C_SyncPuzzleData().getMsgType(), w =>
 		{
 			w.PutString("Help"); w.PutString(""); w.PutUShort(1);
-			w.PutInt(8); w.PutString("Stars"); w.PutString("");
+			w.PutInt(8); w.PutString("Stars"); w.PutString("puzzle_stars");
 			w.PutUShort(5001); w.PutUShort(1); w.PutInt(0); w.PutUShort(5002); w.PutUShort(0); w.PutInt(0);
 			w.PutInt(0); w.PutUShort(9);
 			for (int i = 0; i < 9; i++)
