@@ -264,6 +264,13 @@ public class UIMgr
 				break;
 		}
 
+		// A room's match is danced on its scene, whose stage puts the dancers in their stage style.
+		StageScene stage = CSceneBehaviour.Current.GetComponent<StageScene>();
+		if (stage != null)
+		{
+			stage.PlayerEnterScene(true);
+		}
+
 		IEnumerator itor = ShowUIAsync(matchFlag, stageInfo);
 		while (itor.MoveNext())
 		{

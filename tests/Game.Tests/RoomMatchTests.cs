@@ -210,8 +210,8 @@ public class RoomMatchTests
 	}
 
 	/// <summary>
-	/// The player watches the match as audience: the server prepares and starts it, and its end
-	/// closes the match and shows the score.
+	/// The player watches the match as audience: the server prepares and starts it, Ann dancing in
+	/// her stage style, and its end closes the match and shows the score.
 	/// </summary>
 	[Fact]
 	public void RhythmMatchPreparedAndStartedByTheServerEndsOnTheScoreWindow()
@@ -246,6 +246,7 @@ public class RoomMatchTests
 		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_Score)));
 		Assert.Equal(1, RoomData.GetPlayerInfoByPos(RoleRoomType.Dancer, 1).MarkInfo.Place);
 		Assert.Equal(900u, RoomData.GetPlayerInfoByPos(RoleRoomType.Dancer, 1).MarkInfo.Mark);
+		Assert.Equal(PlayerStyleType.Stage, RoomData.GetRoomPlayerByPos(1).CurrentStyle);
 		m_Room.LeaveScore(true);
 	}
 
