@@ -376,27 +376,31 @@ public class SocialMallBagTests
 	private UIMallControl OpenMallWithGoods()
 	{
 		UIMallControl wnd = m_Game.Show<UIMallControl>(UIFlag.UI_Mall, (int)UIFlag.UI_World);
-		m_Game.Reply(4875, w =>
+		// The mall asks for the goods once a session; they are sent again only over another test's goods.
+		if (MallGoodsData.GetMallGoods(10101) == null)
 		{
-			w.PutByte(0);
-			w.PutUShort(4);
-			foreach (ushort nType in new ushort[] { 10001, 10002, 10101, 10201 })
+			m_Game.Reply(4875, w =>
 			{
-				w.PutUShort(nType);
 				w.PutByte(0);
-				w.PutByte(100);
-				for (int i = 0; i < 6; i++)
+				w.PutUShort(4);
+				foreach (ushort nType in new ushort[] { 10001, 10002, 10101, 10201 })
 				{
+					w.PutUShort(nType);
 					w.PutByte(0);
+					w.PutByte(100);
+					for (int i = 0; i < 6; i++)
+					{
+						w.PutByte(0);
+					}
+					w.PutByte((byte)Pay_Type.GlodCoin);
+					w.PutByte(0);
+					w.PutUInt(100);
+					w.PutUInt(0);
+					w.PutUInt(0);
+					w.PutUInt(0);
 				}
-				w.PutByte((byte)Pay_Type.GlodCoin);
-				w.PutByte(0);
-				w.PutUInt(100);
-				w.PutUInt(0);
-				w.PutUInt(0);
-				w.PutUInt(0);
-			}
-		});
+			});
+		}
 		Assert.True(m_Game.RunUntil(() => ShownGoods(wnd).Length > 0));
 		return wnd;
 	}
