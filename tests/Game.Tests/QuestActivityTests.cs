@@ -230,7 +230,7 @@ public class QuestActivityTests
 		wnd.gameObject.SendMessage("OnSelectStyle", 2);
 		Assert.Equal(2, m_Game.WaitRequest(new GameMsg_C2S_SelectFace().getMsgType(), nFrom).Reader().GetByte());
 		Assert.True(Waiting());
-		m_Game.Reply(new GameMsg_S2C_SelectFaceRes().getMsgType(), w => { w.PutByte(1); w.PutUShort(1); w.PutUShort(1001); w.PutUShort(1); w.PutInt(0); });
+		m_Game.Reply(new GameMsg_S2C_SelectFaceRes().getMsgType(), w => { w.PutByte(1); w.PutUShort(1); w.PutUShort(10101); w.PutUShort(1); w.PutInt(0); });
 		Assert.False(Waiting());
 		UIMgr.HideUI(UIFlag.UI_NoviceTeaching);
 	}
@@ -353,7 +353,7 @@ public class QuestActivityTests
 		Assert.Equal(SystemTips.GetTipsContent("LuckDraw_Error_2"), TipsBoxControl.LastTips);
 
 		wnd.gameObject.SendMessage("OnClickStartBtn");
-		m_Game.Reply(new GameMsg_S2C_DoLuckDrawSuc().getMsgType(), w => { w.PutByte(0); w.PutShort(1); w.PutInt(1); w.PutUShort(1001); w.PutUShort(1); w.PutInt(0); });
+		m_Game.Reply(new GameMsg_S2C_DoLuckDrawSuc().getMsgType(), w => { w.PutByte(0); w.PutShort(1); w.PutInt(1); w.PutUShort(30001); w.PutUShort(1); w.PutInt(0); });
 		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_Reward), 600));
 		LuckDrawUI_Item[] slots = Field<LuckDrawUI_Item[]>(wnd, "m_LuckDrawSpring/m_ItemGroup");
 		Assert.Equal(new[] { 1 }, Enumerable.Range(0, 10).Where(i => slots[i].LuckDrawCheckBox.isChecked));
@@ -406,7 +406,7 @@ public class QuestActivityTests
 		{
 			Assert.True(UIMgr.IsUIShowing(UIFlag.UI_FirstRecharge));
 			Assert.NotNull(m_Game.WaitRequest(new GameMsg_C2S_GetFirstPaymentRewards().getMsgType(), nFrom));
-			m_Game.Reply(new GameMsg_S2C_GetFirstPaymentRewardsRes().getMsgType(), w => { w.PutUShort(1); PutChargeRule(w, 10, 2); w.PutUShort(1); w.PutUShort(1001); w.PutUShort(1); w.PutInt(0); });
+			m_Game.Reply(new GameMsg_S2C_GetFirstPaymentRewardsRes().getMsgType(), w => { w.PutUShort(1); PutChargeRule(w, 10, 2); w.PutUShort(1); w.PutUShort(30001); w.PutUShort(1); w.PutInt(0); });
 			Assert.True(ChargeData.McoinRewardFlag);
 			Assert.Single(ChargeData.FirstChargeRewardsList);
 			FirstReChargeUI_Control wnd = (FirstReChargeUI_Control)UIMgr.GetUIWnd(UIFlag.UI_FirstRecharge);

@@ -347,7 +347,10 @@ public class RewardActivityTests
 			CSceneBehaviour.Current.gameObject.SendMessage("OnShopClick");
 			Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_Mall)));
 			UIMallControl mall = (UIMallControl)UIMgr.GetUIWnd(UIFlag.UI_Mall);
-			m_Game.Reply(4875, w => { w.PutByte(0); w.PutUShort(0); });
+			if (!MallGoodsData.IsGoodsLoaded)
+			{
+				m_Game.Reply(4875, w => { w.PutByte(0); w.PutUShort(0); });
+			}
 			nFrom = Count;
 			MainLogic.ShareSuc(((int)ShareUIFlag.Mall).ToString());
 			NetReadBuffer share = m_Game.WaitRequest(new GameMsg_C2S_ActivitySocialShare().getMsgType(), nFrom).Reader();
