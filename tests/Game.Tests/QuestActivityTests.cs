@@ -411,6 +411,9 @@ public class QuestActivityTests
 			Assert.Single(ChargeData.FirstChargeRewardsList);
 			FirstReChargeUI_Control wnd = (FirstReChargeUI_Control)UIMgr.GetUIWnd(UIFlag.UI_FirstRecharge);
 			Assert.True(Field<GameObject>(wnd, "m_coinObject").activeSelf);
+			GlobUI_GoodsItem[] slots = Field<GlobUI_GoodsItem[]>(wnd, "m_ItemList/m_Items");
+			Assert.True(slots[0].gameObject.activeSelf);
+			Assert.False(slots[1].gameObject.activeSelf);
 			wnd.gameObject.SendMessage("OnClickRechargeBtn");
 			m_Game.Frames(3);
 			Assert.False(UIMgr.IsUIShowing(UIFlag.UI_FirstRecharge));
