@@ -177,6 +177,22 @@ public class RewardActivityTests
 
 	#endregion
 
+	#region Opened boxes
+
+	[Fact]
+	public void AnOpenedBoxShowsItsRewardInTheBoxAnimation()
+	{
+		m_Game.Reply(new GameMSG_S2C_OpenBoxResult().getMsgType(), w => { w.PutUShort(1); w.PutUShort(30001); w.PutUShort(1); w.PutInt(0); });
+		Assert.True(UIMgr.IsUIShowing(UIFlag.UI_Reward));
+		GlobUI_GoodsItem icon = Field<GlobUI_GoodsItem[]>(UIMgr.GetUIWnd(UIFlag.UI_Reward), "m_AnimationCon/m_RewardIcons")[0];
+		Assert.True(m_Game.RunUntil(() => icon.CurItemInfo != null));
+		Assert.True(icon.gameObject.activeSelf);
+		Assert.Equal("Re-sign Card", Field<UILabel>(icon, "m_NameLabel").text);
+		UIMgr.HideUI(UIFlag.UI_Reward);
+	}
+
+	#endregion
+
 	#region Xuliang
 
 	[Fact]
