@@ -65,7 +65,8 @@ public class RewardActivityTests
 	}
 
 	/// <summary>
-	/// An open fresher block: day 2 is today, each day (0 is the all-sign bonus) with no items.
+	/// An open fresher block: day 2 is today, each day (0 is the all-sign bonus) a re-sign card and
+	/// 100 money.
 	/// </summary>
 	private static void PutFresher(NetWriteBuffer w, int nAgainMoney, params FresherRewardState[] states)
 	{
@@ -73,7 +74,7 @@ public class RewardActivityTests
 		w.PutUShort((ushort)(states.Length + 1));
 		for (int i = 0; i <= states.Length; i++)
 		{
-			w.PutByte((byte)(i == states.Length ? 0 : i + 1)); w.PutUShort(0); w.PutInt(100); w.PutByte(i == states.Length ? (byte)0 : (byte)states[i]);
+			w.PutByte((byte)(i == states.Length ? 0 : i + 1)); w.PutUShort(1); w.PutUShort(30001); w.PutUShort(1); w.PutInt(0); w.PutInt(100); w.PutByte(i == states.Length ? (byte)0 : (byte)states[i]);
 		}
 	}
 
@@ -130,6 +131,9 @@ public class RewardActivityTests
 			UIFresherRewardCtrl wnd = (UIFresherRewardCtrl)UIMgr.GetUIWnd(UIFlag.UI_FresherReward);
 			Assert.Equal("Sign in every day", Field<UILabel>(wnd, "m_LabelIntro").text);
 			Assert.Equal(new[] { Tip("SevenDay_Day", "1"), Tip("SevenDay_Day", "2"), Tip("SevenDay_AllSign", "0") }, rows.Select(r => Field<UILabel>(r, "m_LabelDay").text));
+			GlobUI_GoodsItem[] slots = Field<GlobUI_GoodsItem[]>(rows[0], "mGlobItems");
+			Assert.Equal("Re-sign Card", Field<UILabel>(slots[0], "m_NameLabel").text);
+			Assert.Equal("X100", Field<UILabel>(slots[1], "m_OtherLabel").text);
 
 			int nFrom = Count;
 			rows[1].gameObject.SendMessage("OnClickGetReward");
