@@ -303,7 +303,7 @@ public class QuestActivityTests
 	}
 
 	[Fact]
-	public void FestivalShowsTheWishCountAndARefusedWishShowsItsTip()
+	public void FestivalShowsItsGiftsAndWishCountAndARefusedWishShowsItsTip()
 	{
 		AllActivityData.m_FreeGiftInfo = new FestivalFreeGiftInfo();
 		AllActivityData.m_WishInfo = new FestivalWishInfo();
@@ -311,10 +311,25 @@ public class QuestActivityTests
 		int nFrom = m_Game.Server.Requests.Count;
 		FestivalUI_Control wnd = m_Game.Show<FestivalUI_Control>(UIFlag.UI_Festival);
 		Assert.NotNull(m_Game.WaitRequest(new GameMsg_C2S_GetFestivalWishInfo().getMsgType(), nFrom));
-		m_Game.Reply(new GameMsg_S2C_GetFestivalFreeGiftInfoSuc().getMsgType(), w => w.PutByte(0));
+		m_Game.Reply(new GameMsg_S2C_GetFestivalFreeGiftInfoSuc().getMsgType(), w => { w.PutByte(6); w.PutUShort(1); w.PutByte(2); w.PutByte(0); });
 		m_Game.Reply(new GameMsg_S2C_GetFestivalWishInfoSuc().getMsgType(), w => { w.PutByte(7); w.PutUShort(3); w.PutUShort(1); w.PutUShort(0); w.PutInt(0); w.PutBool(false); });
-		m_Game.Reply(new GameMsg_S2C_GetFestivalBlessInfoSuc().getMsgType(), w => w.PutByte(0));
+		m_Game.Reply(new GameMsg_S2C_GetFestivalBlessInfoSuc().getMsgType(), w =>
+		{
+			w.PutByte(8); w.PutInt(5); w.PutUShort(0);
+			w.PutUShort(1); w.PutByte(1); w.PutInt(3); w.PutUShort(1); w.PutUShort(30001); w.PutUShort(1); w.PutInt(0); w.PutInt(50); w.PutBool(false);
+			w.PutUShort(0);
+		});
 		Assert.Equal(SystemTips.GetTipsContent("Festival_WishCount", string.Empty, "3"), Field<UILabel>(wnd, "m_WishCount").text);
+
+		// The free gift slot asks for its gift; the blessing reward shows its item.
+		FestivalUI_FreeGiftType gift = Field<FestivalUI_FreeGiftType[]>(wnd, "m_GiftGroup")[0];
+		Assert.True(gift.gameObject.activeSelf);
+		nFrom = m_Game.Server.Requests.Count;
+		gift.gameObject.SendMessage("OnClick");
+		Assert.Equal(2, m_Game.WaitRequest(new GameMsg_C2S_GetFestivalGift().getMsgType(), nFrom).Reader().GetByte());
+		wnd.gameObject.SendMessage("OnClickBlessRewardBtn");
+		UILabel goods = Field<UILabel>(Field<GlobUI_GoodsItem[]>(wnd, "m_BlessReward/m_GoodsItems")[0], "m_NameLabel");
+		Assert.True(m_Game.RunUntil(() => goods.text == "Re-sign Card"));
 
 		wnd.gameObject.SendMessage("OnClickWishBtn");
 		nFrom = m_Game.Server.Requests.Count;
