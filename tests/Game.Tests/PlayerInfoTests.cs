@@ -381,7 +381,11 @@ public class PlayerInfoTests
 		EggParam param = new EggParam();
 		TimeEggSetting_Ctrl wnd = m_Game.Show<TimeEggSetting_Ctrl>(UIFlag.UI_TimeEggSetting, param);
 		Field<UIInput>(wnd, "m_InputMsg").text = "see you in a year";
+		BoxCollider giftBtn = Field<BoxCollider[]>(wnd, "m_GiftBtns")[0];
 		int nFrom = m_Game.Server.Requests.Count;
+		giftBtn.gameObject.SendMessage("OnClick");
+		Assert.Equal((byte)AmuseActionType.GetTimeEggGiftList, m_Game.WaitRequest(7453, nFrom).Reader().GetByte());
+		nFrom = m_Game.Server.Requests.Count;
 		wnd.gameObject.SendMessage("OnClickConfirmBtn");
 		NetReadBuffer req = m_Game.WaitRequest(7453, nFrom).Reader();
 		Assert.Equal(9, req.GetByte());
@@ -390,6 +394,7 @@ public class PlayerInfoTests
 
 		m_Game.Reply(7454, w => { w.PutByte(9); w.PutUInt(GameFixture.RoleID); });
 		Assert.False(Field<UIImageButton>(wnd, "m_BtnSure").isEnabled);
+		Assert.False(giftBtn.enabled);
 		m_Game.Reply(7454, w => w.PutByte(10));
 		Assert.False(UIMgr.IsUIShowing(UIFlag.UI_TimeEggSetting));
 		AmusementData.m_MeInfo = null;
