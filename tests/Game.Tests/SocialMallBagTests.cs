@@ -366,6 +366,15 @@ public class SocialMallBagTests
 		m_Game.Reply(1291, w => { w.PutUShort(1); w.PutUShort(0); w.PutUShort(0); });
 		Assert.True(m_Game.RunUntil(() => BagItems(wnd).Length == 0));
 
+		// The role has no badge slot open, so a badge asks for one to be taken off or a new slot.
+		m_Game.Reply(1291, w => PutItem(w, 2, 0, 20001));
+		wnd.gameObject.SendMessage("OnClickBadge");
+		Assert.True(m_Game.RunUntil(() => BagItems(wnd).SequenceEqual(new ushort[] { 20001 })));
+		BagCell(wnd, 20001).gameObject.SendMessage("OnClick");
+		Assert.Equal(SystemTips.GetTipsContent("Item_Take_Off_Or_Get_New_Badge"), TipsBoxControl.LastTips);
+		PressYes();
+		m_Game.Reply(1291, w => { w.PutUShort(2); w.PutUShort(0); w.PutUShort(0); });
+
 		wnd.gameObject.SendMessage("OnClickReturn");
 		m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_World) && !UIMgr.IsUIShowing(UIFlag.UI_ItemBag));
 		m_Game.Reply(1291, w => { w.PutUShort(0); w.PutUShort(0); w.PutUShort(0); });
