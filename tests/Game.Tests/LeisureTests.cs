@@ -42,6 +42,16 @@ public class LeisureTests
 		Assert.True(StudioData.m_Me.m_bHost);
 
 		UIWnd interior = UIMgr.GetUIWnd(UIFlag.UI_Studio_Interior);
+		// A guest comes in: the host's guest list shows him in its first slot.
+		m_Game.Reply(new GameMsg_S2C_EnterStudioPlayer().getMsgType(), w =>
+		{
+			w.PutUInt(OtherID); w.PutString("Tom"); w.PutByte(1); w.PutByte(1); w.PutString(""); w.PutByte(0); w.PutUShort(0); w.PutUShort(0);
+			w.PutBool(false); w.PutByte(0); w.PutBool(false); w.PutUShort(0); w.PutFixLenBytes(new byte[] { 0, 0 }); w.PutFixLenBytes(new byte[] { 0, 0 });
+		});
+		StudioUI_PlayerItem[] guests = Field<StudioUI_PlayerItem[]>(interior, "m_PlayerList/m_PlayerItems");
+		Assert.True(m_Game.RunUntil(() => guests[0].gameObject.activeSelf));
+		Assert.Equal("Tom", Field<UILabel>(guests[0], "m_NameLabel").text);
+		Assert.False(guests[1].gameObject.activeSelf);
 		nFrom = Count;
 		interior.gameObject.SendMessage("OnBeginClickEvent");
 		Assert.Equal(2, m_Game.WaitRequest(new GameMsg_C2S_StudioChangeState().getMsgType(), nFrom).Reader().GetByte());
