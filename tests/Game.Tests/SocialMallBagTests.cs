@@ -222,7 +222,7 @@ public class SocialMallBagTests
 	{
 		UIMallControl wnd = OpenMallWithGoods();
 		// The girl sees every good but the boys' hair.
-		Assert.Equal(new ushort[] { 10002, 10101, 10201 }, ShownGoods(wnd));
+		Assert.Equal(new ushort[] { 10002, 10101, 10201, 20001 }, ShownGoods(wnd));
 
 		wnd.gameObject.SendMessage("OnActivateHair");
 		Assert.True(m_Game.RunUntil(() => ShownGoods(wnd).SequenceEqual(new ushort[] { 10002 })));
@@ -324,6 +324,10 @@ public class SocialMallBagTests
 		goods.gameObject.SendMessage("OnClickUndress");
 		m_Game.Frames(10);
 		Assert.Empty(wnd.Fitting.GetNeedBuyList());
+		// A badge shows in the mall's badge slot.
+		ShownGood(wnd, 20001).gameObject.SendMessage("OnClickGoods");
+		m_Game.Frames(10);
+		Assert.Equal(20001, Field<MallBadgeGrid[]>(wnd, "m_arrMallBadgeGrid")[0].BadgeItem.m_nType);
 		CloseMall(wnd);
 	}
 	#endregion
@@ -391,8 +395,8 @@ public class SocialMallBagTests
 			m_Game.Reply(4875, w =>
 			{
 				w.PutByte(0);
-				w.PutUShort(4);
-				foreach (ushort nType in new ushort[] { 10001, 10002, 10101, 10201 })
+				w.PutUShort(5);
+				foreach (ushort nType in new ushort[] { 10001, 10002, 10101, 10201, 20001 })
 				{
 					w.PutUShort(nType);
 					w.PutByte(0);
