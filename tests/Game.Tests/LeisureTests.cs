@@ -214,6 +214,57 @@ public class LeisureTests
 	}
 
 	[Fact]
+	public void EncounterEndsWithTheRewardOfItsPhotoThenGoesToAnAmusementRoom()
+	{
+		ActivityXuliangUI_Control fest = m_Game.Show<ActivityXuliangUI_Control>(UIFlag.UI_ActivityXuliang);
+		int nFrom = Count;
+		fest.gameObject.SendMessage("OnGotoEncounterClickEvent");
+		m_Game.WaitRequest(new GameMsg_C2S_RequestEncounterMatch().getMsgType(), nFrom);
+		m_Game.Reply(new GameMsg_S2C_RequestEncounterMatchSuc().getMsgType(), w =>
+		{
+			w.PutUShort(2);
+			PutEncounterPlayer(w, GameFixture.RoleID, "Tess", 2, true);
+			PutEncounterPlayer(w, OtherID, "Tom", 1, false);
+		});
+		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_EncounterStart), 600));
+
+		// The scene prompts a photo and ends the encounter.
+		EncounterScene scene = CSceneBehaviour.Current.GetComponent<EncounterScene>();
+		scene.OnShowPhoto(true);
+		Assert.True(m_Game.RunUntil(() => EncounterData.m_EncounterPhotoDataDic.Count == 1));
+		nFrom = Count;
+		scene.SendMessage("OnEncounterEndEvent");
+		m_Game.WaitRequest(new GameMsg_C2S_EndEncounter().getMsgType(), nFrom);
+		m_Game.Reply(new GameMsg_S2C_GetEncounterReward().getMsgType(), w =>
+		{
+			w.PutUShort(1); w.PutInt(1); w.PutString("Bridge"); w.PutBool(true); w.PutBool(true);
+			w.PutUShort(0);
+		});
+		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_EncounterReward)));
+		UIWnd reward = UIMgr.GetUIWnd(UIFlag.UI_EncounterReward);
+		Assert.True(Field<GameObject>(Field<object[]>(reward, "m_EncounterPhotos")[0], "m_Root").activeSelf);
+		Assert.NotNull(Field<UITexture[]>(reward, "m_ShowTex")[0].mainTexture);
+		nFrom = Count;
+		reward.gameObject.SendMessage("OnContinueClickEvent");
+		m_Game.WaitRequest(new GameMsg_C2S_EnterEncounterRoom().getMsgType(), nFrom);
+		m_Game.Reply(new GameMsg_S2C_RequestCreateAmusementRoomSuc().getMsgType(), w =>
+		{
+			w.PutUInt(41); w.PutString("Fair"); w.PutString(""); w.PutBool(false); w.PutBool(true);
+			w.PutByte(1); w.PutByte(1); w.PutByte(8); w.PutByte(1);
+			w.PutUShort(1);
+			PutAmusementPlayer(w, GameFixture.RoleID, "Tess", true, 2);
+			w.PutUShort(0); w.PutUShort(0); w.PutUShort(0);
+		});
+		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_AmusementRoom), 600));
+		nFrom = Count;
+		UIMgr.GetUIWnd(UIFlag.UI_AmusementRoom).gameObject.SendMessage("OnClickBackBtn");
+		PressYes();
+		m_Game.WaitRequest(new GameMsg_C2S_QuitAmusementRoom().getMsgType(), nFrom);
+		m_Game.Reply(new GameMsg_S2C_QuitAmusementRoomSuc().getMsgType(), w => { w.PutByte(0); w.PutUInt(0); w.PutByte((byte)RoomQuitToOther.World); });
+		BackToWorld();
+	}
+
+	[Fact]
 	public void StudioThemesCheckTheCoupleAndTheLicenceBeforeTheCreateRequest()
 	{
 		ClickWorld("OnStudioClick", UIFlag.UI_Studio_Create);
