@@ -222,7 +222,7 @@ public class SocialMallBagTests
 	{
 		UIMallControl wnd = OpenMallWithGoods();
 		// The girl sees every good but the boys' hair.
-		Assert.Equal(new ushort[] { 10002, 10101, 10201 }, ShownGoods(wnd));
+		Assert.Equal(new ushort[] { 10002, 10101, 10201, 20001 }, ShownGoods(wnd));
 
 		wnd.gameObject.SendMessage("OnActivateHair");
 		Assert.True(m_Game.RunUntil(() => ShownGoods(wnd).SequenceEqual(new ushort[] { 10002 })));
@@ -324,6 +324,10 @@ public class SocialMallBagTests
 		goods.gameObject.SendMessage("OnClickUndress");
 		m_Game.Frames(10);
 		Assert.Empty(wnd.Fitting.GetNeedBuyList());
+		// A badge shows in the mall's badge slot.
+		ShownGood(wnd, 20001).gameObject.SendMessage("OnClickGoods");
+		m_Game.Frames(10);
+		Assert.Equal(20001, Field<MallBadgeGrid[]>(wnd, "m_arrMallBadgeGrid")[0].BadgeItem.m_nType);
 		CloseMall(wnd);
 	}
 	#endregion
@@ -366,6 +370,15 @@ public class SocialMallBagTests
 		m_Game.Reply(1291, w => { w.PutUShort(1); w.PutUShort(0); w.PutUShort(0); });
 		Assert.True(m_Game.RunUntil(() => BagItems(wnd).Length == 0));
 
+		// The role has no badge slot open, so a badge asks for one to be taken off or a new slot.
+		m_Game.Reply(1291, w => PutItem(w, 2, 0, 20001));
+		wnd.gameObject.SendMessage("OnClickBadge");
+		Assert.True(m_Game.RunUntil(() => BagItems(wnd).SequenceEqual(new ushort[] { 20001 })));
+		BagCell(wnd, 20001).gameObject.SendMessage("OnClick");
+		Assert.Equal(SystemTips.GetTipsContent("Item_Take_Off_Or_Get_New_Badge"), TipsBoxControl.LastTips);
+		PressYes();
+		m_Game.Reply(1291, w => { w.PutUShort(2); w.PutUShort(0); w.PutUShort(0); });
+
 		wnd.gameObject.SendMessage("OnClickReturn");
 		m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_World) && !UIMgr.IsUIShowing(UIFlag.UI_ItemBag));
 		m_Game.Reply(1291, w => { w.PutUShort(0); w.PutUShort(0); w.PutUShort(0); });
@@ -382,8 +395,8 @@ public class SocialMallBagTests
 			m_Game.Reply(4875, w =>
 			{
 				w.PutByte(0);
-				w.PutUShort(4);
-				foreach (ushort nType in new ushort[] { 10001, 10002, 10101, 10201 })
+				w.PutUShort(5);
+				foreach (ushort nType in new ushort[] { 10001, 10002, 10101, 10201, 20001 })
 				{
 					w.PutUShort(nType);
 					w.PutByte(0);
