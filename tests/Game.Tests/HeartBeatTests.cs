@@ -106,6 +106,7 @@ public class HeartBeatTests
 		Assert.Equal(new object[] { (byte)1, (byte)BeatResultRank.Miss, 200u, (ushort)3, (byte)BeatResultRank.Miss, (byte)BeatResultRank.Cool, (byte)BeatResultRank.Miss },
 			new object[] { round.GetByte(), round.GetByte(), round.GetUInt(), round.GetUShort(), round.GetByte(), round.GetByte(), round.GetByte() });
 		Assert.Equal(200u, RoomData.Me.MarkInfo.Mark);
+		Assert.Equal(new[] { "200", "0", "0", "0" }, Field<UILabel[]>(match, "m_MarkBoard/m_MarkLabels").Select(l => l.text));
 
 		Assert.True(m_Game.RunUntil(() => m_Game.Server.Requests.Skip(nFrom).Any(r => r.m_nMsgType == new GameMsg_C2S_EndRoom().getMsgType()), 200));
 		EndHeartBeat(600, 800);
@@ -139,6 +140,7 @@ public class HeartBeatTests
 		Assert.Equal(new[] { BeatResultRank.Perfect, BeatResultRank.Good }, rounds.Select(r => (BeatResultRank)r.Rank));
 		Assert.Equal(new uint[] { 300, 100 }, rounds.Select(r => r.Mark));
 		Assert.Equal(400u, RoomData.Me.MarkInfo.Mark);
+		Assert.Equal("400", Field<UILabel[]>(match, "m_MarkBoard/m_MarkLabels")[0].text);
 
 		EndHeartBeat(0, 0);
 		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_Score)));

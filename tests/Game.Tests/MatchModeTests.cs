@@ -36,6 +36,9 @@ public class MatchModeTests
 		round.GetByte();
 		Assert.Equal(new object[] { (byte)1, (byte)BeatResultRank.Perfect, 300u }, new object[] { round.GetByte(), round.GetByte(), round.GetUInt() });
 		Assert.Equal(300u, RoomData.Me.MarkInfo.Mark);
+		UILabel[] marks = Field<UILabel[]>(match, "m_MarkBoard/m_MarkLabels");
+		Assert.Equal(new[] { true, true, false, false }, marks.Select(l => l.gameObject.activeSelf));
+		Assert.Equal(new[] { "300", "0" }, marks.Take(2).Select(l => l.text));
 
 		Assert.True(m_Game.RunUntil(() => m_Game.Server.Requests.Skip(nFrom).Any(r => r.m_nMsgType == new GameMsg_C2S_EndRoom().getMsgType())));
 		NetReadBuffer miss = m_Game.Server.Requests.Skip(nFrom).Last(r => r.m_nMsgType == ReportRoundMark).Reader();
@@ -100,6 +103,7 @@ public class MatchModeTests
 		Assert.Equal(new object[] { (byte)1, (byte)2, 300u, (ushort)2, (byte)BeatResultRank.Perfect, (byte)BeatResultRank.Miss },
 			new object[] { round.GetByte(), round.GetByte(), round.GetUInt(), round.GetUShort(), round.GetByte(), round.GetByte() });
 		Assert.Equal(300u, RoomData.Me.MarkInfo.Mark);
+		Assert.Equal("300", Field<UILabel[]>(match, "m_MarkBoard/m_MarkLabels")[0].text);
 
 		Assert.True(m_Game.RunUntil(() => m_Game.Server.Requests.Skip(nFrom).Any(r => r.m_nMsgType == new GameMsg_C2S_EndRoom().getMsgType())));
 		m_Room.EndMatch(new uint[] { 300, 500 }, new byte[] { 2, 1 });

@@ -35,6 +35,7 @@ public class TaikoTests
 		Assert.Equal(new[] { TaiguBallType.Red, TaiguBallType.None, TaiguBallType.Blue, TaiguBallType.None }, match.StageDatail.RoundInfoMap[1].BallList);
 		DrumAt(match, 2f, TaiguBeatType.Left);
 		Assert.Equal(300u, RoomData.Me.MarkInfo.Mark);
+		Assert.Equal("300", Field<UILabel[]>(match, "m_MarkBoard/m_MarkLabels")[0].text);
 
 		NetReadBuffer round = m_Game.WaitRequest(ReportRoundMark, nFrom).Reader();
 		Assert.True(match.CurrentTime > 2.8f);
