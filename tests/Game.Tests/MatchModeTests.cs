@@ -45,12 +45,25 @@ public class MatchModeTests
 		miss.GetByte();
 		Assert.Equal(new object[] { (byte)2, (byte)BeatResultRank.Miss, 0u }, new object[] { miss.GetByte(), miss.GetByte(), miss.GetUInt() });
 
+		// Ann has an experience gene of 20%, which her results row shows.
+		m_Game.Reply(new GameMsg_S2C_AddGene().getMsgType(), w =>
+		{
+			w.PutUInt(21);
+			w.PutUShort(1001);
+			w.PutByte(1);
+			w.PutInt(20);
+			w.PutInt(600);
+			w.PutString("");
+		});
 		m_Room.EndMatch(new uint[] { 300, 500 }, new byte[] { 2, 1 });
 		MatchResultUI_Control score = (MatchResultUI_Control)UIMgr.GetUIWnd(UIFlag.UI_Score);
 		MatchResultUI_Rank[] ranks = Field<MatchResultUI_Rank[]>(score, "m_MatchRank");
 		Assert.Equal(new[] { "Ann", "Tess" }, ranks.Take(2).Select(r => Label(r, "m_LabelName")).ToArray());
 		Assert.Equal("300", Label(ranks[1], "m_LabelTotalPoint"));
 		Assert.Equal("1", Label(Field<MatchResultUI_Detail>(score, "m_MatchDetail"), "m_MyPerfect"));
+		Assert.Equal(new[] { true, false }, Field<GameObject[]>(ranks[0], "m_BuffGo").Select(g => g.activeSelf));
+		Assert.Equal("20%", Field<UILabel[]>(ranks[0], "m_BuffEffect")[0].text);
+		Assert.False(Field<GameObject[]>(ranks[1], "m_BuffGo")[0].activeSelf);
 		m_Room.LeaveScore();
 	}
 
