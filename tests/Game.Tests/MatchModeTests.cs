@@ -70,7 +70,8 @@ public class MatchModeTests
 	/// <summary>
 	/// The track runs 270 a second here: a tap on the beat is Perfect, 2 frames late (18) Cool,
 	/// 4 frames early (36) Good, 6 late (54) Bad; a long ball held to its end keeps its press rank.
-	/// Bad breaks the combo; each round reports its key ball's rank and mark.
+	/// Bad breaks the combo, and the fifth hit after it shows the combo in digits; each round
+	/// reports its key ball's rank and mark.
 	/// </summary>
 	[Fact]
 	public void RhythmPressesAreJudgedByTheirDistanceFromTheCheckPoint()
@@ -78,24 +79,32 @@ public class MatchModeTests
 		m_Room.EnterRoom(602, "Judge");
 		int nFrom = m_Game.Server.Requests.Count;
 		CRhythmMatch match = m_Room.StartMatch(SongMode.Rhythm, UIFlag.UI_Rhythm, "RoundTime 0.5\nOffset 3\nKSpeed 0.25\nDanceTime 3\nMatchTime 7\n"
-			+ "Round 1 0 0 0\nRound 1 0 0 0\nRound 1 0 0 0\nRound 1 0 0 0\nRound 5 0 9 0\n").GetComponent<CRhythmMatch>();
+			+ "Round 1 0 0 0\nRound 1 0 0 0\nRound 1 0 0 0\nRound 1 0 0 0\nRound 1 0 0 0\nRound 5 0 9 0\n").GetComponent<CRhythmMatch>();
 		float fFrame = EngineLoop.Step;
-		PressRhythmAt(match, 3f);
-		PressRhythmAt(match, 3.5f + 2 * fFrame);
-		PressRhythmAt(match, 4f - 4 * fFrame);
-		PressRhythmAt(match, 4.5f + 6 * fFrame);
-		PressRhythmAt(match, 5f, false);
-		Assert.True(m_Game.RunUntil(() => m_Game.Server.Requests.Skip(nFrom).Count(r => r.m_nMsgType == ReportRoundMark) == 5));
+		PressRhythmAt(match, 3f + 6 * fFrame);
+		PressRhythmAt(match, 3.5f);
+		PressRhythmAt(match, 4f + 2 * fFrame);
+		PressRhythmAt(match, 4.5f - 4 * fFrame);
+		PressRhythmAt(match, 5f);
+		PressRhythmAt(match, 5.5f, false);
+		Assert.True(m_Game.RunUntil(() => m_Game.Server.Requests.Skip(nFrom).Count(r => r.m_nMsgType == ReportRoundMark) == 6));
 		Touch().SendMessage("OnPress", false);
 		var rounds = m_Game.Server.Requests.Skip(nFrom).Where(r => r.m_nMsgType == ReportRoundMark).Select(r => r.Reader()).Select(r => new { Room = r.GetByte(), Round = r.GetByte(), Rank = r.GetByte(), Mark = r.GetUInt() }).ToArray();
-		Assert.Equal(new[] { 1, 2, 3, 4, 5 }, rounds.Select(r => (int)r.Round));
-		Assert.Equal(new[] { BeatResultRank.Perfect, BeatResultRank.Cool, BeatResultRank.Good, BeatResultRank.Bad, BeatResultRank.Perfect }, rounds.Select(r => (BeatResultRank)r.Rank));
-		Assert.Equal(new uint[] { 300, 200, 100, 50, 300 }, rounds.Select(r => r.Mark));
-		Assert.Equal(950u, RoomData.Me.MarkInfo.Mark);
-		Assert.Equal(1, Field<RhythmCombo>(match, "m_Animation/m_Combo").ComboCount);
+		Assert.Equal(new[] { 1, 2, 3, 4, 5, 6 }, rounds.Select(r => (int)r.Round));
+		Assert.Equal(new[] { BeatResultRank.Bad, BeatResultRank.Perfect, BeatResultRank.Cool, BeatResultRank.Good, BeatResultRank.Perfect, BeatResultRank.Perfect }, rounds.Select(r => (BeatResultRank)r.Rank));
+		Assert.Equal(new uint[] { 50, 300, 200, 100, 300, 300 }, rounds.Select(r => r.Mark));
+		Assert.Equal(1250u, RoomData.Me.MarkInfo.Mark);
+		Assert.Equal(5, Field<RhythmCombo>(match, "m_Animation/m_Combo").ComboCount);
+		UISprite[] digits = Field<UISprite[]>(match, "m_Animation/m_Combo/m_SpriteNumber/m_Digits");
+		Assert.Equal(new[] { true, false, false }, digits.Select(d => d.gameObject.activeSelf));
+		Assert.EndsWith("5", digits[0].spriteName);
+		// Each judgement pops its rank's effect up at the check point.
+		RhythmRankFx[] fx = Field<RhythmRankFx[]>(match, "m_Animation/m_RankFx");
+		Assert.Equal(new[] { 0, 1, 1, 1, 3 }, fx.Select(f => Field<PlayMakerFSM>(f, "m_FSM").Fsm.m_SentEvents.Count(e => e == "effectin")));
+		Assert.Equal(Field<Transform>(match, "m_Animation/m_CheckPoint").position + new Vector3(0f, 0.2f, 0f), fx[(int)BeatResultRank.Perfect - 1].transform.position);
 
 		Assert.True(m_Game.RunUntil(() => m_Game.Server.Requests.Skip(nFrom).Any(r => r.m_nMsgType == new GameMsg_C2S_EndRoom().getMsgType()), 600));
-		m_Room.EndMatch(new uint[] { 950, 500 }, new byte[] { 1, 2 });
+		m_Room.EndMatch(new uint[] { 1250, 500 }, new byte[] { 1, 2 });
 		m_Room.LeaveScore();
 	}
 
