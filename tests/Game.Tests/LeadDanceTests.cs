@@ -55,6 +55,8 @@ public class LeadDanceTests
 		PutMark(2, 500);
 		m_Game.Frames(15);
 		Assert.Equal(new[] { StandPoint(2), StandPoint(3), StandPoint(0), StandPoint(1) }, Enumerable.Range(0, 4).Select(DancerAt));
+		UILabel[] teams = Field<UILabel[]>(UIMgr.GetUIWnd(UIFlag.UI_Rhythm).GetComponent<CRhythmMatch>(), "m_MarkBoard/m_TeamLabels");
+		Assert.Equal(new[] { "300", "500" }, new[] { teams[(int)RoomTeamColor.RED].text, teams[(int)RoomTeamColor.BLUE].text });
 		EndAndLeave();
 	}
 
