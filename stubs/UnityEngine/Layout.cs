@@ -63,12 +63,8 @@ namespace UnityEngine
 			string path = line.Substring(0, split).Trim();
 			string value = line.Substring(split + 1).Trim();
 
-			object owner = root;
 			string[] steps = path.Split('.');
-			for (int i = 0; i < steps.Length - 1; i++)
-			{
-				owner = Step(owner, steps[i]);
-			}
+			object owner = Walk(root, steps, steps.Length - 1);
 			string last = steps[steps.Length - 1];
 			if (carries)
 			{
@@ -80,6 +76,17 @@ namespace UnityEngine
 			}
 		}
 
+		// The first count steps of a path from the root.
+		private static object Walk(GameObject root, string[] steps, int count)
+		{
+			object owner = root;
+			for (int i = 0; i < count; i++)
+			{
+				owner = Step(owner, steps[i]);
+			}
+			return owner;
+		}
+
 		// One step of a path; an empty component field is made as a blank child as the blank rule makes it.
 		private static object Step(object owner, string step)
 		{
@@ -87,15 +94,11 @@ namespace UnityEngine
 			{
 				throw new InvalidDataException("nothing before '" + step + "'");
 			}
-			if (owner is GameObject || owner is Component)
-			{
-				s_holder = Holder(owner);
-			}
+			s_holder = Holder(owner);
 			GameObject go = owner as GameObject;
 			if (go != null && step.StartsWith("/"))
 			{
-				Transform named = go.transform.Find(step.Substring(1));
-				return named != null ? named.gameObject : go.MakePlaceholderChild(step.Substring(1));
+				return Child(go, step.Substring(1));
 			}
 			if (go == null && owner is Component && Member(owner.GetType(), step) == null)
 			{
@@ -108,8 +111,7 @@ namespace UnityEngine
 				{
 					return go.GetComponent(type) ?? go.AddComponent(type);
 				}
-				Transform child = go.transform.Find(step);
-				return child != null ? child.gameObject : go.MakePlaceholderChild(step);
+				return Child(go, step);
 			}
 			object value = Get(owner, step);
 			Type memberType = MemberType(owner, step);
@@ -121,6 +123,13 @@ namespace UnityEngine
 			return value;
 		}
 
+		// The object's child of that name, made blank where it has none.
+		private static GameObject Child(GameObject go, string name)
+		{
+			Transform child = go.transform.Find(name);
+			return child != null ? child.gameObject : go.MakePlaceholderChild(name);
+		}
+
 		private static void Carry(object owner, string step, Type type)
 		{
 			object current = owner is GameObject ? Step(owner, step) : Get(owner, step);
@@ -129,7 +138,7 @@ namespace UnityEngine
 				SetMember(owner, step, MakePart(Holder(owner), step, MemberType(owner, step), type));
 				return;
 			}
-			GameObject go = current is GameObject ? (GameObject)current : ((Component)current).gameObject;
+			GameObject go = ObjectOf(current);
 			if (go.FindComponent(type) == null)
 			{
 				go.AddComponent(type);
@@ -143,12 +152,8 @@ namespace UnityEngine
 			int count;
 			if (value.StartsWith("@"))
 			{
-				object target = root;
-				foreach (string s in value.Substring(1).Split('.'))
-				{
-					target = Step(target, s);
-				}
-				result = AsType(target, type);
+				string[] link = value.Substring(1).Split('.');
+				result = AsType(Walk(root, link, link.Length), type);
 				Drop(Get(owner, step), result, step);
 			}
 			else if ((type.IsArray || typeof(IList).IsAssignableFrom(type) && type.IsGenericType) && int.TryParse(value, out count))
@@ -209,8 +214,8 @@ namespace UnityEngine
 		// The blank part the blank rule made for a field that a link now fills goes, with its blank holder.
 		private static void Drop(object old, object link, string step)
 		{
-			GameObject go = old is Component ? ((Component)old).gameObject : old as GameObject;
-			GameObject kept = link is Component ? ((Component)link).gameObject : link as GameObject;
+			GameObject go = ObjectOf(old);
+			GameObject kept = ObjectOf(link);
 			if (go == null || !go.m_placeholder || go.name != step)
 			{
 				return;
@@ -245,15 +250,13 @@ namespace UnityEngine
 
 		private static GameObject Holder(object owner)
 		{
-			if (owner is GameObject)
-			{
-				return (GameObject)owner;
-			}
-			if (owner is Component)
-			{
-				return ((Component)owner).gameObject;
-			}
-			return s_holder;
+			return ObjectOf(owner) ?? s_holder;
+		}
+
+		// The object itself, or the one a component is on; null for a plain value.
+		private static GameObject ObjectOf(object o)
+		{
+			return o is Component ? ((Component)o).gameObject : o as GameObject;
 		}
 
 		#region Members

@@ -164,7 +164,7 @@ namespace UnityEngine
 			return dst;
 		}
 
-		private static void CopyFields(Object src, Object dst, Dictionary<Object, Object> map)
+		private static void CopyFields(object src, object dst, Dictionary<Object, Object> map)
 		{
 			for (Type t = src.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != null; t = t.BaseType)
 			{
@@ -222,13 +222,7 @@ namespace UnityEngine
 			if (value != null && value.GetType().IsClass && value.GetType().IsDefined(typeof(SerializableAttribute), false) && !value.GetType().FullName.StartsWith("System."))
 			{
 				object dst = Activator.CreateInstance(value.GetType(), true);
-				foreach (FieldInfo f in value.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-				{
-					if (IsSerialized(f))
-					{
-						f.SetValue(dst, CopyValue(f.GetValue(value), map));
-					}
-				}
+				CopyFields(value, dst, map);
 				return dst;
 			}
 			return value;
