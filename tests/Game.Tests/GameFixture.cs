@@ -93,6 +93,15 @@ public class GameFixture : IDisposable
 		Frames(nFrames);
 	}
 
+	/// <summary>
+	/// A world building clicked (its handler on the world scene) opens the window.
+	/// </summary>
+	public void ClickWorld(string strHandler, UIFlag flag)
+	{
+		CSceneBehaviour.Current.gameObject.SendMessage(strHandler);
+		Assert.True(RunUntil(() => UIMgr.IsUIShowing(flag)), flag + " did not open");
+	}
+
 	public T Show<T>(UIFlag flag, object data = null) where T : UIWnd
 	{
 		UIMgr.ShowUISync(flag, data);

@@ -18,12 +18,6 @@ public class GroupsCouplesTests
 		get { return m_Game.Server.Requests.Count; }
 	}
 
-	private void ClickWorld(string strHandler, UIFlag flag)
-	{
-		CSceneBehaviour.Current.gameObject.SendMessage(strHandler);
-		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(flag)), flag + " did not open");
-	}
-
 	private void BackToWorld()
 	{
 		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_World)), "the world did not come back");
@@ -56,7 +50,7 @@ public class GroupsCouplesTests
 	public void DanceGroupHallListsGroupsAndApplyingCountsDown()
 	{
 		int nFrom = Count;
-		ClickWorld("OnFirmClick", UIFlag.UI_DanceGroupHall);
+		m_Game.ClickWorld("OnFirmClick", UIFlag.UI_DanceGroupHall);
 		NetReadBuffer list = m_Game.WaitRequest(new GameMsg_C2S_GetDanceGroupInfoList().getMsgType(), nFrom).Reader();
 		Assert.Equal(1u, list.GetUInt());
 		Assert.Equal(50, list.GetUShort());
@@ -97,7 +91,7 @@ public class GroupsCouplesTests
 	[Fact]
 	public void MyGroupListsItsMembersTakesResourcesAndDissolvingEmptiesIt()
 	{
-		ClickWorld("OnFirmClick", UIFlag.UI_DanceGroupHall);
+		m_Game.ClickWorld("OnFirmClick", UIFlag.UI_DanceGroupHall);
 		UIWnd hall = UIMgr.GetUIWnd(UIFlag.UI_DanceGroupHall);
 		ReplyMyGroup(1, 5, "Lead");
 		Assert.True(MyDanceGroupData.m_HasDanceGroup);
@@ -143,7 +137,7 @@ public class GroupsCouplesTests
 	[Fact]
 	public void CreatingAGroupNeedsANameAndTheGroupCardThenAsksTheServer()
 	{
-		ClickWorld("OnFirmClick", UIFlag.UI_DanceGroupHall);
+		m_Game.ClickWorld("OnFirmClick", UIFlag.UI_DanceGroupHall);
 		UIWnd hall = UIMgr.GetUIWnd(UIFlag.UI_DanceGroupHall);
 		hall.gameObject.SendMessage("OnClickCreateBtn");
 		DanceGroupHallUI_Create create = Part<DanceGroupHallUI_Create>(hall, "m_CreateUI");
@@ -205,7 +199,7 @@ public class GroupsCouplesTests
 	/// </summary>
 	private MyDanceGroupUI_Manage OpenManageTab()
 	{
-		ClickWorld("OnFirmClick", UIFlag.UI_DanceGroupHall);
+		m_Game.ClickWorld("OnFirmClick", UIFlag.UI_DanceGroupHall);
 		ReplyMyGroup(4, 1, "Mia");
 		UIMgr.GetUIWnd(UIFlag.UI_DanceGroupHall).gameObject.SendMessage("OnClickMyGroupBtn");
 		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_MyDanceGroup)));
@@ -399,7 +393,7 @@ public class GroupsCouplesTests
 	[Fact]
 	public void TheGroupShopListsItsWaresAndExchangesOne()
 	{
-		ClickWorld("OnFirmClick", UIFlag.UI_DanceGroupHall);
+		m_Game.ClickWorld("OnFirmClick", UIFlag.UI_DanceGroupHall);
 		ReplyMyGroup(1, 4, "Lead");
 		UIMgr.GetUIWnd(UIFlag.UI_DanceGroupHall).gameObject.SendMessage("OnClickMyGroupBtn");
 		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_MyDanceGroup)));
@@ -424,7 +418,7 @@ public class GroupsCouplesTests
 	public void WeddingHallListsRoomsAndEntersAPasswordRoom()
 	{
 		int nFrom = Count;
-		ClickWorld("OnWeddingClick", UIFlag.UI_WeddingHall);
+		m_Game.ClickWorld("OnWeddingClick", UIFlag.UI_WeddingHall);
 		Assert.Equal(0, m_Game.WaitRequest(new GameMsg_C2S_RequestWeddingRoomList().getMsgType(), nFrom).Reader().GetUShort());
 		m_Game.Reply(new GameMsg_S2C_RequestWeddingRoomListRes().getMsgType(), w =>
 		{

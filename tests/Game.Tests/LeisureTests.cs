@@ -21,7 +21,7 @@ public class LeisureTests
 	public void StudioEntersTheOpenThemeAndTheHostStartsTheShoot()
 	{
 		int nFrom = Count;
-		ClickWorld("OnStudioClick", UIFlag.UI_Studio_Create);
+		m_Game.ClickWorld("OnStudioClick", UIFlag.UI_Studio_Create);
 		m_Game.WaitRequest(new GameMsg_C2S_GetMyStudioInfo().getMsgType(), nFrom);
 		m_Game.Reply(new GameMsg_S2C_GetMyStudioInfoSuc().getMsgType(), w => w.PutByte((byte)StudioType.Single));
 		StudioUI_CreateItem[] themes = Field<StudioUI_CreateItem[]>(UIMgr.GetUIWnd(UIFlag.UI_Studio_Create), "m_CreateItems");
@@ -73,7 +73,7 @@ public class LeisureTests
 	public void AmusementHallListsRoomsAndTheRoomPlaysAPose()
 	{
 		int nFrom = Count;
-		ClickWorld("OnAmusementClick", UIFlag.UI_AmusementHall);
+		m_Game.ClickWorld("OnAmusementClick", UIFlag.UI_AmusementHall);
 		Assert.Equal(0, m_Game.WaitRequest(new GameMsg_C2S_RequestAmusementRoomList().getMsgType(), nFrom).Reader().GetUShort());
 		m_Game.Reply(new GameMsg_S2C_RequestAmusementRoomListRes().getMsgType(), w =>
 		{
@@ -131,7 +131,7 @@ public class LeisureTests
 	public void LiveLobbyListsRoomsAndAnAudienceVotesForADancer()
 	{
 		int nFrom = Count;
-		ClickWorld("OnLivingRoomClick", UIFlag.UI_LiveLobby);
+		m_Game.ClickWorld("OnLivingRoomClick", UIFlag.UI_LiveLobby);
 		m_Game.WaitRequest(new GameMsg_C2S_EnterLiveLobby().getMsgType(), nFrom);
 		Assert.Equal(0, m_Game.WaitRequest(new GameMsg_C2S_GetLiveRoomList().getMsgType(), nFrom).Reader().GetUShort());
 		LiveLobbyUI_Ctrl lobby = (LiveLobbyUI_Ctrl)UIMgr.GetUIWnd(UIFlag.UI_LiveLobby);
@@ -267,7 +267,7 @@ public class LeisureTests
 	[Fact]
 	public void StudioThemesCheckTheCoupleAndTheLicenceBeforeTheCreateRequest()
 	{
-		ClickWorld("OnStudioClick", UIFlag.UI_Studio_Create);
+		m_Game.ClickWorld("OnStudioClick", UIFlag.UI_Studio_Create);
 		m_Game.Reply(new GameMsg_S2C_GetMyStudioInfoSuc().getMsgType(), w => w.PutByte((byte)StudioType.None));
 		UIWnd create = UIMgr.GetUIWnd(UIFlag.UI_Studio_Create);
 		StudioUI_CreateItem[] themes = Field<StudioUI_CreateItem[]>(create, "m_CreateItems");
@@ -320,7 +320,7 @@ public class LeisureTests
 	[Fact]
 	public void AmusementHallCreatesARoomAndAsksForAPassword()
 	{
-		ClickWorld("OnAmusementClick", UIFlag.UI_AmusementHall);
+		m_Game.ClickWorld("OnAmusementClick", UIFlag.UI_AmusementHall);
 		UIWnd hall = UIMgr.GetUIWnd(UIFlag.UI_AmusementHall);
 		hall.gameObject.SendMessage("OnClickCreateBtn");
 		AmusementHall_Create create = hall.GetComponentInChildren<AmusementHall_Create>();
@@ -359,7 +359,7 @@ public class LeisureTests
 	[Fact]
 	public void AVoteNeedsAPositiveNumberAndEnoughCards()
 	{
-		ClickWorld("OnLivingRoomClick", UIFlag.UI_LiveLobby);
+		m_Game.ClickWorld("OnLivingRoomClick", UIFlag.UI_LiveLobby);
 		EnterLiveRoom(62);
 		LiveRoomVoteUI_Ctrl vote = OpenVote();
 		Assert.Equal("Ann", Part<UILabel>(vote, "m_VoteRoleName").text);
@@ -381,7 +381,7 @@ public class LeisureTests
 	[Fact]
 	public void AGameMasterCreatesALiveRoomForADanceGroup()
 	{
-		ClickWorld("OnLivingRoomClick", UIFlag.UI_LiveLobby);
+		m_Game.ClickWorld("OnLivingRoomClick", UIFlag.UI_LiveLobby);
 		UIWnd lobby = UIMgr.GetUIWnd(UIFlag.UI_LiveLobby);
 		m_Game.Reply(new GameMsg_S2C_EnterLiveLobbyRes().getMsgType(), w => { w.PutBool(true); w.PutString("Moon Live"); w.PutString(""); w.PutUShort(0); w.PutUShort(0); w.PutString(""); });
 		Assert.True(Field<GameObject>(lobby, "m_BtnCreateRoom").activeSelf);
@@ -407,7 +407,7 @@ public class LeisureTests
 	[Fact]
 	public void LiveLobbyShowsTheDancersHotAndAuditionScoreLists()
 	{
-		ClickWorld("OnLivingRoomClick", UIFlag.UI_LiveLobby);
+		m_Game.ClickWorld("OnLivingRoomClick", UIFlag.UI_LiveLobby);
 		UIWnd lobby = UIMgr.GetUIWnd(UIFlag.UI_LiveLobby);
 		int nFrom = Count;
 		lobby.gameObject.SendMessage("OnClickShowHot");
@@ -450,7 +450,7 @@ public class LeisureTests
 		Assert.Equal("EnterLiveLobby_LevelTooLow", TipsBoxControl.LastTips);
 		Assert.False(UIMgr.IsUIShowing(UIFlag.UI_LiveLobby));
 
-		ClickWorld("OnLivingRoomClick", UIFlag.UI_LiveLobby);
+		m_Game.ClickWorld("OnLivingRoomClick", UIFlag.UI_LiveLobby);
 		m_Game.Reply(new GameMsg_S2C_EnterLiveLobbyRes().getMsgType(), w => { w.PutBool(false); w.PutString(""); w.PutString(""); w.PutUShort(0); w.PutUShort(0); w.PutString("LiveLobby_Closed"); });
 		Assert.Equal("LiveLobby_Closed", TipsBoxControl.LastTips);
 		Assert.True(UIMgr.IsUIShowing(UIFlag.UI_LiveLobby));
@@ -495,12 +495,6 @@ public class LeisureTests
 	private int Count
 	{
 		get { return m_Game.Server.Requests.Count; }
-	}
-
-	private void ClickWorld(string strHandler, UIFlag flag)
-	{
-		CSceneBehaviour.Current.gameObject.SendMessage(strHandler);
-		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(flag)), flag + " did not open");
 	}
 
 	private void BackToWorld()

@@ -278,10 +278,7 @@ public class LoginWorldChatTests
 	[Fact]
 	public void ChatWindowSendsTextAndShowsTheReply()
 	{
-		ChatWndParam param = new ChatWndParam();
-		param.m_Channel = ChatChannel.Current;
-		param.m_Name = string.Empty;
-		ChatUI_Ctrl wnd = m_Game.Show<ChatUI_Ctrl>(UIFlag.UI_Chat, param);
+		ChatUI_Ctrl wnd = ShowChat();
 		try
 		{
 			int nBefore = m_Game.Server.Requests.Count;
@@ -358,10 +355,7 @@ public class LoginWorldChatTests
 	[Fact]
 	public void AChosenMotionIsPutInTheChatInput()
 	{
-		ChatWndParam param = new ChatWndParam();
-		param.m_Channel = ChatChannel.Current;
-		param.m_Name = string.Empty;
-		ChatUI_Ctrl wnd = m_Game.Show<ChatUI_Ctrl>(UIFlag.UI_Chat, param);
+		ChatUI_Ctrl wnd = ShowChat();
 		try
 		{
 			Field<UIInput>(wnd, "m_TxtInput").text = "hi ";
@@ -379,10 +373,7 @@ public class LoginWorldChatTests
 	[Fact]
 	public void AChatLinesPrivateOptionSendsTheNextTextToItsSender()
 	{
-		ChatWndParam param = new ChatWndParam();
-		param.m_Channel = ChatChannel.Current;
-		param.m_Name = string.Empty;
-		ChatUI_Ctrl wnd = m_Game.Show<ChatUI_Ctrl>(UIFlag.UI_Chat, param);
+		ChatUI_Ctrl wnd = ShowChat();
 		try
 		{
 			m_Game.Reply(new GameMsg_S2C_Chat().getMsgType(), w => PutChat(w, ChatChannel.Current, 23, "Dina", "over here"));
@@ -414,10 +405,7 @@ public class LoginWorldChatTests
 	[Fact]
 	public void EmptyChatTextSendsNothing()
 	{
-		ChatWndParam param = new ChatWndParam();
-		param.m_Channel = ChatChannel.Current;
-		param.m_Name = string.Empty;
-		ChatUI_Ctrl wnd = m_Game.Show<ChatUI_Ctrl>(UIFlag.UI_Chat, param);
+		ChatUI_Ctrl wnd = ShowChat();
 		try
 		{
 			int nBefore = m_Game.Server.Requests.Count;
@@ -587,6 +575,15 @@ public class LoginWorldChatTests
 				w.PutInt(pair.Value);
 			}
 		});
+	}
+
+	// The chat window on the current channel.
+	private ChatUI_Ctrl ShowChat()
+	{
+		ChatWndParam param = new ChatWndParam();
+		param.m_Channel = ChatChannel.Current;
+		param.m_Name = string.Empty;
+		return m_Game.Show<ChatUI_Ctrl>(UIFlag.UI_Chat, param);
 	}
 
 	private UIGameSetting_Control OpenSettings()
