@@ -77,7 +77,8 @@ public class QuestActivityTests
 	}
 
 	/// <summary>
-	/// The all-activities reply: every block closed (its type byte only) but those of openTypes.
+	/// The all-activities reply: every block closed (its type byte only) but those of openTypes; the
+	/// online reward (9) is hot, with its picture.
 	/// </summary>
 	private static void PutActivities(NetWriteBuffer w, params byte[] openTypes)
 	{
@@ -89,7 +90,7 @@ public class QuestActivityTests
 			{
 				continue;
 			}
-			w.PutBool(false); w.PutInt(1); w.PutString(""); w.PutString("");
+			w.PutBool(nType == 9); w.PutInt(1); w.PutString(nType == 9 ? "online" : ""); w.PutString("");
 			if (nType == 4)
 			{
 				w.PutString("Spring sale"); w.PutString("All shoes half price"); w.PutUShort(0);
@@ -263,19 +264,23 @@ public class QuestActivityTests
 		Assert.Equal("Double points all week.", Field<UILabel>(page, "m_Content").text);
 		page.gameObject.SendMessage("OnClickReturn");
 
-		// With no hot pictures a tap on the picture strip opens the first activity.
+		// The picture strip shows the hot activity's picture; a tap on it opens that activity.
 		ActivityUI_PictureList pictures = Field<ActivityUI_PictureList>(building, "m_PicList");
+		Assert.Equal("online", pictures.GetComponentsInChildren<ActivityUI_PictureItem>().Single().m_ActInfo.m_PictureName);
 		pictures.gameObject.SendMessage("OnPress", true);
 		pictures.gameObject.SendMessage("OnPress", false);
 		m_Game.Frames(3);
 		ActivityCenterUI_Control centre = (ActivityCenterUI_Control)UIMgr.GetUIWnd(UIFlag.UI_ActivityCenter);
-		ActivityUI_PlainTextControl text = Field<ActivityUI_PlainTextControl>(centre, "m_PlainText");
-		Assert.True(text.gameObject.activeSelf);
-		Assert.Equal("Spring sale", Field<UILabel>(text, "m_ActiveTitle").text);
+		ActivityUI_OnLineTimeRewardControl online = Field<ActivityUI_OnLineTimeRewardControl>(centre, "m_OnLineTime");
+		Assert.True(online.gameObject.activeSelf);
+		Assert.Equal("Stay online", Field<UILabel>(online, "m_ActiveTitle").text);
 
-		Field<System.Collections.Generic.List<ActivityItem>>(Field<ActivityItemListInit>(centre, "m_ActList"), "m_ActList")[1].gameObject.SendMessage("OnClick");
-		Assert.False(text.gameObject.activeSelf);
-		Assert.Equal("Stay online", Field<UILabel>(Field<ActivityUI_OnLineTimeRewardControl>(centre, "m_OnLineTime"), "m_ActiveTitle").text);
+		// Neither entry has anything to claim, so neither shows the claimed mark.
+		System.Collections.Generic.List<ActivityItem> entries = Field<System.Collections.Generic.List<ActivityItem>>(Field<ActivityItemListInit>(centre, "m_ActList"), "m_ActList");
+		Assert.All(entries, e => Assert.False(Field<UISprite>(e, "m_GetIcon").gameObject.activeSelf));
+		entries[0].gameObject.SendMessage("OnClick");
+		Assert.False(online.gameObject.activeSelf);
+		Assert.Equal("Spring sale", Field<UILabel>(Field<ActivityUI_PlainTextControl>(centre, "m_PlainText"), "m_ActiveTitle").text);
 		UIMgr.HideUI(UIFlag.UI_ActivityCenter);
 		UIMgr.HideUI(UIFlag.UI_Activity);
 	}
