@@ -316,7 +316,7 @@ public class QuestActivityTests
 		int nFrom = m_Game.Server.Requests.Count;
 		FestivalUI_Control wnd = m_Game.Show<FestivalUI_Control>(UIFlag.UI_Festival);
 		Assert.NotNull(m_Game.WaitRequest(new GameMsg_C2S_GetFestivalWishInfo().getMsgType(), nFrom));
-		m_Game.Reply(new GameMsg_S2C_GetFestivalFreeGiftInfoSuc().getMsgType(), w => { w.PutByte(6); w.PutUShort(1); w.PutByte(2); w.PutByte(0); });
+		m_Game.Reply(new GameMsg_S2C_GetFestivalFreeGiftInfoSuc().getMsgType(), w => { w.PutByte(6); w.PutUShort(2); w.PutByte(1); w.PutByte(1); w.PutByte(2); w.PutByte(0); });
 		m_Game.Reply(new GameMsg_S2C_GetFestivalWishInfoSuc().getMsgType(), w => { w.PutByte(7); w.PutUShort(3); w.PutUShort(1); w.PutUShort(0); w.PutInt(0); w.PutBool(false); });
 		m_Game.Reply(new GameMsg_S2C_GetFestivalBlessInfoSuc().getMsgType(), w =>
 		{
@@ -326,8 +326,10 @@ public class QuestActivityTests
 		});
 		Assert.Equal(SystemTips.GetTipsContent("Festival_WishCount", string.Empty, "3"), Field<UILabel>(wnd, "m_WishCount").text);
 
-		// The free gift slot asks for its gift; the blessing reward shows its item.
-		FestivalUI_FreeGiftType gift = Field<FestivalUI_FreeGiftType[]>(wnd, "m_GiftGroup")[0];
+		// Both free gifts show, the second asks for its gift; the blessing reward shows its item.
+		FestivalUI_FreeGiftType[] gifts = Field<FestivalUI_FreeGiftType[]>(wnd, "m_GiftGroup");
+		Assert.True(gifts[0].gameObject.activeSelf);
+		FestivalUI_FreeGiftType gift = gifts[1];
 		Assert.True(gift.gameObject.activeSelf);
 		nFrom = m_Game.Server.Requests.Count;
 		gift.gameObject.SendMessage("OnClick");

@@ -207,14 +207,16 @@ public class RewardActivityTests
 		CSceneBehaviour.Current.gameObject.SendMessage("OnXuliangClick");
 		Assert.NotNull(m_Game.WaitRequest(new GameMsg_C2S_GetExtraActivityInfo().getMsgType(), nFrom));
 		Assert.NotNull(m_Game.WaitRequest(new GameMsg_C2S_GetFestivalWishInfo().getMsgType(), nFrom));
-		m_Game.Reply(new GameMsg_S2C_GetFestivalFreeGiftInfoSuc().getMsgType(), w => { w.PutByte(6); w.PutUShort(1); w.PutByte(2); w.PutByte(0); });
+		m_Game.Reply(new GameMsg_S2C_GetFestivalFreeGiftInfoSuc().getMsgType(), w => { w.PutByte(6); w.PutUShort(2); w.PutByte(1); w.PutByte(1); w.PutByte(2); w.PutByte(0); });
 		m_Game.Reply(new GameMsg_S2C_GetFestivalWishInfoSuc().getMsgType(), w => { w.PutByte(7); w.PutUShort(3); w.PutUShort(2); w.PutUShort(0); w.PutInt(0); w.PutBool(false); });
 		m_Game.Reply(new GameMsg_S2C_GetFestivalBlessInfoSuc().getMsgType(), w => w.PutByte(0));
 		m_Game.Reply(new GameMsg_S2C_GetExtraActivityInfoSuc().getMsgType(), w => w.PutByte(5));
 		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_ActivityXuliang)));
 		ActivityXuliangUI_Control wnd = (ActivityXuliangUI_Control)UIMgr.GetUIWnd(UIFlag.UI_ActivityXuliang);
 		Assert.Equal(SystemTips.GetTipsContent("Festival_WishCount", string.Empty, "3"), Field<UILabel>(wnd, "m_WishCountLabel").text);
-		FestivalUI_FreeGiftType gift = Field<FestivalUI_FreeGiftType[]>(wnd, "m_GiftGroup")[0];
+		FestivalUI_FreeGiftType[] gifts = Field<FestivalUI_FreeGiftType[]>(wnd, "m_GiftGroup");
+		Assert.True(gifts[0].gameObject.activeSelf);
+		FestivalUI_FreeGiftType gift = gifts[1];
 		Assert.True(gift.gameObject.activeSelf);
 		nFrom = Count;
 		gift.gameObject.SendMessage("OnClick");
