@@ -33,6 +33,16 @@ public class GroupsCouplesTests
 		m_Game.Frames(5);
 	}
 
+	/// <summary>
+	/// Typing into an input: it is selected, the keys go in, Enter ends it; a frame lets its owner see it.
+	/// </summary>
+	private void TypeInto(UIInput input, string strKeys)
+	{
+		input.selected = true;
+		input.gameObject.SendMessage("OnInput", strKeys);
+		m_Game.Frames(2);
+	}
+
 	private static void WriteGroup(NetWriteBuffer w, uint nID, string strName, bool bHaveRequest)
 	{
 		w.PutUInt(nID); w.PutString(strName); w.PutUInt(50); w.PutString("Lead"); w.PutUShort(2); w.PutUShort(1);
@@ -72,7 +82,11 @@ public class GroupsCouplesTests
 		Assert.True(Part<UISprite>(cells[1], "m_ApplyingIcon").gameObject.activeSelf);
 		Assert.Equal(1, DanceGroupHallData.m_ApplyCount);
 
-		Part<UIInput>(hall, "m_DanceGroupId").text = "11";
+		// The find input drops an entry that is not a number once it loses focus.
+		UIInput find = Part<UIInput>(hall, "m_DanceGroupId");
+		TypeInto(find, "x\r");
+		Assert.Equal("", find.text);
+		TypeInto(find, "11\r");
 		hall.gameObject.SendMessage("OnClickFindBtn");
 		m_Game.Frames(3);
 		UIWnd info = UIMgr.GetUIWnd(UIFlag.UI_DanceGroupInfo);
@@ -115,10 +129,11 @@ public class GroupsCouplesTests
 			MyDanceGroupUI_Contribute contribute = Field<MyDanceGroupUI_Contribute>(mine, "m_Contribute");
 			Assert.True(contribute.gameObject.activeSelf);
 			Assert.Equal("/5", Part<UILabel>(contribute, "m_MaxResA").text);
+			TypeInto(Part<UIInput>(contribute, "m_ConResA"), "\b3\r");
 			int nFrom = Count;
 			contribute.gameObject.SendMessage("OnClickContributeBtn");
 			NetReadBuffer give = m_Game.WaitRequest(new GameMsg_C2S_RequestContribute().getMsgType(), nFrom).Reader();
-			Assert.Equal(new[] { 5u, 0u, 0u }, new[] { give.GetUInt(), give.GetUInt(), give.GetUInt() });
+			Assert.Equal(new[] { 3u, 0u, 0u }, new[] { give.GetUInt(), give.GetUInt(), give.GetUInt() });
 		}
 		finally
 		{
