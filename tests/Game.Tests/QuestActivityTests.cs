@@ -190,12 +190,16 @@ public class QuestActivityTests
 		m_Game.Reply(new GameMsg_S2C_SendFresherQuest().getMsgType(), w =>
 		{
 			w.PutBool(true); w.PutString(""); w.PutUShort(31);
-			w.PutUShort(1);
+			w.PutUShort(2);
 			w.PutUShort(31); w.PutByte(0); w.PutString("Day one"); w.PutByte((byte)QuestState.UnAward); w.PutString("");
 			w.PutByte(1); w.PutByte(0); w.PutUShort(0); w.PutUInt(3); w.PutUInt(3);
 			w.PutUInt(0); w.PutUInt(0);
-			w.PutUShort(1);
+			w.PutUShort(32); w.PutByte(0); w.PutString("Day two"); w.PutByte((byte)QuestState.Doing); w.PutString("");
+			w.PutByte(1); w.PutByte(0); w.PutUShort(0); w.PutUInt(1); w.PutUInt(0);
+			w.PutUInt(0); w.PutUInt(0);
+			w.PutUShort(2);
 			w.PutUShort(31); w.PutByte(1); w.PutString("Dance three songs"); w.PutInt(100); w.PutUShort(0);
+			w.PutUShort(32); w.PutByte(2); w.PutString("Win a match"); w.PutInt(100); w.PutUShort(0);
 		});
 		UIFresherQuest_Ctrl wnd = (UIFresherQuest_Ctrl)UIMgr.GetUIWnd(UIFlag.UI_FresherQuest);
 		Assert.True(UIMgr.IsUIShowing(UIFlag.UI_FresherQuest));
@@ -207,6 +211,13 @@ public class QuestActivityTests
 		Assert.Equal(31, m_Game.WaitRequest(new GameMsg_C2S_GetFresherQuestReward().getMsgType(), nFrom).Reader().GetUShort());
 		m_Game.Reply(new GameMsg_S2C_GetFresherQuestRewardSuc().getMsgType(), w => w.PutUShort(31));
 		Assert.Equal((byte)QuestState.HaveAward, FresherQuestData.GetQuestByID(31).m_nState);
+
+		// Another day's row, tapped, shows that day's quest.
+		FresherQuestItem day2 = Field<System.Collections.Generic.List<FresherQuestItem>>(Field<FresherQuestItemList>(wnd, "mFresherQuestList"), "m_ItemList")[1];
+		day2.GetCheckBox().gameObject.SendMessage("OnClick");
+		Assert.True(m_Game.RunUntil(() => Field<UILabel>(wnd, "m_TargetTxtLabel").text == "Win a match"));
+		Assert.Equal("(0/1)", Field<UILabel>(wnd, "m_CompTxtLabel").text);
+		Assert.Same(day2, wnd.m_CurQuestItem);
 		wnd.gameObject.SendMessage("OnClickReturn");
 		Assert.True(m_Game.RunUntil(() => !UIMgr.IsUIShowing(UIFlag.UI_FresherQuest) && UIMgr.IsUIShowing(UIFlag.UI_World)));
 	}
