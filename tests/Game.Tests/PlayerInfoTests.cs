@@ -271,6 +271,8 @@ public class PlayerInfoTests
 	{
 		SigninUI_Control wnd = OpenSignin();
 		Assert.Equal("1/7", Label(wnd, "m_DayCount"));
+		Transform bar = Field<UISprite>(wnd, "m_SigninBar").transform;
+		Assert.Equal(80f, bar.localScale.x);
 		int nFrom = m_Game.Server.Requests.Count;
 		Field<GameObject>(wnd, "m_SigninDaysGroup").transform.Find("Day1").gameObject.SendMessage("OnClickDay");
 		Assert.Equal(1, m_Game.WaitRequest(6402, nFrom).Reader().GetInt());
@@ -278,6 +280,7 @@ public class PlayerInfoTests
 		m_Game.Reply(6406, w => { w.PutInt(1); WriteReward(w, 10101); w.PutByte(0); });
 		Assert.Equal(2, SigninData.m_AlreadySigned);
 		Assert.Equal("2/7", Label(wnd, "m_DayCount"));
+		Assert.Equal(160f, bar.localScale.x);
 		Assert.Equal("Signin_GetDailyGiftSuc", TipsBoxControl.LastTips);
 		wnd.gameObject.SendMessage("OnClickCloseBtn");
 		Assert.True(UIMgr.IsUIShowing(UIFlag.UI_World));
