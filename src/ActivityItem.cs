@@ -27,7 +27,6 @@ public class ActivityItem : MonoBehaviour {
     public void SetActItem(AllActivityInfo info) {
         m_PicIcon.spriteName = info.m_PictureName;
         //设置可领取标识
-        m_GetIcon.gameObject.SetActive(false);
         if (info.m_ActivityType == (byte)ActivityTypeClient.FirstCharge) {
             m_GetIcon.spriteName = "huodong_lingqu";
             bool showGet = false;
