@@ -109,7 +109,8 @@ public class MatchModeTests
 	}
 
 	/// <summary>
-	/// Two clicks in one round: the first tapped on its beat, the second left to time out. The
+	/// Two clicks and a press-on note (two ticks of 0.1 s) in one round: the first click tapped on
+	/// its beat, the second left to time out, the press-on note pressed on its beat and held. The
 	/// round's end reports its mark, not all-combo (2), and every rank.
 	/// </summary>
 	[Fact]
@@ -117,18 +118,20 @@ public class MatchModeTests
 	{
 		m_Room.EnterRoom(603, "Osu");
 		int nFrom = m_Game.Server.Requests.Count;
-		COsuMatch match = m_Room.StartMatch(SongMode.Osu, UIFlag.UI_Osu, "RoundTime 0.5\nOffset 2\nMatchTime 4\nClick 2 256 192\nClick 2.5 100 100\nRoundTag 3 1 1 0\n").GetComponent<COsuMatch>();
+		COsuMatch match = m_Room.StartMatch(SongMode.Osu, UIFlag.UI_Osu, "RoundTime 0.5\nOffset 2\nMatchTime 4\nClick 2 256 192\nClick 2.5 100 100\nPressOn 2.75 300 200 0 2 0.1\nRoundTag 3 1 1 0\n").GetComponent<COsuMatch>();
 		Assert.True(m_Game.RunUntil(() => match.CurrentTime >= 2f - 0.005f));
 		UIMgr.GetUIWnd(UIFlag.UI_Osu).GetComponentsInChildren<COsuClickMono>().Single(o => !o.IsEnd && o.Operator.BeginTime == 2f).gameObject.SendMessage("OnPress", true);
+		Assert.True(m_Game.RunUntil(() => match.CurrentTime >= 2.75f - 0.005f));
+		UIMgr.GetUIWnd(UIFlag.UI_Osu).GetComponentsInChildren<COsuPressOnMono>().Single(o => !o.IsEnd).gameObject.SendMessage("OnPress", true);
 		NetReadBuffer round = m_Game.WaitRequest(ReportRoundMark, nFrom).Reader();
 		round.GetByte();
-		Assert.Equal(new object[] { (byte)1, (byte)2, 300u, (ushort)2, (byte)BeatResultRank.Perfect, (byte)BeatResultRank.Miss },
-			new object[] { round.GetByte(), round.GetByte(), round.GetUInt(), round.GetUShort(), round.GetByte(), round.GetByte() });
-		Assert.Equal(300u, RoomData.Me.MarkInfo.Mark);
-		Assert.Equal("300", Field<UILabel[]>(match, "m_MarkBoard/m_MarkLabels")[0].text);
+		Assert.Equal(new object[] { (byte)1, (byte)2, 600u, (ushort)3, (byte)BeatResultRank.Perfect, (byte)BeatResultRank.Miss, (byte)BeatResultRank.Perfect },
+			new object[] { round.GetByte(), round.GetByte(), round.GetUInt(), round.GetUShort(), round.GetByte(), round.GetByte(), round.GetByte() });
+		Assert.Equal(600u, RoomData.Me.MarkInfo.Mark);
+		Assert.Equal("600", Field<UILabel[]>(match, "m_MarkBoard/m_MarkLabels")[0].text);
 
 		Assert.True(m_Game.RunUntil(() => m_Game.Server.Requests.Skip(nFrom).Any(r => r.m_nMsgType == new GameMsg_C2S_EndRoom().getMsgType())));
-		m_Room.EndMatch(new uint[] { 300, 500 }, new byte[] { 2, 1 });
+		m_Room.EndMatch(new uint[] { 600, 500 }, new byte[] { 1, 2 });
 		m_Room.LeaveScore();
 	}
 
