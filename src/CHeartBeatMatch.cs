@@ -686,11 +686,11 @@ public class CHeartBeatMatch : CMatchBase
         // falls back to TG.
         if (RoomData.IsHeartBeatWinner((byte)HeartBeatTeam.LEFT))
         {
-            m_EffectControl.OnShowTimeBegin((int)HeartBeatTeam.LEFT);
+            m_EffectControl.ShowShowTimeEffect((int)HeartBeatTeam.LEFT);
         }
         else
         {
-            m_EffectControl.OnShowTimeBegin((int)HeartBeatTeam.RIGHT);
+            m_EffectControl.ShowShowTimeEffect((int)HeartBeatTeam.RIGHT);
         }
         for (int i = 0; i < (int)Pos.Max; ++i)
         {

@@ -23,7 +23,7 @@ public class HeartBeatEffectControl : MonoBehaviour
         m_SelectEffect.SetActive(false);
     }
 
-    public void OnShowTimeBegin(int team)
+    public void ShowShowTimeEffect(int team)
     {
         if (team < m_ShowTimeEffects.Length)
         {

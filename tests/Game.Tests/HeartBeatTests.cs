@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -71,13 +72,24 @@ public class HeartBeatTests
 		tg.GetByte();
 		Assert.Equal(new object[] { (byte)4, (byte)BeatResultRank.Perfect, 300u, (ushort)1 }, new object[] { tg.GetByte(), tg.GetByte(), tg.GetUInt(), tg.GetUShort() });
 		Assert.Equal(600u, RoomData.Me.MarkInfo.Mark);
-		Assert.True(m_Game.RunUntil(() => match.CurrentTime > 6.3f, 100));
-		Assert.True(Field<GameObject[]>(Field<HeartBeatEffectControl>(match, "m_EffectControl"), "m_ShowTimeEffects")[(int)HeartBeatTeam.LEFT].activeSelf);
+		// The show-time effects show only the leading team's in the show time, the winner's only at the end.
+		GameObject[] showTime = Field<GameObject[]>(match, "m_EffectControl/m_ShowTimeEffects");
+		GameObject[] winner = Field<GameObject[]>(match, "m_EffectControl/m_WinnerEffects");
+		Assert.DoesNotContain(showTime.Concat(winner), e => e.activeSelf);
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		bool bShowTime = m_Game.RunUntil(() => match.CurrentTime > 6.3f, 100);
+		Console.SetOut(console);
+		Assert.True(bShowTime);
+		Assert.DoesNotContain("OnShowTimeBegin", log.ToString());
+		Assert.Equal(new[] { false, true, false }, showTime.Select(e => e.activeSelf));
 
 		Assert.True(m_Game.RunUntil(() => m_Game.Server.Requests.Skip(nFrom).Any(r => r.m_nMsgType == new GameMsg_C2S_EndRoom().getMsgType()), 100));
+		Assert.DoesNotContain(showTime, e => e.activeSelf);
 		EndHeartBeat(900, 700);
 		Assert.True(match.IsShowWinner);
-		Assert.True(Field<GameObject[]>(Field<HeartBeatEffectControl>(match, "m_EffectControl"), "m_WinnerEffects")[(int)HeartBeatTeam.LEFT].activeSelf);
+		Assert.Equal(new[] { false, true, false }, winner.Select(e => e.activeSelf));
 		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_Score)));
 		HeartBeatScoreUI_Control result = Field<HeartBeatScoreUI_Control>(UIMgr.GetUIWnd(UIFlag.UI_Score), "m_HeartBeatResult");
 		Assert.Equal(new[] { "900", "520", "700", "300" }, new[] { "m_WinScore", "m_WinHeartValue", "m_LoseScore", "m_LoseHeartValue" }.Select(f => Field<UILabel>(result, f).text));
