@@ -100,6 +100,23 @@ public class LoginWorldChatTests
 			Assert.Equal(0, example.ExitCode);
 		}
 	}
+
+	[Fact]
+	public void CreateRoleBuildsBothPreviewModelsAtOpenShowingTheDefaultBoy()
+	{
+		CreateRoleControl create = m_Game.Show<CreateRoleControl>(UIFlag.UI_CreateRole);
+		try
+		{
+			Assert.True(m_Game.RunUntil(() => create.ReadyShow));
+			NewPlayer male = Field<NewPlayer>(create, "m_Male");
+			Assert.Equal(new[] { true, false }, new[] { male.RoleAttr.IsBoy, Field<NewPlayer>(create, "m_Female").RoleAttr.IsBoy });
+			Assert.Same(male, Field<PlayerScrutinizeControl>(create, "m_ScrutinizeControl").TargetPlayer);
+		}
+		finally
+		{
+			UIMgr.HideUI(UIFlag.UI_CreateRole);
+		}
+	}
 	#endregion
 
 	#region server lines
