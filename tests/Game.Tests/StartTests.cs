@@ -19,6 +19,7 @@ public class StartTests
 		Assert.Equal(GameFixture.Account, login.Reader().GetPerfixString());
 		Assert.Equal("Tess", NewPlayer.MainPlayer.RoleAttr.RoleName);
 		Assert.True(UIMgr.IsUIShowing(UIFlag.UI_World));
+		Assert.False(GameFixture.Field<UIImageButton>(UIMgr.GetUIWnd(UIFlag.UI_World), "m_UCVIPRewardBtn").gameObject.activeSelf);
 	}
 
 	[Fact]
