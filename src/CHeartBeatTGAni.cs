@@ -3,9 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The drum track of the heart-beat match: drum balls run from the begin point to the check point
-/// at BallSpeed and reach it on their beat. A drum pad judges the first waiting ball by its time
-/// off the check point when the pad fits the ball (left for red, right for blue, both for mixed);
-/// a ball past the last window, or hit with the wrong pad, is a Miss. A round ends with its key
+/// at BallSpeed and reach it on their beat. A drum pad's hit on the first waiting ball, and a ball
+/// past the last window, are judged as in the taiko match (CTaiguMatch). A round ends with its key
 /// ball.
 /// </summary>
 public class CHeartBeatTGAni : MonoBehaviour
@@ -54,7 +53,7 @@ public class CHeartBeatTGAni : MonoBehaviour
             Vector3 pos = ball.transform.position;
             pos.x = m_CheckPos.position.x + (fNow - fArrive) * m_fBallSpeed * fDirection;
             ball.transform.position = pos;
-            if (CTranditionalAnimation.CalcRank(fNow - fArrive) == BeatResultRank.Miss && fNow > fArrive)
+            if (CTaiguMatch.IsPast(fNow - fArrive))
             {
                 Judge(ball, BeatResultRank.Miss);
             }
@@ -91,16 +90,11 @@ public class CHeartBeatTGAni : MonoBehaviour
             return;
         }
         TaiguDrumBall ball = m_Balls[0];
-        BeatResultRank rank = CTranditionalAnimation.CalcRank(Mathf.Abs(m_Match.CurrentTime - m_ArriveTime[ball]));
-        if (rank == BeatResultRank.Miss)
+        BeatResultRank rank = CTaiguMatch.JudgeHit(ball, beatType, m_Match.CurrentTime - m_ArriveTime[ball]);
+        if (rank != BeatResultRank.None)
         {
-            return;
+            Judge(ball, rank);
         }
-        if ((int)beatType - 1 != (int)ball.BallType)
-        {
-            rank = BeatResultRank.Miss;
-        }
-        Judge(ball, rank);
     }
 
     private void Judge(TaiguDrumBall ball, BeatResultRank rank)

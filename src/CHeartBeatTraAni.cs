@@ -1,77 +1,26 @@
 using UnityEngine;
 
 /// <summary>
-/// The traditional time line of the heart-beat match, judged as in the traditional match: the
-/// drum beat's distance from the check line, in seconds of cursor travel, gives the round's rank.
+/// The traditional time line of the heart-beat match: the traditional match's, on the heart-beat
+/// stage's traditional rounds, reported to the heart-beat match, with the heart-beat operator.
 /// </summary>
-public class CHeartBeatTraAni : MonoBehaviour
+public class CHeartBeatTraAni : CTranditionalAnimation
 {
-    [SerializeField]
-    private CHeartBeatMatch m_Match;
-    [SerializeField]
-    private Transform m_Cursor;
-    [SerializeField]
-    private Transform m_TimeLineBegin;
-    [SerializeField]
-    private Transform m_TimeLineEnd;
-    [SerializeField]
-    private Transform m_CheckLine;
-
-    private float m_fTimeLineSpeed;
-    private int m_nRound;
-    private bool m_bRoundOpen;
-    private int m_nContinuousPCount;
-    private COsuResult m_Result = new COsuResult();
-
-    public float TimeLineSpeed
+    protected override TranditionalClassicOperator CreateOperator(GameObject sound)
     {
-        get { return m_fTimeLineSpeed; }
-        set { m_fTimeLineSpeed = value; }
+        TranditionalHeartBeatOperator op = new TranditionalHeartBeatOperator();
+        op.Ani_HB = this;
+        op.Sound_HB = sound.GetComponent<CHeartBeatSound>();
+        return op;
     }
 
-    public void OnUpdate()
+    protected override TranditionalRoundInfo GetRoundInfo(int round)
     {
-        Vector3 pos = m_Cursor.position;
-        pos.x += m_fTimeLineSpeed * Time.deltaTime;
-        if (pos.x > m_TimeLineEnd.position.x)
-        {
-            pos.x -= m_TimeLineEnd.position.x - m_TimeLineBegin.position.x;
-        }
-        m_Cursor.position = pos;
+        return ((CHeartBeatMatch)Match).StageDatail.RoundInfoMap[round].m_TranditionalInfo;
     }
 
-    private void OnAdjustSpeed(TimeLineElement tle)
+    protected override void ReportRound(int round, WrappedInt roundMark, WrappedInt rank, int nContinuousPCount)
     {
-        m_fTimeLineSpeed = (float)tle.GetParamByIndex(0);
-    }
-
-    private void OnRoundBegin(TimeLineElement tle)
-    {
-        m_nRound = (int)tle.GetParamByIndex(0);
-        m_bRoundOpen = true;
-    }
-
-    private void OnRoundEnd(TimeLineElement tle)
-    {
-        if (m_bRoundOpen)
-        {
-            Judge(BeatResultRank.Miss);
-        }
-    }
-
-    private void OnDrumBeat()
-    {
-        if (m_bRoundOpen && m_fTimeLineSpeed > 0)
-        {
-            Judge(CTranditionalAnimation.CalcRank(Mathf.Abs(m_Cursor.position.x - m_CheckLine.position.x) / m_fTimeLineSpeed));
-        }
-    }
-
-    private void Judge(BeatResultRank rank)
-    {
-        m_bRoundOpen = false;
-        m_nContinuousPCount = (rank == BeatResultRank.Perfect) ? m_nContinuousPCount + 1 : 0;
-        m_Result.AddRank(rank);
-        m_Match.HandleRoundMarkTra(m_nRound, m_Result.LatestBeatMark, new WrappedInt() { Value = (int)rank }, m_nContinuousPCount);
+        ((CHeartBeatMatch)Match).HandleRoundMarkTra(round, roundMark, rank, nContinuousPCount);
     }
 }

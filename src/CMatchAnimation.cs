@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// What the rhythm and traditional tracks share: the ready and go count-down and the dance cues,
-/// handed on to the dancers.
+/// The ready and go count-down and the dance cues, handed on to the dancers: the rhythm track's
+/// base, and carried beside the time line on the traditional window.
 /// </summary>
 public class CMatchAnimation : MonoBehaviour
 {

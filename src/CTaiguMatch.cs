@@ -177,7 +177,7 @@ public class CTaiguMatch : CMatchBase
             Vector3 pos = ball.transform.position;
             pos.x = m_CheckPos.position.x + fLate * mBallSpeed * fDirection;
             ball.transform.position = pos;
-            if (fLate > 0 && CTranditionalAnimation.CalcRank(fLate) == BeatResultRank.Miss)
+            if (IsPast(fLate))
             {
                 Judge(ball, BeatResultRank.Miss);
             }
@@ -191,17 +191,38 @@ public class CTaiguMatch : CMatchBase
             return;
         }
         TaiguDrumBall ball = mBalls[0];
-        BeatResultRank rank = CTranditionalAnimation.CalcRank(Mathf.Abs(CurrentTime - mArriveTime[ball]));
+        BeatResultRank rank = JudgeHit(ball, beatType, CurrentTime - mArriveTime[ball]);
+        if (rank != BeatResultRank.None)
+        {
+            Judge(ball, rank);
+        }
+    }
+
+    /// <summary>
+    /// The rank of a pad's hit this far off the ball's beat: None outside every window (the hit is
+    /// ignored), a Miss when the pad does not fit the ball.
+    /// </summary>
+    public static BeatResultRank JudgeHit(TaiguDrumBall ball, TaiguBeatType beatType, float fOffsetTime)
+    {
+        BeatResultRank rank = CTranditionalAnimation.CalcRank(Mathf.Abs(fOffsetTime));
         if (rank == BeatResultRank.Miss)
         {
-            return;
+            return BeatResultRank.None;
         }
         // Left (2) fits Red (1), Right (3) Blue (2), LRMix (4) RBMix (3).
         if ((int)beatType - 1 != (int)ball.BallType)
         {
             rank = BeatResultRank.Miss;
         }
-        Judge(ball, rank);
+        return rank;
+    }
+
+    /// <summary>
+    /// A ball this late past its beat is past the last window, a Miss.
+    /// </summary>
+    public static bool IsPast(float fLate)
+    {
+        return fLate > 0 && CTranditionalAnimation.CalcRank(fLate) == BeatResultRank.Miss;
     }
 
     private void Judge(TaiguDrumBall ball, BeatResultRank rank)

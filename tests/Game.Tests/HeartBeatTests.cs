@@ -17,11 +17,11 @@ public class HeartBeatTests
 	private const int EndRoom = 5144;
 
 	/// <summary>
-	/// Round time 1 s, first round at 2 s: the traditional round 1 is open from 2.2 to 3.2 and its
-	/// cursor crosses the check line at 2.8; the select time runs from 3.2 to 4.2; the red drum ball
-	/// of round 4 arrives at 5; the show time runs from 6.2 to 7.2; the match ends at 8.
+	/// Round time 1 s, first round at 2 s: the traditional round 1 (one double note) is open from 2.2
+	/// to 3.2 and its cursor crosses the check line at 2.8; the select time runs from 3.2 to 4.2; the
+	/// red drum ball of round 4 arrives at 5; the show time runs from 6.2 to 7.2; the match ends at 8.
 	/// </summary>
-	private const string Stage = "RoundTime 1\nOffset 2\nOffset2 4\nDanceTime 2\nMatchTime 8\nTranditionalRound 1 1,2\nTranditionalTime 1 1\n"
+	private const string Stage = "RoundTime 1\nOffset 2\nOffset2 4\nDanceTime 2\nMatchTime 8\nTranditionalRound 1 1,2*\nTranditionalTime 1 1\n"
 		+ "SelectTime 2 3\nTaiguRound 4 1 0\nTaiguTime 4 4\nShowTime 5 6\n";
 
 	private readonly GameFixture m_Game;
@@ -34,9 +34,10 @@ public class HeartBeatTests
 	}
 
 	/// <summary>
-	/// The traditional round beaten on the check line, the partner chosen in the select time (the
-	/// teams and heart values then come from the server), the drum ball hit on its beat with the
-	/// left pad, the show time of the leading team, and the end with Tess's team winning.
+	/// The traditional round's double note tapped twice and the round beaten on the check line, the
+	/// partner chosen in the select time (the teams and heart values then come from the server), the
+	/// drum ball hit on its beat with the left pad, the show time of the leading team, and the end
+	/// with Tess's team winning.
 	/// </summary>
 	[Fact]
 	public void HeartBeatMatchJudgesBothRoundsChoosesPartnersAndEndsOnTheWinningTeam()
@@ -46,6 +47,7 @@ public class HeartBeatTests
 		CHeartBeatMatch match = StartHeartBeat(Stage);
 		Assert.True(match.IsDancer);
 
+		m_Room.TapNotes(match, 2.5f, 0, 0);
 		DrumAt(match, 2.8f, match.transform.Find("m_Drum").gameObject, "OnClick", null);
 		NetReadBuffer tra = m_Game.WaitRequest(ReportRoundMark, nFrom).Reader();
 		tra.GetByte();
@@ -120,25 +122,31 @@ public class HeartBeatTests
 	}
 
 	/// <summary>
-	/// The traditional match (time line 100 long, check line at 80, one sweep a second): round 1
-	/// is beaten as the cursor crosses the check line (2.8), round 2 five frames after (0.17 s
-	/// off); a second beat in the same round is not judged again.
+	/// The traditional match (time line 100 long, check line at 80, one sweep a second): round 1's
+	/// notes (two of one beat, joined by a line, and a double) entered in order and beaten as the
+	/// cursor crosses the check line (2.8) are Perfect; round 2's beaten five frames after (0.17 s
+	/// off) Good, and a second beat in it is not judged again; round 3's second note tapped first
+	/// is a Miss.
 	/// </summary>
 	[Fact]
-	public void TraditionalDrumBeatIsJudgedByTheCursorsDistanceFromTheCheckLineOnceARound()
+	public void TraditionalNotesEnteredInOrderAreJudgedByTheDrumBeatAndAWrongNoteIsAMiss()
 	{
 		m_Room.EnterRoomOfFour(703, "Tradition", SongMode.HeartBeat);
 		int nFrom = m_Game.Server.Requests.Count;
-		CTranditionalMatch match = (CTranditionalMatch)m_Room.StartMatch(SongMode.Tradition, UIFlag.UI_Tranditional, "RoundTime 1\nOffset 2\nDanceTime 2\nMatchTime 5\nRound 1 1,2\nRound 2 3,4\n").GetComponent<CMatchBase>();
+		CTranditionalMatch match = (CTranditionalMatch)m_Room.StartMatch(SongMode.Tradition, UIFlag.UI_Tranditional, "RoundTime 1\nOffset 2\nDanceTime 2\nMatchTime 5\nRound 1 1,2+3,4 5,6*\nRound 2 3,4\nRound 3 1,2 3,4\n").GetComponent<CMatchBase>();
 		GameObject drum = match.transform.Find("m_Drum").gameObject;
+		Assert.Equal(3, m_Room.TapNotes(match, 2.3f, 0, 1, 2, 2).Length);
+		Assert.Contains("OnAccomplish", Field<PlayMakerFSM>(match.GetComponentInChildren<TranditionalLine>(), "m_FSM").Fsm.m_SentEvents);
 		DrumAt(match, 2.8f, drum, "OnPress", true);
+		m_Room.TapNotes(match, 3.3f, 0);
 		DrumAt(match, 3.8f + 5 * EngineLoop.Step, drum, "OnPress", true);
 		drum.SendMessage("OnPress", true);
+		m_Room.TapNotes(match, 4.3f, 1);
 		Assert.True(m_Game.RunUntil(() => m_Game.Server.Requests.Skip(nFrom).Any(r => r.m_nMsgType == new GameMsg_C2S_EndRoom().getMsgType()), 200));
 		var rounds = m_Game.Server.Requests.Skip(nFrom).Where(r => r.m_nMsgType == ReportRoundMark).Select(r => r.Reader()).Select(r => new { Room = r.GetByte(), Round = r.GetByte(), Rank = r.GetByte(), Mark = r.GetUInt() }).ToArray();
-		Assert.Equal(new[] { 1, 2 }, rounds.Select(r => (int)r.Round));
-		Assert.Equal(new[] { BeatResultRank.Perfect, BeatResultRank.Good }, rounds.Select(r => (BeatResultRank)r.Rank));
-		Assert.Equal(new uint[] { 300, 100 }, rounds.Select(r => r.Mark));
+		Assert.Equal(new[] { 1, 2, 3 }, rounds.Select(r => (int)r.Round));
+		Assert.Equal(new[] { BeatResultRank.Perfect, BeatResultRank.Good, BeatResultRank.Miss }, rounds.Select(r => (BeatResultRank)r.Rank));
+		Assert.Equal(new uint[] { 300, 100, 0 }, rounds.Select(r => r.Mark));
 		Assert.Equal(400u, RoomData.Me.MarkInfo.Mark);
 		Assert.Equal("400", Field<UILabel[]>(match, "m_MarkBoard/m_MarkLabels")[0].text);
 

@@ -133,20 +133,23 @@ public class MatchModeTests
 	}
 
 	/// <summary>
-	/// One round on the traditional time line (100 long, check line at 80): left unbeaten, it
-	/// closes as a Miss with no mark, and the match still ends on the results.
+	/// One round on the traditional time line (100 long, check line at 80) shows its two notes at
+	/// their positions; beaten on the check line with its notes not entered, it closes as a Miss
+	/// with no mark, and the match still ends on the results.
 	/// </summary>
 	[Fact]
-	public void TraditionalRoundLeftUnbeatenIsReportedAsAMiss()
+	public void TraditionalRoundBeatenWithoutItsNotesIsAMiss()
 	{
 		m_Room.EnterRoom(604, "Tradition");
 		int nFrom = m_Game.Server.Requests.Count;
 		CTranditionalMatch match = m_Room.StartMatch(SongMode.Tradition, UIFlag.UI_Tranditional, "RoundTime 1\nOffset 2\nDanceTime 2\nMatchTime 5\nRound 1 1,2 3,4\n").GetComponent<CTranditionalMatch>();
-		Assert.Single(((CTranditionalStageInfo)match.StageInfo).RoundInfoMap[1].BallList[1]);
+		TranditionalBall[] balls = m_Room.TapNotes(match, 2.8f);
+		Assert.Equal(new[] { new Vector3(1, 2, 0), new Vector3(3, 4, 0) }, balls.Select(b => b.transform.localPosition));
+		match.transform.Find("m_Drum").gameObject.SendMessage("OnPress", true);
 		NetReadBuffer round = m_Game.WaitRequest(ReportRoundMark, nFrom).Reader();
 		round.GetByte();
 		Assert.Equal(new object[] { (byte)1, (byte)BeatResultRank.Miss, 0u }, new object[] { round.GetByte(), round.GetByte(), round.GetUInt() });
-		Assert.True(match.CurrentTime >= 3.2f);
+		Assert.Empty(match.GetComponentsInChildren<TranditionalBall>());
 
 		Assert.True(m_Game.RunUntil(() => m_Game.Server.Requests.Skip(nFrom).Any(r => r.m_nMsgType == new GameMsg_C2S_EndRoom().getMsgType())));
 		m_Room.EndMatch(new uint[] { 0, 500 }, new byte[] { 2, 1 });

@@ -212,6 +212,20 @@ public class RoomDriver
 		Assert.True(m_Game.RunUntil(() => match.CurrentTime >= fTime - 0.005f, 600));
 	}
 
+	/// <summary>
+	/// Waits for the song clock, then taps the match's note balls shown, each by its place among them.
+	/// </summary>
+	public TranditionalBall[] TapNotes(CMatchBase match, float fTime, params int[] order)
+	{
+		WaitSongTime(match, fTime);
+		TranditionalBall[] balls = match.GetComponentsInChildren<TranditionalBall>();
+		foreach (int i in order)
+		{
+			balls[i].gameObject.SendMessage("OnPress", true);
+		}
+		return balls;
+	}
+
 	public static string Label(Component owner, string strField)
 	{
 		return Field<UILabel>(owner, strField).text;
