@@ -36,15 +36,16 @@ public class RoomMatchTests
 		m_Game.Reply(new GameMsg_S2C_GetRoomListRes().getMsgType(), w =>
 		{
 			w.PutUShort(0);
-			w.PutUShort(2);
-			w.PutUShort(2);
-			PutBrief(w, 12, "Night Owls", true, 4);
-			PutBrief(w, 15, "Sunny", false, 1);
+			w.PutUShort(3);
+			w.PutUShort(3);
+			PutBrief(w, 12, "Night Owls", true, 4, 1, 2);
+			PutBrief(w, 15, "Sunny", false, 1, 2);
+			PutBrief(w, 16, "Duo", false, 4, 1, 1);
 		});
 		LobbyUI_DRoomItem[] rooms = lobby.GetComponentsInChildren<LobbyUI_DRoomItem>().Where(r => r.gameObject.activeSelf).ToArray();
-		Assert.Equal(2, rooms.Length);
-		Assert.Equal(new[] { "012", "015" }, rooms.Select(r => Label(r, "m_RoomID")).ToArray());
+		Assert.Equal(new[] { "012", "015", "016" }, rooms.Select(r => Label(r, "m_RoomID")).ToArray());
 		Assert.Equal("Rhythm", Label(rooms[0], "m_RoomMode"));
+		Assert.Equal(new[] { "dating_nan", "dating_nv", "dating_huiren", "dating_huiren" }, Field<UISprite[]>(rooms[0], "m_RoomPlayer").Select(s => s.spriteName).ToArray());
 		LeaveLobby(lobby);
 	}
 
@@ -72,18 +73,29 @@ public class RoomMatchTests
 	}
 
 	[Fact]
-	public void FindingARoomByIdAsksToEnterItAndShowsWhyEntryFailed()
+	public void ARoomFoundByItsNumberIsEnteredWithTheTypedPassword()
 	{
 		LobbyUI_Ctrl lobby = OpenLobby();
+		lobby.gameObject.SendMessage("OnFindRoomBtnClick", lobby.gameObject);
+		LobbyUI_DFindRoom find = Field<LobbyUI_DFindRoom>(lobby, "m_FindRoomUI");
+		find.GetComponentInChildren<UIInput>().text = "512";
 		int nFrom = m_Game.Server.Requests.Count;
-		lobby.gameObject.SendMessage("OnFindRoomById", 512u);
+		find.gameObject.SendMessage("OnIdFindClickEvent");
 		NetReadBuffer tryEnter = m_Game.WaitRequest(new GameMsg_C2S_TryEnterRoom().getMsgType(), nFrom).Reader();
 		Assert.Equal(512u, tryEnter.GetUInt());
 		Assert.False(tryEnter.GetBool());
 
-		m_Game.Reply(new GameMsg_S2C_EnterRoomFail().getMsgType(), w => w.PutString("Room_Full"));
-		Assert.Equal("Room_Full", TipsBoxControl.LastTips);
-		LeaveLobby(lobby);
+		m_Game.Reply(new GameMsg_S2C_RoomRequriePwd().getMsgType(), w => w.PutUInt(512));
+		LobbyUI_DRoomPwd pwd = Field<LobbyUI_DRoomPwd>(lobby, "m_RoomPwdUI");
+		pwd.GetComponentInChildren<UIInput>().text = "777";
+		pwd.gameObject.SendMessage("OnConfirmClick", pwd.gameObject);
+		NetReadBuffer enter = m_Game.WaitRequest(new GameMsg_C2S_EnterRoom().getMsgType(), nFrom).Reader();
+		Assert.Equal(512u, enter.GetUInt());
+		Assert.False(enter.GetBool());
+		Assert.Equal("777", enter.GetPerfixString());
+		m_Room.EnterRoom(512, "Locked");
+		Assert.Equal(512u, RoomData.RoomID);
+		m_Room.LeaveRoom(true);
 	}
 
 	[Fact]
@@ -302,7 +314,7 @@ public class RoomMatchTests
 		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
 	}
 
-	private static void PutBrief(NetWriteBuffer w, uint nRoomID, string strName, bool bHasPwd, byte nMode)
+	private static void PutBrief(NetWriteBuffer w, uint nRoomID, string strName, bool bHasPwd, byte nMode, params byte[] sexes)
 	{
 		w.PutUInt(nRoomID);
 		w.PutString(strName);
@@ -312,7 +324,7 @@ public class RoomMatchTests
 		w.PutByte(nMode);
 		w.PutByte(0);
 		w.PutByte(4);
-		w.PutFixLenBytes(new byte[0]);
+		w.PutFixLenBytes(sexes);
 	}
 	#endregion
 }
