@@ -242,24 +242,39 @@ public class SocialMallBagTests
 	}
 
 	[Fact]
-	public void CartBuysWithGoldAndTheReplyShowsItsResultTip()
+	public void CartShowsItsPricesRefusesTooLittleMoneyAndBuysWithGold()
 	{
 		UIMallControl wnd = OpenMallWithGoods();
 		ShownGood(wnd, 10101).gameObject.SendMessage("OnClickBuy");
+		ShownGood(wnd, 10201).gameObject.SendMessage("OnClickBuy");
 		wnd.gameObject.SendMessage("OnClick_UICart");
 		m_Game.Frames(5);
 		CartControl cart = (CartControl)UIMgr.GetUIWnd(UIFlag.UI_MallCart);
 		Assert.True(UIMgr.IsUIShowing(UIFlag.UI_MallCart));
+		CartUnit[] units = cart.GetComponentsInChildren<CartUnit>();
+		Assert.Equal(new[] { "100", "100" }, units.Select(u => Field<UILabel>(u, "actualPrice").text.Trim()).ToArray());
+		Assert.Equal("200", Field<UILabel>(cart, "totalActPrice").text.Trim());
 
 		int nFrom = m_Game.Server.Requests.Count;
+		m_Game.Reply(new GameMsg_S2C_RefreshMoney().getMsgType(), w => w.PutUInt(150));
+		m_Game.Reply(new GameMsg_S2C_RefreshPt().getMsgType(), w => w.PutUInt(0));
+		cart.gameObject.SendMessage("OnClickPay");
+		PressYes();
+		Assert.Equal("Goods_AskForCharge", TipsBoxControl.LastTips);
+		UnityEngine.Object.FindObjectOfType<TipsBoxControl>().gameObject.SendMessage("OnClickNo");
+		Assert.Equal(nFrom, m_Game.Server.Requests.Count);
+		m_Game.Reply(new GameMsg_S2C_RefreshMoney().getMsgType(), w => w.PutUInt(5000));
+		m_Game.Reply(new GameMsg_S2C_RefreshPt().getMsgType(), w => w.PutUInt(300));
 		cart.gameObject.SendMessage("OnClickPay");
 		Assert.Equal("Goods_SurePaying", TipsBoxControl.LastTips);
 		PressYes();
 		NetReadBuffer buy = m_Game.WaitRequest(new GameMsg_C2S_MallBuy().getMsgType(), nFrom).Reader();
 		Assert.Equal(0, buy.GetByte());
-		Assert.Equal(1, buy.GetUShort());
+		Assert.Equal(2, buy.GetUShort());
 		Assert.Equal(10101, buy.GetUShort());
 		Assert.Equal((byte)Pay_Type.GlodCoin, buy.GetByte());
+		Assert.Equal(0, buy.GetByte());
+		Assert.Equal(100u, buy.GetUInt());
 
 		m_Game.Reply(4877, w => { w.PutByte(0); w.PutByte(2); w.PutString("Goods_Pay_Closed"); });
 		Assert.Equal("Goods_Pay_Closed", TipsBoxControl.LastTips);
