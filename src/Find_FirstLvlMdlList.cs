@@ -9,6 +9,26 @@ public class Find_FirstLvlMdlList : MonoBehaviour
     [SerializeField]
     private FriendUI_Ctrl m_FriendCtrl = null;
 
+    void Awake()
+    {
+        Messenger.AddListener("Show_FriendSearchUI", OnShowSearch);
+    }
+
+    void OnDestroy()
+    {
+        Messenger.RemoveListener("Show_FriendSearchUI", OnShowSearch);
+    }
+
+    // The entries, in the order of FindFriendType, each name their search type.
+    private void OnShowSearch()
+    {
+        Find_FirstLvlMdlItem[] items = GetComponentsInChildren<Find_FirstLvlMdlItem>(true);
+        for (int i = 0; i < items.Length; i++)
+        {
+            items[i].SetItem((byte)i, ((FindFriendType)i).ToString(), this);
+        }
+    }
+
     public void SetShowType(FindFriendType type)
     {
         if (m_FriendCtrl != null)

@@ -210,13 +210,16 @@ public class LoginWorldChatTests
 	public void NearbyPlayersAreRequestedAndListed()
 	{
 		Dictionary<byte, int> saved = SetPlayerSettings(2, 1);
+		int nBefore = m_Game.Server.Requests.Count;
 		UIMgr.GetUIWnd(UIFlag.UI_World).gameObject.SendMessage("OnClickEnterLBS");
 		m_Game.Frames(2);
 		FriendUI_Ctrl wnd = (FriendUI_Ctrl)UIMgr.GetUIWnd(UIFlag.UI_Friend);
 		try
 		{
-			int nBefore = m_Game.Server.Requests.Count;
-			wnd.gameObject.SendMessage("OnNearPlayerClickEvent", true);
+			// The nearby tab asks for the nearby players as the window opens on it (where another tab
+			// was last open) or as the player comes back to it, once in four seconds.
+			Field<UICheckboxExtern>(wnd, "myFriendCheckBox").gameObject.SendMessage("OnClick");
+			Field<UICheckboxExtern>(wnd, "nearbyPlayerCheckBox").gameObject.SendMessage("OnClick");
 			GameServerRequest request = m_Game.WaitRequest(new GameMsg_C2S_GetNearbyPlayers().getMsgType(), nBefore);
 			Assert.Equal(1, request.Reader().GetByte());
 

@@ -46,11 +46,13 @@ public class SocialMallBagTests
 	}
 
 	[Fact]
-	public void FindPlayerByIdRefusesOwnIdAndTextAndShowsTheFailTip()
+	public void FindPlayerByIdChosenInTheMenuRefusesOwnIdAndTextAndFindsThePlayer()
 	{
 		FriendUI_Ctrl wnd = m_Game.Show<FriendUI_Ctrl>(UIFlag.UI_Friend, FriendType.FriendList);
 		wnd.gameObject.SendMessage("OnFindPlayer", true);
-		wnd.SetSearchType(FindFriendType.RoleID);
+		Find_FirstLvlMdlItem byId = wnd.GetComponentsInChildren<Find_FirstLvlMdlItem>()[1];
+		Assert.Equal("RoleID", Field<UILabel>(byId, "m_ItemLabel").text);
+		byId.gameObject.SendMessage("OnClick");
 		UIInput input = Field<UIInput>(wnd, "m_FindPlayerText");
 		int nFrom = m_Game.Server.Requests.Count;
 		input.text = GameFixture.RoleID.ToString();
@@ -62,8 +64,14 @@ public class SocialMallBagTests
 		m_Game.Frames(3);
 		Assert.Equal(nFrom, m_Game.Server.Requests.Count);
 
-		m_Game.Reply(2341, w => { w.PutString("Fri_NotFound"); w.PutInt(0); });
-		Assert.Equal("Fri_NotFound", TipsBoxControl.LastTips);
+		input.text = "31";
+		wnd.gameObject.SendMessage("OnClickFindPlayer");
+		NetReadBuffer find = m_Game.WaitRequest(new GameMsg_C2S_FindPlayer().getMsgType(), nFrom).Reader();
+		Assert.Equal((byte)FindFriendType.RoleID, find.GetByte());
+		Assert.Equal(31u, find.GetUInt());
+		m_Game.Reply(2340, w => { w.PutUShort(1); PutPlayer(w, 31, "Amy Lee"); });
+		PlayerUI_Item item = Field<PlayerUI_Ctrl>(wnd, "resultUI_Ctrl").m_Items[0];
+		Assert.Equal("31", Field<UILabel>(item, "m_IDLabel").text);
 		wnd.SetSearchType(FindFriendType.Name);
 		wnd.gameObject.SendMessage("OnSubmitBackBtn");
 	}
