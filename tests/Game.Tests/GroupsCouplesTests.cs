@@ -415,8 +415,10 @@ public class GroupsCouplesTests
 	}
 
 	[Fact]
-	public void WeddingHallListsRoomsAndEntersAPasswordRoom()
+	public void WeddingHallCreatesAndListsRoomsAndAPasswordRoomListsItsGuests()
 	{
+		int nBoxes = MsgBoxData.GetMsgBoxList().Count;
+		m_Game.Reply(new GameMsg_S2C_GetCoupleReply().getMsgType(), w => { w.PutUInt(88); w.PutString("Tom"); w.PutBool(true); w.PutString(""); w.PutUInt(100); });
 		int nFrom = Count;
 		m_Game.ClickWorld("OnWeddingClick", UIFlag.UI_WeddingHall);
 		Assert.Equal(0, m_Game.WaitRequest(new GameMsg_C2S_RequestWeddingRoomList().getMsgType(), nFrom).Reader().GetUShort());
@@ -428,6 +430,20 @@ public class GroupsCouplesTests
 			w.PutUInt(40); w.PutString("Groom"); w.PutUInt(41); w.PutString("Bride");
 		});
 		UIWnd hall = UIMgr.GetUIWnd(UIFlag.UI_WeddingHall);
+		// The engaged couple creates a room of the type chosen, with the name typed.
+		Assert.True(Field<UIImageButton>(hall, "m_CreateRoom").isEnabled);
+		hall.gameObject.SendMessage("OnClickCreateBtn");
+		WeddingHallUI_Create create = hall.GetComponentInChildren<WeddingHallUI_Create>();
+		create.GetComponentsInChildren<WeddingHallUI_WeddingTypeItem>().Single(t => t.m_RoomType == 2).gameObject.SendMessage("OnClick");
+		Part<UIInput>(create, "m_RoomName").text = "Our day";
+		nFrom = Count;
+		create.gameObject.SendMessage("OnClickConfirmBtn");
+		NetReadBuffer req = m_Game.WaitRequest(new GameMsg_C2S_RequestCreateWeddingRoom().getMsgType(), nFrom).Reader();
+		Assert.Equal("Our day", req.GetPerfixString());
+		Assert.Equal("", req.GetPerfixString());
+		Assert.Equal(2, req.GetByte());
+		create.gameObject.SendMessage("OnClickCancelBtn");
+
 		WeddingHallUI_WeddingRoomItem room = hall.GetComponentsInChildren<WeddingHallUI_WeddingRoomItem>().Single();
 		Assert.Equal("Vows", Part<UILabel>(room, "m_RoomName").text);
 
@@ -446,19 +462,42 @@ public class GroupsCouplesTests
 		m_Game.Reply(new GameMsg_S2C_EnterWeddingRoomSuc().getMsgType(), w =>
 		{
 			w.PutUInt(31); w.PutString("Vows"); w.PutUInt(40); w.PutUInt(41); w.PutBool(true); w.PutString("1234");
-			w.PutBool(false); w.PutByte(1); w.PutUInt(0); w.PutUShort(0);
+			w.PutBool(false); w.PutByte(1); w.PutUInt(0); w.PutUShort(2);
+			PutWeddingPlayer(w, RoleID, "Tess", 2);
+			PutWeddingPlayer(w, 21, "Tom", 1);
 		});
 		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_WeddingRoom)));
 		Assert.Equal(31u, MyWeddingRoomData.m_WeddingRoomId);
 
+		// The guest list shows the guests; a tap on another guest opens the options for him.
+		UIWnd wedding = UIMgr.GetUIWnd(UIFlag.UI_WeddingRoom);
+		wedding.gameObject.SendMessage("OnClickGuestBtn");
+		WeddingRoomUI_GuestItem[] guests = wedding.GetComponentsInChildren<WeddingRoomUI_GuestItem>();
+		Assert.Equal(new[] { "Tess", "Tom" }, guests.Select(g => Field<UILabel>(g, "m_Guest").text));
+		Field<UIButtonMessage>(guests[1], "m_Button").gameObject.SendMessage("OnClick");
+		Assert.True(Field<WeddingRoomUI_OptionList>(wedding, "m_OptionList").gameObject.activeSelf);
+
 		nFrom = Count;
-		UIMgr.GetUIWnd(UIFlag.UI_WeddingRoom).gameObject.SendMessage("OnClickBackBtn");
+		wedding.gameObject.SendMessage("OnClickBackBtn");
 		m_Game.WaitRequest(new GameMsg_C2S_QuitWeddingRoom().getMsgType(), nFrom);
 		m_Game.Reply(new GameMsg_S2C_QuitWeddingRoomSuc().getMsgType(), w => { });
 		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_WeddingHall)));
 		Assert.Equal(0u, MyWeddingRoomData.m_WeddingRoomId);
 		UIMgr.GetUIWnd(UIFlag.UI_WeddingHall).gameObject.SendMessage("OnClickBackBtn");
 		BackToWorld();
+		m_Game.Reply(new GameMsg_S2C_NotifyBeSeparated().getMsgType(), w => { });
+		while (MsgBoxData.GetMsgBoxList().Count > nBoxes)
+		{
+			MsgBoxData.DelMsg(MsgBoxData.GetMsgBoxList()[0]);
+		}
+	}
+
+	private static void PutWeddingPlayer(NetWriteBuffer w, uint nRoleID, string strName, byte nSex)
+	{
+		w.PutUInt(nRoleID); w.PutString(strName); w.PutByte(nSex); w.PutByte(1); w.PutString(""); w.PutByte(0); w.PutUShort(0); w.PutUShort(0);
+		w.PutBool(false); w.PutByte(0); w.PutBool(false); w.PutUShort(0); w.PutByte(0);
+		w.PutFloat(0f); w.PutFloat(0f); w.PutFloat(0f); w.PutFloat(0f);
+		w.PutFixLenBytes(new byte[] { 0, 0 }); w.PutFixLenBytes(new byte[] { 0, 0 });
 	}
 
 	[Fact]
