@@ -74,6 +74,10 @@ namespace UnityEngine
 
 		private readonly List<AnimationState> m_states = new List<AnimationState>();
 		private readonly List<string> m_queue = new List<string>();
+		// The clips the object carries, as its layout lists them; they and the default clip are its states.
+		[SerializeField]
+		private AnimationClip[] m_Animations = new AnimationClip[0];
+		private bool m_ClipsAdded;
 
 		public AnimationClip clip;
 		public WrapMode wrapMode;
@@ -85,12 +89,33 @@ namespace UnityEngine
 
 		public AnimationState this[string name]
 		{
-			get { return m_states.Find(s => s.name == name); }
+			get
+			{
+				AddClips();
+				return m_states.Find(s => s.name == name);
+			}
 		}
 
 		public IEnumerator GetEnumerator()
 		{
+			AddClips();
 			return m_states.ToArray().GetEnumerator();
+		}
+
+		private void AddClips()
+		{
+			if (!m_ClipsAdded)
+			{
+				m_ClipsAdded = true;
+				foreach (AnimationClip c in m_Animations)
+				{
+					AddClip(c, c.name);
+				}
+				if (clip != null && this[clip.name] == null)
+				{
+					AddClip(clip, clip.name);
+				}
+			}
 		}
 
 		public void AddClip(AnimationClip clip, string newName)

@@ -6,6 +6,7 @@
 // field or property (on a component or value) or an index (on an array or list):
 //   path : Type     the object at path (made as a blank child where the field is empty) carries Type
 //   path = N        an array or list field of N entries, each a blank child (carrying the element type)
+//                   or a blank asset (a clip)
 //   path = @path    a link to another object or component of the same asset
 //   path = value    a number, bool, enum name, string, or vector "x,y,z"
 using System;
@@ -170,6 +171,11 @@ namespace UnityEngine
 					else if (element.IsClass && element.IsDefined(typeof(SerializableAttribute), false) && element != typeof(string))
 					{
 						// A serializable plain class, as the engine makes it: never null.
+						part = Activator.CreateInstance(element);
+					}
+					else if (typeof(Object).IsAssignableFrom(element) && element.GetConstructor(Type.EmptyTypes) != null)
+					{
+						// An asset the object uses (a clip), blank as the blank rule makes one.
 						part = Activator.CreateInstance(element);
 					}
 					if (type.IsArray)

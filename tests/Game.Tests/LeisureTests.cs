@@ -70,7 +70,7 @@ public class LeisureTests
 	}
 
 	[Fact]
-	public void AmusementHallListsRoomsAndTheRoomPlaysAPose()
+	public void AmusementHallListsRoomsAndTheParkRunsARideBuriesAnEggAndPlaysAPose()
 	{
 		int nFrom = Count;
 		m_Game.ClickWorld("OnAmusementClick", UIFlag.UI_AmusementHall);
@@ -102,6 +102,41 @@ public class LeisureTests
 		Assert.True(AmusementData.m_IsHost);
 
 		UIWnd amuse = UIMgr.GetUIWnd(UIFlag.UI_AmusementRoom);
+		int nAction = new GameMsg_C2S_DoAmusementAction().getMsgType();
+		int nActionSuc = new GameMsg_S2C_DoAmusementActionSuc().getMsgType();
+		// A ride event turns the merry-go-round, whose horse turns riders away while it turns.
+		m_Game.Reply(new GameMsg_S2C_AmusementEventNotic().getMsgType(), w => { w.PutByte(1); w.PutInt(0); w.PutString(""); });
+		Assert.True(CSceneBehaviour.Current.GetSceneEventItemByID(1).GetComponent<Animation>().isPlaying);
+		CSceneBehaviour.Current.GetSceneObjByIndex(1).gameObject.SendMessage("OnClick");
+		Assert.Equal("Amusement_MerryGoRound", TipsBoxControl.LastTips);
+		PressYes();
+
+		// The player walks to the egg machine, where Tom is: the egg setting opens for the two, the
+		// player commits a message, and once Tom's egg is made the player steps off the machine.
+		Assert.True(Field<TimeEggBtn_Ctrl>(amuse, "m_TimeEggCtrl").gameObject.activeSelf);
+		nFrom = Count;
+		CSceneBehaviour.Current.GetSceneObjByIndex(5).gameObject.SendMessage("OnClick");
+		NetReadBuffer use = m_Game.WaitRequest(nAction, nFrom).Reader();
+		Assert.Equal((byte)AmuseActionType.UseItem, use.GetByte());
+		Assert.Equal(5, use.GetByte());
+		m_Game.Reply(nActionSuc, w => { w.PutByte(1); w.PutUInt(OtherID); w.PutByte(5); w.PutByte(0); w.PutInt(0); w.PutBool(true); w.PutUShort(0); });
+		m_Game.Reply(nActionSuc, w => { w.PutByte(1); w.PutUInt(GameFixture.RoleID); w.PutByte(5); w.PutByte(0); w.PutInt(0); w.PutBool(false); w.PutUShort(0); });
+		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_TimeEggSetting)));
+		UIWnd setting = UIMgr.GetUIWnd(UIFlag.UI_TimeEggSetting);
+		Assert.Equal(OtherID, Field<EggParam>(setting, "m_EggParam").m_nRoleID);
+		Field<UIInput>(setting, "m_InputMsg").text = "in a year";
+		nFrom = Count;
+		setting.gameObject.SendMessage("OnClickConfirmBtn");
+		NetReadBuffer commit = m_Game.WaitRequest(nAction, nFrom).Reader();
+		Assert.Equal((byte)AmuseActionType.CommitTimeEggInfo, commit.GetByte());
+		Assert.Equal("in a year", commit.GetPerfixString());
+		nFrom = Count;
+		m_Game.Reply(nActionSuc, w => w.PutByte((byte)AmuseActionType.CreateEgg));
+		Assert.False(UIMgr.IsUIShowing(UIFlag.UI_TimeEggSetting));
+		Assert.Equal((byte)AmuseActionType.StopUseItem, m_Game.WaitRequest(nAction, nFrom).Reader().GetByte());
+		m_Game.Reply(nActionSuc, w => { w.PutByte((byte)AmuseActionType.StopUseItem); w.PutUInt(GameFixture.RoleID); });
+		Assert.Equal(0, AmusementData.m_MeItemIndex);
+
 		nFrom = Count;
 		amuse.gameObject.SendMessage("OnClickActionBtn");
 		NetReadBuffer pose = m_Game.WaitRequest(new GameMsg_C2S_DoAmusementAction().getMsgType(), nFrom).Reader();
