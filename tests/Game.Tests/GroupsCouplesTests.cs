@@ -531,7 +531,7 @@ public class GroupsCouplesTests
 
 
 	[Fact]
-	public void ConstellationLobbyEntersAndACardMatchesAPartner()
+	public void ConstellationLobbyEntersACardMatchesAPartnerAndTheQuestionsAreAnswered()
 	{
 		int nFrom = Count;
 		CSceneBehaviour.Current.gameObject.SendMessage("OnConstellationClick");
@@ -551,7 +551,8 @@ public class GroupsCouplesTests
 		m_Game.Reply(new GameMsg_S2C_ConstellationMatchSuc().getMsgType(), w =>
 		{
 			w.PutUInt(60); w.PutString("Leo"); w.PutUShort(12); w.PutByte(5); w.PutByte(90); w.PutString("hi"); w.PutUShort(1);
-			w.PutUShort(1); w.PutString("Q?"); w.PutUShort(3); w.PutString("a"); w.PutString("b"); w.PutString("c");
+			w.PutUShort(3);
+			for (int i = 0; i < 3; i++) { w.PutString("Q?"); w.PutUShort(3); w.PutString("a"); w.PutString("b"); w.PutString("c"); }
 		});
 		Assert.Equal("Leo", ConstellationLobbyData.CMatchSucInfo.m_strRoleName);
 		UIWnd lobby = UIMgr.GetUIWnd(UIFlag.UI_ConstellationLobby);
@@ -559,6 +560,14 @@ public class GroupsCouplesTests
 		Assert.True(question.gameObject.activeSelf);
 		Assert.Equal("Q?", Part<UILabel>(question, "question").text);
 		Assert.Equal("c", Part<UILabel>(question, "answerC").text);
+		// The three questions are answered with C, A and B, sent together.
+		nFrom = Count;
+		foreach (string strAnswer in new[] { "C", "A", "B" })
+		{
+			question.transform.Find(strAnswer).gameObject.SendMessage("OnClick");
+		}
+		Assert.Equal(new byte[] { 2, 0, 1 }, m_Game.WaitRequest(new GameMsg_C2S_SendAnswer().getMsgType(), nFrom).m_Body);
+		Assert.False(question.gameObject.activeSelf);
 
 		nFrom = Count;
 		lobby.gameObject.SendMessage("OnClickBackBtn");
