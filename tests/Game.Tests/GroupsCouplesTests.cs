@@ -590,7 +590,7 @@ public class GroupsCouplesTests
 	}
 
 	[Fact]
-	public void LanternBaseInfoOpensTheWorldAndAnOpenZoneIsEntered()
+	public void LanternBaseInfoOpensTheWorldAnOpenZoneIsEnteredAndAStageShowsItsStars()
 	{
 		int nFrom = Count;
 		CSceneBehaviour.Current.gameObject.SendMessage("OnLanternClick");
@@ -620,6 +620,21 @@ public class GroupsCouplesTests
 		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_LanternZone)));
 		Assert.Equal(1, LanternData.m_CurZoneInfo.m_CurStageIndex);
 		Assert.Equal(2, LanternData.m_CurZoneInfo.m_StageList.Single().m_StarGained);
+
+		// A tap on the stage shows its detail: two of its three stars and its reward.
+		UIWnd zone = UIMgr.GetUIWnd(UIFlag.UI_LanternZone);
+		nFrom = Count;
+		zone.GetComponentsInChildren<LanternZone_StageItem>().Single().gameObject.SendMessage("OnClickStageBtn");
+		Assert.Equal(1, m_Game.WaitRequest(new GameMsg_C2S_RequestZoneStageInfo().getMsgType(), nFrom).Reader().GetByte());
+		m_Game.Reply(new GameMsg_S2C_SendZoneStageInfo().getMsgType(), w =>
+		{
+			w.PutByte(1); w.PutBool(false); w.PutByte(2); w.PutShort(0); w.PutByte(1); w.PutUShort(1); w.PutString("Song"); w.PutByte(0); w.PutByte(1);
+			w.PutUShort(0); w.PutUShort(0); w.PutUShort(0); w.PutUShort(1); w.PutUShort(10101); w.PutUShort(1); w.PutInt(-1);
+		});
+		LanternZone_StageInfo info = Field<LanternZone_StageInfo>(zone, "m_StageInfo");
+		Assert.Equal(new[] { true, true, false }, Field<UISprite[]>(info, "m_Stars").Select(s => s.gameObject.activeSelf));
+		GlobUI_GoodsItem reward = info.GetComponentsInChildren<GlobUI_GoodsItem>().Single();
+		Assert.True(m_Game.RunUntil(() => Field<UILabel>(reward, "m_NameLabel").text == "White T-Shirt"));
 
 		UIMgr.GetUIWnd(UIFlag.UI_LanternZone).gameObject.SendMessage("OnClickReturnBtn");
 		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_LanternWorld)));
