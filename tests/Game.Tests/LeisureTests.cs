@@ -249,7 +249,7 @@ public class LeisureTests
 	}
 
 	[Fact]
-	public void EncounterEndsWithTheRewardOfItsPhotoThenGoesToAnAmusementRoom()
+	public void EncounterEndsWithTheRewardOfItsTwoPhotosThenGoesToAnAmusementRoom()
 	{
 		ActivityXuliangUI_Control fest = m_Game.Show<ActivityXuliangUI_Control>(UIFlag.UI_ActivityXuliang);
 		int nFrom = Count;
@@ -263,22 +263,28 @@ public class LeisureTests
 		});
 		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_EncounterStart), 600));
 
-		// The scene prompts a photo and ends the encounter.
+		// The scene prompts two photos and ends the encounter.
 		EncounterScene scene = CSceneBehaviour.Current.GetComponent<EncounterScene>();
 		scene.OnShowPhoto(true);
 		Assert.True(m_Game.RunUntil(() => EncounterData.m_EncounterPhotoDataDic.Count == 1));
+		scene.OnShowPhoto(true);
+		Assert.True(m_Game.RunUntil(() => EncounterData.m_EncounterPhotoDataDic.Count == 2));
 		nFrom = Count;
 		scene.SendMessage("OnEncounterEndEvent");
 		m_Game.WaitRequest(new GameMsg_C2S_EndEncounter().getMsgType(), nFrom);
 		m_Game.Reply(new GameMsg_S2C_GetEncounterReward().getMsgType(), w =>
 		{
-			w.PutUShort(1); w.PutInt(1); w.PutString("Bridge"); w.PutBool(true); w.PutBool(true);
-			w.PutUShort(0);
+			w.PutUShort(2);
+			w.PutInt(1); w.PutString("Bridge"); w.PutBool(true); w.PutBool(true);
+			w.PutInt(2); w.PutString("Lake"); w.PutBool(true); w.PutBool(false);
+			w.PutUShort(1); w.PutUShort(10101); w.PutUShort(1); w.PutInt(-1);
 		});
 		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_EncounterReward)));
 		UIWnd reward = UIMgr.GetUIWnd(UIFlag.UI_EncounterReward);
-		Assert.True(Field<GameObject>(Field<object[]>(reward, "m_EncounterPhotos")[0], "m_Root").activeSelf);
-		Assert.NotNull(Field<UITexture[]>(reward, "m_ShowTex")[0].mainTexture);
+		Assert.All(Field<object[]>(reward, "m_EncounterPhotos"), p => Assert.True(Field<GameObject>(p, "m_Root").activeSelf));
+		Assert.All(Field<UITexture[]>(reward, "m_ShowTex"), t => Assert.NotNull(t.mainTexture));
+		GlobUI_GoodsItem goods = Field<RewardUI_RewardList>(reward, "m_RewardList").GetComponentInChildren<GlobUI_GoodsItem>();
+		Assert.True(m_Game.RunUntil(() => Field<UILabel>(goods, "m_NameLabel").text == "White T-Shirt"));
 		nFrom = Count;
 		reward.gameObject.SendMessage("OnContinueClickEvent");
 		m_Game.WaitRequest(new GameMsg_C2S_EnterEncounterRoom().getMsgType(), nFrom);
