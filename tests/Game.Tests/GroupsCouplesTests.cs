@@ -430,8 +430,10 @@ public class GroupsCouplesTests
 	}
 
 	[Fact]
-	public void WeddingHallListsRoomsAndEntersAPasswordRoom()
+	public void WeddingHallCreatesAndListsRoomsAndAPasswordRoomListsItsGuests()
 	{
+		int nBoxes = MsgBoxData.GetMsgBoxList().Count;
+		m_Game.Reply(new GameMsg_S2C_GetCoupleReply().getMsgType(), w => { w.PutUInt(88); w.PutString("Tom"); w.PutBool(true); w.PutString(""); w.PutUInt(100); });
 		int nFrom = Count;
 		m_Game.ClickWorld("OnWeddingClick", UIFlag.UI_WeddingHall);
 		Assert.Equal(0, m_Game.WaitRequest(new GameMsg_C2S_RequestWeddingRoomList().getMsgType(), nFrom).Reader().GetUShort());
@@ -443,6 +445,20 @@ public class GroupsCouplesTests
 			w.PutUInt(40); w.PutString("Groom"); w.PutUInt(41); w.PutString("Bride");
 		});
 		UIWnd hall = UIMgr.GetUIWnd(UIFlag.UI_WeddingHall);
+		// The engaged couple creates a room of the type chosen, with the name typed.
+		Assert.True(Field<UIImageButton>(hall, "m_CreateRoom").isEnabled);
+		hall.gameObject.SendMessage("OnClickCreateBtn");
+		WeddingHallUI_Create create = hall.GetComponentInChildren<WeddingHallUI_Create>();
+		create.GetComponentsInChildren<WeddingHallUI_WeddingTypeItem>().Single(t => t.m_RoomType == 2).gameObject.SendMessage("OnClick");
+		Part<UIInput>(create, "m_RoomName").text = "Our day";
+		nFrom = Count;
+		create.gameObject.SendMessage("OnClickConfirmBtn");
+		NetReadBuffer req = m_Game.WaitRequest(new GameMsg_C2S_RequestCreateWeddingRoom().getMsgType(), nFrom).Reader();
+		Assert.Equal("Our day", req.GetPerfixString());
+		Assert.Equal("", req.GetPerfixString());
+		Assert.Equal(2, req.GetByte());
+		create.gameObject.SendMessage("OnClickCancelBtn");
+
 		WeddingHallUI_WeddingRoomItem room = hall.GetComponentsInChildren<WeddingHallUI_WeddingRoomItem>().Single();
 		Assert.Equal("Vows", Part<UILabel>(room, "m_RoomName").text);
 
@@ -461,19 +477,42 @@ public class GroupsCouplesTests
 		m_Game.Reply(new GameMsg_S2C_EnterWeddingRoomSuc().getMsgType(), w =>
 		{
 			w.PutUInt(31); w.PutString("Vows"); w.PutUInt(40); w.PutUInt(41); w.PutBool(true); w.PutString("1234");
-			w.PutBool(false); w.PutByte(1); w.PutUInt(0); w.PutUShort(0);
+			w.PutBool(false); w.PutByte(1); w.PutUInt(0); w.PutUShort(2);
+			PutWeddingPlayer(w, RoleID, "Tess", 2);
+			PutWeddingPlayer(w, 21, "Tom", 1);
 		});
 		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_WeddingRoom)));
 		Assert.Equal(31u, MyWeddingRoomData.m_WeddingRoomId);
 
+		// The guest list shows the guests; a tap on another guest opens the options for him.
+		UIWnd wedding = UIMgr.GetUIWnd(UIFlag.UI_WeddingRoom);
+		wedding.gameObject.SendMessage("OnClickGuestBtn");
+		WeddingRoomUI_GuestItem[] guests = wedding.GetComponentsInChildren<WeddingRoomUI_GuestItem>();
+		Assert.Equal(new[] { "Tess", "Tom" }, guests.Select(g => Field<UILabel>(g, "m_Guest").text));
+		Field<UIButtonMessage>(guests[1], "m_Button").gameObject.SendMessage("OnClick");
+		Assert.True(Field<WeddingRoomUI_OptionList>(wedding, "m_OptionList").gameObject.activeSelf);
+
 		nFrom = Count;
-		UIMgr.GetUIWnd(UIFlag.UI_WeddingRoom).gameObject.SendMessage("OnClickBackBtn");
+		wedding.gameObject.SendMessage("OnClickBackBtn");
 		m_Game.WaitRequest(new GameMsg_C2S_QuitWeddingRoom().getMsgType(), nFrom);
 		m_Game.Reply(new GameMsg_S2C_QuitWeddingRoomSuc().getMsgType(), w => { });
 		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_WeddingHall)));
 		Assert.Equal(0u, MyWeddingRoomData.m_WeddingRoomId);
 		UIMgr.GetUIWnd(UIFlag.UI_WeddingHall).gameObject.SendMessage("OnClickBackBtn");
 		BackToWorld();
+		m_Game.Reply(new GameMsg_S2C_NotifyBeSeparated().getMsgType(), w => { });
+		while (MsgBoxData.GetMsgBoxList().Count > nBoxes)
+		{
+			MsgBoxData.DelMsg(MsgBoxData.GetMsgBoxList()[0]);
+		}
+	}
+
+	private static void PutWeddingPlayer(NetWriteBuffer w, uint nRoleID, string strName, byte nSex)
+	{
+		w.PutUInt(nRoleID); w.PutString(strName); w.PutByte(nSex); w.PutByte(1); w.PutString(""); w.PutByte(0); w.PutUShort(0); w.PutUShort(0);
+		w.PutBool(false); w.PutByte(0); w.PutBool(false); w.PutUShort(0); w.PutByte(0);
+		w.PutFloat(0f); w.PutFloat(0f); w.PutFloat(0f); w.PutFloat(0f);
+		w.PutFixLenBytes(new byte[] { 0, 0 }); w.PutFixLenBytes(new byte[] { 0, 0 });
 	}
 
 	[Fact]
@@ -507,7 +546,7 @@ public class GroupsCouplesTests
 
 
 	[Fact]
-	public void ConstellationLobbyEntersAndACardMatchesAPartner()
+	public void ConstellationLobbyEntersACardMatchesAPartnerAndTheQuestionsAreAnswered()
 	{
 		int nFrom = Count;
 		CSceneBehaviour.Current.gameObject.SendMessage("OnConstellationClick");
@@ -527,7 +566,8 @@ public class GroupsCouplesTests
 		m_Game.Reply(new GameMsg_S2C_ConstellationMatchSuc().getMsgType(), w =>
 		{
 			w.PutUInt(60); w.PutString("Leo"); w.PutUShort(12); w.PutByte(5); w.PutByte(90); w.PutString("hi"); w.PutUShort(1);
-			w.PutUShort(1); w.PutString("Q?"); w.PutUShort(3); w.PutString("a"); w.PutString("b"); w.PutString("c");
+			w.PutUShort(3);
+			for (int i = 0; i < 3; i++) { w.PutString("Q?"); w.PutUShort(3); w.PutString("a"); w.PutString("b"); w.PutString("c"); }
 		});
 		Assert.Equal("Leo", ConstellationLobbyData.CMatchSucInfo.m_strRoleName);
 		UIWnd lobby = UIMgr.GetUIWnd(UIFlag.UI_ConstellationLobby);
@@ -535,6 +575,14 @@ public class GroupsCouplesTests
 		Assert.True(question.gameObject.activeSelf);
 		Assert.Equal("Q?", Part<UILabel>(question, "question").text);
 		Assert.Equal("c", Part<UILabel>(question, "answerC").text);
+		// The three questions are answered with C, A and B, sent together.
+		nFrom = Count;
+		foreach (string strAnswer in new[] { "C", "A", "B" })
+		{
+			question.transform.Find(strAnswer).gameObject.SendMessage("OnClick");
+		}
+		Assert.Equal(new byte[] { 2, 0, 1 }, m_Game.WaitRequest(new GameMsg_C2S_SendAnswer().getMsgType(), nFrom).m_Body);
+		Assert.False(question.gameObject.activeSelf);
 
 		nFrom = Count;
 		lobby.gameObject.SendMessage("OnClickBackBtn");
@@ -557,7 +605,7 @@ public class GroupsCouplesTests
 	}
 
 	[Fact]
-	public void LanternBaseInfoOpensTheWorldAndAnOpenZoneIsEntered()
+	public void LanternBaseInfoOpensTheWorldAnOpenZoneIsEnteredAndAStageShowsItsStars()
 	{
 		int nFrom = Count;
 		CSceneBehaviour.Current.gameObject.SendMessage("OnLanternClick");
@@ -587,6 +635,21 @@ public class GroupsCouplesTests
 		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_LanternZone)));
 		Assert.Equal(1, LanternData.m_CurZoneInfo.m_CurStageIndex);
 		Assert.Equal(2, LanternData.m_CurZoneInfo.m_StageList.Single().m_StarGained);
+
+		// A tap on the stage shows its detail: two of its three stars and its reward.
+		UIWnd zone = UIMgr.GetUIWnd(UIFlag.UI_LanternZone);
+		nFrom = Count;
+		zone.GetComponentsInChildren<LanternZone_StageItem>().Single().gameObject.SendMessage("OnClickStageBtn");
+		Assert.Equal(1, m_Game.WaitRequest(new GameMsg_C2S_RequestZoneStageInfo().getMsgType(), nFrom).Reader().GetByte());
+		m_Game.Reply(new GameMsg_S2C_SendZoneStageInfo().getMsgType(), w =>
+		{
+			w.PutByte(1); w.PutBool(false); w.PutByte(2); w.PutShort(0); w.PutByte(1); w.PutUShort(1); w.PutString("Song"); w.PutByte(0); w.PutByte(1);
+			w.PutUShort(0); w.PutUShort(0); w.PutUShort(0); w.PutUShort(1); w.PutUShort(10101); w.PutUShort(1); w.PutInt(-1);
+		});
+		LanternZone_StageInfo info = Field<LanternZone_StageInfo>(zone, "m_StageInfo");
+		Assert.Equal(new[] { true, true, false }, Field<UISprite[]>(info, "m_Stars").Select(s => s.gameObject.activeSelf));
+		GlobUI_GoodsItem reward = info.GetComponentsInChildren<GlobUI_GoodsItem>().Single();
+		Assert.True(m_Game.RunUntil(() => Field<UILabel>(reward, "m_NameLabel").text == "White T-Shirt"));
 
 		UIMgr.GetUIWnd(UIFlag.UI_LanternZone).gameObject.SendMessage("OnClickReturnBtn");
 		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_LanternWorld)));
