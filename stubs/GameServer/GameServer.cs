@@ -10,8 +10,8 @@ using System.Threading;
 /// in the client's own framing, records every request, answers the login sequence (account,
 /// server lines, role creation and the role data the world entry waits for) and the novice guides'
 /// steps from the requests' own fields, and sends whatever replies its driver queues with Send. No
-/// game rules: the features are open as its config/GameServer.ini says (all by default) and every
-/// list empty; platform sign-in is taken on trust and nothing is ever paid.
+/// game rules: the features are open (all by default) and the VIP levels are as its
+/// config/GameServer.ini says, every other list empty; platform sign-in is taken on trust and nothing is ever paid.
 /// </summary>
 public class GameServer
 {
@@ -398,15 +398,14 @@ public class GameServer
 		packet.PutUInt(0);
 		PutPacket(res, "Couple", packet);
 
-		// Not a VIP; no VIP levels.
+		// The role's VIP state as its driver set it (no growth, no expiry), then the VIP levels.
 		packet = new NetWriteBuffer();
-		packet.PutBool(false);
-		packet.PutUShort(0);
+		packet.PutBool(role.IsVIP);
+		packet.PutUShort(role.VIPLevel);
 		packet.PutInt(0);
 		packet.PutUInt(0);
 		packet.PutBool(false);
-		packet.PutUShort(0);
-		packet.PutUShort(0);
+		WriteVIPLevels(packet);
 		PutPacket(res, "VIP", packet);
 
 		// No festival running.
@@ -471,6 +470,35 @@ public class GameServer
 		DataOut.PutString(role.CurLineName);
 		DataOut.PutBool(role.EnableAudition);
 		DataOut.PutString(role.PlayerServerName);
+	}
+
+	// In the order of VIPData.LoadVIPPrivilege and CVIPPrivilegeInfo.DoDecode: the levels of the
+	// stand-in's own config/GameServer.ini, [VIP] Levels and one line a level; no items given.
+	private static void WriteVIPLevels(NetWriteBuffer DataOut)
+	{
+		XQIni ini = new XQIni();
+		ini.LoadIni(GlobalValue.s_ConfDir + "GameServer.ini", false, true);
+		ushort nLevels = (ushort)ini.GetInt("VIP", "Levels", 0);
+		DataOut.PutUShort(nLevels);
+		DataOut.PutUShort(nLevels);
+		for (ushort i = 1; i <= nLevels; i++)
+		{
+			string[] v = ini.GetString("VIP", i.ToString(), string.Empty).Split(',');
+			DataOut.PutUShort(i);
+			DataOut.PutInt(int.Parse(v[0]));
+			for (int j = 1; j <= 5; j++)
+			{
+				DataOut.PutBool(v[j] != "0");
+			}
+			DataOut.PutByte(byte.Parse(v[6]));
+			DataOut.PutByte(byte.Parse(v[7]));
+			DataOut.PutString(v[8]);
+			DataOut.PutUShort(0);
+			DataOut.PutInt(int.Parse(v[9]));
+			DataOut.PutBool(v[10] != "0");
+			DataOut.PutUShort(ushort.Parse(v[11]));
+			DataOut.PutUShort(ushort.Parse(v[12]));
+		}
 	}
 
 	// In the order of CSystemInfoManager.LoadSystemSetInfo: the function switches and the features the
