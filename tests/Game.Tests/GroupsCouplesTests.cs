@@ -535,7 +535,7 @@ public class GroupsCouplesTests
 		int nFrom = Count;
 		CSceneBehaviour.Current.gameObject.SendMessage("OnConstellationClick");
 		m_Game.Frames(5);
-		Assert.Equal("ConstellationMatch_Level_Too_Low", TipsBoxControl.LastTips);
+		Assert.Equal("You need level 20 for the constellation lobby.", TipsBoxControl.LastTips);
 		Assert.DoesNotContain(m_Game.Server.Requests.Skip(nFrom), r => r.m_nMsgType == new GameMsg_C2S_EnterConstellationLobby().getMsgType());
 		m_Game.Reply(nMsg, w => { w.PutBool(false); w.PutUInt(0); w.PutUShort(0); });
 		Assert.True(UIMgr.IsUIShowing(UIFlag.UI_World));

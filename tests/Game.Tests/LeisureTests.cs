@@ -275,7 +275,7 @@ public class LeisureTests
 		themes[2].gameObject.SendMessage("OnBtnClickEvent");
 		Assert.Equal("Studio_NoCouple", TipsBoxControl.LastTips);
 		themes[0].gameObject.SendMessage("OnBtnClickEvent");
-		Assert.Equal("Signin_NoReSignCard", TipsBoxControl.LastTips);
+		Assert.Equal("You have no Studio Licence. Buy one?", TipsBoxControl.LastTips);
 		m_Game.Frames(5);
 		Assert.DoesNotContain(m_Game.Server.Requests.Skip(nFrom), r => r.m_nMsgType == new GameMsg_C2S_CreateStudio().getMsgType());
 
@@ -283,7 +283,7 @@ public class LeisureTests
 		try
 		{
 			themes[1].gameObject.SendMessage("OnBtnClickEvent");
-			Assert.Equal("Studio_CreateTips", TipsBoxControl.LastTips);
+			Assert.Equal("Creating a studio takes 1 cards. Go on?", TipsBoxControl.LastTips);
 			PressYes();
 			Assert.Equal((byte)StudioType.Multiple, m_Game.WaitRequest(new GameMsg_C2S_CreateStudio().getMsgType(), nFrom).Reader().GetByte());
 			m_Game.Reply(new GameMsg_S2C_CreateStudioFail().getMsgType(), w => w.PutByte(3));
@@ -447,7 +447,7 @@ public class LeisureTests
 		CSceneBehaviour.Current.gameObject.SendMessage("OnLivingRoomClick");
 		StaticData.SysMgr.m_RequiredLevelToLive = nLevel;
 		m_Game.Frames(5);
-		Assert.Equal("EnterLiveLobby_LevelTooLow", TipsBoxControl.LastTips);
+		Assert.Equal("You need level 20 for the live lobby.", TipsBoxControl.LastTips);
 		Assert.False(UIMgr.IsUIShowing(UIFlag.UI_LiveLobby));
 
 		m_Game.ClickWorld("OnLivingRoomClick", UIFlag.UI_LiveLobby);

@@ -307,7 +307,7 @@ public class LoginWorldChatTests
 			Field<UIInput>(wnd, "m_TxtInput").text = "hello world";
 			wnd.gameObject.SendMessage("OnSendBtnSubmit");
 			m_Game.Frames(3);
-			Assert.Equal("Chat_HasNoBigSpeaker_Effect", TipsBoxControl.LastTips);
+			Assert.Equal("You have no Big Horn. Buy one?", TipsBoxControl.LastTips);
 			Assert.DoesNotContain(m_Game.Server.Requests.Skip(nBefore), r => r.m_nMsgType == new GameMsg_C2S_Chat().getMsgType());
 			UnityEngine.Object.FindObjectOfType<TipsBoxControl>().gameObject.SendMessage("OnClickNo");
 

@@ -160,18 +160,24 @@ public class PlayerInfoTests
 		WorldUI_Control world = (WorldUI_Control)UIMgr.GetUIWnd(UIFlag.UI_World);
 		world.gameObject.SendMessage("OnClickVIP");
 		VIPUI_Control wnd = (VIPUI_Control)UIMgr.GetUIWnd(UIFlag.UI_VIP);
-		m_Game.Frames(2);
+		// The three levels of the stand-in's settings came with the role data, one page each.
+		VIPUI_InfoItem[] pages = null;
+		Assert.True(m_Game.RunUntil(() => (pages = wnd.GetComponentsInChildren<VIPUI_InfoItem>(true)).Length == 3));
+		Assert.Equal("VIP 1", Label(pages[0], "m_lblPrivilegeTitle"));
+		Assert.StartsWith("1. VIP 1 badge\n", Label(pages[0], "m_lblPrivilege"));
 
 		int nFrom = m_Game.Server.Requests.Count;
 		m_Game.Reply(6155, w => WriteVIP(w, true, 2, 300, true));
 		Assert.True(VIPData.Instance.VIPInfo.m_bValid);
 		Assert.Equal(2, VIPData.Instance.VIPInfo.m_nLevel);
-		Assert.StartsWith("300", Label(wnd, "m_lblGrowthValue"));
+		Assert.Equal("vip_2", Field<UISprite>(wnd, "m_spriteVIPLevel").spriteName);
+		Assert.Equal("300 / 2000", Label(wnd, "m_lblGrowthValue"));
+		Assert.True(Shown(wnd, "m_progressGrowth"));
 		Assert.Equal(2, NewPlayer.MainPlayer.RoleAttr.VIPLevel);
 		m_Game.WaitRequest(6157, nFrom);
 
 		m_Game.Reply(6158, w => w.PutInt(25));
-		Assert.Equal("VIP_Get_Growth", Label(UIWndLoader.UIRoot.transform.Find("GameExitControl").GetComponent<GameExitControl>(), "m_TipsLabel"));
+		Assert.Equal("You got 25 growth.", Label(UIWndLoader.UIRoot.transform.Find("GameExitControl").GetComponent<GameExitControl>(), "m_TipsLabel"));
 
 		m_Game.Reply(6155, w => WriteVIP(w, false, 0, 0, false));
 		UIMgr.HideUI(UIFlag.UI_VIP);
@@ -295,7 +301,7 @@ public class PlayerInfoTests
 		wnd.RequestSign(0, 2);
 		m_Game.Frames(3);
 		Assert.DoesNotContain(m_Game.Server.Requests.GetRange(nFrom, m_Game.Server.Requests.Count - nFrom), r => r.m_nMsgType == 6403);
-		Assert.Equal("Signin_NoReSignCard", TipsBoxControl.LastTips);
+		Assert.Equal("You have no Re-sign Card. Buy one?", TipsBoxControl.LastTips);
 		wnd.gameObject.SendMessage("OnClickCloseBtn");
 	}
 

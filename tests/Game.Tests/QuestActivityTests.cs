@@ -31,7 +31,7 @@ public class QuestActivityTests
 
 	/// <summary>
 	/// The new-style quest table as the server sends it: no groups, each quest its id and
-	/// description, with no conditions, completions, rewards or destroys.
+	/// description, with no conditions, completions or destroys, and 100 exp and 50 gold for reward.
 	/// </summary>
 	private void ReplyQuestTable(params (ushort nID, string strDesc)[] quests)
 	{
@@ -43,7 +43,9 @@ public class QuestActivityTests
 		{
 			byte[] desc = Encoding.UTF8.GetBytes(strDesc);
 			file.Write(nID); file.Write((byte)0); file.Write((ushort)0); file.Write((ushort)desc.Length); file.Write(desc);
-			file.Write((ushort)0); file.Write((ushort)0); file.Write((ushort)0); file.Write((ushort)0);
+			file.Write((ushort)0); file.Write((ushort)0);
+			file.Write((ushort)2); file.Write((ushort)Quest_Reward_Type.Quest_Reward_Exp); file.Write(100u); file.Write((ushort)Quest_Reward_Type.Quest_Reward_Money); file.Write(50u);
+			file.Write((ushort)0);
 		}
 		m_Game.Reply(new GameMsg_S2C_SendQuestNewStaticBinData().getMsgType(), w => w.PutFixLenBytes(data.ToArray()));
 	}
@@ -116,6 +118,7 @@ public class QuestActivityTests
 			QuestUI_Ctrl wnd = m_Game.Show<QuestUI_Ctrl>(UIFlag.UI_Quest, UIFlag.UI_World);
 			m_Game.Frames(5);
 			Assert.Equal("Dance two songs", Field<UILabel>(wnd, "m_DescTxtLabel").text);
+			Assert.Equal("Exp 100\nGold 50", Field<UILabel>(wnd, "m_PrizeTxtLabel").text);
 			Assert.Equal(SystemTips.GetTipsContent("Quest_AcceptPrize"), Field<UILabel>(Field<QuestUI_StateBtn>(wnd, "m_StateBtn"), "m_TxtLabel").text);
 
 			int nFrom = m_Game.Server.Requests.Count;

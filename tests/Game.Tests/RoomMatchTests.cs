@@ -45,6 +45,7 @@ public class RoomMatchTests
 		Assert.Equal(2, rooms.Length);
 		Assert.Equal(new[] { "012", "015" }, rooms.Select(r => Label(r, "m_RoomID")).ToArray());
 		Assert.Equal("Rhythm", Label(rooms[0], "m_RoomMode"));
+		Assert.Equal("1/1", Label(lobby, "m_PageLabel"));
 		LeaveLobby(lobby);
 	}
 

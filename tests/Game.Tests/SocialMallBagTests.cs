@@ -119,7 +119,7 @@ public class SocialMallBagTests
 		Assert.Equal(31u, m_Game.WaitRequest(new GameMsg_C2S_SendFriendApply().getMsgType(), nFrom).Reader().GetUInt());
 		Assert.False(UIMgr.IsUIShowing(UIFlag.UI_Friend_Apply));
 		m_Game.Reply(2317, w => w.PutString("Amy Lee"));
-		Assert.EndsWith("Fri_ApplySuc", ChatData.GetChats().Last().Txt);
+		Assert.EndsWith("Friend request sent to Amy Lee.", ChatData.GetChats().Last().Txt);
 		wnd.gameObject.SendMessage("OnSubmitBackBtn");
 	}
 
