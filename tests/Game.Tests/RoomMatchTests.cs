@@ -46,6 +46,7 @@ public class RoomMatchTests
 		Assert.Equal(new[] { "012", "015", "016" }, rooms.Select(r => Label(r, "m_RoomID")).ToArray());
 		Assert.Equal("Rhythm", Label(rooms[0], "m_RoomMode"));
 		Assert.Equal(new[] { "dating_nan", "dating_nv", "dating_huiren", "dating_huiren" }, Field<UISprite[]>(rooms[0], "m_RoomPlayer").Select(s => s.spriteName).ToArray());
+		Assert.Equal("1/1", Label(lobby, "m_PageLabel"));
 		LeaveLobby(lobby);
 	}
 
