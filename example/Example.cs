@@ -36,7 +36,7 @@ public static class Example
 	}
 
 	/// <summary>
-	/// Points the engine at the app folder, starts the server stand-in at the port its
+	/// Points the engine at the app folder, starts the server and photo stand-ins at the ports its
 	/// config/Servers.ini gives, and puts the start scene's first object in place.
 	/// </summary>
 	public static GameServer Start(string strAppDir)
@@ -49,6 +49,7 @@ public static class Example
 
 		GameServer server = new GameServer();
 		server.Start(ServerSetting.ServerPort);
+		new PhotoServer().Start(ServerSetting.UploadPort, ServerSetting.DownloadPort);
 
 		Application.levelBuilder = BuildLevel;
 		Place<LogoMoive>("LogoMoive");

@@ -6,8 +6,8 @@ using UnityEngine;
 
 /// <summary>
 /// Runs the game-server stand-in on its own: GameServer APPDIR (the folder holding config/, by
-/// default the current one) listens on 127.0.0.1 at the port APPDIR/config/Servers.ini gives and
-/// prints each request until stopped.
+/// default the current one) listens on 127.0.0.1 at the port APPDIR/config/Servers.ini gives, with
+/// the photo stand-in at its upload and download ports, and prints each request until stopped.
 /// </summary>
 public static class GameServerProgram
 {
@@ -19,6 +19,7 @@ public static class GameServerProgram
 
 		GameServer server = new GameServer();
 		server.Start(ServerSetting.ServerPort);
+		new PhotoServer().Start(ServerSetting.UploadPort, ServerSetting.DownloadPort);
 		Console.WriteLine("GameServer stand-in on 127.0.0.1:" + server.Port);
 
 		bool bStop = false;

@@ -2,7 +2,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net.Http;
 using System.Text;
+using System.Threading.Tasks;
 
 namespace UnityEngine
 {
@@ -37,26 +39,34 @@ namespace UnityEngine
 		}
 	}
 
-	// Reads file:// URLs at once (isDone from the start); other URLs end with an error.
+	// Reads file:// URLs at once (isDone from the start); fetches http:// URLs with .NET's HttpClient (a GET, or a POST
+	// of the bytes given), done once the reply is in; other URLs end with an error.
 	public sealed class WWW : IDisposable
 	{
-		private readonly byte[] m_bytes;
+		private static readonly HttpClient s_http = new HttpClient();
+
+		private byte[] m_bytes;
 		private AssetBundle m_bundle;
+		private Task m_request;
 
 		public string url { get; private set; }
 		public string error { get; private set; }
 
-		// Posting goes nowhere here: only file:// URLs are read, so a post to a server ends with an error.
-		public WWW(string url, byte[] postData) : this(url)
+		public WWW(string url) : this(url, null)
 		{
 		}
 
-		public WWW(string url)
+		public WWW(string url, byte[] postData)
 		{
 			this.url = url;
+			if (url.StartsWith("http://", StringComparison.OrdinalIgnoreCase))
+			{
+				m_request = Fetch(postData);
+				return;
+			}
 			if (!url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
 			{
-				error = "Unsupported URL (the stand-in reads file:// only): " + url;
+				error = "Unsupported URL (the stand-in reads file:// and http:// only): " + url;
 				return;
 			}
 			string path = Uri.UnescapeDataString(url.Substring("file://".Length));
@@ -70,19 +80,36 @@ namespace UnityEngine
 			}
 		}
 
+		private async Task Fetch(byte[] postData)
+		{
+			try
+			{
+				HttpResponseMessage response = postData == null ? await s_http.GetAsync(url) : await s_http.PostAsync(url, new ByteArrayContent(postData));
+				m_bytes = await response.Content.ReadAsByteArrayAsync();
+				if (!response.IsSuccessStatusCode)
+				{
+					error = (int)response.StatusCode + " " + response.ReasonPhrase;
+				}
+			}
+			catch (Exception e)
+			{
+				error = e.Message;
+			}
+		}
+
 		public bool isDone
 		{
-			get { return true; }
+			get { return m_request == null || m_request.IsCompleted; }
 		}
 
 		public float progress
 		{
-			get { return 1f; }
+			get { return isDone ? 1f : 0f; }
 		}
 
 		public float uploadProgress
 		{
-			get { return 1f; }
+			get { return isDone ? 1f : 0f; }
 		}
 
 		public byte[] bytes

@@ -12,7 +12,7 @@ using Xunit;
 /// <summary>
 /// The client, started once for every test as the example starts it, and logged in to the world as
 /// a role that has done its guides; the game-server stand-in is the other end. The app folder is a
-/// copy of example/app whose Servers.ini names a free port.
+/// copy of example/app whose Servers.ini names free ports.
 /// </summary>
 public class GameFixture : IDisposable
 {
@@ -154,11 +154,15 @@ public class GameFixture : IDisposable
 			File.Copy(strFile, strCopy);
 		}
 		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+		TcpListener photoProbe = new TcpListener(IPAddress.Loopback, 0);
 		probe.Start();
+		photoProbe.Start();
 		int nPort = ((IPEndPoint)probe.LocalEndpoint).Port;
+		int nPhotoPort = ((IPEndPoint)photoProbe.LocalEndpoint).Port;
 		probe.Stop();
+		photoProbe.Stop();
 		string strIni = Path.Combine(strTarget, "config/Servers.ini");
-		File.WriteAllText(strIni, File.ReadAllText(strIni).Replace("ServerPort=9600", "ServerPort=" + nPort));
+		File.WriteAllText(strIni, File.ReadAllText(strIni).Replace("ServerPort=9600", "ServerPort=" + nPort).Replace("Port=9601", "Port=" + nPhotoPort));
 		return strTarget;
 	}
 }

@@ -1,3 +1,4 @@
+using System.Collections;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -346,10 +347,11 @@ public class PlayerInfoTests
 	#region Photos
 
 	[Fact]
-	public void ACapturedPhotoShowsButItsUploadFailsWithoutThePhotoServer()
+	public void ACapturedPhotoIsUploadedThenDownloadedAgainAndShown()
 	{
 		PhotoUploadUI_Ctrl wnd = m_Game.Show<PhotoUploadUI_Ctrl>(UIFlag.UI_PhotoUpload);
-		// No photo server answers the downloads: both previews stay empty.
+		// The photo server holds no photo of the player yet: both previews stay empty.
+		Assert.True(m_Game.RunUntil(() => !Shown(wnd, "m_BigLoading")));
 		Assert.True(Shown(wnd, "m_SmallNoneObj"));
 		Assert.False(Shown(wnd, "m_BigTexture"));
 
@@ -359,14 +361,37 @@ public class PlayerInfoTests
 		File.WriteAllBytes(strTemp + "7_0.jpg", new byte[] { 1, 2, 3 });
 		File.WriteAllBytes(strTemp + "7_1.jpg", new byte[] { 4, 5, 6 });
 		wnd.gameObject.SendMessage("OnCaptureTextureResult", "7");
-		m_Game.Frames(5);
+		Assert.True(m_Game.RunUntil(() => PhotoLoader.JudgeHasTextureLocal(7, PhotoType.Big) && Label(wnd, "m_BigProgressLabel") == string.Empty));
 		Assert.True(Shown(wnd, "m_SmallTexture"));
-		Assert.True(Shown(wnd, "m_BigTexture"));
-		Assert.StartsWith("Unsupported URL", Label(wnd, "m_BigProgressLabel"));
-		Assert.False(PhotoLoader.JudgeHasTextureLocal(7, PhotoType.Big));
+		wnd.gameObject.SendMessage("OnCloseBtnClickEvent");
+
+		// Without the local copy (another phone), the window downloads the uploaded photo and shows it.
+		File.Delete(GlobalValue.s_ImageDir + "7_1.lwp");
+		wnd = m_Game.Show<PhotoUploadUI_Ctrl>(UIFlag.UI_PhotoUpload);
+		Assert.True(m_Game.RunUntil(() => !Shown(wnd, "m_BigLoading") && Shown(wnd, "m_BigTexture")));
+		Assert.Equal(new byte[] { 4, 5, 6 }, File.ReadAllBytes(GlobalValue.s_ImageDir + "7_1.lwp"));
 
 		wnd.gameObject.SendMessage("OnCloseBtnClickEvent");
 		Directory.Delete(strTemp, true);
+	}
+
+	[Fact]
+	public void TheImageOfAPlayersCardShowsThePhotoHeUploaded()
+	{
+		// The other player's phone has uploaded his photo.
+		IEnumerator upload = new PhotoLoader().UplaodPhoto(45, PhotoType.Big, string.Empty, new byte[] { 8, 9 });
+		Assert.True(m_Game.RunUntil(() => !upload.MoveNext()));
+
+		MainLogic.RequestViewInfocard(45);
+		m_Game.Reply(1308, w => WriteCard(w, 45, "Ava", string.Empty, 1));
+		InfocardUI_Control card = (InfocardUI_Control)UIMgr.GetUIWnd(UIFlag.UI_InfoCard);
+		Field<Component>(card, "m_InfomationControl").gameObject.SendMessage("OnShowImageClickEvent");
+		PhotoScanUI_Ctrl scan = (PhotoScanUI_Ctrl)UIMgr.GetUIWnd(UIFlag.UI_PhotoScan);
+		Assert.True(m_Game.RunUntil(() => !Shown(scan, "m_BigLoading") && Shown(scan, "m_PhotoTexture")), Label(scan, "m_TipLabel"));
+		Assert.Equal(new byte[] { 8, 9 }, ((Texture2D)Field<UITexture>(scan, "m_PhotoTexture").mainTexture).EncodeToPNG());
+
+		scan.gameObject.SendMessage("OnCloseClickEvent");
+		card.gameObject.SendMessage("OnClickCloseBtn");
 	}
 
 	#endregion
