@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 /// <summary>
-/// End-of-stage result. m_Money is never read here, so it keeps its default of 0.
+/// End-of-stage result.
 /// </summary>
 public class GameMsg_S2C_LanternStageEnd : GameMsgBase
 {
@@ -25,8 +25,8 @@ public class GameMsg_S2C_LanternStageEnd : GameMsgBase
 		this.m_StarCount = DataIn.GetByte();
 		this.m_NewActivedZone = DataIn.GetByte();
 		this.m_NewActivedStage = DataIn.GetByte();
-		// Four counted lists follow. The total stars and exp sit between the target list and the
-		// reward list.
+		// Four counted lists follow. The total stars, exp and money sit between the target list and
+		// the reward list.
 		ushort num = DataIn.GetUShort();
 		for (int i = 0; i < (int)num; i++)
 		{
@@ -49,6 +49,7 @@ public class GameMsg_S2C_LanternStageEnd : GameMsgBase
 		}
 		this.m_TotalStarCount = DataIn.GetUShort();
 		this.m_Exp = DataIn.GetUInt();
+		this.m_Money = DataIn.GetInt();
 		num = DataIn.GetUShort();
 		for (int l = 0; l < (int)num; l++)
 		{

@@ -47,5 +47,6 @@ public class LanternZoneStageCompleteInfo
             elem.doDecode(DataIn);
             m_RewardList.Add(elem);
         }
+        m_Money = DataIn.GetInt();
     }
 }

@@ -644,12 +644,31 @@ public class GroupsCouplesTests
 		m_Game.Reply(new GameMsg_S2C_SendZoneStageInfo().getMsgType(), w =>
 		{
 			w.PutByte(1); w.PutBool(false); w.PutByte(2); w.PutShort(0); w.PutByte(1); w.PutUShort(1); w.PutString("Song"); w.PutByte(0); w.PutByte(1);
-			w.PutUShort(0); w.PutUShort(0); w.PutUShort(0); w.PutUShort(1); w.PutUShort(10101); w.PutUShort(1); w.PutInt(-1);
+			w.PutUShort(0); w.PutUShort(0); w.PutUShort(0); w.PutUShort(1); w.PutUShort(10101); w.PutUShort(1); w.PutInt(-1); w.PutInt(500);
 		});
 		LanternZone_StageInfo info = Field<LanternZone_StageInfo>(zone, "m_StageInfo");
 		Assert.Equal(new[] { true, true, false }, Field<UISprite[]>(info, "m_Stars").Select(s => s.gameObject.activeSelf));
-		GlobUI_GoodsItem reward = info.GetComponentsInChildren<GlobUI_GoodsItem>().Single();
-		Assert.True(m_Game.RunUntil(() => Field<UILabel>(reward, "m_NameLabel").text == "White T-Shirt"));
+		Assert.True(m_Game.RunUntil(() => info.GetComponentsInChildren<GlobUI_GoodsItem>().Length == 2));
+		GlobUI_GoodsItem[] rewards = info.GetComponentsInChildren<GlobUI_GoodsItem>();
+		Assert.Equal("White T-Shirt", Field<UILabel>(rewards[0], "m_NameLabel").text);
+		Assert.Equal("X500", Field<UILabel>(rewards[1], "m_OtherLabel").text);
+
+		// The stage's end brings its money; the score window shows it in the reward window once
+		// its stars are shown.
+		m_Game.Reply(new GameMsg_S2C_LanternStageEnd().getMsgType(), w =>
+		{
+			w.PutBool(true); w.PutByte(2); w.PutByte(1); w.PutByte(1);
+			w.PutUShort(1); w.PutInt(0); w.PutUInt(900); w.PutString("Tess");
+			w.PutUShort(0); w.PutUShort(0); w.PutUShort(2); w.PutUInt(30); w.PutInt(800); w.PutUShort(0); w.PutBool(false);
+		});
+		LanternStageScoreUI_Control score = m_Game.Show<LanternStageScoreUI_Control>(UIFlag.UI_LanternStageScore);
+		Assert.Equal("30", Field<UILabel>(score, "m_MyExp").text);
+		score.gameObject.SendMessage("FinishShowStar");
+		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_Reward)));
+		UIWnd rewardWnd = UIMgr.GetUIWnd(UIFlag.UI_Reward);
+		Assert.True(m_Game.RunUntil(() => rewardWnd.GetComponentsInChildren<GlobUI_GoodsItem>().Any(g => Field<UILabel>(g, "m_OtherLabel").text == "X800")));
+		UIMgr.HideUI(UIFlag.UI_Reward);
+		UIMgr.HideUI(UIFlag.UI_LanternStageScore);
 
 		UIMgr.GetUIWnd(UIFlag.UI_LanternZone).gameObject.SendMessage("OnClickReturnBtn");
 		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_LanternWorld)));
