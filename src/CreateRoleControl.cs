@@ -133,6 +133,7 @@ public class CreateRoleControl : UIWnd {
 
             if( null != m_Male ) {
                 if( bMale ) {
+                    m_Male.IsToShow = true;
                     m_Male.CreateUIRoleCamera( m_ShowRectTL.position,
                         m_ShowRectBR.position, m_ShowCamera );
                     m_ScrutinizeControl.TargetPlayer = m_Male;
@@ -144,6 +145,7 @@ public class CreateRoleControl : UIWnd {
 
             if( null != m_Female ) {
                 if( !bMale ) {
+                    m_Female.IsToShow = true;
                     m_Female.CreateUIRoleCamera( m_ShowRectTL.position,
                         m_ShowRectBR.position, m_ShowCamera );
                     m_ScrutinizeControl.TargetPlayer = m_Female;

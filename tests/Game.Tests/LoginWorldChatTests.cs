@@ -111,6 +111,12 @@ public class LoginWorldChatTests
 			NewPlayer male = Field<NewPlayer>(create, "m_Male");
 			Assert.Equal(new[] { true, false }, new[] { male.RoleAttr.IsBoy, Field<NewPlayer>(create, "m_Female").RoleAttr.IsBoy });
 			Assert.Same(male, Field<PlayerScrutinizeControl>(create, "m_ScrutinizeControl").TargetPlayer);
+
+			// Switching to the girl and back shows the boy's body again.
+			Assert.True(m_Game.RunUntil(() => male.BodyCreated));
+			create.gameObject.SendMessage("OnCheckGirl", true);
+			create.gameObject.SendMessage("OnCheckBoy", true);
+			Assert.True(male.RoleBody.activeSelf);
 		}
 		finally
 		{
