@@ -143,7 +143,7 @@ public class GameFixture : IDisposable
 		return owner.GetComponentsInChildren<T>(true).Last(c => c.name == strName);
 	}
 
-	private static string CopyApp()
+	public static string CopyApp()
 	{
 		string strSource = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../../example/app"));
 		string strTarget = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));

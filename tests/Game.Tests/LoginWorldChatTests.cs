@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 using static GameFixture;
@@ -74,16 +72,7 @@ public class LoginWorldChatTests
 	[Fact]
 	public void NewAccountCreatesRoleInTheExample()
 	{
-		string strApp = Path.Combine(Path.GetTempPath(), "game-tests-create-" + Guid.NewGuid().ToString("N"));
-		string strSource = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../../example/app"));
-		foreach (string strFile in Directory.GetFiles(strSource, "*", SearchOption.AllDirectories))
-		{
-			string strCopy = Path.Combine(strApp, Path.GetRelativePath(strSource, strFile));
-			Directory.CreateDirectory(Path.GetDirectoryName(strCopy));
-			File.Copy(strFile, strCopy);
-		}
-		string strIni = Path.Combine(strApp, "config/Servers.ini");
-		File.WriteAllText(strIni, File.ReadAllText(strIni).Replace("ServerPort=9600", "ServerPort=" + FreePort()));
+		string strApp = CopyApp();
 
 		ProcessStartInfo start = new ProcessStartInfo("dotnet");
 		start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Example.dll"));
@@ -508,15 +497,6 @@ public class LoginWorldChatTests
 	#endregion
 
 	#region helpers
-	private static int FreePort()
-	{
-		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		int nPort = ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
-		return nPort;
-	}
-
 	private static void PutLine(NetWriteBuffer w, int nId, string strName, int nOnline, int nLimit, byte nType)
 	{
 		w.PutInt(nId);
