@@ -31,20 +31,7 @@ public class CHeartBeatStageInfo : CMatchStageInfo
             case "TranditionalRound":
                 HeartBeatRoundInfo traRound = new HeartBeatRoundInfo();
                 traRound.m_RoundType = 2;
-                for (int i = 2; i < values.Length; i++)
-                {
-                    string[] notes = values[i].Split('+');
-                    TranditionalSubNote[] beat = new TranditionalSubNote[notes.Length];
-                    for (int j = 0; j < notes.Length; j++)
-                    {
-                        beat[j] = new TranditionalSubNote();
-                        beat[j].Double = notes[j].EndsWith("*");
-                        string[] pos = notes[j].TrimEnd('*').Split(',');
-                        beat[j].Position[0] = ToInt(pos[0]);
-                        beat[j].Position[1] = ToInt(pos[1]);
-                    }
-                    traRound.m_TranditionalInfo.BallList.Add(beat);
-                }
+                traRound.m_TranditionalInfo = CTranditionalStageInfo.ReadRound(values);
                 RoundInfoMap[ToInt(values[1])] = traRound;
                 break;
             case "SelectTime":

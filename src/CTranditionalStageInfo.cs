@@ -39,22 +39,7 @@ public class CTranditionalStageInfo : CMatchStageInfo
     {
         if (values[0] == "Round")
         {
-            TranditionalRoundInfo info = new TranditionalRoundInfo();
-            for (int i = 2; i < values.Length; i++)
-            {
-                string[] notes = values[i].Split('+');
-                TranditionalSubNote[] beat = new TranditionalSubNote[notes.Length];
-                for (int j = 0; j < notes.Length; j++)
-                {
-                    beat[j] = new TranditionalSubNote();
-                    beat[j].Double = notes[j].EndsWith("*");
-                    string[] pos = notes[j].TrimEnd('*').Split(',');
-                    beat[j].Position[0] = ToInt(pos[0]);
-                    beat[j].Position[1] = ToInt(pos[1]);
-                }
-                info.BallList.Add(beat);
-            }
-            RoundInfoMap[ToInt(values[1])] = info;
+            RoundInfoMap[ToInt(values[1])] = ReadRound(values);
         }
         else if (values[0] == "ShowTime")
         {
@@ -67,5 +52,28 @@ public class CTranditionalStageInfo : CMatchStageInfo
         {
             base.ReadItem(values);
         }
+    }
+
+    /// <summary>
+    /// The beats after the item's key and round number.
+    /// </summary>
+    public static TranditionalRoundInfo ReadRound(string[] values)
+    {
+        TranditionalRoundInfo info = new TranditionalRoundInfo();
+        for (int i = 2; i < values.Length; i++)
+        {
+            string[] notes = values[i].Split('+');
+            TranditionalSubNote[] beat = new TranditionalSubNote[notes.Length];
+            for (int j = 0; j < notes.Length; j++)
+            {
+                beat[j] = new TranditionalSubNote();
+                beat[j].Double = notes[j].EndsWith("*");
+                string[] pos = notes[j].TrimEnd('*').Split(',');
+                beat[j].Position[0] = ToInt(pos[0]);
+                beat[j].Position[1] = ToInt(pos[1]);
+            }
+            info.BallList.Add(beat);
+        }
+        return info;
     }
 }
