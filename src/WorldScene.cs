@@ -195,7 +195,7 @@ public class WorldScene : MonoBehaviour
 
     private void OnXmasTreeClick()
     {
-        
+        EnterBuilding(UIFlag.UI_Festival);
     }
 
     private void OnStudioClick()

@@ -328,7 +328,8 @@ public class QuestActivityTests
 		AllActivityData.m_WishInfo = new FestivalWishInfo();
 		AllActivityData.m_BlessInfo = new FestivalBlessInfo();
 		int nFrom = m_Game.Server.Requests.Count;
-		FestivalUI_Control wnd = m_Game.Show<FestivalUI_Control>(UIFlag.UI_Festival);
+		m_Game.ClickWorld("OnXmasTreeClick", UIFlag.UI_Festival);
+		FestivalUI_Control wnd = (FestivalUI_Control)UIMgr.GetUIWnd(UIFlag.UI_Festival);
 		Assert.NotNull(m_Game.WaitRequest(new GameMsg_C2S_GetFestivalWishInfo().getMsgType(), nFrom));
 		m_Game.Reply(new GameMsg_S2C_GetFestivalFreeGiftInfoSuc().getMsgType(), w => { w.PutByte(6); w.PutUShort(2); w.PutByte(1); w.PutByte(1); w.PutByte(2); w.PutByte(0); });
 		m_Game.Reply(new GameMsg_S2C_GetFestivalWishInfoSuc().getMsgType(), w => { w.PutByte(7); w.PutUShort(3); w.PutUShort(1); w.PutUShort(0); w.PutInt(0); w.PutBool(false); });
@@ -358,7 +359,8 @@ public class QuestActivityTests
 		Assert.NotNull(m_Game.WaitRequest(new GameMsg_C2S_FestivalWish().getMsgType(), nFrom));
 		m_Game.Reply(new GameMsg_S2C_FestivalWishFail().getMsgType(), w => w.PutByte(2));
 		Assert.Equal(SystemTips.GetTipsContent("Festival_Wish_Error_2"), TipsBoxControl.LastTips);
-		UIMgr.HideUI(UIFlag.UI_Festival);
+		wnd.gameObject.SendMessage("OnClickCloseBtn");
+		Assert.True(m_Game.RunUntil(() => !UIMgr.IsUIShowing(UIFlag.UI_Festival) && UIMgr.IsUIShowing(UIFlag.UI_World)));
 	}
 
 	[Fact]
