@@ -23,6 +23,7 @@ public class GameServer
 	private static readonly ushort s_MsgCreateAccount = new GameMsg_C2S_CreateAccount().getMsgType();
 	private static readonly ushort s_MsgGetServers = new GameMsg_Account_C2S_GetGameServersInfo().getMsgType();
 	private static readonly ushort s_MsgCreateRole = new GameMsg_C2S_CreateRole().getMsgType();
+	private static readonly ushort s_MsgGetAllActivities = new GameMsg_C2S_GetAllActivitiesInfo().getMsgType();
 	private static readonly ushort s_MsgSelectFace = new GameMsg_C2S_SelectFace().getMsgType();
 	private static readonly ushort s_MsgCompleteDanceAni = new GameMsg_C2S_CompleteDanceAni().getMsgType();
 	private static readonly ushort s_MsgCompleteTeachGuide = new GameMsg_C2S_CompleteTeachGuide().getMsgType();
@@ -156,11 +157,12 @@ public class GameServer
 				while (ServerConnect.ReadFrame(client.GetStream(), out nMsgType, out body))
 				{
 					GameServerRequest request = new GameServerRequest(nMsgType, body);
+					// Answered before it is recorded, so a reply its driver queues on seeing it comes after.
+					Answer(request);
 					lock (m_Requests)
 					{
 						m_Requests.Add(request);
 					}
-					Answer(request);
 				}
 			}
 			catch (Exception e)
@@ -197,6 +199,10 @@ public class GameServer
 		else if (request.m_nMsgType == s_MsgCreateRole)
 		{
 			OnCreateRole(request.Reader());
+		}
+		else if (request.m_nMsgType == s_MsgGetAllActivities)
+		{
+			OnGetAllActivities();
 		}
 		else if (request.m_nMsgType == s_MsgSelectFace)
 		{
@@ -431,6 +437,21 @@ public class GameServer
 		group.PutUInt(0);
 		group.PutBool(false);
 		Send((ushort)GameMsgType.OP_DanceGroupInfoRes, group.ToArray());
+	}
+
+	/// <summary>
+	/// No activities: the seven common blocks of no type, the fresher block closed, no mall share.
+	/// </summary>
+	private void OnGetAllActivities()
+	{
+		NetWriteBuffer res = new NetWriteBuffer();
+		for (int i = 0; i < 7; i++)
+		{
+			res.PutByte(0);
+		}
+		res.PutBool(false);
+		res.PutByte(0);
+		Send(new GameMsg_S2C_GetAllActivitiesInfoSuc().getMsgType(), res.ToArray());
 	}
 
 	private static void PutPacket(NetWriteBuffer DataOut, string strName, NetWriteBuffer packet)
