@@ -19,9 +19,11 @@ public class Find_FirstLvlMdlList : MonoBehaviour
         Messenger.RemoveListener("Show_FriendSearchUI", OnShowSearch);
     }
 
-    // The entries, in the order of FindFriendType, each name their search type.
+    // The menu shows again with the panel; the entries, in the order of FindFriendType, each name
+    // their search type.
     private void OnShowSearch()
     {
+        gameObject.SetActive(true);
         Find_FirstLvlMdlItem[] items = GetComponentsInChildren<Find_FirstLvlMdlItem>(true);
         for (int i = 0; i < items.Length; i++)
         {

@@ -251,6 +251,16 @@ public class LoginWorldChatTests
 			List<NearbyPlayerUI_Item> shown = ShownNearby(wnd);
 			Assert.Equal(new[] { "Bob", "Cleo" }, shown.Select(i => Label(i, "nameUILabel")));
 			Assert.Equal("1.5KM", Label(shown[0], "distanceLabel"));
+
+			// The friend list left with its tab and shows again as the player goes back to it.
+			GameObject friendList = Field<UIDraggablePanel>(wnd, "m_FriendListDragPanel").gameObject;
+			Assert.False(friendList.activeSelf);
+			Field<UICheckboxExtern>(wnd, "myFriendCheckBox").gameObject.SendMessage("OnClick");
+			Assert.False(Field<GameObject>(wnd, "m_NearbyPlayers").activeSelf);
+			Assert.True(friendList.activeSelf);
+			nBefore = m_Game.Server.Requests.Count;
+			Field<UICheckboxExtern>(wnd, "blackFriendCheckBox").gameObject.SendMessage("OnClick");
+			Assert.NotNull(m_Game.WaitRequest(new GameMsg_C2S_GetBlackListOnlineInfo().getMsgType(), nBefore));
 		}
 		finally
 		{

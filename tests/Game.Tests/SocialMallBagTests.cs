@@ -46,7 +46,7 @@ public class SocialMallBagTests
 	}
 
 	[Fact]
-	public void FindPlayerByIdChosenInTheMenuRefusesOwnIdAndTextAndFindsThePlayer()
+	public void FindPlayerByIdChosenInTheMenuRefusesOwnIdAndTextFindsThePlayerAndNameIsChosenAgain()
 	{
 		FriendUI_Ctrl wnd = m_Game.Show<FriendUI_Ctrl>(UIFlag.UI_Friend, FriendType.FriendList);
 		wnd.gameObject.SendMessage("OnFindPlayer", true);
@@ -72,7 +72,16 @@ public class SocialMallBagTests
 		m_Game.Reply(2340, w => { w.PutUShort(1); PutPlayer(w, 31, "Amy Lee"); });
 		PlayerUI_Item item = Field<PlayerUI_Ctrl>(wnd, "resultUI_Ctrl").m_Items[0];
 		Assert.Equal("31", Field<UILabel>(item, "m_IDLabel").text);
-		wnd.SetSearchType(FindFriendType.Name);
+
+		// The menu hid on the choice and shows again with the search panel, so a name search follows.
+		wnd.gameObject.SendMessage("OnFindPlayer", false);
+		wnd.gameObject.SendMessage("OnFindPlayer", true);
+		wnd.GetComponentsInChildren<Find_FirstLvlMdlItem>()[0].gameObject.SendMessage("OnClick");
+		input.text = "Amy";
+		nFrom = m_Game.Server.Requests.Count;
+		wnd.gameObject.SendMessage("OnClickFindPlayer");
+		Assert.Equal((byte)FindFriendType.Name, m_Game.WaitRequest(new GameMsg_C2S_FindPlayer().getMsgType(), nFrom).Reader().GetByte());
+		MsgWaitControl.StopWaiting();
 		wnd.gameObject.SendMessage("OnSubmitBackBtn");
 	}
 
