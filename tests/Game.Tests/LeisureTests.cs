@@ -111,23 +111,37 @@ public class LeisureTests
 		Assert.Equal("Amusement_MerryGoRound", TipsBoxControl.LastTips);
 		PressYes();
 
-		// The player walks to the egg machine, where Tom is: the egg setting opens for the two, the
-		// player commits a message, and once Tom's egg is made the player steps off the machine.
+		// The player sits alone at the egg machine and invites Tom, a friend, from the invite list;
+		// once Tom sits down the egg setting opens for the two, both commit a message, and once the
+		// egg is made the player steps off the machine.
 		Assert.True(Field<TimeEggBtn_Ctrl>(amuse, "m_TimeEggCtrl").gameObject.activeSelf);
 		nFrom = Count;
 		CSceneBehaviour.Current.GetSceneObjByIndex(5).gameObject.SendMessage("OnClick");
 		NetReadBuffer use = m_Game.WaitRequest(nAction, nFrom).Reader();
 		Assert.Equal((byte)AmuseActionType.UseItem, use.GetByte());
 		Assert.Equal(5, use.GetByte());
-		m_Game.Reply(nActionSuc, w => { w.PutByte(1); w.PutUInt(OtherID); w.PutByte(5); w.PutByte(0); w.PutInt(0); w.PutBool(true); w.PutUShort(0); });
-		m_Game.Reply(nActionSuc, w => { w.PutByte(1); w.PutUInt(GameFixture.RoleID); w.PutByte(5); w.PutByte(0); w.PutInt(0); w.PutBool(false); w.PutUShort(0); });
+		m_Game.Reply(nActionSuc, w => { w.PutByte(1); w.PutUInt(GameFixture.RoleID); w.PutByte(5); w.PutByte(0); w.PutInt(0); w.PutBool(true); w.PutUShort(0); });
+		Assert.Equal("TimeEgg_UseTimeEggTips", TipsBoxControl.LastTips);
+		PressYes();
+		m_Game.Reply(2320, w => { w.PutUInt(OtherID); w.PutString("Tom"); w.PutString(""); w.PutUShort(12); w.PutByte(1); w.PutByte(1); w.PutByte(0); w.PutByte(0); w.PutBool(false); w.PutUShort(0); });
+		amuse.gameObject.SendMessage("OnClickInviteBtn");
+		m_Game.Frames(1);
+		Field<UIMultiCheckbox>(amuse.GetComponentsInChildren<AmusementUI_InviteItem>().Single(), "m_CheckBox").gameObject.SendMessage("OnClick");
+		nFrom = Count;
+		Field<AmusementUI_Invite>(amuse, "m_Invite").gameObject.SendMessage("OnClickConfimInvite");
+		NetReadBuffer invite = m_Game.WaitRequest(nAction, nFrom).Reader();
+		Assert.Equal(new object[] { new AmusementActionParam_Invite().ActionType, OtherID }, new object[] { invite.GetByte(), invite.GetUInt() });
+		m_Game.Reply(2325, w => w.PutUInt(OtherID));
+		m_Game.Reply(nActionSuc, w => { w.PutByte(1); w.PutUInt(OtherID); w.PutByte(5); w.PutByte(0); w.PutInt(0); w.PutBool(false); w.PutUShort(0); });
 		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_TimeEggSetting)));
 		UIWnd setting = UIMgr.GetUIWnd(UIFlag.UI_TimeEggSetting);
 		Assert.Equal(OtherID, Field<EggParam>(setting, "m_EggParam").m_nRoleID);
+		m_Game.Reply(nActionSuc, w => { w.PutByte((byte)AmuseActionType.CommitTimeEggInfo); w.PutUInt(OtherID); });
 		Field<UIInput>(setting, "m_InputMsg").text = "in a year";
 		nFrom = Count;
 		setting.gameObject.SendMessage("OnClickConfirmBtn");
-		NetReadBuffer commit = m_Game.WaitRequest(nAction, nFrom).Reader();
+		Assert.Equal((byte)AmuseActionType.CreateEgg, m_Game.WaitRequest(nAction, nFrom).Reader().GetByte());
+		NetReadBuffer commit = m_Game.Server.Requests.Skip(nFrom).First(r => r.m_nMsgType == nAction).Reader();
 		Assert.Equal((byte)AmuseActionType.CommitTimeEggInfo, commit.GetByte());
 		Assert.Equal("in a year", commit.GetPerfixString());
 		nFrom = Count;

@@ -92,7 +92,7 @@ public class QuestActivityTests
 			{
 				continue;
 			}
-			w.PutBool(nType == 9); w.PutInt(1); w.PutString(nType == 9 ? "online" : ""); w.PutString("");
+			w.PutBool(true); w.PutInt(1); w.PutString(nType == 9 ? "online" : "sale"); w.PutString("");
 			if (nType == 4)
 			{
 				w.PutString("Spring sale"); w.PutString("All shoes half price"); w.PutUShort(0);
@@ -278,9 +278,15 @@ public class QuestActivityTests
 		Assert.Equal("Double points all week.", Field<UILabel>(page, "m_Content").text);
 		page.gameObject.SendMessage("OnClickReturn");
 
-		// The picture strip shows the hot activity's picture; a tap on it opens that activity.
+		// The picture strip shows the hot activities' pictures side by side; a swipe pages to the
+		// second, and a tap on it opens that activity.
 		ActivityUI_PictureList pictures = Field<ActivityUI_PictureList>(building, "m_PicList");
-		Assert.Equal("online", pictures.GetComponentsInChildren<ActivityUI_PictureItem>().Single().m_ActInfo.m_PictureName);
+		ActivityUI_PictureItem[] shown = pictures.GetComponentsInChildren<ActivityUI_PictureItem>();
+		Assert.Equal(new[] { "sale", "online" }, shown.Select(p => p.m_ActInfo.m_PictureName));
+		Assert.Equal(new[] { Vector3.zero, new Vector3(Field<UIDraggableGrid>(pictures, "m_PicGrid").CellWidth, 0f, 0f) }, shown.Select(p => p.transform.localPosition));
+		pictures.gameObject.SendMessage("OnPress", true);
+		pictures.gameObject.SendMessage("OnDrag", new Vector2(-100f, 0f));
+		pictures.gameObject.SendMessage("OnPress", false);
 		pictures.gameObject.SendMessage("OnPress", true);
 		pictures.gameObject.SendMessage("OnPress", false);
 		m_Game.Frames(3);

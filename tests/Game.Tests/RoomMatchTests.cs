@@ -26,7 +26,12 @@ public class RoomMatchTests
 	public void LobbyListsTheRoomsOfTheFirstPage()
 	{
 		int nFrom = m_Game.Server.Requests.Count;
+		System.IO.TextWriter console = Console.Out;
+		System.IO.StringWriter log = new System.IO.StringWriter();
+		Console.SetOut(log);
 		LobbyUI_Ctrl lobby = OpenLobby();
+		Console.SetOut(console);
+		Assert.DoesNotContain("Exception", log.ToString());
 		Assert.NotNull(m_Game.WaitRequest(new GameMsg_C2S_EnterLobby().getMsgType(), nFrom));
 		NetReadBuffer list = m_Game.WaitRequest(new GameMsg_C2S_GetRoomList().getMsgType(), nFrom).Reader();
 		Assert.True(list.GetBool());

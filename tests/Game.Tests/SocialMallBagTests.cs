@@ -261,6 +261,8 @@ public class SocialMallBagTests
 		Assert.True(UIMgr.IsUIShowing(UIFlag.UI_MallCart));
 		CartUnit[] units = cart.GetComponentsInChildren<CartUnit>();
 		Assert.Equal(new[] { "100", "100" }, units.Select(u => Field<UILabel>(u, "actualPrice").text.Trim()).ToArray());
+		// Each good is sold for one period, so its row shows that period's box alone.
+		Assert.All(units, u => Assert.Equal(new[] { true, false, false }, new[] { "sevenDays", "thirtyDays", "forever" }.Select(f => Field<UICheckbox>(u, f).gameObject.activeSelf)));
 		Assert.Equal("200", Field<UILabel>(cart, "totalActPrice").text.Trim());
 
 		int nFrom = m_Game.Server.Requests.Count;
