@@ -473,9 +473,6 @@ public class AmusementUI_Control : UIWnd
 			}
 		}
 
-		// The couple button always ends hidden: the visibility and enable state set above are
-		// overwritten here, so only the enable state and label color from this method persist.
-		m_RequestCoupleBtn.gameObject.SetActive(false);
 	}
 
 	// 长按转向按键显示交互界面

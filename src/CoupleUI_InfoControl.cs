@@ -87,8 +87,6 @@ public class CoupleUI_InfoControl : UIWnd
 
         m_LoveDeclaration.text = CoupleData.m_MyCoupleInfo.m_LoveDeclaration;
         m_WordCount.text = m_LoveDeclaration.curCharCount / 2 + "/" + 50;
-        // intimacyMax is computed here but only the plain intimacy value is shown, and the bar is
-        // not set until an intimacy message arrives.
         uint intimacyMax = 0;
 
         // Zero intimacy uses 100 as the maximum instead of the level table.
@@ -101,7 +99,8 @@ public class CoupleUI_InfoControl : UIWnd
             intimacyMax = StaticData.CoupleIntiMgr.GetTotleIntimacyByLev(CoupleData.m_MyCoupleInfo.m_CoupleTitle);
         }
 
-        m_CoupleIntimacy.text = CoupleData.m_MyCoupleInfo.m_Intimacy.ToString();
+        m_CoupleIntimacy.text = CoupleData.m_MyCoupleInfo.m_Intimacy.ToString() + "/" + intimacyMax.ToString();
+        SetIntimacyBarLength(CoupleData.m_MyCoupleInfo.m_Intimacy, intimacyMax);
     }
 
     //设置亲密度经验条长度

@@ -175,7 +175,8 @@ public class EncounterData
 				GameObject.Destroy( image);	
 			}
 		}
-		// m_GuestList, m_MeInfo and the photo info and reward lists are not cleared here.
+		// m_MeInfo and the photo info and reward lists are not cleared here.
+		m_GuestList.Clear();
 		m_EncounterPhotoDataDic.Clear();
 
 	}

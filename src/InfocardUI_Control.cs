@@ -218,14 +218,13 @@ public class InfocardUI_Control : UIWnd
             break;
         }
 
-        // Only the first remaining button stays visible. The second is positioned but left
-        // inactive.
+        // Both remaining buttons show, each at its height.
         firstObj.SetActive(true);
         pos = firstObj.transform.localPosition;
         pos.y = m_BtnPos_1;
         firstObj.transform.localPosition = pos;
 
-        secondObj.SetActive(false);
+        secondObj.SetActive(true);
         pos = secondObj.transform.localPosition;
         pos.y = m_BtnPos_2;
         secondObj.transform.localPosition = pos;

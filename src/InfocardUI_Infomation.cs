@@ -113,6 +113,7 @@ public class InfocardUI_Infomation : MonoBehaviour
         }
         else
         {
+            m_ExpBar.gameObject.SetActive(true);
             // Experience above the level total is clamped so that the bar never exceeds 90.
             if (exp > totalExp)
             {

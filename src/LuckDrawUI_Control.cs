@@ -284,9 +284,6 @@ public class LuckDrawUI_Control : UIWnd
         {
             Debug.LogError("LuckDrawError.Unknown draw type=" + drawType);
         }
-        // Cleared here, so OnFinishDraw sees None and skips the Once-only bookkeeping.
-        // m_LastDrawIndex is therefore not updated after a draw.
-        m_CurDrawType = LuckDrawType.None;
     }
 
     void OnFinishDraw(object paramData)
@@ -333,6 +330,7 @@ public class LuckDrawUI_Control : UIWnd
         {
             Debug.LogError("LuckDraw error, reward list can not be null.");
         }
+        m_CurDrawType = LuckDrawType.None;
     }
 
 	/// <summary>

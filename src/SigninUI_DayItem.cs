@@ -42,6 +42,7 @@ public class SigninUI_DayItem : MonoBehaviour
     {
         HideAll();
         m_Back.gameObject.SetActive(true);
+        m_DayBtn.isEnabled = true;
         // Stored so that a click sends the same state back to RequestSign.
         m_State = (SigninState)state;
         if (state == 0)
@@ -52,8 +53,7 @@ public class SigninUI_DayItem : MonoBehaviour
         {
             m_Back.gameObject.SetActive(false);
             m_AlreadySign.SetActive(true);
-            // Only the signed and unknown states disable the button. States 0 and 2 never turn it
-            // back on, so a reused item stays disabled after it was signed.
+            // Only the signed and unknown states disable the button.
             m_DayBtn.isEnabled = false;
             if (item != null)
             {

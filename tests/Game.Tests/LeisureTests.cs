@@ -137,6 +137,19 @@ public class LeisureTests
 		m_Game.Reply(nActionSuc, w => { w.PutByte((byte)AmuseActionType.StopUseItem); w.PutUInt(GameFixture.RoleID); });
 		Assert.Equal(0, AmusementData.m_MeItemIndex);
 
+		// On the love seat beside Tom, the player, who has no couple, can propose to him.
+		nFrom = Count;
+		CSceneBehaviour.Current.GetSceneObjByIndex(6).gameObject.SendMessage("OnClick");
+		use = m_Game.WaitRequest(nAction, nFrom).Reader();
+		Assert.Equal((byte)AmuseActionType.UseItem, use.GetByte());
+		Assert.Equal(6, use.GetByte());
+		m_Game.Reply(nActionSuc, w => { w.PutByte(1); w.PutUInt(OtherID); w.PutByte(6); w.PutByte(0); w.PutInt(0); w.PutBool(false); w.PutUShort(0); });
+		m_Game.Reply(nActionSuc, w => { w.PutByte(1); w.PutUInt(GameFixture.RoleID); w.PutByte(6); w.PutByte(0); w.PutInt(0); w.PutBool(false); w.PutUShort(0); });
+		UIImageButton propose = Field<UIImageButton>(amuse, "m_RequestCoupleBtn");
+		Assert.True(propose.gameObject.activeSelf);
+		Assert.True(propose.isEnabled);
+		m_Game.Reply(nActionSuc, w => { w.PutByte((byte)AmuseActionType.StopUseItem); w.PutUInt(GameFixture.RoleID); });
+
 		nFrom = Count;
 		amuse.gameObject.SendMessage("OnClickActionBtn");
 		NetReadBuffer pose = m_Game.WaitRequest(new GameMsg_C2S_DoAmusementAction().getMsgType(), nFrom).Reader();
@@ -246,6 +259,7 @@ public class LeisureTests
 		m_Game.WaitRequest(new GameMsg_C2S_LeaveEncounterRoom().getMsgType(), nFrom);
 		BackToWorld();
 		Assert.Empty(EncounterData.m_EncounterPlayer);
+		Assert.Empty(EncounterData.m_GuestList);
 	}
 
 	[Fact]

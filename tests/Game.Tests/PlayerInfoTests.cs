@@ -37,6 +37,11 @@ public class PlayerInfoTests
 		Assert.Equal("Lv 12", Label(card, "m_InfomationControl/m_PlayerLev"));
 		// The reply ends the wait that the request raised.
 		Assert.False(Waiting());
+		// A new player's card has no experience bar; the next card with experience shows it again.
+		Assert.False(Shown(card, "m_InfomationControl/m_ExpBar"));
+		MainLogic.RequestViewInfocard(46);
+		m_Game.Reply(1308, w => WriteCard(w, 46, "Ada", string.Empty, 2, 300));
+		Assert.True(Shown(card, "m_InfomationControl/m_ExpBar"));
 
 		card.gameObject.SendMessage("OnClickCloseBtn");
 		Assert.False(UIMgr.IsUIShowing(UIFlag.UI_InfoCard));
@@ -56,10 +61,13 @@ public class PlayerInfoTests
 	public void TheAchievementsTabShowsTheCountAndPointsOfTheCard()
 	{
 		MainLogic.RequestViewInfocard(44);
-		m_Game.Reply(1308, w => WriteCard(w, 44, "Lia", string.Empty, 2, 30, 2));
+		m_Game.Reply(1308, w => WriteCard(w, 44, "Lia", string.Empty, 2, 0, 30, 2));
 		InfocardUI_Control card = (InfocardUI_Control)UIMgr.GetUIWnd(UIFlag.UI_InfoCard);
 		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_InfoCard)));
-		card.gameObject.SendMessage("OnClickAchieveBtn");
+		// The info tab shows the other two tab buttons; the achievements one opens its page.
+		Assert.True(Shown(card, "m_WishBtn"));
+		Assert.True(Shown(card, "m_AchieveBtn"));
+		Field<UIButtonMessage>(card, "m_AchieveBtn").gameObject.SendMessage("OnClick");
 		Assert.True(Shown(card, "m_AchieveControl"));
 		Assert.Equal("1[FFFFFF]/2", Label(card, "m_AchieveControl/m_CompleteCount"));
 		Assert.Equal("30", Label(card, "m_AchieveControl/m_CompletePoint"));
@@ -289,8 +297,15 @@ public class PlayerInfoTests
 		Assert.Equal("2/7", Label(wnd, "m_DayCount"));
 		Assert.Equal(160f, bar.localScale.x);
 		Assert.Equal("Signin_GetDailyGiftSuc", TipsBoxControl.LastTips);
+		UIButton day1 = Field<UIButton>(Field<GameObject>(wnd, "m_SigninDaysGroup").transform.Find("Day1").GetComponent<SigninUI_DayItem>(), "m_DayBtn");
+		Assert.False(day1.isEnabled);
 		wnd.gameObject.SendMessage("OnClickCloseBtn");
 		Assert.True(UIMgr.IsUIShowing(UIFlag.UI_World));
+
+		// Opened again in a new week, the day can be signed again.
+		wnd = OpenSignin();
+		Assert.True(m_Game.RunUntil(() => day1.isEnabled));
+		wnd.gameObject.SendMessage("OnClickCloseBtn");
 	}
 
 	[Fact]
@@ -555,14 +570,14 @@ public class PlayerInfoTests
 		return nCount;
 	}
 
-	private static void WriteCard(NetWriteBuffer w, uint nRoleID, string strName, string strSign, byte nSex, uint nPoints = 0, params uint[] achieves)
+	private static void WriteCard(NetWriteBuffer w, uint nRoleID, string strName, string strSign, byte nSex, uint nExp = 0, uint nPoints = 0, params uint[] achieves)
 	{
 		w.PutUInt(nRoleID);
 		w.PutString(strName);
 		w.PutByte(nSex);
 		w.PutByte(1);
 		w.PutUShort(12);
-		w.PutUInt(0);
+		w.PutUInt(nExp);
 		w.PutString("2000-01-01");
 		w.PutByte(3);
 		w.PutString(strSign);

@@ -368,7 +368,7 @@ public class QuestActivityTests
 		int nFrom = m_Game.Server.Requests.Count;
 		UIMgr.GetUIWnd(UIFlag.UI_World).gameObject.SendMessage("OnClickLuckDrawBtn");
 		Assert.NotNull(m_Game.WaitRequest(new GameMsg_C2S_SyncLuckDraw().getMsgType(), nFrom));
-		m_Game.Reply(new GameMsg_S2C_SyncLuckDrawRes().getMsgType(), w =>
+		Action<NetWriteBuffer> sync = w =>
 		{
 			w.PutShort(3); w.PutByte(1); w.PutUShort(0); w.PutUShort(1); w.PutUShort(0); w.PutUShort(5);
 			w.PutUShort(10);
@@ -376,7 +376,8 @@ public class QuestActivityTests
 			{
 				w.PutUShort(0); w.PutUShort(0); w.PutInt(0); w.PutByte(i < 2 ? (byte)0 : (byte)1);
 			}
-		});
+		};
+		m_Game.Reply(new GameMsg_S2C_SyncLuckDrawRes().getMsgType(), sync);
 		LuckDrawUI_Control wnd = (LuckDrawUI_Control)UIMgr.GetUIWnd(UIFlag.UI_LuckDraw);
 		Assert.Equal(SystemTips.GetTipsContent("LuckDraw_FreeChance", new string[] { string.Empty, "1" }), Field<UILabel>(wnd, "m_FreeChance").text);
 
@@ -387,12 +388,25 @@ public class QuestActivityTests
 		Assert.Equal(1, draw.GetShort());
 		m_Game.Reply(new GameMsg_S2C_DoLuckDrawFail().getMsgType(), w => { w.PutByte(1); w.PutByte(2); });
 		Assert.Equal(SystemTips.GetTipsContent("LuckDraw_Error_2"), TipsBoxControl.LastTips);
+		// The server may answer a draw with fresh data instead: the next draw is a free one.
+		wnd.gameObject.SendMessage("OnClickStartBtn");
+		m_Game.Reply(new GameMsg_S2C_SyncLuckDrawRes().getMsgType(), sync);
 
 		wnd.gameObject.SendMessage("OnClickStartBtn");
 		m_Game.Reply(new GameMsg_S2C_DoLuckDrawSuc().getMsgType(), w => { w.PutByte(0); w.PutShort(1); w.PutInt(1); w.PutUShort(30001); w.PutUShort(1); w.PutInt(0); });
 		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_Reward), 600));
 		LuckDrawUI_Item[] slots = Field<LuckDrawUI_Item[]>(wnd, "m_LuckDrawSpring/m_ItemGroup");
 		Assert.Equal(new[] { 1 }, Enumerable.Range(0, 10).Where(i => slots[i].LuckDrawCheckBox.isChecked));
+		UIMgr.HideUI(UIFlag.UI_Reward);
+
+		// The free chance is spent: the next draw is a paid one, whose wheel reaches the paid slots.
+		nFrom = m_Game.Server.Requests.Count;
+		wnd.gameObject.SendMessage("OnClickStartBtn");
+		UnityEngine.Object.FindObjectOfType<TipsBoxControl>().gameObject.SendMessage("OnClickYes");
+		Assert.NotNull(m_Game.WaitRequest(new GameMsg_C2S_DoLuckDraw().getMsgType(), nFrom));
+		m_Game.Reply(new GameMsg_S2C_DoLuckDrawSuc().getMsgType(), w => { w.PutByte(0); w.PutShort(1); w.PutInt(5); w.PutUShort(30001); w.PutUShort(1); w.PutInt(0); });
+		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_Reward), 600));
+		Assert.Equal(new[] { 5 }, Enumerable.Range(0, 10).Where(i => slots[i].LuckDrawCheckBox.isChecked));
 		UIMgr.HideUI(UIFlag.UI_Reward);
 		wnd.gameObject.SendMessage("OnClickCloseBtn");
 		LuckDrawData.ClearLuckDrawCache();
