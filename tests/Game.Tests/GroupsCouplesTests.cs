@@ -159,7 +159,7 @@ public class GroupsCouplesTests
 		Assert.True(create.gameObject.activeSelf);
 		int nFrom = Count;
 		create.gameObject.SendMessage("OnClickCreateBtn");
-		Assert.Equal("DanceGroup_CreateNoName", TipsBoxControl.LastTips);
+		Assert.Equal("Please enter a group name.", TipsBoxControl.LastTips);
 		Part<UIInput>(create, "m_DanceGroupName").text = "Comets";
 		m_Game.Frames(2);
 		DanceGroupHallUI_LogoItem[] logos = create.GetComponentsInChildren<DanceGroupHallUI_LogoItem>();
@@ -167,7 +167,7 @@ public class GroupsCouplesTests
 		logos[2].gameObject.SendMessage("OnClick");
 		Assert.Equal(new[] { false, false, true, false, false }, logos.Select(l => Field<UICheckboxExtern>(l, "m_LogoCheckbox").isChecked));
 		create.gameObject.SendMessage("OnClickCreateBtn");
-		Assert.Equal("DanceGroup_CreateNoItem", TipsBoxControl.LastTips);
+		Assert.Equal("You need a dance group card. Buy one?", TipsBoxControl.LastTips);
 		m_Game.Frames(5);
 		Assert.DoesNotContain(m_Game.Server.Requests.Skip(nFrom), r => r.m_nMsgType == new GameMsg_C2S_CreateDanceGroup().getMsgType());
 
@@ -356,7 +356,7 @@ public class GroupsCouplesTests
 		NetReadBuffer save = m_Game.WaitRequest(new GameMsg_C2S_SaveDanceGroupTuanhui().getMsgType(), nFrom).Reader();
 		Assert.Equal(new ushort[] { 2, 2 }, new[] { save.GetUShort(), save.GetUShort() });
 		m_Game.Reply(new GameMsg_S2C_SaveDanceGroupTuanhuiResult().getMsgType(), w => w.PutUShort(0));
-		Assert.Equal("DanceGroup_TuanhuiChangeSaveSucess", TipsBoxControl.LastTips);
+		Assert.Equal("Badge saved.", TipsBoxControl.LastTips);
 		Assert.False(Field<UIImageButton>(info, "m_ChangeLogoBtn").isEnabled);
 		LeaveMyGroup();
 	}
@@ -526,7 +526,7 @@ public class GroupsCouplesTests
 		m_Game.Reply(new GameMsg_S2C_SendCoupleApplyFail().getMsgType(), w => { w.PutByte(2); w.PutString("Couple_TargetHasCouple"); });
 		Assert.Equal("Couple_TargetHasCouple", TipsBoxControl.LastTips);
 		m_Game.Reply(new GameMsg_S2C_SendCoupleApplySuc().getMsgType(), w => { });
-		Assert.Equal("Couple_ApplySuc", TipsBoxControl.LastTips);
+		Assert.Equal("Couple request sent.", TipsBoxControl.LastTips);
 		UIMgr.HideUI(UIFlag.UI_Couple_Apply);
 
 		int nBoxes = MsgBoxData.GetMsgBoxList().Count;
@@ -623,7 +623,7 @@ public class GroupsCouplesTests
 
 		nFrom = Count;
 		CSceneBehaviour.Current.gameObject.SendMessage("OnZoneClick_2");
-		Assert.Equal("LanternZone_NotOpen", TipsBoxControl.LastTips);
+		Assert.Equal("This zone is not open yet.", TipsBoxControl.LastTips);
 		CSceneBehaviour.Current.gameObject.SendMessage("OnZoneClick_1");
 		Assert.Equal(1, m_Game.WaitRequest(new GameMsg_C2S_RequestInstanceZoneInfo().getMsgType(), nFrom).Reader().GetByte());
 		Assert.Single(m_Game.Server.Requests.Skip(nFrom), r => r.m_nMsgType == new GameMsg_C2S_RequestInstanceZoneInfo().getMsgType());
@@ -647,6 +647,7 @@ public class GroupsCouplesTests
 			w.PutUShort(0); w.PutUShort(0); w.PutUShort(0); w.PutUShort(1); w.PutUShort(10101); w.PutUShort(1); w.PutInt(-1);
 		});
 		LanternZone_StageInfo info = Field<LanternZone_StageInfo>(zone, "m_StageInfo");
+		Assert.Equal("Easy", Field<UILabel>(info, "m_StageLevel").text);
 		Assert.Equal(new[] { true, true, false }, Field<UISprite[]>(info, "m_Stars").Select(s => s.gameObject.activeSelf));
 		GlobUI_GoodsItem reward = info.GetComponentsInChildren<GlobUI_GoodsItem>().Single();
 		Assert.True(m_Game.RunUntil(() => Field<UILabel>(reward, "m_NameLabel").text == "White T-Shirt"));

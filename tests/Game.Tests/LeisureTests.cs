@@ -108,7 +108,7 @@ public class LeisureTests
 		m_Game.Reply(new GameMsg_S2C_AmusementEventNotic().getMsgType(), w => { w.PutByte(1); w.PutInt(0); w.PutString(""); });
 		Assert.True(CSceneBehaviour.Current.GetSceneEventItemByID(1).GetComponent<Animation>().isPlaying);
 		CSceneBehaviour.Current.GetSceneObjByIndex(1).gameObject.SendMessage("OnClick");
-		Assert.Equal("Amusement_MerryGoRound", TipsBoxControl.LastTips);
+		Assert.Equal("The merry-go-round is running. Wait a moment.", TipsBoxControl.LastTips);
 		PressYes();
 
 		// The player walks to the egg machine, where Tom is: the egg setting opens for the two, the
@@ -206,7 +206,7 @@ public class LeisureTests
 			Assert.Equal(2u, req.GetUInt());
 			Assert.False(vote.gameObject.activeSelf);
 			m_Game.Reply(new GameMsg_S2C_VoteSuc().getMsgType(), w => { });
-			Assert.Equal("LiveRoom_VoteSuc", TipsBoxControl.LastTips);
+			Assert.Equal("Vote sent.", TipsBoxControl.LastTips);
 		}
 		finally
 		{
@@ -314,7 +314,7 @@ public class LeisureTests
 		StudioUI_CreateItem[] themes = Field<StudioUI_CreateItem[]>(create, "m_CreateItems");
 		int nFrom = Count;
 		themes[2].gameObject.SendMessage("OnBtnClickEvent");
-		Assert.Equal("Studio_NoCouple", TipsBoxControl.LastTips);
+		Assert.Equal("You need a partner for this.", TipsBoxControl.LastTips);
 		themes[0].gameObject.SendMessage("OnBtnClickEvent");
 		Assert.Equal("You have no Studio Licence. Buy one?", TipsBoxControl.LastTips);
 		m_Game.Frames(5);
@@ -348,7 +348,7 @@ public class LeisureTests
 		{
 			CSceneBehaviour.Current.gameObject.SendMessage("OnStudioClick");
 			m_Game.Frames(5);
-			Assert.Equal("Studio_NoActivity", TipsBoxControl.LastTips);
+			Assert.Equal("The studio is not open now.", TipsBoxControl.LastTips);
 			Assert.False(UIMgr.IsUIShowing(UIFlag.UI_Studio_Create));
 			Assert.True(UIMgr.IsUIShowing(UIFlag.UI_World));
 		}
@@ -405,7 +405,7 @@ public class LeisureTests
 		LiveRoomVoteUI_Ctrl vote = OpenVote();
 		Assert.Equal("Ann", Part<UILabel>(vote, "m_VoteRoleName").text);
 		int nFrom = Count;
-		foreach (string[] input in new[] { new[] { "many", "LiveRoom_InputInValidID" }, new[] { "0", "LiveRoom_VoteInputInValidID" }, new[] { "3", "LiveRoom_NoInvoteCard" } })
+		foreach (string[] input in new[] { new[] { "many", "Please enter a number." }, new[] { "0", "Vote at least once." }, new[] { "3", "Not enough vote cards. Buy some?" } })
 		{
 			Part<UILabel>(vote, "m_VoteCount").text = input[0];
 			vote.gameObject.SendMessage("OnClickSureBtn");

@@ -111,6 +111,9 @@ public class LoginWorldChatTests
 			NewPlayer male = Field<NewPlayer>(create, "m_Male");
 			Assert.Equal(new[] { true, false }, new[] { male.RoleAttr.IsBoy, Field<NewPlayer>(create, "m_Female").RoleAttr.IsBoy });
 			Assert.Same(male, Field<PlayerScrutinizeControl>(create, "m_ScrutinizeControl").TargetPlayer);
+			Field<UIInput>(create, "m_InputNickName").text = string.Empty;
+			create.gameObject.SendMessage("OnClickCreateBtn");
+			Assert.Equal("Please enter a name.", TipsBoxControl.LastTips);
 		}
 		finally
 		{
@@ -200,7 +203,7 @@ public class LoginWorldChatTests
 		CSceneBehaviour.Current.gameObject.SendMessage("OnWeddingClick");
 		StaticData.SysMgr.m_OpenWedding = bOpen;
 		m_Game.Frames(2);
-		Assert.Equal("Wedding_NotOpen", TipsBoxControl.LastTips);
+		Assert.Equal("Weddings are not open.", TipsBoxControl.LastTips);
 		Assert.True(UIMgr.IsUIShowing(UIFlag.UI_World));
 	}
 
@@ -270,7 +273,7 @@ public class LoginWorldChatTests
 			int nBefore = m_Game.Server.Requests.Count;
 			wnd.gameObject.SendMessage("OnNearPlayerClickEvent", true);
 			m_Game.Frames(2);
-			Assert.Equal("LBS_Disabled", TipsBoxControl.LastTips);
+			Assert.Equal("Location is turned off.", TipsBoxControl.LastTips);
 			Assert.DoesNotContain(m_Game.Server.Requests.Skip(nBefore), r => r.m_nMsgType == new GameMsg_C2S_GetNearbyPlayers().getMsgType());
 
 			m_Game.Reply(new GameMsg_S2C_NearbyPlayers().getMsgType(), w =>
@@ -433,7 +436,7 @@ public class LoginWorldChatTests
 			wnd.gameObject.SendMessage("OnSendBtnSubmit");
 			m_Game.Frames(3);
 			Assert.DoesNotContain(m_Game.Server.Requests.Skip(nBefore), r => r.m_nMsgType == new GameMsg_C2S_Chat().getMsgType());
-			Assert.Equal("Chat_EmptyChat", ChatData.GetChatsCurrent().Last().Txt.Split(':').Last());
+			Assert.Equal("Type something to send.", ChatData.GetChatsCurrent().Last().Txt.Split(':').Last());
 		}
 		finally
 		{

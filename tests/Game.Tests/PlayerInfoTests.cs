@@ -49,7 +49,7 @@ public class PlayerInfoTests
 		MainLogic.RequestViewInfocard(43);
 		m_Game.Reply(1308, w => WriteCard(w, 0, string.Empty, string.Empty, 1));
 		Assert.False(UIMgr.IsUIShowing(UIFlag.UI_InfoCard));
-		Assert.Equal("Infocard_PlayerOffLine", TipsBoxControl.LastTips);
+		Assert.Equal("The player is offline.", TipsBoxControl.LastTips);
 	}
 
 	[Fact]
@@ -84,7 +84,7 @@ public class PlayerInfoTests
 		Assert.Equal("new moves", req.Reader().GetPerfixString());
 
 		m_Game.Reply(1350, w => { w.PutByte(0); w.PutString("new moves"); });
-		Assert.Equal("World_ChangeSignatureSuc", TipsBoxControl.LastTips);
+		Assert.Equal("Signature changed.", TipsBoxControl.LastTips);
 		board.gameObject.SendMessage("OnBoardClick");
 	}
 
@@ -104,7 +104,7 @@ public class PlayerInfoTests
 		input.text = "rejected";
 		m_Game.Reply(1350, w => { w.PutByte(1); w.PutString(string.Empty); });
 		Assert.Equal(NewPlayer.MainPlayer.RoleAttr.Signature, input.text);
-		Assert.Equal("World_ChangeSignatureError", TipsBoxControl.LastTips);
+		Assert.Equal("The signature could not be changed.", TipsBoxControl.LastTips);
 		board.gameObject.SendMessage("OnBoardClick");
 	}
 
@@ -236,7 +236,7 @@ public class PlayerInfoTests
 		good.m_nType = 10101;
 		good.m_nIsPrecious = 1;
 		m_Game.Show<DesireControl>(UIFlag.UI_Desire, good);
-		Assert.Equal("Mall_Can_Not_Make_Wish", TipsBoxControl.LastTips);
+		Assert.Equal("This item cannot be wished for.", TipsBoxControl.LastTips);
 		UIMgr.HideUI(UIFlag.UI_Desire);
 	}
 
@@ -288,7 +288,7 @@ public class PlayerInfoTests
 		Assert.Equal(2, SigninData.m_AlreadySigned);
 		Assert.Equal("2/7", Label(wnd, "m_DayCount"));
 		Assert.Equal(160f, bar.localScale.x);
-		Assert.Equal("Signin_GetDailyGiftSuc", TipsBoxControl.LastTips);
+		Assert.Equal("Today's sign-in gift claimed.", TipsBoxControl.LastTips);
 		wnd.gameObject.SendMessage("OnClickCloseBtn");
 		Assert.True(UIMgr.IsUIShowing(UIFlag.UI_World));
 	}

@@ -31,7 +31,8 @@ public class QuestActivityTests
 
 	/// <summary>
 	/// The new-style quest table as the server sends it: no groups, each quest its id and
-	/// description, with no conditions, completions or destroys, and 100 exp and 50 gold for reward.
+	/// description, with no conditions or destroys, one completion (dance song 1 once), and 100
+	/// exp and 50 gold for reward.
 	/// </summary>
 	private void ReplyQuestTable(params (ushort nID, string strDesc)[] quests)
 	{
@@ -43,7 +44,8 @@ public class QuestActivityTests
 		{
 			byte[] desc = Encoding.UTF8.GetBytes(strDesc);
 			file.Write(nID); file.Write((byte)0); file.Write((ushort)0); file.Write((ushort)desc.Length); file.Write(desc);
-			file.Write((ushort)0); file.Write((ushort)0);
+			file.Write((ushort)0);
+			file.Write((ushort)1); file.Write((ushort)Quest_Complete_Type.Quest_Complete_UseMusic); file.Write((ushort)1); file.Write((ushort)1); file.Write((ushort)1); file.Write((ushort)0);
 			file.Write((ushort)2); file.Write((ushort)Quest_Reward_Type.Quest_Reward_Exp); file.Write(100u); file.Write((ushort)Quest_Reward_Type.Quest_Reward_Money); file.Write(50u);
 			file.Write((ushort)0);
 		}
@@ -120,6 +122,7 @@ public class QuestActivityTests
 			m_Game.Frames(5);
 			Assert.Equal("Dance two songs", Field<UILabel>(wnd, "m_DescTxtLabel").text);
 			Assert.Equal("Exp 100\nGold 50", Field<UILabel>(wnd, "m_PrizeTxtLabel").text);
+			Assert.Equal("Songs:\n(1)Dance First Step 0/1", Field<UILabel>(wnd, "m_CondTxtLabel").text);
 			Assert.Equal(SystemTips.GetTipsContent("Quest_AcceptPrize"), Field<UILabel>(Field<QuestUI_StateBtn>(wnd, "m_StateBtn"), "m_TxtLabel").text);
 
 			int nFrom = m_Game.Server.Requests.Count;
@@ -157,7 +160,7 @@ public class QuestActivityTests
 			wnd.gameObject.SendMessage("OnStateBtnClickEvent");
 			Assert.Equal(nQuestID, m_Game.WaitRequest(new GameMsg_C2S_AcceptQuest().getMsgType(), nFrom).Reader().GetUShort());
 			m_Game.Reply(new GameMsg_S2C_AcceptQuestResult().getMsgType(), w => { w.PutUShort(nQuestID); w.PutByte(0); w.PutByte((byte)QuestState.Doing); w.PutUShort(0); });
-			Assert.Equal(SystemTips.GetTipsContent("Quest_Doing"), Field<UILabel>(row, "m_StateLabel").text);
+			Assert.Equal("In progress", Field<UILabel>(row, "m_StateLabel").text);
 			Assert.Equal(SystemTips.GetTipsContent("Quest_AcceptPrize"), Field<UILabel>(Field<QuestUI_StateBtn>(wnd, "m_StateBtn"), "m_TxtLabel").text);
 		}
 		finally

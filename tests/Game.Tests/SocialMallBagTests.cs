@@ -57,10 +57,10 @@ public class SocialMallBagTests
 		int nFrom = m_Game.Server.Requests.Count;
 		input.text = GameFixture.RoleID.ToString();
 		wnd.gameObject.SendMessage("OnClickFindPlayer");
-		Assert.Equal("Fri_FindNotOneSelf", TipsBoxControl.LastTips);
+		Assert.Equal("You cannot look yourself up.", TipsBoxControl.LastTips);
 		input.text = "Amy";
 		wnd.gameObject.SendMessage("OnClickFindPlayer");
-		Assert.Equal("Fri_FindInputErr", TipsBoxControl.LastTips);
+		Assert.Equal("An ID must be a number.", TipsBoxControl.LastTips);
 		m_Game.Frames(3);
 		Assert.Equal(nFrom, m_Game.Server.Requests.Count);
 
@@ -204,7 +204,7 @@ public class SocialMallBagTests
 		param.m_DefaultTitle = "Re: Hi";
 		WriteMail wnd = m_Game.Show<WriteMail>(UIFlag.UI_MailWriter, param);
 		wnd.gameObject.SendMessage("OnClickSend");
-		Assert.Equal("Mail_ContentNotEmpty", TipsBoxControl.LastTips);
+		Assert.Equal("Please write a message.", TipsBoxControl.LastTips);
 
 		Field<UIInput>(wnd, "m_MailContent").text = "See you tonight";
 		int nFrom = m_Game.Server.Requests.Count;
@@ -216,9 +216,9 @@ public class SocialMallBagTests
 		Assert.Equal("See you tonight", send.GetPerfixString());
 
 		m_Game.Reply(4616, w => w.PutByte(1));
-		Assert.Equal("Mail_SendFai", TipsBoxControl.LastTips);
+		Assert.Equal("The mail could not be sent.", TipsBoxControl.LastTips);
 		m_Game.Reply(4616, w => w.PutByte(0));
-		Assert.Equal("Mail_SendSuc", TipsBoxControl.LastTips);
+		Assert.Equal("Mail sent.", TipsBoxControl.LastTips);
 		PressYes();
 		Assert.False(UIMgr.IsUIShowing(UIFlag.UI_MailWriter));
 	}
@@ -243,7 +243,7 @@ public class SocialMallBagTests
 		wnd.gameObject.SendMessage("OnClick_SearchGoods");
 		Field<UIInput>(search, "m_inputText").text = "Short Hair";
 		search.gameObject.SendMessage("OnConfirmClick", search.gameObject);
-		Assert.Equal("Goods_SearchGoods_Null", TipsBoxControl.LastTips);
+		Assert.Equal("No goods found.", TipsBoxControl.LastTips);
 		Assert.True(m_Game.RunUntil(() => ShownGoods(wnd).Length == 0));
 		PressYes();
 		CloseMall(wnd);
@@ -268,13 +268,13 @@ public class SocialMallBagTests
 		m_Game.Reply(new GameMsg_S2C_RefreshPt().getMsgType(), w => w.PutUInt(0));
 		cart.gameObject.SendMessage("OnClickPay");
 		PressYes();
-		Assert.Equal("Goods_AskForCharge", TipsBoxControl.LastTips);
+		Assert.Equal("Not enough money. Recharge now?", TipsBoxControl.LastTips);
 		UnityEngine.Object.FindObjectOfType<TipsBoxControl>().gameObject.SendMessage("OnClickNo");
 		Assert.Equal(nFrom, m_Game.Server.Requests.Count);
 		m_Game.Reply(new GameMsg_S2C_RefreshMoney().getMsgType(), w => w.PutUInt(5000));
 		m_Game.Reply(new GameMsg_S2C_RefreshPt().getMsgType(), w => w.PutUInt(300));
 		cart.gameObject.SendMessage("OnClickPay");
-		Assert.Equal("Goods_SurePaying", TipsBoxControl.LastTips);
+		Assert.Equal("Pay for your cart?", TipsBoxControl.LastTips);
 		PressYes();
 		NetReadBuffer buy = m_Game.WaitRequest(new GameMsg_C2S_MallBuy().getMsgType(), nFrom).Reader();
 		Assert.Equal(0, buy.GetByte());
@@ -287,7 +287,7 @@ public class SocialMallBagTests
 		m_Game.Reply(4877, w => { w.PutByte(0); w.PutByte(2); w.PutString("Goods_Pay_Closed"); });
 		Assert.Equal("Goods_Pay_Closed", TipsBoxControl.LastTips);
 		m_Game.Reply(4877, w => { w.PutByte(0); w.PutByte(0); w.PutString(string.Empty); });
-		Assert.Equal("Goods_Pay_OK", TipsBoxControl.LastTips);
+		Assert.Equal("Payment done.", TipsBoxControl.LastTips);
 		PressYes();
 		Assert.False(UIMgr.IsUIShowing(UIFlag.UI_MallCart));
 		Assert.Equal(0, MallCartData.Count);
@@ -307,7 +307,7 @@ public class SocialMallBagTests
 		cart.gameObject.SendMessage("OnClickPresent");
 		m_Game.Frames(3);
 		present.gameObject.SendMessage("OnClickSend");
-		Assert.Equal("Goods_ChooseFriend", TipsBoxControl.LastTips);
+		Assert.Equal("Choose a friend first.", TipsBoxControl.LastTips);
 		ChooseFriend(present, "Bob");
 		int nFrom = m_Game.Server.Requests.Count;
 		present.gameObject.SendMessage("OnClickSend");
