@@ -108,7 +108,7 @@ public class LeisureTests
 		m_Game.Reply(new GameMsg_S2C_AmusementEventNotic().getMsgType(), w => { w.PutByte(1); w.PutInt(0); w.PutString(""); });
 		Assert.True(CSceneBehaviour.Current.GetSceneEventItemByID(1).GetComponent<Animation>().isPlaying);
 		CSceneBehaviour.Current.GetSceneObjByIndex(1).gameObject.SendMessage("OnClick");
-		Assert.Equal("Amusement_MerryGoRound", TipsBoxControl.LastTips);
+		Assert.Equal("The merry-go-round is running. Wait a moment.", TipsBoxControl.LastTips);
 		PressYes();
 
 		// The player sits alone at the egg machine and invites Tom, a friend, from the invite list;
@@ -121,7 +121,7 @@ public class LeisureTests
 		Assert.Equal((byte)AmuseActionType.UseItem, use.GetByte());
 		Assert.Equal(5, use.GetByte());
 		m_Game.Reply(nActionSuc, w => { w.PutByte(1); w.PutUInt(GameFixture.RoleID); w.PutByte(5); w.PutByte(0); w.PutInt(0); w.PutBool(true); w.PutUShort(0); });
-		Assert.Equal("TimeEgg_UseTimeEggTips", TipsBoxControl.LastTips);
+		Assert.Equal("Burying a time egg has a cost. Go on?", TipsBoxControl.LastTips);
 		PressYes();
 		m_Game.Reply(2320, w => { w.PutUInt(OtherID); w.PutString("Tom"); w.PutString(""); w.PutUShort(12); w.PutByte(1); w.PutByte(1); w.PutByte(0); w.PutByte(0); w.PutBool(false); w.PutUShort(0); });
 		amuse.gameObject.SendMessage("OnClickInviteBtn");
@@ -233,7 +233,7 @@ public class LeisureTests
 			Assert.Equal(2u, req.GetUInt());
 			Assert.False(vote.gameObject.activeSelf);
 			m_Game.Reply(new GameMsg_S2C_VoteSuc().getMsgType(), w => { });
-			Assert.Equal("LiveRoom_VoteSuc", TipsBoxControl.LastTips);
+			Assert.Equal("Vote sent.", TipsBoxControl.LastTips);
 		}
 		finally
 		{
@@ -342,7 +342,7 @@ public class LeisureTests
 		StudioUI_CreateItem[] themes = Field<StudioUI_CreateItem[]>(create, "m_CreateItems");
 		int nFrom = Count;
 		themes[2].gameObject.SendMessage("OnBtnClickEvent");
-		Assert.Equal("Studio_NoCouple", TipsBoxControl.LastTips);
+		Assert.Equal("You need a partner for this.", TipsBoxControl.LastTips);
 		themes[0].gameObject.SendMessage("OnBtnClickEvent");
 		Assert.Equal("You have no Studio Licence. Buy one?", TipsBoxControl.LastTips);
 		m_Game.Frames(5);
@@ -376,7 +376,7 @@ public class LeisureTests
 		{
 			CSceneBehaviour.Current.gameObject.SendMessage("OnStudioClick");
 			m_Game.Frames(5);
-			Assert.Equal("Studio_NoActivity", TipsBoxControl.LastTips);
+			Assert.Equal("The studio is not open now.", TipsBoxControl.LastTips);
 			Assert.False(UIMgr.IsUIShowing(UIFlag.UI_Studio_Create));
 			Assert.True(UIMgr.IsUIShowing(UIFlag.UI_World));
 		}
@@ -433,7 +433,7 @@ public class LeisureTests
 		LiveRoomVoteUI_Ctrl vote = OpenVote();
 		Assert.Equal("Ann", Part<UILabel>(vote, "m_VoteRoleName").text);
 		int nFrom = Count;
-		foreach (string[] input in new[] { new[] { "many", "LiveRoom_InputInValidID" }, new[] { "0", "LiveRoom_VoteInputInValidID" }, new[] { "3", "LiveRoom_NoInvoteCard" } })
+		foreach (string[] input in new[] { new[] { "many", "Please enter a number." }, new[] { "0", "Vote at least once." }, new[] { "3", "Not enough vote cards. Buy some?" } })
 		{
 			Part<UILabel>(vote, "m_VoteCount").text = input[0];
 			vote.gameObject.SendMessage("OnClickSureBtn");

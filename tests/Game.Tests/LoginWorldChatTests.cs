@@ -106,6 +106,9 @@ public class LoginWorldChatTests
 			create.gameObject.SendMessage("OnCheckGirl", true);
 			create.gameObject.SendMessage("OnCheckBoy", true);
 			Assert.True(male.RoleBody.activeSelf);
+			Field<UIInput>(create, "m_InputNickName").text = string.Empty;
+			create.gameObject.SendMessage("OnClickCreateBtn");
+			Assert.Equal("Please enter a name.", TipsBoxControl.LastTips);
 		}
 		finally
 		{
@@ -195,7 +198,7 @@ public class LoginWorldChatTests
 		CSceneBehaviour.Current.gameObject.SendMessage("OnWeddingClick");
 		StaticData.SysMgr.m_OpenWedding = bOpen;
 		m_Game.Frames(2);
-		Assert.Equal("Wedding_NotOpen", TipsBoxControl.LastTips);
+		Assert.Equal("Weddings are not open.", TipsBoxControl.LastTips);
 		Assert.True(UIMgr.IsUIShowing(UIFlag.UI_World));
 	}
 
@@ -275,7 +278,7 @@ public class LoginWorldChatTests
 			int nBefore = m_Game.Server.Requests.Count;
 			wnd.gameObject.SendMessage("OnNearPlayerClickEvent", true);
 			m_Game.Frames(2);
-			Assert.Equal("LBS_Disabled", TipsBoxControl.LastTips);
+			Assert.Equal("Location is turned off.", TipsBoxControl.LastTips);
 			Assert.DoesNotContain(m_Game.Server.Requests.Skip(nBefore), r => r.m_nMsgType == new GameMsg_C2S_GetNearbyPlayers().getMsgType());
 
 			m_Game.Reply(new GameMsg_S2C_NearbyPlayers().getMsgType(), w =>
@@ -438,7 +441,7 @@ public class LoginWorldChatTests
 			wnd.gameObject.SendMessage("OnSendBtnSubmit");
 			m_Game.Frames(3);
 			Assert.DoesNotContain(m_Game.Server.Requests.Skip(nBefore), r => r.m_nMsgType == new GameMsg_C2S_Chat().getMsgType());
-			Assert.Equal("Chat_EmptyChat", ChatData.GetChatsCurrent().Last().Txt.Split(':').Last());
+			Assert.Equal("Type something to send.", ChatData.GetChatsCurrent().Last().Txt.Split(':').Last());
 		}
 		finally
 		{
