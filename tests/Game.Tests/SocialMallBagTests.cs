@@ -362,7 +362,12 @@ public class SocialMallBagTests
 		ShownGood(wnd, 20001).gameObject.SendMessage("OnClickGoods");
 		m_Game.Frames(10);
 		Assert.Equal(20001, Field<MallBadgeGrid[]>(wnd, "m_arrMallBadgeGrid")[0].BadgeItem.m_nType);
-		CloseMall(wnd);
+		// Leaving with the badge unbought asks first; leaving anyway takes the fitting off.
+		wnd.gameObject.SendMessage("OnClick_Return");
+		Assert.Equal(SystemTips.GetTipsContent("Goods_ExitMall_RemindFitting"), TipsBoxControl.LastTips);
+		PressYes();
+		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_World) && !UIMgr.IsUIShowing(UIFlag.UI_Mall)));
+		Assert.Empty(wnd.Fitting.GetNeedBuyList());
 	}
 	#endregion
 
@@ -422,7 +427,8 @@ public class SocialMallBagTests
 	#region helpers
 	private UIMallControl OpenMallWithGoods()
 	{
-		UIMallControl wnd = m_Game.Show<UIMallControl>(UIFlag.UI_Mall, (int)UIFlag.UI_World);
+		m_Game.ClickWorld("OnShopClick", UIFlag.UI_Mall);
+		UIMallControl wnd = (UIMallControl)UIMgr.GetUIWnd(UIFlag.UI_Mall);
 		// The mall asks for the goods once a session; they are sent again only over another test's goods.
 		if (MallGoodsData.GetMallGoods(10101) == null)
 		{
@@ -456,8 +462,7 @@ public class SocialMallBagTests
 	{
 		MallCartData.Clear();
 		wnd.gameObject.SendMessage("OnClick_Return");
-		m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_World) && !UIMgr.IsUIShowing(UIFlag.UI_Mall));
-		Assert.True(UIMgr.IsUIShowing(UIFlag.UI_World));
+		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_World) && !UIMgr.IsUIShowing(UIFlag.UI_Mall)));
 	}
 
 	private static void PressYes()
