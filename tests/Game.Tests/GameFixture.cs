@@ -143,6 +143,14 @@ public class GameFixture : IDisposable
 		return owner.GetComponentsInChildren<T>(true).Last(c => c.name == strName);
 	}
 
+	/// <summary>
+	/// The yes button of the tips box that shows.
+	/// </summary>
+	public static void PressYes()
+	{
+		UnityEngine.Object.FindObjectOfType<TipsBoxControl>().gameObject.SendMessage("OnClickYes");
+	}
+
 	public static string CopyApp()
 	{
 		string strSource = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../../example/app"));

@@ -294,7 +294,7 @@ public class GroupsCouplesTests
 		Assert.Equal("Mia", Part<UILabel>(change, "m_Member").text);
 		int nFrom = Count;
 		change.gameObject.SendMessage("OnClickChangeBtn");
-		Object.FindObjectOfType<TipsBoxControl>().gameObject.SendMessage("OnClickYes");
+		PressYes();
 		Assert.Equal(50u, m_Game.WaitRequest(new GameMsg_C2S_ChangeDanceGroupLeader().getMsgType(), nFrom).Reader().GetUInt());
 		LeaveMyGroup();
 	}
@@ -342,7 +342,7 @@ public class GroupsCouplesTests
 		Assert.Equal(new[] { "tuanhui_effect_1", "tuanhui_effect_2" }, cells.Select(c => c.TuanhuiBaseInfo.m_spriteName));
 		cells[1].gameObject.SendMessage("OnClick");
 		nFrom = Count;
-		Object.FindObjectOfType<TipsBoxControl>().gameObject.SendMessage("OnClickYes");
+		PressYes();
 		NetReadBuffer unlock = m_Game.WaitRequest(new GameMsg_C2S_UnlockDanceGroupTuanhui().getMsgType(), nFrom).Reader();
 		Assert.Equal(new ushort[] { 2, 2 }, new[] { unlock.GetUShort(), unlock.GetUShort() });
 		m_Game.Reply(new GameMsg_S2C_UnlockDanceGroupTuanhuiResult().getMsgType(), w => { w.PutUShort(0); w.PutUShort(2); w.PutUShort(2); });
@@ -352,7 +352,7 @@ public class GroupsCouplesTests
 
 		nFrom = Count;
 		info.gameObject.SendMessage("OnClickChangeLogo");
-		Object.FindObjectOfType<TipsBoxControl>().gameObject.SendMessage("OnClickYes");
+		PressYes();
 		NetReadBuffer save = m_Game.WaitRequest(new GameMsg_C2S_SaveDanceGroupTuanhui().getMsgType(), nFrom).Reader();
 		Assert.Equal(new ushort[] { 2, 2 }, new[] { save.GetUShort(), save.GetUShort() });
 		m_Game.Reply(new GameMsg_S2C_SaveDanceGroupTuanhuiResult().getMsgType(), w => w.PutUShort(0));

@@ -364,7 +364,7 @@ public class QuestActivityTests
 
 		wnd.gameObject.SendMessage("OnClickWishBtn");
 		nFrom = m_Game.Server.Requests.Count;
-		UnityEngine.Object.FindObjectOfType<TipsBoxControl>().gameObject.SendMessage("OnClickYes");
+		PressYes();
 		Assert.NotNull(m_Game.WaitRequest(new GameMsg_C2S_FestivalWish().getMsgType(), nFrom));
 		m_Game.Reply(new GameMsg_S2C_FestivalWishFail().getMsgType(), w => w.PutByte(2));
 		Assert.Equal(SystemTips.GetTipsContent("Festival_Wish_Error_2"), TipsBoxControl.LastTips);
@@ -413,7 +413,7 @@ public class QuestActivityTests
 		// The free chance is spent: the next draw is a paid one, whose wheel reaches the paid slots.
 		nFrom = m_Game.Server.Requests.Count;
 		wnd.gameObject.SendMessage("OnClickStartBtn");
-		UnityEngine.Object.FindObjectOfType<TipsBoxControl>().gameObject.SendMessage("OnClickYes");
+		PressYes();
 		Assert.NotNull(m_Game.WaitRequest(new GameMsg_C2S_DoLuckDraw().getMsgType(), nFrom));
 		m_Game.Reply(new GameMsg_S2C_DoLuckDrawSuc().getMsgType(), w => { w.PutByte(0); w.PutShort(1); w.PutInt(5); w.PutUShort(30001); w.PutUShort(1); w.PutInt(0); });
 		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_Reward), 600));

@@ -29,11 +29,6 @@ public class RewardActivityTests
 		get { return m_Game.Server.Requests.Count; }
 	}
 
-	private static void PressYes()
-	{
-		UnityEngine.Object.FindObjectOfType<TipsBoxControl>().gameObject.SendMessage("OnClickYes");
-	}
-
 	private static GameObject World
 	{
 		get { return UIMgr.GetUIWnd(UIFlag.UI_World).gameObject; }

@@ -465,11 +465,6 @@ public class SocialMallBagTests
 		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_World) && !UIMgr.IsUIShowing(UIFlag.UI_Mall)));
 	}
 
-	private static void PressYes()
-	{
-		UnityEngine.Object.FindObjectOfType<TipsBoxControl>().gameObject.SendMessage("OnClickYes");
-	}
-
 	/// <summary>
 	/// The goods the mall's grid shows, in its order.
 	/// </summary>
