@@ -653,27 +653,21 @@ public class QuestUI_Ctrl : UIWnd
             return;
         }
 
-        QuestState newQuestState = QuestState.None;
-
+        // Only an accept changes the row here; a claim's outcome comes with the server's reply.
         switch (m_StateBtn.m_CurState)
         {
             case QuestState.UnRead:
                 AcceptQuest();
-                newQuestState = QuestState.Doing;
+                m_CurQuestItem.SetState(QuestState.Doing);
                 break;
             case QuestState.HaveRead:
                 AcceptQuest();
-                newQuestState = QuestState.Doing;
+                m_CurQuestItem.SetState(QuestState.Doing);
                 break;
             case QuestState.UnAward:
                 AcceptPrize();
                 break;
         }
-
-        // Runs after every branch. For UnAward and any other state newQuestState stays None, so
-        // the row label falls back to the not-accepted text until the list is refreshed from the
-        // server.
-        m_CurQuestItem.SetState(newQuestState);
     }
 
     private void AcceptQuest()

@@ -171,14 +171,18 @@ public class QuestActivityTests
 	}
 
 	[Fact]
-	public void RefusedQuestRewardShowsItsTipAndKeepsTheQuest()
+	public void RefusedQuestRewardShowsItsTipAndLeavesTheRowClaimable()
 	{
 		ReplyQuestTable((902, "Dance three songs"));
 		m_Game.Reply(new GameMsg_S2C_GetQuestList().getMsgType(), w => { w.PutUShort(1); PutNoTargetQuest(w, 902, (byte)QuestState.UnAward); });
-		m_Game.Show<QuestUI_Ctrl>(UIFlag.UI_Quest, UIFlag.UI_World);
+		QuestUI_Ctrl wnd = m_Game.Show<QuestUI_Ctrl>(UIFlag.UI_Quest, UIFlag.UI_World);
+		m_Game.Frames(5);
+		wnd.gameObject.SendMessage("OnStateBtnClickEvent");
 		m_Game.Reply(new GameMsg_S2C_GetQuestRewardResult().getMsgType(), w => { w.PutUShort(902); w.PutByte(1); w.PutString(""); });
 		Assert.Equal(SystemTips.GetTipsContent("Quest_HaveRewardError"), TipsBoxControl.LastTips);
 		Assert.Equal((byte)QuestState.UnAward, QuestData.GetQuestByID(902).m_nState);
+		Assert.Equal("Complete", Field<UILabel>(wnd.m_CurQuestItem, "m_StateLabel").text);
+		Assert.Equal("Claim reward", Field<UILabel>(Field<QuestUI_StateBtn>(wnd, "m_StateBtn"), "m_TxtLabel").text);
 		UIMgr.HideUI(UIFlag.UI_Quest);
 		QuestData.ClearQuestCache();
 	}
