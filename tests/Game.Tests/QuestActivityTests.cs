@@ -377,6 +377,41 @@ public class QuestActivityTests
 	}
 
 	[Fact]
+	public void ABlessingCarriesTheWordChosen()
+	{
+		AllActivityData.m_FreeGiftInfo = new FestivalFreeGiftInfo();
+		AllActivityData.m_WishInfo = new FestivalWishInfo();
+		AllActivityData.m_BlessInfo = new FestivalBlessInfo();
+		m_Game.Reply(2320, w => { w.PutUInt(81); w.PutString("Finn"); w.PutString(""); w.PutUShort(12); w.PutByte(1); w.PutByte(1); w.PutByte(0); w.PutByte(0); w.PutBool(false); w.PutUShort(0); });
+		m_Game.ClickWorld("OnXmasTreeClick", UIFlag.UI_Festival);
+		FestivalUI_Control wnd = (FestivalUI_Control)UIMgr.GetUIWnd(UIFlag.UI_Festival);
+		m_Game.Reply(new GameMsg_S2C_GetFestivalFreeGiftInfoSuc().getMsgType(), w => { w.PutByte(0); });
+		m_Game.Reply(new GameMsg_S2C_GetFestivalWishInfoSuc().getMsgType(), w => { w.PutByte(0); });
+		m_Game.Reply(new GameMsg_S2C_GetFestivalBlessInfoSuc().getMsgType(), w =>
+		{
+			w.PutByte(8); w.PutInt(0); w.PutUShort(0); w.PutUShort(0);
+			w.PutUShort(3); w.PutByte(1); w.PutString("Merry"); w.PutByte(2); w.PutString("Joy"); w.PutByte(3); w.PutString("Peace");
+		});
+		wnd.gameObject.SendMessage("OnClickBlessBtn");
+		Field<FestivalUI_BlessFriend>(wnd, "m_BlessFriend").gameObject.SendMessage("OnClickBlessBtn");
+		FestivalUI_BlessWord words = Field<FestivalUI_BlessWord>(wnd, "m_BlessWord");
+		m_Game.Frames(2);
+		System.Collections.Generic.List<FestivalUI_BlessWordItem> rows = Field<System.Collections.Generic.List<FestivalUI_BlessWordItem>>(words, "m_WordList");
+		rows[2].gameObject.SendMessage("OnClick");
+		Assert.True(rows[2].WordCheckBox.isChecked);
+		Assert.False(rows[0].WordCheckBox.isChecked);
+
+		int nFrom = m_Game.Server.Requests.Count;
+		words.gameObject.SendMessage("OnClickSendBlessBtn");
+		NetReadBuffer bless = m_Game.WaitRequest(new GameMsg_C2S_BlessFriend().getMsgType(), nFrom).Reader();
+		Assert.Equal(81u, bless.GetUInt());
+		Assert.Equal(3, bless.GetByte());
+		m_Game.Reply(2325, w => w.PutUInt(81));
+		wnd.gameObject.SendMessage("OnClickCloseBtn");
+		Assert.True(m_Game.RunUntil(() => !UIMgr.IsUIShowing(UIFlag.UI_Festival) && UIMgr.IsUIShowing(UIFlag.UI_World)));
+	}
+
+	[Fact]
 	public void LuckDrawSyncsOnOpenAndAFreeDrawSpinsToThePrize()
 	{
 		LuckDrawData.ClearLuckDrawCache();
