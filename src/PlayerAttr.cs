@@ -94,11 +94,11 @@ public class PlayerAttr
     }
 
     /// <summary>
-    /// The tips key of a constellation's name.
+    /// The tips key of a constellation's name: All_Constell_1 to All_Constell_12 for signs 0 to 11.
     /// </summary>
     public string GetConstellationByID(int nConstellation)
     {
-        return "Constellation_" + ((eConstellation)nConstellation).ToString();
+        return "All_Constell_" + (nConstellation + 1).ToString();
     }
 
     /// <summary>

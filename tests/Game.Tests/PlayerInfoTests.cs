@@ -35,6 +35,7 @@ public class PlayerInfoTests
 		Assert.Equal("Mia", Label(card, "m_PlayerName"));
 		Assert.Equal("dance all night", Label(card, "m_InfomationControl/m_PlayerSign"));
 		Assert.Equal("Lv 12", Label(card, "m_InfomationControl/m_PlayerLev"));
+		Assert.Equal("Taurus", Label(card, "m_InfomationControl/m_PlayerConstellation"));
 		// The reply ends the wait that the request raised.
 		Assert.False(Waiting());
 		// A new player's card has no experience bar; the next card with experience shows it again.
