@@ -21,7 +21,7 @@ public class SocialMallBagTests
 	public void FindPlayerByNameShowsTheResultsAndAddOpensTheApplyWindow()
 	{
 		FriendUI_Ctrl wnd = m_Game.Show<FriendUI_Ctrl>(UIFlag.UI_Friend, FriendType.FriendList);
-		wnd.gameObject.SendMessage("OnFindPlayer", true);
+		Part<UICheckboxExtern>(wnd, "FindTab").gameObject.SendMessage("OnClick");
 		Field<UIInput>(wnd, "m_FindPlayerText").text = "Amy";
 		int nFrom = m_Game.Server.Requests.Count;
 		wnd.gameObject.SendMessage("OnClickFindPlayer");
@@ -49,7 +49,7 @@ public class SocialMallBagTests
 	public void FindPlayerByIdChosenInTheMenuRefusesOwnIdAndTextFindsThePlayerAndNameIsChosenAgain()
 	{
 		FriendUI_Ctrl wnd = m_Game.Show<FriendUI_Ctrl>(UIFlag.UI_Friend, FriendType.FriendList);
-		wnd.gameObject.SendMessage("OnFindPlayer", true);
+		Part<UICheckboxExtern>(wnd, "FindTab").gameObject.SendMessage("OnClick");
 		Find_FirstLvlMdlItem byId = wnd.GetComponentsInChildren<Find_FirstLvlMdlItem>()[1];
 		Assert.Equal("RoleID", Field<UILabel>(byId, "m_ItemLabel").text);
 		byId.gameObject.SendMessage("OnClick");
@@ -74,14 +74,37 @@ public class SocialMallBagTests
 		Assert.Equal("31", Field<UILabel>(item, "m_IDLabel").text);
 
 		// The menu hid on the choice and shows again with the search panel, so a name search follows.
-		wnd.gameObject.SendMessage("OnFindPlayer", false);
-		wnd.gameObject.SendMessage("OnFindPlayer", true);
+		Field<UICheckboxExtern>(wnd, "myFriendCheckBox").gameObject.SendMessage("OnClick");
+		Part<UICheckboxExtern>(wnd, "FindTab").gameObject.SendMessage("OnClick");
 		wnd.GetComponentsInChildren<Find_FirstLvlMdlItem>()[0].gameObject.SendMessage("OnClick");
 		input.text = "Amy";
 		nFrom = m_Game.Server.Requests.Count;
 		wnd.gameObject.SendMessage("OnClickFindPlayer");
 		Assert.Equal((byte)FindFriendType.Name, m_Game.WaitRequest(new GameMsg_C2S_FindPlayer().getMsgType(), nFrom).Reader().GetByte());
 		MsgWaitControl.StopWaiting();
+		wnd.gameObject.SendMessage("OnSubmitBackBtn");
+	}
+
+	[Fact]
+	public void SearchTabOpensThePanelAndTheFriendsTabClosesItAndRedrawsTheList()
+	{
+		FriendUI_Ctrl wnd = m_Game.Show<FriendUI_Ctrl>(UIFlag.UI_Friend, FriendType.FriendList);
+		GameObject panel = Field<GameObject>(wnd, "m_FindPlayerControl");
+		Assert.False(panel.activeSelf);
+		Part<UICheckboxExtern>(wnd, "FindTab").gameObject.SendMessage("OnClick");
+		Assert.True(panel.activeSelf);
+		Field<UIInput>(wnd, "m_FindPlayerText").text = "Amy";
+		wnd.gameObject.SendMessage("OnClickFindPlayer");
+		m_Game.Reply(2340, w => { w.PutUShort(1); PutPlayer(w, 31, "Amy Lee"); });
+
+		// A friend added while searching shows once the friends tab is back.
+		m_Game.Reply(2320, w => PutFriend(w, 71, "Eve"));
+		Field<UICheckboxExtern>(wnd, "myFriendCheckBox").gameObject.SendMessage("OnClick");
+		Assert.False(panel.activeSelf);
+		List<FriendUI_Item> items = Field<List<FriendUI_Item>>(wnd, "m_Items");
+		Assert.Equal(1, items.Count(i => i.gameObject.activeSelf));
+		m_Game.Reply(2325, w => w.PutUInt(71));
+		Assert.Equal(0, items.Count(i => i.gameObject.activeSelf));
 		wnd.gameObject.SendMessage("OnSubmitBackBtn");
 	}
 
@@ -121,7 +144,7 @@ public class SocialMallBagTests
 	public void AddOnAFoundPlayerSendsTheApplicationAndItsAnswerShowsTheTip()
 	{
 		FriendUI_Ctrl wnd = m_Game.Show<FriendUI_Ctrl>(UIFlag.UI_Friend, FriendType.FriendList);
-		wnd.gameObject.SendMessage("OnFindPlayer", true);
+		Part<UICheckboxExtern>(wnd, "FindTab").gameObject.SendMessage("OnClick");
 		Field<UIInput>(wnd, "m_FindPlayerText").text = "Amy";
 		wnd.gameObject.SendMessage("OnClickFindPlayer");
 		m_Game.Reply(2340, w => { w.PutUShort(1); PutPlayer(w, 31, "Amy Lee"); });
