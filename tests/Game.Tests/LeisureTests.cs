@@ -358,7 +358,7 @@ public class LeisureTests
 			m_Game.Reply(new GameMsg_S2C_CreateStudioFail().getMsgType(), w => w.PutByte(3));
 			Assert.Equal("Studio_CreateFail_3", TipsBoxControl.LastTips);
 			m_Game.Reply(new GameMsg_S2C_TryEnterMyStudioFail().getMsgType(), w => w.PutByte(2));
-			Assert.Equal("Stuido_EnterRoomError_InPhotoRoom", TipsBoxControl.LastTips);
+			Assert.Equal("You are already in a studio.", TipsBoxControl.LastTips);
 		}
 		finally
 		{

@@ -203,6 +203,14 @@ public class LoginWorldChatTests
 	}
 
 	[Fact]
+	public void TheWorldsBuildingsShowTheirTitles()
+	{
+		PlayMakerFSM fsm = CSceneBehaviour.Current.WorldSceneFSM;
+		Assert.Equal("Mall", fsm.FsmVariables.FindFsmString("b1").Value);
+		Assert.DoesNotContain(Enumerable.Range(1, 11), i => fsm.FsmVariables.FindFsmString("b" + i).Value.StartsWith("World_Build_Title"));
+	}
+
+	[Fact]
 	public void TheWeddingHallLanternAndBuffWindowOpenFromTheWorld()
 	{
 		CSceneBehaviour.Current.gameObject.SendMessage("OnWeddingClick");

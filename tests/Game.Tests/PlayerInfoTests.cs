@@ -359,7 +359,7 @@ public class PlayerInfoTests
 		int nFrom = m_Game.Server.Requests.Count;
 		world.SendMessage("getUCVIPInfoFromUC", "UCNetError");
 		m_Game.Frames(3);
-		Assert.Equal("UCNetError", TipsBoxControl.LastTips);
+		Assert.Equal("Could not reach the UC platform. Try again.", TipsBoxControl.LastTips);
 		Assert.DoesNotContain(m_Game.Server.Requests.GetRange(nFrom, m_Game.Server.Requests.Count - nFrom), r => r.m_nMsgType == 7937);
 
 		m_Game.Reply(7939, w => w.PutString("UCVIP_NotOpen"));
