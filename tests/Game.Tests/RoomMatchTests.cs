@@ -32,6 +32,8 @@ public class RoomMatchTests
 		LobbyUI_Ctrl lobby = OpenLobby();
 		Console.SetOut(console);
 		Assert.DoesNotContain("Exception", log.ToString());
+		// A lobby held from an earlier test shows its page without asking; its refresh asks again.
+		lobby.gameObject.SendMessage("OnRefreshClick", lobby.gameObject);
 		Assert.NotNull(m_Game.WaitRequest(new GameMsg_C2S_EnterLobby().getMsgType(), nFrom));
 		NetReadBuffer list = m_Game.WaitRequest(new GameMsg_C2S_GetRoomList().getMsgType(), nFrom).Reader();
 		Assert.True(list.GetBool());
@@ -52,6 +54,31 @@ public class RoomMatchTests
 		Assert.Equal("Rhythm", Label(rooms[0], "m_RoomMode"));
 		Assert.Equal(new[] { "dating_nan", "dating_nv", "dating_huiren", "dating_huiren" }, Field<UISprite[]>(rooms[0], "m_RoomPlayer").Select(s => s.spriteName).ToArray());
 		Assert.Equal("1/1", Label(lobby, "m_PageLabel"));
+		LeaveLobby(lobby);
+	}
+
+	[Fact]
+	public void DraggingTheLobbyListTurnsItsPages()
+	{
+		LobbyUI_Ctrl lobby = OpenLobby();
+		UIOverlappedGrid grid = Field<UIOverlappedGrid>(lobby, "m_RoomList/m_RoomGrid");
+		// A lobby held from an earlier test asks for its page again through its refresh.
+		int nFrom = m_Game.Server.Requests.Count;
+		lobby.gameObject.SendMessage("OnRefreshClick", lobby.gameObject);
+		ReplyRooms(nFrom, 0, 1, 2, 3, 4, 5, 6);
+		Assert.Equal("1/2", Label(lobby, "m_PageLabel"));
+
+		nFrom = m_Game.Server.Requests.Count;
+		Drag(grid, -100f);
+		ReplyRooms(nFrom, 1, 7);
+		Assert.Equal(new[] { "007" }, lobby.GetComponentsInChildren<LobbyUI_DRoomItem>().Where(r => r.gameObject.activeSelf).Select(r => Label(r, "m_RoomID")).ToArray());
+		Assert.Equal("2/2", Label(lobby, "m_PageLabel"));
+		// The last page turns no further; a drag to the right goes back to the first.
+		nFrom = m_Game.Server.Requests.Count;
+		Drag(grid, -100f);
+		Drag(grid, 100f);
+		ReplyRooms(nFrom, 0, 1, 2, 3, 4, 5, 6);
+		Assert.Equal("1/2", Label(lobby, "m_PageLabel"));
 		LeaveLobby(lobby);
 	}
 
@@ -307,6 +334,34 @@ public class RoomMatchTests
 		UIMgr.GetUIWnd(UIFlag.UI_World).gameObject.SendMessage("ClickLobbyBtn");
 		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_Lobby)));
 		return (LobbyUI_Ctrl)UIMgr.GetUIWnd(UIFlag.UI_Lobby);
+	}
+
+	/// <summary>
+	/// The server is asked for page nPage of the rooms and answers with the given rooms of seven.
+	/// </summary>
+	private void ReplyRooms(int nFrom, byte nPage, params uint[] roomIDs)
+	{
+		NetReadBuffer list = m_Game.WaitRequest(new GameMsg_C2S_GetRoomList().getMsgType(), nFrom).Reader();
+		list.GetBool();
+		list.GetByte();
+		Assert.Equal(nPage, list.GetByte());
+		m_Game.Reply(new GameMsg_S2C_GetRoomListRes().getMsgType(), w =>
+		{
+			w.PutUShort(nPage);
+			w.PutUShort(7);
+			w.PutUShort((ushort)roomIDs.Length);
+			foreach (uint nRoomID in roomIDs)
+			{
+				PutBrief(w, nRoomID, "Room", false, 1, 1);
+			}
+		});
+	}
+
+	private static void Drag(Component list, float fDeltaX)
+	{
+		list.gameObject.SendMessage("OnPress", true);
+		list.gameObject.SendMessage("OnDrag", new Vector2(fDeltaX, 0f));
+		list.gameObject.SendMessage("OnPress", false);
 	}
 
 	private static void Tap(Component item)

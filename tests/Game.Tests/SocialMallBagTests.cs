@@ -259,6 +259,28 @@ public class SocialMallBagTests
 	}
 
 	[Fact]
+	public void DraggingTheMallGoodsTurnsToTheSecondPage()
+	{
+		m_Game.ClickWorld("OnShopClick", UIFlag.UI_Mall);
+		UIMallControl wnd = (UIMallControl)UIMgr.GetUIWnd(UIFlag.UI_Mall);
+		// Ten goods the girl sees, over a page of nine; without the shirt, so that the other mall tests
+		// send theirs again.
+		ReplyGoods(10002, 10201, 10301, 10401, 20001, 30001, 30002, 31010, 32001, 32002);
+		MallGoodsGrid grid = Field<MallGoodsGrid>(wnd, "m_MallGoodsGrid");
+		Assert.True(m_Game.RunUntil(() => Field<UILabel>(grid, "m_PageLabel").text == "1/2"));
+		ushort[] first = ShownGoods(wnd);
+		Assert.Equal(9, first.Length);
+
+		grid.gameObject.SendMessage("OnPress", true);
+		grid.gameObject.SendMessage("OnDrag", new Vector2(-100f, 0f));
+		grid.gameObject.SendMessage("OnPress", false);
+		Assert.True(m_Game.RunUntil(() => Field<UILabel>(grid, "m_PageLabel").text == "2/2"));
+		Assert.Single(ShownGoods(wnd));
+		Assert.Equal(10, first.Union(ShownGoods(wnd)).Count());
+		CloseMall(wnd);
+	}
+
+	[Fact]
 	public void CartShowsItsPricesRefusesTooLittleMoneyAndBuysWithGold()
 	{
 		UIMallControl wnd = OpenMallWithGoods();
@@ -432,30 +454,35 @@ public class SocialMallBagTests
 		// The mall asks for the goods once a session; they are sent again only over another test's goods.
 		if (MallGoodsData.GetMallGoods(10101) == null)
 		{
-			m_Game.Reply(4875, w =>
-			{
-				w.PutByte(0);
-				w.PutUShort(5);
-				foreach (ushort nType in new ushort[] { 10001, 10002, 10101, 10201, 20001 })
-				{
-					w.PutUShort(nType);
-					w.PutByte(0);
-					w.PutByte(100);
-					for (int i = 0; i < 6; i++)
-					{
-						w.PutByte(0);
-					}
-					w.PutByte((byte)Pay_Type.GlodCoin);
-					w.PutByte(0);
-					w.PutUInt(100);
-					w.PutUInt(0);
-					w.PutUInt(0);
-					w.PutUInt(0);
-				}
-			});
+			ReplyGoods(10001, 10002, 10101, 10201, 20001);
 		}
 		Assert.True(m_Game.RunUntil(() => ShownGoods(wnd).Length > 0));
 		return wnd;
+	}
+
+	private void ReplyGoods(params ushort[] types)
+	{
+		m_Game.Reply(4875, w =>
+		{
+			w.PutByte(0);
+			w.PutUShort((ushort)types.Length);
+			foreach (ushort nType in types)
+			{
+				w.PutUShort(nType);
+				w.PutByte(0);
+				w.PutByte(100);
+				for (int i = 0; i < 6; i++)
+				{
+					w.PutByte(0);
+				}
+				w.PutByte((byte)Pay_Type.GlodCoin);
+				w.PutByte(0);
+				w.PutUInt(100);
+				w.PutUInt(0);
+				w.PutUInt(0);
+				w.PutUInt(0);
+			}
+		});
 	}
 
 	private void CloseMall(UIMallControl wnd)
