@@ -185,16 +185,20 @@ public class ActivityUI_PictureList : MonoBehaviour
     {
         m_IsMoving = false;
         m_MoveDir = MoveDir.None;
+        // The cell the panel stands at is handed on, so the control's index and dots follow it.
+        GameObject shown = m_PicGrid.transform.GetChild(Mathf.RoundToInt(-m_DragPanel.transform.localPosition.x / m_PicGrid.CellWidth)).gameObject;
+        m_Control.SendMessage("OnActPicMove", shown, SendMessageOptions.DontRequireReceiver);
     }
 
     public void MovePicture(int index)
     {
         m_IsMoving = true;
         // Going to page 0 other than by a backwards swipe rebuilds the grid and resets the panel,
-        // with no spring and no FinishMove.
+        // with no spring and no FinishMove; the first cell is handed on at once.
         if (index == 0 && (m_MoveDir != MoveDir.Previous))
         {
             InitPictureList();
+            m_Control.SendMessage("OnActPicMove", m_PicGrid.transform.GetChild(0).gameObject, SendMessageOptions.DontRequireReceiver);
         }
         else
         {

@@ -99,6 +99,10 @@ public class QuestActivityTests
 			{
 				w.PutString("Spring sale"); w.PutString("All shoes half price"); w.PutUShort(0);
 			}
+			else if (nType == 5)
+			{
+				w.PutString("Gift codes"); w.PutString("");
+			}
 			else if (nType == 9)
 			{
 				w.PutUInt(0); w.PutUInt(86400); w.PutString("Stay online"); w.PutString(""); w.PutUShort(1); w.PutUInt(0);
@@ -306,6 +310,36 @@ public class QuestActivityTests
 		Assert.Equal("Spring sale", Field<UILabel>(Field<ActivityUI_PlainTextControl>(centre, "m_PlainText"), "m_ActiveTitle").text);
 		UIMgr.HideUI(UIFlag.UI_ActivityCenter);
 		UIMgr.HideUI(UIFlag.UI_Activity);
+	}
+
+	[Fact]
+	public void ATappedDotMovesThePictureStripAndEachMoveChecksItsDot()
+	{
+		int nFrom = m_Game.Server.Requests.Count;
+		m_Game.ClickWorld("OnNoticeClick", UIFlag.UI_Activity);
+		ActivityControl building = (ActivityControl)UIMgr.GetUIWnd(UIFlag.UI_Activity);
+		Assert.NotNull(m_Game.WaitRequest(new GameMsg_C2S_GetAllActivitiesInfo().getMsgType(), nFrom));
+		m_Game.Reply(new GameMsg_S2C_GetAllActivitiesInfoSuc().getMsgType(), w => PutActivities(w, 4, 5, 9));
+		ActivityUI_PictureList pictures = Field<ActivityUI_PictureList>(building, "m_PicList");
+		Transform panel = Field<UIDraggablePanel>(pictures, "m_DragPanel").transform;
+		System.Collections.Generic.List<ActivityUI_PictureSpotItem> dots = Field<System.Collections.Generic.List<ActivityUI_PictureSpotItem>>(Field<ActivityUI_PictureSpotList>(building, "m_SpotList"), "m_SpotList");
+		Assert.Equal(3, dots.Count);
+
+		// The third dot springs the strip to the third picture, which the building then counts as shown.
+		dots.Single(d => d.m_PicSpotIndex == 2).PicSpotButton.gameObject.SendMessage("OnClick");
+		Assert.True(m_Game.RunUntil(() => pictures.m_index == 2));
+		Assert.Equal(-2 * Field<UIDraggableGrid>(pictures, "m_PicGrid").CellWidth, panel.localPosition.x, 0);
+		Assert.True(dots.Single(d => d.m_PicSpotIndex == 2).PicSpotRadio.isChecked);
+
+		// A swipe back to the second picture checks its dot.
+		pictures.gameObject.SendMessage("OnPress", true);
+		pictures.gameObject.SendMessage("OnDrag", new Vector2(100f, 0f));
+		pictures.gameObject.SendMessage("OnPress", false);
+		Assert.True(m_Game.RunUntil(() => dots.Single(d => d.m_PicSpotIndex == 1).PicSpotRadio.isChecked));
+		Assert.False(dots.Single(d => d.m_PicSpotIndex == 2).PicSpotRadio.isChecked);
+		Assert.Equal(1, pictures.m_index);
+		building.gameObject.SendMessage("OnClickReturn");
+		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
 	}
 
 	[Fact]
