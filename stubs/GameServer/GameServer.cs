@@ -24,6 +24,7 @@ public class GameServer
 	private static readonly ushort s_MsgGetServers = new GameMsg_Account_C2S_GetGameServersInfo().getMsgType();
 	private static readonly ushort s_MsgCreateRole = new GameMsg_C2S_CreateRole().getMsgType();
 	private static readonly ushort s_MsgGetAllActivities = new GameMsg_C2S_GetAllActivitiesInfo().getMsgType();
+	private static readonly ushort s_MsgGetAnnouncement = new GameMsg_C2S_GetAnnouncement().getMsgType();
 	private static readonly ushort s_MsgSelectFace = new GameMsg_C2S_SelectFace().getMsgType();
 	private static readonly ushort s_MsgCompleteDanceAni = new GameMsg_C2S_CompleteDanceAni().getMsgType();
 	private static readonly ushort s_MsgCompleteTeachGuide = new GameMsg_C2S_CompleteTeachGuide().getMsgType();
@@ -203,6 +204,10 @@ public class GameServer
 		else if (request.m_nMsgType == s_MsgGetAllActivities)
 		{
 			OnGetAllActivities();
+		}
+		else if (request.m_nMsgType == s_MsgGetAnnouncement)
+		{
+			OnGetAnnouncement(request.Reader());
 		}
 		else if (request.m_nMsgType == s_MsgSelectFace)
 		{
@@ -452,6 +457,25 @@ public class GameServer
 		res.PutBool(false);
 		res.PutByte(0);
 		Send(new GameMsg_S2C_GetAllActivitiesInfoSuc().getMsgType(), res.ToArray());
+	}
+
+	/// <summary>
+	/// No announcements, at version 0: a client holding that version is told it is up to date,
+	/// any other gets version 0 and an empty list.
+	/// </summary>
+	private void OnGetAnnouncement(NetReadBuffer DataIn)
+	{
+		if (DataIn.GetInt() == 0)
+		{
+			Send(new GameMsg_S2C_AnnoucementUpdated().getMsgType(), new byte[0]);
+		}
+		else
+		{
+			NetWriteBuffer res = new NetWriteBuffer();
+			res.PutInt(0);
+			res.PutUShort(0);
+			Send(new GameMsg_S2C_UpdateAnnouncement().getMsgType(), res.ToArray());
+		}
 	}
 
 	private static void PutPacket(NetWriteBuffer DataOut, string strName, NetWriteBuffer packet)

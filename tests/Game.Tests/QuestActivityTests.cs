@@ -343,6 +343,17 @@ public class QuestActivityTests
 	}
 
 	[Fact]
+	public void ActivityBuildingGetsItsAnnouncementsAnswerSoNoTimeOutFollows()
+	{
+		int nFrom = m_Game.Server.Requests.Count;
+		m_Game.ClickWorld("OnNoticeClick", UIFlag.UI_Activity);
+		Assert.NotNull(m_Game.WaitRequest(new GameMsg_C2S_GetAnnouncement().getMsgType(), nFrom));
+		Assert.True(m_Game.RunUntil(() => !Waiting()));
+		UIMgr.GetUIWnd(UIFlag.UI_Activity).gameObject.SendMessage("OnClickReturn");
+		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
+	}
+
+	[Fact]
 	public void OnlineRewardButtonOpensItsPageAndClaimMarksTheReward()
 	{
 		m_Game.Reply(new GameMsg_S2C_GetAllActivitiesInfoSuc().getMsgType(), w => PutActivities(w, 9));
