@@ -151,6 +151,16 @@ public class GameFixture : IDisposable
 		UnityEngine.Object.FindObjectOfType<TipsBoxControl>().gameObject.SendMessage("OnClickYes");
 	}
 
+	/// <summary>
+	/// A finger pressed on the list, dragged it sideways by fDeltaX and lifted.
+	/// </summary>
+	public static void Drag(Component list, float fDeltaX)
+	{
+		list.gameObject.SendMessage("OnPress", true);
+		list.gameObject.SendMessage("OnDrag", new Vector2(fDeltaX, 0f));
+		list.gameObject.SendMessage("OnPress", false);
+	}
+
 	public static string CopyApp()
 	{
 		string strSource = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../../example/app"));

@@ -295,9 +295,7 @@ public class QuestActivityTests
 		ActivityUI_PictureItem[] shown = pictures.GetComponentsInChildren<ActivityUI_PictureItem>();
 		Assert.Equal(new[] { "sale", "online" }, shown.Select(p => p.m_ActInfo.m_PictureName));
 		Assert.Equal(new[] { Vector3.zero, new Vector3(Field<UIDraggableGrid>(pictures, "m_PicGrid").CellWidth, 0f, 0f) }, shown.Select(p => p.transform.localPosition));
-		pictures.gameObject.SendMessage("OnPress", true);
-		pictures.gameObject.SendMessage("OnDrag", new Vector2(-100f, 0f));
-		pictures.gameObject.SendMessage("OnPress", false);
+		Drag(pictures, -100f);
 		pictures.gameObject.SendMessage("OnPress", true);
 		pictures.gameObject.SendMessage("OnPress", false);
 		m_Game.Frames(3);
@@ -336,9 +334,7 @@ public class QuestActivityTests
 		Assert.True(dots.Single(d => d.m_PicSpotIndex == 2).PicSpotRadio.isChecked);
 
 		// A swipe back to the second picture checks its dot.
-		pictures.gameObject.SendMessage("OnPress", true);
-		pictures.gameObject.SendMessage("OnDrag", new Vector2(100f, 0f));
-		pictures.gameObject.SendMessage("OnPress", false);
+		Drag(pictures, 100f);
 		Assert.True(m_Game.RunUntil(() => dots.Single(d => d.m_PicSpotIndex == 1).PicSpotRadio.isChecked));
 		Assert.False(dots.Single(d => d.m_PicSpotIndex == 2).PicSpotRadio.isChecked);
 		Assert.Equal(1, pictures.m_index);

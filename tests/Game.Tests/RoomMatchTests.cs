@@ -357,13 +357,6 @@ public class RoomMatchTests
 		});
 	}
 
-	private static void Drag(Component list, float fDeltaX)
-	{
-		list.gameObject.SendMessage("OnPress", true);
-		list.gameObject.SendMessage("OnDrag", new Vector2(fDeltaX, 0f));
-		list.gameObject.SendMessage("OnPress", false);
-	}
-
 	private static void Tap(Component item)
 	{
 		item.gameObject.SendMessage("OnClick");

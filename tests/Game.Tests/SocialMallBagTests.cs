@@ -294,9 +294,7 @@ public class SocialMallBagTests
 		ushort[] first = ShownGoods(wnd);
 		Assert.Equal(9, first.Length);
 
-		grid.gameObject.SendMessage("OnPress", true);
-		grid.gameObject.SendMessage("OnDrag", new Vector2(-100f, 0f));
-		grid.gameObject.SendMessage("OnPress", false);
+		Drag(grid, -100f);
 		Assert.True(m_Game.RunUntil(() => Field<UILabel>(grid, "m_PageLabel").text == "2/2"));
 		Assert.Single(ShownGoods(wnd));
 		Assert.Equal(10, first.Union(ShownGoods(wnd)).Count());
