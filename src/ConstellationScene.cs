@@ -35,9 +35,8 @@ public class ConstellationScene :MonoBehaviour
             List<int> keys = new List<int>(m_dicCoolTime.Keys);
             foreach(int index in keys)
             {
-                // Passes when the stored cooldown is still at or above the elapsed time, so this
-                // fires straight away for any positive cooldown.
-                if (m_dicCoolTime[index].m_nCoolDownTime>=ctime)
+                // Passes once the elapsed time reaches the stored cooldown.
+                if (ctime>=m_dicCoolTime[index].m_nCoolDownTime)
                 {
                     m_Fsm.FsmVariables.GetFsmBool("select_" + (index + 1).ToString()).Value=true;
                     m_Fsm.SendEvent("select_star");
@@ -104,13 +103,9 @@ public class ConstellationScene :MonoBehaviour
         for (int i = 0; i < ConstellationLobbyData.ListCard.Count; ++i)
         {
             ConstellationCardInfo info = ConstellationLobbyData.ListCard[i];
-            // A card can be picked when its cooldown is zero or less. The last card in the list
-            // gets no star sprite.
+            // A card can be picked when its cooldown is zero or less.
             m_Fsm.FsmVariables.GetFsmBool("select_" + (i + 1).ToString()).Value = info.m_nCoolDownTime<=0?true:false;
-            if (i < ConstellationLobbyData.ListCard.Count - 1)
-            {
-                m_Fsm.FsmVariables.GetFsmInt("star" + (i + 1).ToString()).Value = MatchConstellationIndex(info.m_nConstellation);
-            }
+            m_Fsm.FsmVariables.GetFsmInt("star" + (i + 1).ToString()).Value = MatchConstellationIndex(info.m_nConstellation);
         }
     }
     /// <summary>

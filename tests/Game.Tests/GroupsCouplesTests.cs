@@ -560,12 +560,19 @@ public class GroupsCouplesTests
 		m_Game.WaitRequest(new GameMsg_C2S_EnterConstellationLobby().getMsgType(), nFrom);
 		m_Game.Reply(new GameMsg_S2C_EnterConstellationLobbySuc().getMsgType(), w =>
 		{
-			w.PutBool(false); w.PutString(""); w.PutUShort(3); w.PutUShort(2);
-			w.PutUShort(1); w.PutUShort(0); w.PutByte(3); w.PutInt(0);
+			w.PutBool(false); w.PutString(""); w.PutUShort(3); w.PutUShort(2); w.PutUShort(3);
+			w.PutUShort(0); w.PutByte(3); w.PutInt(0);
+			w.PutUShort(1); w.PutByte(4); w.PutInt(0);
+			w.PutUShort(2); w.PutByte(6); w.PutInt(2);
 		});
 		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_ConstellationLobby)));
 		Assert.Equal(2, ConstellationLobbyData.NLeftUseCount);
-		Assert.Equal(3, ConstellationLobbyData.ListCard.Single().m_nConstellation);
+		Assert.Equal(3, ConstellationLobbyData.ListCard[0].m_nConstellation);
+		// The third card shows its star (sign 6 is the FSM's 5) and turns pickable only once its 2 s cooldown has passed.
+		PlayMakerFSM cards = CSceneBehaviour.Current.DanceEffect[0];
+		Assert.Equal(5, cards.FsmVariables.GetFsmInt("star3").Value);
+		Assert.False(cards.FsmVariables.GetFsmBool("select_3").Value);
+		Assert.True(m_Game.RunUntil(() => cards.FsmVariables.GetFsmBool("select_3").Value));
 
 		nFrom = Count;
 		CSceneBehaviour.Current.gameObject.SendMessage("OnClickCardTwo");
