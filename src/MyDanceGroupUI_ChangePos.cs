@@ -21,6 +21,7 @@ public class MyDanceGroupUI_ChangePos : MonoBehaviour
 	public void InitChangePos(DanceGroupMember info)
 	{
 		m_MemberInfo = info;
+		m_NewPosId = info.m_nPosition;
 		m_RoleName.text = info.m_strRoleName;
 		m_PosTitle.text = MyDanceGroupData.GetPositionTitle(info.m_nPosition);
 		m_PosList.InitPosList();
@@ -31,10 +32,6 @@ public class MyDanceGroupUI_ChangePos : MonoBehaviour
 		m_Control.RequestViewInfocard(m_MemberInfo.m_nRoleId);
 	}
 	
-	/// <summary>
-	/// m_NewPosId keeps its last value between openings, so confirming without picking a rank
-	/// resends the previous pick, or 0 if none was made.
-	/// </summary>
 	void OnClickConfirmBtn()
 	{
 		m_Control.RequestChangePosition(m_MemberInfo.m_nRoleId, m_NewPosId);

@@ -255,6 +255,13 @@ public class GroupsCouplesTests
 		change.gameObject.SendMessage("OnClickConfirmBtn");
 		NetReadBuffer title = m_Game.WaitRequest(new GameMsg_C2S_ChangeDanceGroupTitle().getMsgType(), nFrom).Reader();
 		Assert.Equal(new[] { 50u, 2u }, new[] { title.GetUInt(), title.GetUInt() });
+		// Opened again and confirmed without a pick, the dialog keeps Mia's own rank.
+		rows[1].gameObject.SendMessage("OnClick");
+		Field<UIImageButton>(manage, "m_MemberControl/m_OptionList/m_PositiveBtn").gameObject.SendMessage("OnClick");
+		nFrom = Count;
+		change.gameObject.SendMessage("OnClickConfirmBtn");
+		title = m_Game.WaitRequest(new GameMsg_C2S_ChangeDanceGroupTitle().getMsgType(), nFrom).Reader();
+		Assert.Equal(new[] { 50u, 1u }, new[] { title.GetUInt(), title.GetUInt() });
 
 		rows[1].gameObject.SendMessage("OnClick");
 		Field<UIImageButton>(manage, "m_MemberControl/m_OptionList/m_NegativeBtn").gameObject.SendMessage("OnClick");
