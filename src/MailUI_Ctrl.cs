@@ -316,14 +316,13 @@ public class MailUI_Ctrl : UIWnd
 	
 	private bool HasItemsOrMoney()
 	{
-		// This loop does not check whether a row is active, so a hidden row that is still ticked
-		// also counts.
+		// As in GetTickMailId, only visible ticked rows count.
 		foreach (MailUI_Item item in m_MailItemList.MailList)
 		{
 			MailBaseInfo mail = item.m_MailInfo;
 			if (mail.m_nHasItem > 0 || mail.m_nMoney > 0)
 			{
-				if (item.IsTickMail)
+				if (item.gameObject.activeSelf && item.IsTickMail)
 				{
 					return true;
 				}

@@ -228,6 +228,27 @@ public class SocialMallBagTests
 	}
 
 	[Fact]
+	public void DeletingPlainMailsAfterMailsWithItemsAsksThePlainQuestion()
+	{
+		MailUI_Ctrl wnd = m_Game.Show<MailUI_Ctrl>(UIFlag.UI_Mail);
+		m_Game.Reply(4614, w => { w.PutUShort(2); PutMailBase(w, 601, "Plain", 200); PutMailBase(w, 602, "Gift", 100, 1); w.PutByte(0); });
+		MailUI_ItemList list = Field<MailUI_ItemList>(wnd, "m_MailItemList");
+		Field<UICheckboxExtern>(list.MailList.First(i => i.MailID == 602), "m_TickBox").gameObject.SendMessage("OnClick");
+		wnd.gameObject.SendMessage("OnClickDeleteBtn");
+		Assert.Equal("Some mails still hold items. Delete anyway?", TipsBoxControl.LastTips);
+		int nFrom = m_Game.Server.Requests.Count;
+		PressYes();
+		Assert.Equal(1, m_Game.WaitRequest(new GameMsg_C2S_DeleteMail().getMsgType(), nFrom).Reader().GetUShort());
+		// The box comes again without the gift, whose row is hidden for reuse.
+		m_Game.Reply(4614, w => { w.PutUShort(1); PutMailBase(w, 601, "Plain", 200); w.PutByte(0); });
+		Field<UICheckboxExtern>(list.MailList.First(i => i.MailID == 601), "m_TickBox").gameObject.SendMessage("OnClick");
+		wnd.gameObject.SendMessage("OnClickDeleteBtn");
+		Assert.Equal("Delete the chosen mails?", TipsBoxControl.LastTips);
+		PressYes();
+		wnd.gameObject.SendMessage("OnClickCloseBtn");
+	}
+
+	[Fact]
 	public void WritingAMailSendsItsFieldsAndTheReplyShowsTheResult()
 	{
 		MailWriterParam param = new MailWriterParam();
@@ -574,14 +595,14 @@ public class SocialMallBagTests
 		w.PutUShort(0);
 	}
 
-	private static void PutMailBase(NetWriteBuffer w, long nMailID, string strTitle, uint nSendTime)
+	private static void PutMailBase(NetWriteBuffer w, long nMailID, string strTitle, uint nSendTime, byte nHasItem = 0)
 	{
 		w.PutInt64(nMailID);
 		w.PutString("Bob");
 		w.PutString(strTitle);
 		w.PutUInt(nSendTime);
 		w.PutByte(0);
-		w.PutByte(0);
+		w.PutByte(nHasItem);
 		w.PutUInt(0);
 		w.PutUInt(0);
 		w.PutUInt(41);
