@@ -1,4 +1,4 @@
 public enum AmusementSceneItemType
 {
-    AmusementSceneItemType_TimeEgg = 1,
+    AmusementSceneItemType_TimeEgg = 9,
 }

@@ -111,6 +111,18 @@ public class LeisureTests
 		Assert.Equal("The merry-go-round is running. Wait a moment.", TipsBoxControl.LastTips);
 		PressYes();
 
+		// Tom's invitation to the egg machine reads as a time egg invitation, to the horse as the
+		// notice of the horse.
+		foreach (string[] request in new[] { new[] { "5", "Your friend invites you to bury a time egg." }, new[] { "1", "Amusement_Invite1" } })
+		{
+			m_Game.Reply(nActionSuc, w => { w.PutByte((byte)AmuseActionType.GetRequest); w.PutUInt(OtherID); w.PutString("Tom"); w.PutByte(1); w.PutBool(false); w.PutUShort(0); w.PutByte(byte.Parse(request[0])); w.PutString("Amusement_Invite"); });
+			UIWnd getRequest = UIMgr.GetUIWnd(UIFlag.UI_AmusementInviteDevice);
+			Assert.Equal(request[1], Field<UILabel>(getRequest, "m_Info").text);
+			nFrom = Count;
+			getRequest.gameObject.SendMessage("OnClickCancelBtn");
+			Assert.Equal(new AmusementActionParam_Response().ActionType, m_Game.WaitRequest(nAction, nFrom).Reader().GetByte());
+		}
+
 		// The player sits alone at the egg machine and invites Tom, a friend, from the invite list;
 		// once Tom sits down the egg setting opens for the two, both commit a message, and once the
 		// egg is made the player steps off the machine.
