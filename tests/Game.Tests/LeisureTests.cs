@@ -460,6 +460,21 @@ public class LeisureTests
 	}
 
 	[Fact]
+	public void LiveRoomSearchShowsTheFoundPlayersType()
+	{
+		m_Game.ClickWorld("OnLivingRoomClick", UIFlag.UI_LiveLobby);
+		EnterLiveRoom(63);
+		LiveRoomUI_Ctrl.roomcontrol.gameObject.SendMessage("OnClickSearch");
+		LiveRoomUI_SearchCtrl search = Field<LiveRoomUI_SearchCtrl>(LiveRoomUI_Ctrl.roomcontrol, "m_SearchCtrl");
+		Field<UIInput>(search, "m_InputRoleID").text = OtherID.ToString();
+		search.gameObject.SendMessage("OnClickFind");
+		Assert.Equal("Ann", Field<UILabel>(search, "m_LabelRoleName").text);
+		Assert.Equal("On stage", Field<UILabel>(search, "m_LabelRoleType").text);
+		search.gameObject.SendMessage("OnClickClose");
+		LeaveLiveRoom();
+	}
+
+	[Fact]
 	public void AGameMasterCreatesALiveRoomForADanceGroup()
 	{
 		m_Game.ClickWorld("OnLivingRoomClick", UIFlag.UI_LiveLobby);
