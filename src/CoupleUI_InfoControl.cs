@@ -99,6 +99,7 @@ public class CoupleUI_InfoControl : UIWnd
             intimacyMax = StaticData.CoupleIntiMgr.GetTotleIntimacyByLev(CoupleData.m_MyCoupleInfo.m_CoupleTitle);
         }
 
+        m_CopleTitle.text = StaticData.CoupleIntiMgr.GetTitleByLev(CoupleData.m_MyCoupleInfo.m_CoupleTitle);
         m_CoupleIntimacy.text = CoupleData.m_MyCoupleInfo.m_Intimacy.ToString() + "/" + intimacyMax.ToString();
         SetIntimacyBarLength(CoupleData.m_MyCoupleInfo.m_Intimacy, intimacyMax);
     }

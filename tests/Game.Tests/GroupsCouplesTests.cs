@@ -534,11 +534,12 @@ public class GroupsCouplesTests
 		Assert.True(CoupleData.m_HasCouple);
 		Assert.Equal("Tom", CoupleData.m_MyCoupleInfo.m_CoupleName);
 		Assert.Equal(UIFlag.UI_Couple_AppRes, MsgBoxData.GetMsgBoxList()[0].m_UIFlag);
-		// With a title and intimacy, the couple window shows the intimacy against its level's maximum.
+		// With a title and intimacy, the couple window shows the title and the intimacy against its level's maximum.
 		m_Game.Reply(new GameMsg_S2C_UpdateCoupleTitle().getMsgType(), w => { w.PutByte(2); w.PutUInt(350); });
 		Part<PersonalBoard_Control>(UIMgr.GetUIWnd(UIFlag.UI_World), "PersonalBoard").RequestShowCoupleInfo();
 		CoupleUI_InfoControl info = (CoupleUI_InfoControl)UIMgr.GetUIWnd(UIFlag.UI_Couple_Info);
 		Assert.Equal("350/500", Field<UILabel>(info, "m_CoupleIntimacy").text);
+		Assert.Equal("Lovebirds", Field<UILabel>(info, "m_CopleTitle").text);
 		Assert.Equal(95.2f, Field<UISprite>(info, "m_IntimacyExp").transform.localScale.x, 3);
 		info.gameObject.SendMessage("OnClickCloseBtn");
 		m_Game.Reply(new GameMsg_S2C_NotifyBeSeparated().getMsgType(), w => { });
