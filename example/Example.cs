@@ -30,7 +30,8 @@ public static class Example
 		Console.WriteLine("server stand-in on 127.0.0.1:" + server.Port);
 
 		bool bInGame = LogIn(server, Account, RoleName, true);
-		Console.WriteLine(bInGame ? "in the world as " + NewPlayer.MainPlayer.RoleAttr.RoleName : "not in the world after " + FrameLimit + " frames");
+		PlayerAttr role = bInGame ? NewPlayer.MainPlayer.RoleAttr : null;
+		Console.WriteLine(bInGame ? "in the world as " + role.RoleName + ", " + SystemTips.GetTipsContent(role.GetConstellationByID(role.Constellation)) : "not in the world after " + FrameLimit + " frames");
 		server.Stop();
 		return bInGame ? 0 : 1;
 	}
@@ -94,11 +95,15 @@ public static class Example
 				bSignedIn = true;
 			}
 			bSeenThirdLogin = thirdLogin != null;
-			// The player names the new role and presses create.
+			// The player names the new role, picks a summer birthday in the phone's date picker, which
+			// sends day, month and year, and presses create.
 			if (!bRoleMade && UIMgr.IsUIShowing(UIFlag.UI_CreateRole))
 			{
 				UIWnd wnd = UIMgr.GetUIWnd(UIFlag.UI_CreateRole);
 				wnd.transform.Find("m_InputNickName").GetComponentInChildren<UIInput>().text = strRoleName;
+				wnd.gameObject.SendMessage("GetAndroidMsgDay", "1");
+				wnd.gameObject.SendMessage("GetAndroidMsgMonth", "7");
+				wnd.gameObject.SendMessage("GetAndroidMsgYear", "1990");
 				wnd.gameObject.SendMessage("OnClickCreateBtn");
 				bRoleMade = true;
 			}

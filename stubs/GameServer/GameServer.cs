@@ -319,6 +319,12 @@ public class GameServer
 		role.Signature = DataIn.GetPerfixString();
 		role.IsBoy = (Sex_Type)DataIn.GetByte() == Sex_Type.Male;
 		role.SkinColor = DataIn.GetByte();
+		// The sign of the birthday (year, month, day), numbered from Aquarius as the client's create
+		// window numbers them.
+		DataIn.GetPerfixString();
+		int nDate = int.Parse(DataIn.GetPerfixString()) * 100 + int.Parse(DataIn.GetPerfixString());
+		int[] arSignStart = { 120, 219, 321, 420, 521, 622, 723, 823, 923, 1024, 1123, 1222 };
+		role.Constellation = (byte)((arSignStart.Count(n => nDate >= n) + 11) % 12);
 		role.Level = 1;
 		role.CurLineID = LineId;
 		role.CurLineName = LineName;

@@ -85,7 +85,7 @@ public class LoginWorldChatTests
 			Assert.True(example.WaitForExit(120000));
 			Assert.Contains("window UI_CreateRole shown", strOut);
 			Assert.Contains("server got " + new GameMsg_C2S_CreateRole().getMsgType(), strOut);
-			Assert.Contains("in the world as Anna", strOut);
+			Assert.Contains("in the world as Anna, Cancer", strOut);
 			Assert.Equal(0, example.ExitCode);
 		}
 	}
