@@ -338,6 +338,11 @@ public class QuestActivityTests
 		Assert.True(m_Game.RunUntil(() => dots.Single(d => d.m_PicSpotIndex == 1).PicSpotRadio.isChecked));
 		Assert.False(dots.Single(d => d.m_PicSpotIndex == 2).PicSpotRadio.isChecked);
 		Assert.Equal(1, pictures.m_index);
+
+		// The first dot brings the rebuilt strip back to the first picture.
+		dots.Single(d => d.m_PicSpotIndex == 0).PicSpotButton.gameObject.SendMessage("OnClick");
+		Assert.Equal(0, Mathf.RoundToInt(panel.localPosition.x / Field<UIDraggableGrid>(pictures, "m_PicGrid").CellWidth));
+		Assert.True(dots.Single(d => d.m_PicSpotIndex == 0).PicSpotRadio.isChecked);
 		building.gameObject.SendMessage("OnClickReturn");
 		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
 	}

@@ -9,6 +9,7 @@ public class UIDraggablePanel : MonoBehaviour
 	public Vector3 scale = Vector3.one;
 
 	private UIPanel m_Panel;
+	private Vector3 m_StartPos;
 
 	public UIPanel panel
 	{
@@ -22,13 +23,20 @@ public class UIDraggablePanel : MonoBehaviour
 		}
 	}
 
-	// Puts the top-left of the contents at the top-left of the clip window.
+	private void Awake()
+	{
+		m_StartPos = transform.localPosition;
+	}
+
+	// Puts the top-left of the contents at the top-left of the clip window; with no contents (a list
+	// emptied for its rebuild) the panel goes back where it started.
 	public void ResetPosition()
 	{
 		Vector3 min;
 		Vector3 max;
 		if (!NGUITools.CalculateRelativeWidgetBounds(transform, out min, out max) || min.x == max.x || min.y == max.y)
 		{
+			MoveRelative(Vector3.Scale(m_StartPos - transform.localPosition, scale));
 			return;
 		}
 		Vector4 cr = panel.clipRange;
