@@ -628,6 +628,23 @@ public class GroupsCouplesTests
 		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_LanternWorld)));
 		Assert.True(LanternData.m_HasSync);
 
+		// The leaderboard ticks only the player's own row.
+		nFrom = Count;
+		CSceneBehaviour.Current.gameObject.SendMessage("OnLanternBoardClick");
+		m_Game.WaitRequest(new GameMsg_C2S_RequestLanternRankList().getMsgType(), nFrom);
+		m_Game.Reply(new GameMsg_S2C_RequestLanternRankListRes().getMsgType(), w =>
+		{
+			w.PutUShort(1); w.PutUShort(2); w.PutUShort(2);
+			w.PutUInt(21); w.PutString("Tom"); w.PutUShort(1); w.PutUShort(9); w.PutByte(1); w.PutByte(2);
+			w.PutUInt(RoleID); w.PutString("Tess"); w.PutUShort(2); w.PutUShort(3); w.PutByte(1); w.PutByte(1);
+			w.PutUShort(2); w.PutByte(1); w.PutByte(1);
+		});
+		UIWnd board = UIMgr.GetUIWnd(UIFlag.UI_LanternLeaderboard);
+		m_Game.Frames(2);
+		Assert.Equal(new[] { false, true }, board.GetComponentsInChildren<LanternBoard_RankItem>().Select(r => Field<UICheckboxExtern>(r, "m_CheckBox").isChecked));
+		board.gameObject.SendMessage("OnClickCloseBtn");
+		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_LanternWorld)));
+
 		nFrom = Count;
 		CSceneBehaviour.Current.gameObject.SendMessage("OnZoneClick_2");
 		Assert.Equal("This zone is not open yet.", TipsBoxControl.LastTips);
