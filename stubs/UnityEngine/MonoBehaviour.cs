@@ -13,6 +13,7 @@ namespace UnityEngine
 		internal bool m_awoken;
 		internal bool m_onEnabled;
 		internal bool m_started;
+		private int m_enabledFrame = int.MaxValue;
 
 		internal void Activate()
 		{
@@ -25,6 +26,13 @@ namespace UnityEngine
 			{
 				m_onEnabled = true;
 				CallMessage("OnEnable", null, false);
+				// A Start missed because the object was hidden through the frame after it was first
+				// enabled runs as it is enabled again, before the caller goes on to use it.
+				if (!m_started && m_enabledFrame < Time.frameCount)
+				{
+					DoStart();
+				}
+				m_enabledFrame = Math.Min(m_enabledFrame, Time.frameCount);
 			}
 		}
 

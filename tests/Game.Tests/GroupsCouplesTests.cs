@@ -449,6 +449,8 @@ public class GroupsCouplesTests
 		Assert.True(Field<UIImageButton>(hall, "m_CreateRoom").isEnabled);
 		hall.gameObject.SendMessage("OnClickCreateBtn");
 		WeddingHallUI_Create create = hall.GetComponentInChildren<WeddingHallUI_Create>();
+		// At the first tap the listed types drag the list's panel.
+		Assert.All(create.GetComponentsInChildren<WeddingHallUI_WeddingTypeItem>(), t => Assert.Same(Field<UIDraggablePanel>(create, "m_TypeList/m_DragPanel"), Field<UIDragPanelContents>(t, "m_DragContent").draggablePanel));
 		create.GetComponentsInChildren<WeddingHallUI_WeddingTypeItem>().Single(t => t.m_RoomType == 2).gameObject.SendMessage("OnClick");
 		Part<UIInput>(create, "m_RoomName").text = "Our day";
 		nFrom = Count;
