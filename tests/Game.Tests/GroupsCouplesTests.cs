@@ -456,6 +456,8 @@ public class GroupsCouplesTests
 		Assert.True(Field<UIImageButton>(hall, "m_CreateRoom").isEnabled);
 		hall.gameObject.SendMessage("OnClickCreateBtn");
 		WeddingHallUI_Create create = hall.GetComponentInChildren<WeddingHallUI_Create>();
+		// At the first tap the listed types drag the list's panel.
+		Assert.All(create.GetComponentsInChildren<WeddingHallUI_WeddingTypeItem>(), t => Assert.Same(Field<UIDraggablePanel>(create, "m_TypeList/m_DragPanel"), Field<UIDragPanelContents>(t, "m_DragContent").draggablePanel));
 		create.GetComponentsInChildren<WeddingHallUI_WeddingTypeItem>().Single(t => t.m_RoomType == 2).gameObject.SendMessage("OnClick");
 		Part<UIInput>(create, "m_RoomName").text = "Our day";
 		nFrom = Count;
@@ -642,6 +644,23 @@ public class GroupsCouplesTests
 		});
 		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_LanternWorld)));
 		Assert.True(LanternData.m_HasSync);
+
+		// The leaderboard ticks only the player's own row.
+		nFrom = Count;
+		CSceneBehaviour.Current.gameObject.SendMessage("OnLanternBoardClick");
+		m_Game.WaitRequest(new GameMsg_C2S_RequestLanternRankList().getMsgType(), nFrom);
+		m_Game.Reply(new GameMsg_S2C_RequestLanternRankListRes().getMsgType(), w =>
+		{
+			w.PutUShort(1); w.PutUShort(2); w.PutUShort(2);
+			w.PutUInt(21); w.PutString("Tom"); w.PutUShort(1); w.PutUShort(9); w.PutByte(1); w.PutByte(2);
+			w.PutUInt(RoleID); w.PutString("Tess"); w.PutUShort(2); w.PutUShort(3); w.PutByte(1); w.PutByte(1);
+			w.PutUShort(2); w.PutByte(1); w.PutByte(1);
+		});
+		UIWnd board = UIMgr.GetUIWnd(UIFlag.UI_LanternLeaderboard);
+		m_Game.Frames(2);
+		Assert.Equal(new[] { false, true }, board.GetComponentsInChildren<LanternBoard_RankItem>().Select(r => Field<UICheckboxExtern>(r, "m_CheckBox").isChecked));
+		board.gameObject.SendMessage("OnClickCloseBtn");
+		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_LanternWorld)));
 
 		nFrom = Count;
 		CSceneBehaviour.Current.gameObject.SendMessage("OnZoneClick_2");
