@@ -135,6 +135,7 @@ public class ActivityControl : UIWnd {
     private void SetActivePic() {
         m_PicList.InitPictureList();
         m_SpotList.InitPicSpotList();
+        m_SpotList.CheckSpot(m_PicList.m_index);
     }
     #endregion
     #region 公告

@@ -223,6 +223,7 @@ public class ActivityUI_PictureList : MonoBehaviour
             m_PicGrid.AddData(info);
         }
         m_PicGrid.RefreshGrid();
+        m_index = 0;
         m_IsMoving = false;
     }
     public void StartMovePic()

@@ -40,6 +40,7 @@ public class ConstellationScene :MonoBehaviour
                 {
                     m_Fsm.FsmVariables.GetFsmBool("select_" + (index + 1).ToString()).Value=true;
                     m_Fsm.SendEvent("select_star");
+                    m_dicCoolTime[index].m_nCoolDownTime = 0;
                     m_dicCoolTime.Remove(index);                   
                 }
             }

@@ -197,6 +197,12 @@ namespace UnityEngine
 						{
 							continue;
 						}
+						// A checkbox's radio root puts it in a group; a blank root would make a group of one that
+						// no click unchecks, so a box is in a group only where its layout or its code sets the root.
+						if (f.Name == "radioButtonRoot")
+						{
+							continue;
+						}
 						Type ft = f.FieldType;
 						if (ft == typeof(GameObject))
 						{

@@ -583,6 +583,14 @@ public class GroupsCouplesTests
 		Assert.Equal(5, cards.FsmVariables.GetFsmInt("star3").Value);
 		Assert.False(cards.FsmVariables.GetFsmBool("select_3").Value);
 		Assert.True(m_Game.RunUntil(() => cards.FsmVariables.GetFsmBool("select_3").Value));
+		// A failed match resets the cards 4 s later; the cooled card stays pickable.
+		nFrom = Count;
+		CSceneBehaviour.Current.gameObject.SendMessage("OnClickCardThree");
+		m_Game.WaitRequest(new GameMsg_C2S_ConstellationMatch().getMsgType(), nFrom);
+		m_Game.Reply(new GameMsg_S2C_ConstellationMatchFail().getMsgType(), w => w.PutString("ConstellationMatch_Fail"));
+		Assert.Equal("No match was found. Try again.", cards.FsmVariables.GetFsmString("a2").Value);
+		m_Game.Frames(150);
+		Assert.True(cards.FsmVariables.GetFsmBool("select_3").Value);
 
 		nFrom = Count;
 		CSceneBehaviour.Current.gameObject.SendMessage("OnClickCardTwo");

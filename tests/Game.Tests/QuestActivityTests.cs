@@ -343,7 +343,26 @@ public class QuestActivityTests
 		dots.Single(d => d.m_PicSpotIndex == 0).PicSpotButton.gameObject.SendMessage("OnClick");
 		Assert.Equal(0, Mathf.RoundToInt(panel.localPosition.x / Field<UIDraggableGrid>(pictures, "m_PicGrid").CellWidth));
 		Assert.True(dots.Single(d => d.m_PicSpotIndex == 0).PicSpotRadio.isChecked);
+
+		// Left at the third picture and opened again, the building shows the first picture with its
+		// dot checked, and a tap on the strip opens the first activity.
+		dots.Single(d => d.m_PicSpotIndex == 2).PicSpotButton.gameObject.SendMessage("OnClick");
+		Assert.True(m_Game.RunUntil(() => pictures.m_index == 2));
 		building.gameObject.SendMessage("OnClickReturn");
+		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
+		nFrom = m_Game.Server.Requests.Count;
+		m_Game.ClickWorld("OnNoticeClick", UIFlag.UI_Activity);
+		m_Game.WaitRequest(new GameMsg_C2S_GetAllActivitiesInfo().getMsgType(), nFrom);
+		m_Game.Reply(new GameMsg_S2C_GetAllActivitiesInfoSuc().getMsgType(), w => PutActivities(w, 4, 5, 9));
+		Assert.True(dots.Single(d => d.m_PicSpotIndex == 0).PicSpotRadio.isChecked);
+		Assert.False(dots.Single(d => d.m_PicSpotIndex == 2).PicSpotRadio.isChecked);
+		byte nFirstType = AllActivityData.m_HotActList[0].m_ActivityType;
+		pictures.gameObject.SendMessage("OnPress", true);
+		pictures.gameObject.SendMessage("OnPress", false);
+		m_Game.Frames(3);
+		Assert.Equal(nFirstType, Field<ActCenWndParam>(UIMgr.GetUIWnd(UIFlag.UI_ActivityCenter), "m_WndParam").m_ActType);
+		UIMgr.HideUI(UIFlag.UI_ActivityCenter);
+		UIMgr.GetUIWnd(UIFlag.UI_Activity).gameObject.SendMessage("OnClickReturn");
 		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_World)));
 	}
 

@@ -219,7 +219,7 @@ public class SocialMallBagTests
 
 		MailUI_Item second = Field<MailUI_ItemList>(wnd, "m_MailItemList").MailList.First(i => i.MailID == 502);
 		nFrom = m_Game.Server.Requests.Count;
-		second.OnClickMailItem(true);
+		second.MailCheckbox.gameObject.SendMessage("OnClick");
 		Assert.Equal(502L, m_Game.WaitRequest(new GameMsg_C2S_GetMailInfo().getMsgType(), nFrom).Reader().GetInt64());
 		m_Game.Reply(4615, w => { w.PutByte(0); PutMailBase(w, 502, "Second", 100); w.PutString("Second body"); });
 		Assert.Equal("Second body", Field<UILabel>(wnd, "m_ContentText").text);
@@ -233,7 +233,20 @@ public class SocialMallBagTests
 		MailUI_Ctrl wnd = m_Game.Show<MailUI_Ctrl>(UIFlag.UI_Mail);
 		m_Game.Reply(4614, w => { w.PutUShort(2); PutMailBase(w, 601, "Plain", 200); PutMailBase(w, 602, "Gift", 100, 1); w.PutByte(0); });
 		MailUI_ItemList list = Field<MailUI_ItemList>(wnd, "m_MailItemList");
-		Field<UICheckboxExtern>(list.MailList.First(i => i.MailID == 602), "m_TickBox").gameObject.SendMessage("OnClick");
+		// Every row tells the window itself; no row carries a mail window of its own.
+		Assert.All(list.MailList, i => Assert.Same(wnd, i.m_EventReciv));
+		Assert.Empty(list.MailList.SelectMany(i => i.GetComponentsInChildren<MailUI_Ctrl>(true)));
+		// Tick-all ticks and unticks every shown row; a second tap on a row's tick box unticks it.
+		UICheckboxExtern tickAll = Field<UICheckboxExtern>(wnd, "m_TickAllMailBtn");
+		tickAll.gameObject.SendMessage("OnClick");
+		Assert.All(list.MailList.Where(i => i.gameObject.activeSelf), i => Assert.True(i.IsTickMail));
+		tickAll.gameObject.SendMessage("OnClick");
+		Assert.All(list.MailList.Where(i => i.gameObject.activeSelf), i => Assert.False(i.IsTickMail));
+		UICheckboxExtern gift = Field<UICheckboxExtern>(list.MailList.First(i => i.MailID == 602), "m_TickBox");
+		gift.gameObject.SendMessage("OnClick");
+		gift.gameObject.SendMessage("OnClick");
+		Assert.False(gift.isChecked);
+		gift.gameObject.SendMessage("OnClick");
 		wnd.gameObject.SendMessage("OnClickDeleteBtn");
 		Assert.Equal("Some mails still hold items. Delete anyway?", TipsBoxControl.LastTips);
 		int nFrom = m_Game.Server.Requests.Count;
