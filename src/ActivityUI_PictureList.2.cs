@@ -174,6 +174,10 @@ public class ActivityUI_PictureList : MonoBehaviour
                     }
                 }
             }
+            if (m_IsMoving && m_sp != null && !m_sp.enabled)
+            {
+                m_sp.enabled = true;
+            }
             m_IsDrag = false;
             m_DragDuration = 0.0f;
             m_PressDuration = 0.0f;
