@@ -57,7 +57,7 @@ public class ActivityUI_PictureList : MonoBehaviour {
             Vector3 added = new Vector3(m_Distance, 0, 0);
             // A normal step springs every picture by one distance.
             foreach (GameObject go in m_Pictures) {
-                SpringPanel.Begin(go, added, 5);
+                SpringPanel.Begin(go, go.transform.localPosition + added, 5);
             }
             m_index += 1;
         }
@@ -80,7 +80,7 @@ public class ActivityUI_PictureList : MonoBehaviour {
         } else {
             Vector3 added = new Vector3(-m_Distance, 0, 0);
             foreach (GameObject go in m_Pictures) {
-                SpringPanel.Begin(go, added, 5);
+                SpringPanel.Begin(go, go.transform.localPosition + added, 5);
             }
             m_index -= 1;
         }
