@@ -269,7 +269,7 @@ public class AmusementData
         List<IEnumerator> createlist = new List<IEnumerator>();
         foreach (NewPlayer player in m_PlayerList)
         {
-            if (player.IsMainRole == false)
+            if (player != null && player.IsMainRole == false)
             {
                 IEnumerator itor = player.CreatePhysics(true, PhysicsType.Player);
                 createlist.Add(itor);
@@ -565,7 +565,7 @@ public class AmusementData
         NewPlayer player = null;
         foreach (NewPlayer p in m_PlayerList)
         {
-            if (p.RoleAttr.RoleID == roleId)
+            if (p != null && p.RoleAttr.RoleID == roleId)
             {
                 player = p;
                 break;
