@@ -56,10 +56,11 @@ public class AmusementHall_RoomItem : MonoBehaviour
 					count++;
 				}
 			}
-			// Starts at the count of occupied slots, so it overwrites slots by position: an
-			// occupied slot after an empty one is replaced with the empty icon.
-			for (int i = count; i < roomInfo.m_PlayerSex.Length; i++)
+			// Every slot that is not occupied gets the empty icon, leaving occupied slots as set above.
+			for (int i = 0; i < roomInfo.m_PlayerSex.Length; i++)
 			{
+				if (roomInfo.m_PlayerSex[i] == 1 || roomInfo.m_PlayerSex[i] == 2)
+					continue;
 				m_GuestSprite[i].gameObject.SetActive(true);
 				m_GuestSprite[i].spriteName = "dating_huiren";
                 m_GuestSprite[i].transform.localScale = GlobalFunc.SpriteScale(m_GuestSprite[i].atlas, m_GuestSprite[i].spriteName);
