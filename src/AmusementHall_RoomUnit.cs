@@ -140,7 +140,7 @@ public class AmusementHall_RoomUnit : UIOverlappedCell
 		}
 	}
 
-	void OnDestory()
+	void OnDestroy()
 	{
 		if (m_Control != null)
 		{
