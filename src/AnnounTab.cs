@@ -31,6 +31,7 @@ public class AnnounTab : MonoBehaviour
 
     private int mOccupyCount;
     private List<AnnounPicture> m_picList = new List<AnnounPicture>();
+    private int m_PicSerial;
 
     //跳转按钮位置参考
     private Vector3 hyperlinkPos = Vector3.zero;
@@ -166,6 +167,7 @@ public class AnnounTab : MonoBehaviour
     /// </summary>
     IEnumerator SetAnnouncePic(List<string> pList)
     {
+        int serial = ++m_PicSerial;
         if(pList != null)
         {
             RecycleOccupyPicture();
@@ -194,6 +196,10 @@ public class AnnounTab : MonoBehaviour
                     while (itor.MoveNext( )) 
                     {
                         yield return null;
+                        if (serial != m_PicSerial)
+                        {
+                            yield break;
+                        }
                     }
                 }
                 ++index;
