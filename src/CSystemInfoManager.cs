@@ -288,6 +288,22 @@ public class XQHashtable : Hashtable
         base.Remove(key);
         list.Remove(key);
     }
+    public override object this[object key]
+    {
+        get
+        {
+            return base[key];
+        }
+        set
+        {
+            bool isNew = !this.Contains(key);
+            base[key] = value;
+            if (isNew)
+            {
+                list.Add(key);
+            }
+        }
+    }
     public override ICollection Keys
     {
         get
