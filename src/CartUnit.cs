@@ -83,19 +83,18 @@ public class CartUnit : MonoBehaviour
     }
 
     /// <summary>
-    /// Always returns the m_nPrice1..m_nPrice3 slot for the ticked box, even when CheckLabels put
-    /// slot 0 in the first checkbox.
+    /// Returns the price of the slot that CheckLabels put in the ticked box, which may be slot 0.
     /// </summary>
     public uint GoodsPriceM
     {
         get
         {
-            if (forever.isChecked)
-                return m_mallGoods.m_nPrice3;
-            else if (thirtyDays.isChecked)
-                return m_mallGoods.m_nPrice2;
-            else
-                return m_mallGoods.m_nPrice1;
+            for (int i = 0; i < actualCount; i++)
+            {
+                if (checkboxes[i].isChecked)
+                    return prices[list[i]];
+            }
+            return m_mallGoods.m_nPrice1;
         }
     }
 
@@ -300,7 +299,7 @@ public class CartUnit : MonoBehaviour
             nCouponPrice = (uint)((nActualPrice * CouponRate) / 100f);
             nActualPrice = nActualPrice - nCouponPrice;
             // A zero coupon is stored as uint.MaxValue. GoodsPrice.PriceG turns it back into 0,
-            // but the private priceG still holds MaxValue, so ToText shows it as a gold amount.
+            // and ToText reads it through PriceG.
             if (nCouponPrice == 0)
                 nCouponPrice = uint.MaxValue;
             // Under coupon, the G slot of GoodsPrice carries the coupon amount and the Mbind slot
@@ -485,10 +484,10 @@ public class CartUnit : MonoBehaviour
             {
                 mbbindSprte.gameObject.SetActive(false);
             }
-            if (priceG > 0)
+            if (PriceG > 0)
             {
-                ParseText(out blankText, out priceTxtLength, out spriteLength, priceG, label,glodSprite.transform.localScale.x * spriteScale);
-                text += priceG.ToString() + blankText;
+                ParseText(out blankText, out priceTxtLength, out spriteLength, PriceG, label,glodSprite.transform.localScale.x * spriteScale);
+                text += PriceG.ToString() + blankText;
                 totalLength += priceTxtLength + spriteLength;
                 Vector3 lPos = pos;
                 glodSprite.gameObject.SetActive(true);
