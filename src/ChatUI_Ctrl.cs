@@ -429,7 +429,7 @@ public class ChatUI_Ctrl : UIWnd
 			return;
 		}
 		// Only private chat sends a receiver id. Every other channel sends 0. The else branch
-		// reads m_CurChatData, so it must be set before sending.
+		// reads m_CurChatData only when it is set.
 		if (this.m_CurChatData != null && this.m_CurSendChannel == ChatChannel.Private)
 		{
 			nRecvID = this.m_CurChatData.m_RoleId;
@@ -438,7 +438,7 @@ public class ChatUI_Ctrl : UIWnd
 		else
 		{
 			nRecvID = 0u;
-			recvRoleName = this.m_CurChatData.m_Name;
+			recvRoleName = (this.m_CurChatData != null) ? this.m_CurChatData.m_Name : string.Empty;
 		}
 		this.SendChatMsg(sendText, NewPlayer.MainPlayer.RoleAttr.RoleID, nRecvID, recvRoleName, 0, this.m_CurSendChannel, isVoice);
 	}
@@ -509,9 +509,12 @@ public class ChatUI_Ctrl : UIWnd
 		// Records the last used channel and horn type in ChatData.m_CurrentChatParam, along with
 		// the current target.
 		ChatData.m_CurrentChatParam = new ChatWndParam();
-		ChatData.m_CurrentChatParam.m_Name = this.m_CurChatData.m_Name;
-		ChatData.m_CurrentChatParam.m_RoleId = this.m_CurChatData.m_RoleId;
-		ChatData.m_CurrentChatParam.m_Text = this.m_CurChatData.m_Text;
+		if (this.m_CurChatData != null)
+		{
+			ChatData.m_CurrentChatParam.m_Name = this.m_CurChatData.m_Name;
+			ChatData.m_CurrentChatParam.m_RoleId = this.m_CurChatData.m_RoleId;
+			ChatData.m_CurrentChatParam.m_Text = this.m_CurChatData.m_Text;
+		}
 		ChatData.m_CurrentChatParam.m_Channel = nChannel;
 		ChatData.m_CurrentChatParam.m_HornType = this.m_HornTypeCtrl.CurrentType;
 	}
