@@ -73,6 +73,7 @@ public class ChatUI_HornTypeItem : MonoBehaviour {
                 // String-based StopCoroutine, which the string StartCoroutine below requires,
                 // cancels any unfinished load from a previous use of this recycled cell.
                 StopCoroutine("SetHornTypeItem");
+                m_HornInfo = null;
                 StartCoroutine("SetHornTypeItem", info);
             }
 
