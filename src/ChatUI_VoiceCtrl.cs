@@ -172,7 +172,7 @@ using UnityEngine;
         {
             // Only a running recording needs a native cancel; in CreateVoice nothing has been
             // started yet.
-            if (m_VoiceState == VoiceState.UploadVoice)
+            if (m_VoiceState == VoiceState.UploadVoice || m_VoiceState == VoiceState.CancelVoice)
             {
                 m_VoiceState = VoiceState.CancelVoice;
                 OnChangeVoiceState(m_VoiceState);
