@@ -79,6 +79,8 @@ public class DesireControl : UIWnd
     /// </summary>
     void OnClickDesire()
     {
+        if (desire == null)
+            return;
         GameMsg_C2S_MallDesire msg = new GameMsg_C2S_MallDesire { nTypeID = desire.GoodsId };
         MainLogic.SendMsg(msg);
         MsgWaitControl.StartWaiting(GameMsgType.MSG_S2C_MALL_DESIRERESULT);
