@@ -27,6 +27,7 @@ public class FirstReChargeUI_Control : UIWnd
     private UISprite m_sprTitle;
 
     private NewPlayer mModelPlayer;
+    private Coroutine mModelCoroutine;
     public override void OnShowWnd(WndData wndData)
     {
         // The reward rules are fetched once. InitData then runs from the reply handler, or at once
@@ -47,6 +48,12 @@ public class FirstReChargeUI_Control : UIWnd
     public override void OnHideWnd()
     {
         base.OnHideWnd();
+
+        if (mModelCoroutine != null)
+        {
+            MainGame.maingame.StopCoroutine(mModelCoroutine);
+            mModelCoroutine = null;
+        }
 
         if (mModelPlayer != null)
         {
@@ -81,9 +88,9 @@ public class FirstReChargeUI_Control : UIWnd
         }
 
         StartCoroutine(InitRewardItemList(ChargeData.FirstChargeRewardsList));
-        // Model building runs on MainGame so it keeps going after the window hides. mModelPlayer
+        // Model building runs on MainGame, and OnHideWnd stops it. mModelPlayer
         // is assigned at its first step, so OnHideWnd can still destroy it.
-        MainGame.maingame.StartCoroutine(CreateModelPlayer(ChargeData.FirstChargeRewardsList));
+        mModelCoroutine = MainGame.maingame.StartCoroutine(CreateModelPlayer(ChargeData.FirstChargeRewardsList));
     }
 
     IEnumerator InitRewardItemList(List<RewardItemElem> rewardList)
