@@ -116,11 +116,15 @@ public class FriendUI_SimpleCtrl : MonoBehaviour {
             }
         }
         newList.AddRange(offlineList);
-        // When there are no friends, Init is not called, so items from an earlier call stay
-        // visible.
+        // When there are no friends, Init is not called and items from an earlier call are
+        // hidden.
         if (newList.Count > 0)
         {
             Init(newList,target);
+        }
+        else
+        {
+            DisableList();
         }
     }
 
