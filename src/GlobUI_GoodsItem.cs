@@ -69,6 +69,14 @@ public class GlobUI_GoodsItem : MonoBehaviour
     public void InitMoney(int money)
     {
         m_InfoChange = true;
+        if (m_CurItemInfo != null)
+        {
+            if (enabled && gameObject.activeInHierarchy)
+            {
+                UIAtlasLoader.ReleaseUIAtlas(m_CurItemInfo.m_strAtlas);
+            }
+            m_CurItemInfo = null;
+        }
         SetIcon(m_DefaultAtlas, "jinquan");
         SetName(SystemTips.GetTipsContent("Goods_Gold"));
         // A zero or negative amount shows no count text.
