@@ -90,10 +90,12 @@ public class InfocardUI_EquiptItem : MonoBehaviour
             m_ItemIcon.spriteName = "wenhao";
             UIAtlasLoader.ReleaseUIAtlas(m_ItemInfo.m_strAtlas);
             m_ItemInfo          = null;
+            m_LoadedItemName    = null;
         }
         else if ( m_LoadedItemName != null )
         {
             UIAtlasLoader.ReleaseUIAtlas(m_LoadedItemName);
+            m_LoadedItemName    = null;
         }
     }
 
