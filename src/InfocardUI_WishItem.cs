@@ -38,6 +38,11 @@ public class InfocardUI_WishItem : MonoBehaviour
                 m_ItemID            = itemID;
                 m_ItemName.text     = info.m_strName;
 
+                if (m_ItemInfo != null)
+                {
+                    UIAtlasLoader.ReleaseUIAtlas(m_ItemInfo.m_strAtlas);
+                    m_ItemInfo      = null;
+                }
                 var itor = UIAtlasLoader.LoadUIAtlasAsync(info.m_strAtlas);
                 // The atlas name is recorded before waiting, so OnDisable still releases it if the
                 // slot is disabled during the load.
@@ -83,10 +88,12 @@ public class InfocardUI_WishItem : MonoBehaviour
             m_ItemIcon.spriteName = "wenhao";
             UIAtlasLoader.ReleaseUIAtlas(m_ItemInfo.m_strAtlas);
             m_ItemInfo          = null;
+            m_LoadedItemName    = null;
         }
         else if ( m_LoadedItemName != null )
         {
             UIAtlasLoader.ReleaseUIAtlas(m_LoadedItemName);
+            m_LoadedItemName    = null;
         }
     }
     
