@@ -91,6 +91,7 @@ public class ItemBagBadge : MonoBehaviour
                 m_BadgeIcon.spriteName = "wenhao";
 
                 UIAtlasLoader.ReleaseUIAtlas(m_BadgeItem.m_ItemInfo.m_strAtlas);
+                m_LoadedItemName = null;
                 m_BadgeItem     = null;
             }
             m_BadgeIcon.gameObject.SetActive(false);
@@ -106,6 +107,7 @@ public class ItemBagBadge : MonoBehaviour
         {
             UIAtlasLoader.ReleaseUIAtlas(m_BadgeItem.m_ItemInfo.m_strAtlas);
             m_BadgeItem     = null;
+            m_LoadedItemName = null;
             m_BadgeIcon.atlas    = m_DefaultAtlas;
             m_BadgeIcon.spriteName = "wenhao";
             m_BadgeIcon.gameObject.SetActive(false);
@@ -113,6 +115,7 @@ public class ItemBagBadge : MonoBehaviour
         else if ( m_LoadedItemName != null )
         {
             UIAtlasLoader.ReleaseUIAtlas(m_LoadedItemName);
+            m_LoadedItemName = null;
         }
     }
 }
