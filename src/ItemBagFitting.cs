@@ -172,10 +172,9 @@ public class ItemBagFitting
 			while(i < 18)
 			{
 				ItemCloth_Type part = (ItemCloth_Type)i;
-				// This tests partType and not part, so when a Skin item is put on, no slot is
-				// restored. Slots are still restored when the item is on another part.
+				// The skin slot and the slot just put on are left as they are.
 				if(part != ItemCloth_Type.ItemCloth_Type_Transform &&
-					partType != ItemCloth_Type.ItemCloth_Type_Skin &&
+					part != ItemCloth_Type.ItemCloth_Type_Skin &&
 					part != partType)
 				{
 					m_FittingCloths[part] = m_OwnerPlayer.RoleItem.GetRelatedEquip(part);
