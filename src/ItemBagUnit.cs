@@ -159,6 +159,13 @@ public class ItemBagUnit : MonoBehaviour
 			
 			UIAtlasLoader.ReleaseUIAtlas(m_ItemBase.ItemInfo.m_strAtlas);
 			m_ItemBase = null;
+			if(!m_isCoroutineDone && m_AssetName != null)
+			{
+				StopCoroutine("InitBagItem");
+				UIAtlasLoader.ReleaseUIAtlas(m_AssetName);
+				m_AssetName = null;
+				m_isCoroutineDone = true;
+			}
 		}
 		else if(m_AssetName != null)
 		{
