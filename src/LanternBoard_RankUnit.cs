@@ -116,8 +116,8 @@ public class LanternBoard_RankUnit : UIOverlappedCell {
                 item.UpdateRank(rankList[i]);
             }
         }
-        // Stored index is one less than nCurPage, while SyncCell receives nCurPage as it came.
-        mCellIndex = nCurPage - 1;
+        // Stored index equals nCurPage, and SyncCell receives nCurPage as it came.
+        mCellIndex = nCurPage;
         // Ceiling division: 13 entries with 6 per page gives 3 pages; 0 entries gives 0.
         int totalPage = nTotalCount % m_RankCount == 0 ? nTotalCount / m_RankCount : nTotalCount / m_RankCount + 1;
         if (mParentGrid != null)
