@@ -179,6 +179,9 @@ public class LanternInfo_StarRewardList : MonoBehaviour
         if (mStart)
         {
             MoveToScene(index);
+
+            m_CurRewardIndex = index;
+            SetRewardDetial();
         }
         else
         {
