@@ -45,7 +45,7 @@ public class LanternZone_StagePageItem : MonoBehaviour
         LanternZone_StageItem stage = null;
         foreach (LanternZone_StageItem item in m_StageList)
         {
-            if (item.StageIndex == index)
+            if (item.gameObject.activeSelf && item.StageIndex == index)
             {
                 stage = item;
                 break;
