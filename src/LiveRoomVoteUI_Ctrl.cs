@@ -56,9 +56,9 @@ public class LiveRoomVoteUI_Ctrl : MonoBehaviour
 			if (int.TryParse(m_VoteCount.text, out num))
 			{
 				uint haveCard = NewPlayer.MainPlayer.RoleItem.GetItemTotalCount(StaticData.SysMgr.m_VoteCard);
-				// Zero is rejected, but a negative count passes these checks and is later cast to
-				// a large uint when sent.
-				if (num != 0)
+				// Zero and negative counts are rejected before the count is cast to uint when
+				// sent.
+				if (num > 0)
 				{
 					if (haveCard >= num)
 					{
