@@ -108,6 +108,7 @@ public class LuckDrawUI_ExchangeItem : MonoBehaviour
 				// The string-based start is needed so this string-based stop can cancel a rebuild
 				// still in progress.
 				StopCoroutine("SetExchangeItem");
+				m_ItemInfo = null;
 				StartCoroutine("SetExchangeItem", info);
 			}
 		}
