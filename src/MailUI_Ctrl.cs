@@ -228,6 +228,8 @@ public class MailUI_Ctrl : UIWnd
 			MailInfo mail = MailData.GetMail(m_CurrentMail.m_nMailID);
 			//附加奖励已被领取
 			mail.m_nHasItem = 0;
+			mail.m_nMoney = 0;
+			mail.m_mapItems.Clear();
 			
 			m_Additional.gameObject.SetActive(false);
 			m_AdditionalMoney.gameObject.SetActive(false);
