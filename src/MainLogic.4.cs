@@ -610,7 +610,8 @@ public partial class MainLogic : NetMonoBehaviour
         {
             //婚礼
             player = MyWeddingRoomData.GetWeddingPlayerById(PMotion.m_nRoleID);
-            player.RoleAttr.RolePosition = new Vector3(PMotion.m_fPosX, PMotion.m_fPosY, PMotion.m_fPosZ);
+            if (player != null)
+                player.RoleAttr.RolePosition = new Vector3(PMotion.m_fPosX, PMotion.m_fPosY, PMotion.m_fPosZ);
         }
         else if (smove == SceneMove.Amusement)
         {
