@@ -44,6 +44,13 @@ public class MallBadgeGrid : MonoBehaviour {
 				{
 					yield return null;
 				}
+				// The coroutine runs on MainGame, so it goes on after OnDisable has released the
+				// atlas; the loaded atlas is then dropped.
+				if(m_LoadedItemName == null)
+				{
+					yield break;
+				}
+				m_LoadedItemName = null;
 
 				UIAtlas badgeAtlas = UIAtlasLoader.GetUIAtlas(badgeItem.m_strAtlas);
 				if(badgeAtlas != null)
@@ -105,9 +112,10 @@ public class MallBadgeGrid : MonoBehaviour {
 			m_BadgeItem = null;
 			m_BadgeIcon.gameObject.SetActive(false);
 		}
-		else if(m_LoadedItemName != null)
+		if(m_LoadedItemName != null)
 		{
 			UIAtlasLoader.ReleaseUIAtlas(m_LoadedItemName);
+			m_LoadedItemName = null;
 		}
 	}
 }
