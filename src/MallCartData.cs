@@ -106,6 +106,7 @@ public class MallCartData
             }
             return;
         }
+        tempIds.Remove(id);
         if (cartGoods.ContainsKey(id))
         {
             cartGoods.Remove(id);
