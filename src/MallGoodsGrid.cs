@@ -174,7 +174,11 @@ public class MallGoodsGrid : MonoBehaviour
         List<MallGood> goodsList = new List<MallGood>(m_goodsList);
 
         // 排序
-        goodsList.Sort(CompareGoods);
+        goodsList.Sort((a, b) =>
+        {
+            int nCmp = CompareGoods(a, b);
+            return nCmp != 0 ? nCmp : m_goodsList.IndexOf(a).CompareTo(m_goodsList.IndexOf(b));
+        });
 
         // refresh storage
         StoreNewGoodsList(goodsList);
@@ -184,12 +188,12 @@ public class MallGoodsGrid : MonoBehaviour
     }
 
     /// <summary>
-    /// Two precious goods always return -1, whatever their order. For any other sort state besides
-    /// the two price sorts, every pair also returns -1.
+    /// Two precious goods always return 0, whatever their order. For any other sort state besides
+    /// the two price sorts, every pair also returns 0.
     /// </summary>
     static int CompareGoods(MallGood x, MallGood y)
     {
-        int nRet = -1;
+        int nRet = 0;
 
         if (x.IsPrecious && y.IsPrecious)
         {
