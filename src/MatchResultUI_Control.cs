@@ -404,6 +404,7 @@ public class MatchResultUI_Control : UIWnd
         }
 
         m_DoubleS.SetActive(false);
+        m_MyGrade.gameObject.SetActive(true);
 
         if (markInfo.Grade == RoomDanceGrade.D)
         {
@@ -428,7 +429,7 @@ public class MatchResultUI_Control : UIWnd
         else if (markInfo.Grade == RoomDanceGrade.SS)
         {
             // SS hides the grade sprite and shows a separate double-S object. The grade sprite is
-            // not turned back on for other grades.
+            // turned back on for other grades.
             m_MyGrade.gameObject.SetActive(false);
             m_DoubleS.SetActive(true);
         }
