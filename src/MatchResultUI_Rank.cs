@@ -91,6 +91,7 @@ public class MatchResultUI_Rank : MonoBehaviour
 
         //评价
         m_DoubleS.SetActive(false);
+        m_SpriteGrade.gameObject.SetActive(true);
         if (m_MarkInfo.Grade == RoomDanceGrade.D)
         {
             m_SpriteGrade.spriteName = "pingfen_d";
@@ -113,8 +114,8 @@ public class MatchResultUI_Rank : MonoBehaviour
         }
         else if (m_MarkInfo.Grade == RoomDanceGrade.SS)
         {
-            // The single grade sprite is hidden for SS but never turned back on by the other
-            // branches, so a reused row depends on it still being active.
+            // The single grade sprite is hidden for SS; it is turned back on before the grade
+            // is chosen, so a reused row shows other grades again.
             m_SpriteGrade.gameObject.SetActive(false);
             m_DoubleS.SetActive(true);
         }
