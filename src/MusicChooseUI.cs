@@ -350,12 +350,12 @@ public class MusicChooseUI_SongGrid : MonoBehaviour
     }
 
     /// <summary>
-    /// The list is rebuilt only when mode, level or song changed, but the grid data is always
-    /// reloaded from m_showList.
+    /// The list is rebuilt only when it is empty or mode, level or song changed, but the grid data
+    /// is always reloaded from m_showList.
     /// </summary>
     public void ResetSongList(int song, SongMode mode, SongLevel level)
     {
-        if (mSongMode != mode || mSongLevel != level || mSongId != song)
+        if (m_showList.Count == 0 || mSongMode != mode || mSongLevel != level || mSongId != song)
         {
             BuildSongList(song, mode, level);
         }
@@ -548,6 +548,7 @@ public class MusicChooseUI_SongItem : MonoBehaviour
             yield return null;
         }
         mIsCoroutineDone = true;
+        mLoadedItemName = null;
 
         UIAtlas musicAtlas = UIAtlasLoader.GetUIAtlas(info.musicAtlas);
         if (musicAtlas != null)
