@@ -327,7 +327,7 @@ public class MyDanceGroupUI_ChangeTuanhui : MonoBehaviour
 		CTuanhuiEffectInfo effectInfo = StaticData.EffectInfoMgr.GetTuanhuiEffectInfoById(this.m_selectEffectId);
 		if (null != effectInfo)
 		{
-			if (true == MyDanceGroupData.m_effectLockStateList[m_newEffectId])
+			if (MyDanceGroupData.m_effectLockStateList.ContainsKey(m_selectEffectId) && MyDanceGroupData.m_effectLockStateList[m_selectEffectId])
 			{
 				return false;				
 			}
