@@ -23,6 +23,7 @@ public class MyDanceGroupUI_Manage_Application : MonoBehaviour
 	public void InitApplication()
 	{
 		m_SelectMemberInfo = null;
+		MyDanceGroupData.m_ManagerApplyItemList.Clear();
 		m_ApplyList.InitApplyList();
 		m_OptionList.HideObject();
 	}
