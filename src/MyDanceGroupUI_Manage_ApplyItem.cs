@@ -59,6 +59,10 @@ public class MyDanceGroupUI_Manage_ApplyItem : MonoBehaviour
 		m_MemberLevel.text = "Lv " + info.m_nLevel.ToString();
 		m_ApplyTime.text = CountTime((int)info.m_nExpiredTime);
 
+		if ( m_ApplyInfo != info )
+		{
+			SetItemState( false );
+		}
 		m_ApplyInfo = info;
 	}
 
