@@ -146,6 +146,11 @@ public class MyDanceGroupUI_ShopItem : MonoBehaviour
         if (itemBaseInfo != null)
         {
             // Load Atlas
+            if (m_AssetName != null)
+            {
+                UIAtlasLoader.ReleaseUIAtlas(m_AssetName);
+                m_AssetName = null;
+            }
             IEnumerator ator = UIAtlasLoader.LoadUIAtlasAsync(itemBaseInfo.ItemInfo.m_strAtlas);
             m_AssetName = itemBaseInfo.m_ItemInfo.m_strAtlas;
             while (ator.MoveNext())  yield return null;
