@@ -68,8 +68,7 @@ public class MyWeddingRoomData
                 playerGO.PlayerMoveType = (PlayerMoveType)guest.m_nMoveType;
             }
             // A null avatar is still added, so m_WeddingPlayer lines up one-to-one with the guests
-            // from this snapshot. Lookups that read RoleAttr on every entry assume there are no
-            // nulls.
+            // from this snapshot. Lookups that read RoleAttr skip null entries.
             MyWeddingRoomData.m_WeddingPlayer.Add(playerGO);
             guest.m_Player = playerGO;
         }
@@ -98,6 +97,10 @@ public class MyWeddingRoomData
             if (weddingScene != null)
             {
                 weddingScene.NewPlayerEnter(guest, player);
+                if (player == null)
+                {
+                    yield break;
+                }
                 IEnumerator itor = player.CreatePhysics(true, PhysicsType.Player);
                 while (itor.MoveNext())
                 {
@@ -150,7 +153,7 @@ public class MyWeddingRoomData
         List<IEnumerator> createlist = new List<IEnumerator>();
         foreach (NewPlayer current in MyWeddingRoomData.m_WeddingPlayer)
         {
-            if (!current.IsMainRole)
+            if (current != null && !current.IsMainRole)
             {
                 IEnumerator itor = current.CreatePhysics(true, PhysicsType.Player);
                 createlist.Add(itor);
@@ -202,7 +205,7 @@ public class MyWeddingRoomData
         NewPlayer player = null;
         foreach (NewPlayer current in MyWeddingRoomData.m_WeddingPlayer)
         {
-            if (current.RoleAttr.RoleID == roleId)
+            if (current != null && current.RoleAttr.RoleID == roleId)
             {
                 player = current;
                 break;
@@ -416,7 +419,7 @@ public class MyWeddingRoomData
     /// <summary>
     /// Copies a guest's avatar onto targetGO with fresh physics. For types 1, 2 and 5, the hand,
     /// shoulder, wing and hip items and all gene effects are then stripped one after another. The
-    /// result is added to m_WeddingInPlayer even if the copy returned null.
+    /// result is added to m_WeddingInPlayer only if the copy did not return null.
     /// </summary>
     public static IEnumerator ReplacePlayer(WeddingRoomPlayer guest, GameObject targetGO, PhysicsType pType)
     {
@@ -471,7 +474,10 @@ public class MyWeddingRoomData
                 }
             }
         }
-        MyWeddingRoomData.m_WeddingInPlayer.Add(player);
+        if (player != null)
+        {
+            MyWeddingRoomData.m_WeddingInPlayer.Add(player);
+        }
         yield break;
     }
     /// <summary>
