@@ -38,11 +38,22 @@ public class MyWishUI_WishItem : MonoBehaviour
                 m_ItemName.text = info.m_strName;
 
                 // icon: load atlas
+                if (mLoadedItemName != null)
+                {
+                    m_ItemIcon.atlas = m_DefaultAtlas;
+                    m_ItemIcon.spriteName = "wenhao";
+                    UIAtlasLoader.ReleaseUIAtlas(mLoadedItemName);
+                    mLoadedItemName = null;
+                    m_ItemInfo = null;
+                }
                 IEnumerator itor = UIAtlasLoader.LoadUIAtlasAsync(info.m_strAtlas);
                 // Recorded before loading ends so OnDisable can release an atlas whose load was
                 // interrupted.
                 mLoadedItemName = info.m_strAtlas;
                 while (itor.MoveNext()) yield return null;
+                // The load may run on after OnDisable has released the atlas; it is then dropped.
+                if (mLoadedItemName == null)
+                    yield break;
                 UIAtlas itemAtlas = UIAtlasLoader.GetUIAtlas(info.m_strAtlas);
                 if (itemAtlas != null)
                 {
@@ -83,6 +94,7 @@ public class MyWishUI_WishItem : MonoBehaviour
         {
             UIAtlasLoader.ReleaseUIAtlas(mLoadedItemName);
         }
+        mLoadedItemName = null;
     }
     
     void OnClickBuyBtn()
