@@ -104,7 +104,7 @@ public class PlayerStudioStyle : PlayerStyle {
 	public void AddIndividualAnimation(){
 		List<string> actionList = StaticData.StudioInfoMgr.GetSingleActionList();
 		for(int i=0; i<actionList.Count; i++){
-			string tempAniClip = NewPlayer.MainPlayer.RoleAttr.IsBoy ? AnimationLoader.StudioSingleBoy : AnimationLoader.StudioSingleGirl;
+			string tempAniClip = OwnerPlayer.RoleAttr.IsBoy ? AnimationLoader.StudioSingleBoy : AnimationLoader.StudioSingleGirl;
 			string fileName = tempAniClip + actionList[i];
 			AddAnimation(fileName,fileName,StudioActionType.Individual);
 		}
