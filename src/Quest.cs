@@ -395,8 +395,8 @@ public class QuestData
     //拍照类的任务
     public static Dictionary<CompleteUseFunction, ushort> GetPhotoGraphQuest()
     {
-        // Only quests in state 3 are considered; two quests using the same photograph function
-        // make Add throw.
+        // Only quests in state 3 are considered; when two quests use the same photograph function
+        // the later one is kept.
         Dictionary<CompleteUseFunction, ushort> dic = new Dictionary<CompleteUseFunction, ushort>();
         foreach (KeyValuePair<ushort, QuestItem> pItem in m_QuestDic)
         {
@@ -414,16 +414,16 @@ public class QuestData
                     switch (func.Function)
                     {
                         case CompleteUseFunction.UF_PhotographLover:
-                            dic.Add(CompleteUseFunction.UF_PhotographLover, pItem.Key);
+                            dic[CompleteUseFunction.UF_PhotographLover] = pItem.Key;
                             break;
                         case CompleteUseFunction.UF_PhotographMuti:
-                            dic.Add(CompleteUseFunction.UF_PhotographMuti, pItem.Key);
+                            dic[CompleteUseFunction.UF_PhotographMuti] = pItem.Key;
                             break;
                         case CompleteUseFunction.UF_PhotographSingle:
-                            dic.Add(CompleteUseFunction.UF_PhotographSingle, pItem.Key);
+                            dic[CompleteUseFunction.UF_PhotographSingle] = pItem.Key;
                             break;
                         case CompleteUseFunction.UF_PhotographSuccess:
-                            dic.Add(CompleteUseFunction.UF_PhotographSuccess, pItem.Key);
+                            dic[CompleteUseFunction.UF_PhotographSuccess] = pItem.Key;
                             break;
                         default:
                             break;
