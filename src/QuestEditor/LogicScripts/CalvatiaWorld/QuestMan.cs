@@ -229,6 +229,7 @@ namespace QuestEditor.LogicScripts.CalvatiaWorld
 
             ushort nGroup = 0;
             xFs.ReadUShort(ref nGroup);
+            this.questGroup.Clear();
             for (ushort i = 0; i < nGroup; ++i)
             {
                 QuestGroup group = new QuestGroup();
