@@ -46,6 +46,7 @@ public class QuestUI_Ctrl : UIWnd
     UIFlag m_WhereComeFrom = UIFlag.UI_World;
     [HideInInspector]
     public QuestUI_Item m_CurQuestItem = null;
+    private Coroutine m_ShowQuestCoroutine = null;
 
     void Start()
     {
@@ -707,7 +708,11 @@ public class QuestUI_Ctrl : UIWnd
         m_CurQuestItem = qItem;
         m_CurQuestItem.SetState((QuestState)m_CurQuestItem.m_SelfQuestItem.m_nState);
 
-        MainGame.maingame.StartCoroutine(ShowQuestItem(qItem.m_SelfQuestItem));
+        if (m_ShowQuestCoroutine != null)
+        {
+            MainGame.maingame.StopCoroutine(m_ShowQuestCoroutine);
+        }
+        m_ShowQuestCoroutine = MainGame.maingame.StartCoroutine(ShowQuestItem(qItem.m_SelfQuestItem));
     }
 }
 
