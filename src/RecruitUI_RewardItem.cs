@@ -24,6 +24,8 @@ public class RecruitUI_RewardItem : MonoBehaviour
 
     private int mOccupyCount = 0;
 
+    private Coroutine m_InitItemCoroutine = null;
+
     public BindInvCodeRewardInfo CurrentRewardInfo
     {
         get { return m_CurrentInfo; }
@@ -51,7 +53,11 @@ public class RecruitUI_RewardItem : MonoBehaviour
 
             // Item icons load one after another through a coroutine, so a row fills in over
             // several frames.
-            StartCoroutine(InitItemList(info.m_listItem, info.m_nMoney));            
+            if (m_InitItemCoroutine != null)
+            {
+                StopCoroutine(m_InitItemCoroutine);
+            }
+            m_InitItemCoroutine = StartCoroutine(InitItemList(info.m_listItem, info.m_nMoney));            
         }
     }
 
