@@ -407,7 +407,11 @@ public class SceneBehaviourHandler : MonoBehaviour {
                     Command_PlayerStateAnimation cmdCouple = new Command_PlayerStateAnimation(couplePlayer, coupleAnimation, 0f, WrapMode.Once, null, null);
                     cmdCouple.Execute();
                     PlayExpressLoveEffect(2);
+                    return;
                 }
+            }
+            if(finish != null) {
+                finish(finishData);
             }
         }else {
             if(finish != null) {
