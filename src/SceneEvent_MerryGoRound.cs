@@ -86,6 +86,7 @@ public class SceneEvent_MerryGoRound : MonoBehaviour {
             } else if (m_IsMusic) {
                 if (!NeedPlayMusic()) {
                     m_IsMusic = false;
+                    MediaPlayerControl.StartMusic();// 恢复背景音乐播放
                     ReleaseMusic();
                 }
             } else if (m_CarrouselAudio != null && NeedPlayMusic() && !string.IsNullOrEmpty(m_MusicName)) {
@@ -117,6 +118,9 @@ public class SceneEvent_MerryGoRound : MonoBehaviour {
             // Waits until the clip can play, so Play does not start on an unloaded clip.
             while (!m_MusicLoader.audioClip.isReadyToPlay) {// 等待音频资源预读取结束
                 yield return null;
+                if (m_MusicLoader == null) {
+                    yield break;
+                }
             }
             m_CarrouselAudio.clip = m_MusicLoader.audioClip;
             m_CarrouselAudio.Play();
