@@ -207,9 +207,9 @@ public class SceneEvent_UnderseaBoat : MonoBehaviour {
 
             m_UnderseaBoatFsm.SendEvent(fsmEvent);
             // duration is the time into the clip to start from, capped at the clip length. For
-            // example, 12 on a 10-second clip starts at 10 and ends at once. A value of 0 or less
+            // example, 12 on a 10-second clip starts at 10 and ends at once. A negative value
             // plays nothing, so unless another clip is playing, the next Update finishes the ride.
-            if (duration > 0.0f)
+            if (duration >= 0.0f)
             {
                 if (duration >= m_UnderseaBoatAni[aniName].length)
                 {
