@@ -145,7 +145,7 @@ public class StudioData {
             bool hostSex = m_Me.m_Player.RoleAttr.IsBoy;
             if (hostSex) {
                 StudioPlayerInfo info = GetFirstOppositeSexNPC(hostSex);
-                if (info != null && !hostSex) {
+                if (info != null) {
                     m_Me.m_Position = 1;
                     info.m_Position = 0;
                 }
