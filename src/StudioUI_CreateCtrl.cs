@@ -158,7 +158,7 @@ public class StudioUI_CreateCtrl : UIWnd
         else
         {
             //如果打开状态不为空，且不是当前状态
-            if (m_StudioType != StudioType.None && m_StudioType != m_TempType)
+            if (m_StudioType != StudioType.None && m_StudioType != type)
             {
                 TipsBoxControl.ShowOKTipsBox(SystemTips.GetTipsContent("Studio_HasOpenOther"));
             }
