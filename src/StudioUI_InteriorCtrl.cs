@@ -567,6 +567,12 @@ public class StudioUI_InteriorCtrl : UIWnd
                 m_BeginImageBtn.gameObject.SetActive(false);
                 m_InviteImageBtn.gameObject.SetActive(false);
             }
+            else
+            {
+                m_MultipleImageBtn.gameObject.SetActive(true);
+                m_BeginImageBtn.gameObject.SetActive(true);
+                m_InviteImageBtn.gameObject.SetActive(true);
+            }
 
             // Runs last so the per-role button states override the defaults set above.
             UpdateBtnState();
