@@ -35,12 +35,26 @@ public class SwitchLineUI_LineItem : MonoBehaviour
     //线路状态
     private byte m_LineStateLev = 0;
 
+    //条目的默认颜色
+    private bool m_DefaultColorsSaved = false;
+    private Color m_DefaultNameColor;
+    private Color m_DefaultStateColor;
+    private Color m_DefaultButtonColor;
+
     //设置条目的信息
     public void SetLineInfo(CGameServerInfo info)
     {
         // State bars from an earlier use of this pooled item are cleared before the new level is
         // drawn.
         HideAllState();
+
+        if (!m_DefaultColorsSaved)
+        {
+            m_DefaultNameColor = m_LineName.color;
+            m_DefaultStateColor = m_LineState.color;
+            m_DefaultButtonColor = m_LineButton.target.color;
+            m_DefaultColorsSaved = true;
+        }
 
         m_LineId = info.m_nLineId;
 
@@ -54,6 +68,13 @@ public class SwitchLineUI_LineItem : MonoBehaviour
         if (m_LineId == SwitchLineData.m_CurrentLineID)
         {
             SetAsCurrentLine();
+        }
+        else
+        {
+            m_LineName.color = m_DefaultNameColor;
+            m_LineState.color = m_DefaultStateColor;
+            m_LineButton.isEnabled = true;
+            m_LineButton.target.color = m_DefaultButtonColor;
         }
 
         //是否试验线
