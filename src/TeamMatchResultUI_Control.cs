@@ -87,8 +87,11 @@ public class TeamMatchResultUI_Control : MonoBehaviour
         RoomTeamColor currentTeamColor = RoomTeamColor.NONE; 
 
         // Marks the local team's box with the highest-scoring team's color minus one. This reads
-        // teamInfo[0] without checking null or an empty list.
-        mOwnGo.transform.localPosition = mOwnPos[(int)(teamInfo[0].m_eRoomTeamColor - 1)];
+        // teamInfo[0] only when the list has an entry.
+        if (teamInfo.Count > 0)
+        {
+            mOwnGo.transform.localPosition = mOwnPos[(int)(teamInfo[0].m_eRoomTeamColor - 1)];
+        }
 
         // When the server reported only one team, the missing team is added with a score of 0 so
         // both boxes are filled. It goes after the existing entry, so it ranks second.
