@@ -112,12 +112,10 @@ public class TimeEggSetting_CartUnit : MonoBehaviour
 		{
 			if (m_mallGoods != nextGood)
 			{
-				// Stop any load still running for the previous good. If that load never finished,
-				// release its atlas here, because Init's finish step will not run for it.
+				// Stop any load still running for the previous good, and release its atlas
+				// here whether or not that load finished.
 				StopCoroutine("Init");
-				// This flag is declared below and starts true. It becomes false only while
-				// LoadUIAtlasAsync is being stepped.
-				if (!m_isCoroutineDone && m_AssetName != null)
+				if (m_AssetName != null)
 				{
 					UIAtlasLoader.ReleaseUIAtlas(m_AssetName);
 				}
