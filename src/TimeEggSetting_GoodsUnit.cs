@@ -136,6 +136,12 @@ public class TimeEggSetting_GoodsUnit : MonoBehaviour
 					UIAtlasLoader.ReleaseUIAtlas(this.m_AssetName);
 					this.m_AssetName = null;
 				}
+				else if (this.m_isCoroutineDone && this.m_mallGood != null)
+				{
+					UIAtlasLoader.ReleaseUIAtlas(this.m_mallGood.m_ItemInfo.m_strAtlas);
+					this.m_mallGood = null;
+					this.m_AssetName = null;
+				}
 				// The coroutine is started by name so that StopCoroutine("InitGoodUnit") can
 				// cancel it.
 				base.StartCoroutine("InitGoodUnit", mallGood);
