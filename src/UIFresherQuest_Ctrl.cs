@@ -104,11 +104,12 @@ public class UIFresherQuest_Ctrl : UIWnd
             m_LabelShowComp.SetActive(true); 
         }
 
-        // This reads pQuestDoc even when the null check above failed.
-        int money = pQuestDoc.m_nMoney;
+        // Rewards are read only when the quest document was found.
+        int money = null != pQuestDoc ? pQuestDoc.m_nMoney : 0;
         int nIndex = 0;
         // Items go into slot 0, then slot 1. A third reward item would be written into slot 0
         // again.
+        if (null != pQuestDoc)
         foreach (RewardItemElem item in pQuestDoc.m_listRewardItem)
         {
             GlobUI_GoodsItem obj = m_PrizeItem0;
