@@ -1084,9 +1084,17 @@ public class UIMallControl : UIWnd
 
 	private IEnumerator ProcUndress_Badge(ushort usItemType)
 	{
-		// Always clears badge slot 0, whatever usItemType was passed in. Badges fitted into other
-		// slots are not touched here.
+		// Clears the badge slot holding usItemType (slot 0 if none matches). Badges fitted into
+		// other slots are not touched here.
 		int nBadgePos = 0;
+		for (int i = 0; i < m_arrMallBadgeGrid.Length; i++)
+		{
+			if (m_arrMallBadgeGrid[i].BadgeItem != null && m_arrMallBadgeGrid[i].BadgeItem.m_nType == usItemType)
+			{
+				nBadgePos = i;
+				break;
+			}
+		}
 		m_arrMallBadgeGrid[nBadgePos].InitBadgeGrid();
 		IEnumerator itor = Fitting.TryOffBadge(nBadgePos);
 		while (itor.MoveNext())
