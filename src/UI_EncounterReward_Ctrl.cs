@@ -106,6 +106,7 @@ public class UI_EncounterReward_Ctrl : UIWnd
 		if (EncounterData.m_EncounterPhotoDataDic.Count > 0)
 		{
 			m_PhotoIndex = 1;
+			mInQuiting = true;
 			InitPhoto();
 		}
 		else
@@ -347,6 +348,7 @@ public class UI_EncounterReward_Ctrl : UIWnd
 		int index = 0;
 		foreach (KeyValuePair<int, CaptureData> kv in EncounterData.m_EncounterPhotoDataDic)
 		{
+			m_ShowTex[index].gameObject.SetActive(true);
 			if (mShowTextureDic.ContainsKey(kv.Key))
 			{
 				m_ShowTex[index].mainTexture = mShowTextureDic[kv.Key];
