@@ -146,8 +146,8 @@ public sealed class VIPData
 
     public static Color GetVIPNameColor(ushort nVipLevel, Color originColor)
     {
-        // Reads the static field directly, so this throws if Instance has not been touched yet.
-        CVIPPrivilegeInfo vipPrivilegeInfo = instance.GetVIPPrivilegeInfoByLevel(nVipLevel);
+        // Goes through Instance, so the singleton is created on first use.
+        CVIPPrivilegeInfo vipPrivilegeInfo = Instance.GetVIPPrivilegeInfoByLevel(nVipLevel);
         if (null != vipPrivilegeInfo && vipPrivilegeInfo.m_nRoleNameColor > 0)
         {
             return new Color(1f, 50f / 255f, 0f, 1f);
