@@ -58,11 +58,14 @@ public class WeddingRoomDataInfoMgr
 
     public void Destroy()
     {
-        // Only the map is cleared. m_InfoList keeps rows from earlier loads, so a reload appends
-        // them again.
+        // The map and m_InfoList are both cleared, so a reload starts from empty.
         if (m_mapInti != null)
         {
             m_mapInti.Clear();
+        }
+        if (m_InfoList != null)
+        {
+            m_InfoList.Clear();
         }
     }
 
