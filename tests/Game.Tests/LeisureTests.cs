@@ -445,7 +445,7 @@ public class LeisureTests
 		LiveRoomVoteUI_Ctrl vote = OpenVote();
 		Assert.Equal("Ann", Part<UILabel>(vote, "m_VoteRoleName").text);
 		int nFrom = Count;
-		foreach (string[] input in new[] { new[] { "many", "Please enter a number." }, new[] { "0", "Vote at least once." }, new[] { "3", "Not enough vote cards. Buy some?" } })
+		foreach (string[] input in new[] { new[] { "many", "Please enter a number." }, new[] { "0", "Vote at least once." }, new[] { "-2", "Vote at least once." }, new[] { "3", "Not enough vote cards. Buy some?" } })
 		{
 			Part<UILabel>(vote, "m_VoteCount").text = input[0];
 			vote.gameObject.SendMessage("OnClickSureBtn");
