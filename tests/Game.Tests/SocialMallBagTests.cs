@@ -262,6 +262,37 @@ public class SocialMallBagTests
 	}
 
 	[Fact]
+	public void ClaimedMoneyIsNotOfferedAgainWhenTheMailIsReadAgain()
+	{
+		MailUI_Ctrl wnd = m_Game.Show<MailUI_Ctrl>(UIFlag.UI_Mail);
+		m_Game.Reply(4614, w =>
+		{
+			w.PutUShort(2);
+			PutMailBase(w, 701, "Money", 200, 0, 500);
+			PutMailBase(w, 702, "Plain", 100);
+			w.PutByte(1);
+			PutMailBase(w, 701, "Money", 200, 0, 500);
+			w.PutString("For you");
+		});
+		UIImageButton getBtn = Field<UIImageButton>(wnd, "m_GetAdditionalBtn");
+		Assert.True(getBtn.gameObject.activeSelf);
+		int nFrom = m_Game.Server.Requests.Count;
+		wnd.gameObject.SendMessage("OnClickGetItemBtn");
+		Assert.Equal(701L, m_Game.WaitRequest(new GameMsg_C2S_GetMailItem().getMsgType(), nFrom).Reader().GetInt64());
+		m_Game.Reply(4618, w => { w.PutByte(0); w.PutString(""); });
+		Assert.False(getBtn.gameObject.activeSelf);
+		// Reading another mail and then the claimed one, which is cached, offers nothing to claim.
+		MailUI_ItemList list = Field<MailUI_ItemList>(wnd, "m_MailItemList");
+		list.MailList.First(i => i.MailID == 702).MailCheckbox.gameObject.SendMessage("OnClick");
+		m_Game.Reply(4615, w => { w.PutByte(0); PutMailBase(w, 702, "Plain", 100); w.PutString("Plain body"); });
+		list.MailList.First(i => i.MailID == 701).MailCheckbox.gameObject.SendMessage("OnClick");
+		m_Game.Frames(2);
+		Assert.Equal("For you", Field<UILabel>(wnd, "m_ContentText").text);
+		Assert.False(getBtn.gameObject.activeSelf);
+		wnd.gameObject.SendMessage("OnClickCloseBtn");
+	}
+
+	[Fact]
 	public void WritingAMailSendsItsFieldsAndTheReplyShowsTheResult()
 	{
 		MailWriterParam param = new MailWriterParam();
@@ -608,7 +639,7 @@ public class SocialMallBagTests
 		w.PutUShort(0);
 	}
 
-	private static void PutMailBase(NetWriteBuffer w, long nMailID, string strTitle, uint nSendTime, byte nHasItem = 0)
+	private static void PutMailBase(NetWriteBuffer w, long nMailID, string strTitle, uint nSendTime, byte nHasItem = 0, uint nMoney = 0)
 	{
 		w.PutInt64(nMailID);
 		w.PutString("Bob");
@@ -616,7 +647,7 @@ public class SocialMallBagTests
 		w.PutUInt(nSendTime);
 		w.PutByte(0);
 		w.PutByte(nHasItem);
-		w.PutUInt(0);
+		w.PutUInt(nMoney);
 		w.PutUInt(0);
 		w.PutUInt(41);
 	}
