@@ -27,6 +27,10 @@ public class WeddingOutScene : MonoBehaviour
         List<NewPlayer> playerList = MyWeddingRoomData.m_WeddingPlayer;
         foreach (NewPlayer player in playerList)
         {
+            if (player == null)
+            {
+                continue;
+            }
             Transform transPlayer = player.transform;
             Vector3 position;
             float yRotate;
