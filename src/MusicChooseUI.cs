@@ -628,7 +628,7 @@ public class MusicChooseUI_SongItem : MonoBehaviour
             UIAtlasLoader.ReleaseUIAtlas(m_musicInfo.musicAtlas);
             m_musicInfo = null;
         }
-        else if (mLoadedItemName != null)
+        if (mLoadedItemName != null)
         {
             UIAtlasLoader.ReleaseUIAtlas(mLoadedItemName);
             mLoadedItemName = null;
