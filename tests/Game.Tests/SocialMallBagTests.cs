@@ -328,6 +328,13 @@ public class SocialMallBagTests
 		UIMallControl wnd = OpenMallWithGoods();
 		// The girl sees every good but the boys' hair.
 		Assert.Equal(new ushort[] { 10002, 10101, 10201, 20001 }, ShownGoods(wnd));
+		// Up, down and back to the default: goods of one price keep their order.
+		for (int i = 0; i < 3; i++)
+		{
+			wnd.gameObject.SendMessage("OnClick_SortPrice");
+		}
+		m_Game.Frames(2);
+		Assert.Equal(new ushort[] { 10002, 10101, 10201, 20001 }, ShownGoods(wnd));
 
 		wnd.gameObject.SendMessage("OnActivateHair");
 		Assert.True(m_Game.RunUntil(() => ShownGoods(wnd).SequenceEqual(new ushort[] { 10002 })));
