@@ -281,12 +281,24 @@ public class GroupsCouplesTests
 		TapManageTab(manage, 4);
 		MyDanceGroupUI_Manage_ApplyItem row = manage.GetComponentsInChildren<MyDanceGroupUI_Manage_ApplyItem>().Single();
 		Assert.Equal("Zoe", Part<UILabel>(row, "m_MemberName").text);
+		Field<UICheckboxExtern>(row, "m_CheckBox").gameObject.SendMessage("OnClick");
+		Assert.True(row.IsChecked);
 		row.gameObject.SendMessage("OnClick");
 		int nFrom = Count;
 		Field<UIImageButton>(manage, "m_Application/m_OptionList/m_PositiveBtn").gameObject.SendMessage("OnClick");
 		NetReadBuffer reply = m_Game.WaitRequest(new GameMsg_C2S_ReplyRequestEnterDanceGroup().getMsgType(), nFrom).Reader();
 		Assert.Equal(52u, reply.GetUInt());
 		Assert.True(reply.GetBool());
+
+		// Once Zoe is handled the list is empty, and denying the checked ones sends her no more.
+		m_Game.Reply(new GameMsg_S2C_NotifyRemoveRequestEnter().getMsgType(), w => w.PutUInt(52));
+		TapManageTab(manage, 3);
+		TapManageTab(manage, 4);
+		Assert.Empty(manage.GetComponentsInChildren<MyDanceGroupUI_Manage_ApplyItem>());
+		nFrom = Count;
+		Field<MyDanceGroupUI_Manage_Application>(manage, "m_Application").gameObject.SendMessage("OnAll_Deny");
+		m_Game.Frames(5);
+		Assert.DoesNotContain(m_Game.Server.Requests.Skip(nFrom), r => r.m_nMsgType == new GameMsg_C2S_ReplyRequestListEnterDanceGroup().getMsgType());
 		LeaveMyGroup();
 	}
 
