@@ -39,6 +39,7 @@ public class UIFresherQuest_Ctrl : UIWnd
     /// </summary>
     [HideInInspector]
     public FresherQuestItem m_CurQuestItem;
+    private Coroutine m_ShowQuestCoroutine = null;
     #endregion
     #region 实例方法
     void Start()
@@ -63,7 +64,11 @@ public class UIFresherQuest_Ctrl : UIWnd
     public void OnSelectItem(FresherQuestItem freshQuestInfo)
     {
         m_CurQuestItem = freshQuestInfo;
-        MainGame.maingame.StartCoroutine(ShowQuestItem(freshQuestInfo.GetQuestItem));
+        if (m_ShowQuestCoroutine != null)
+        {
+            MainGame.maingame.StopCoroutine(m_ShowQuestCoroutine);
+        }
+        m_ShowQuestCoroutine = MainGame.maingame.StartCoroutine(ShowQuestItem(freshQuestInfo.GetQuestItem));
     }
 
     /// <summary>
