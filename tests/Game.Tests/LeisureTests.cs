@@ -321,6 +321,10 @@ public class LeisureTests
 		});
 		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_EncounterReward)));
 		UIWnd reward = UIMgr.GetUIWnd(UIFlag.UI_EncounterReward);
+		// The photos replay (longer than the 20 s countdown here) before the countdown starts.
+		nFrom = Count;
+		m_Game.Frames(21 * 30);
+		Assert.DoesNotContain(m_Game.Server.Requests.Skip(nFrom), r => r.m_nMsgType == new GameMsg_C2S_EnterEncounterRoom().getMsgType());
 		Assert.All(Field<object[]>(reward, "m_EncounterPhotos"), p => Assert.True(Field<GameObject>(p, "m_Root").activeSelf));
 		Assert.All(Field<UITexture[]>(reward, "m_ShowTex"), t => Assert.NotNull(t.mainTexture));
 		GlobUI_GoodsItem goods = Field<RewardUI_RewardList>(reward, "m_RewardList").GetComponentInChildren<GlobUI_GoodsItem>();
