@@ -375,6 +375,10 @@ public class LeisureTests
 			Assert.Equal("Studio_CreateFail_3", TipsBoxControl.LastTips);
 			m_Game.Reply(new GameMsg_S2C_TryEnterMyStudioFail().getMsgType(), w => w.PutByte(2));
 			Assert.Equal("You are already in a studio.", TipsBoxControl.LastTips);
+			// With the created theme open, another theme only tells so.
+			m_Game.Reply(new GameMsg_S2C_GetMyStudioInfoSuc().getMsgType(), w => w.PutByte((byte)StudioType.Multiple));
+			themes[0].gameObject.SendMessage("OnBtnClickEvent");
+			Assert.Equal("You already have a studio open.", TipsBoxControl.LastTips);
 		}
 		finally
 		{
