@@ -339,6 +339,11 @@ public class QuestActivityTests
 		Assert.False(dots.Single(d => d.m_PicSpotIndex == 2).PicSpotRadio.isChecked);
 		Assert.Equal(1, pictures.m_index);
 
+		// A short drag against the strip while it springs lets it go on to the picture it was bound for.
+		dots.Single(d => d.m_PicSpotIndex == 2).PicSpotButton.gameObject.SendMessage("OnClick");
+		Drag(pictures, 10f);
+		Assert.True(m_Game.RunUntil(() => pictures.m_index == 2));
+
 		// The first dot brings the rebuilt strip back to the first picture.
 		dots.Single(d => d.m_PicSpotIndex == 0).PicSpotButton.gameObject.SendMessage("OnClick");
 		Assert.Equal(0, Mathf.RoundToInt(panel.localPosition.x / Field<UIDraggableGrid>(pictures, "m_PicGrid").CellWidth));
