@@ -60,11 +60,11 @@ public class WeddingHallUI_WeddingRoomItem : MonoBehaviour
                 }
             }
 
-            // Slots from playerNum onward get the grey icon. Since i keeps its index, a non-1/2
-            // code in the middle leaves its own slot empty while a later occupied slot can be
-            // turned grey.
-            for (int i = playerNum; i < roomInfo.m_szPlayerSex.Length; i++)
+            // Every slot that is not occupied gets the grey icon, leaving occupied slots as set above.
+            for (int i = 0; i < roomInfo.m_szPlayerSex.Length; i++)
             {
+                if (1 == roomInfo.m_szPlayerSex[i] || 2 == roomInfo.m_szPlayerSex[i])
+                    continue;
                 m_GuestSprite[i].gameObject.SetActive(true);
                 m_GuestSprite[i].spriteName = "dating_huiren";
                 m_GuestSprite[i].transform.localScale = GlobalFunc.SpriteScale(m_GuestSprite[i].atlas, m_GuestSprite[i].spriteName);
