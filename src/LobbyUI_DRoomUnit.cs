@@ -41,7 +41,7 @@ public class LobbyUI_DRoomUnit : UIOverlappedCell
         }
     }
 
-    void OnDestory()
+    void OnDestroy()
     {
         if (mLobbyControl != null)
         {
