@@ -33,10 +33,7 @@ public class LiveLobbyUI_DRoomUnit : UIOverlappedCell
         }
     }
 
-    /// <summary>
-    /// Unity calls OnDestroy, so with this spelling the method is never invoked by the engine.
-    /// </summary>
-    void OnDestory()
+    void OnDestroy()
     {
         if (mLobbyControl != null)
         {
