@@ -309,10 +309,10 @@ public class CartControl : UIWnd
     {
         // Handlers for the get-goods, buy, ask-for and send replies. They are registered in Start,
         // so they are added once per window instance.
-        NetObserver.AddNetMsgProcessor(4875, new NetMsgProcessor(OnGetGoodsResult));
-        NetObserver.AddNetMsgProcessor(4877, new NetMsgProcessor(OnBuyResult));
-        NetObserver.AddNetMsgProcessor(4879, new NetMsgProcessor(OnAskForResult));
-        NetObserver.AddNetMsgProcessor(4878, new NetMsgProcessor(OnSendResult));
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_MALL_GETGOODSRESULT, new NetMsgProcessor(OnGetGoodsResult));
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_MALL_BUYRESULT, new NetMsgProcessor(OnBuyResult));
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_MALL_ASKFORRESULT, new NetMsgProcessor(OnAskForResult));
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_MALL_SENDRESULT, new NetMsgProcessor(OnSendResult));
     }
 
     private void Clear()

@@ -56,15 +56,15 @@ public class ItemBagControl : UIWnd {
     }
 
     private void RegisterMsg() {
-        NetObserver.AddNetMsgProcessor(1309, OnRefreshPt);
-        NetObserver.AddNetMsgProcessor(1418, OnRefreshPtBind);
-        NetObserver.AddNetMsgProcessor(1315, OnRefreshMoney);
-        NetObserver.AddNetMsgProcessor(1291, OnRefreshItem);
-        NetObserver.AddNetMsgProcessor(1306, OnRefreshItemColumn);
-        NetObserver.AddNetMsgProcessor(1380, OnChangeEquipItemFail);
-        NetObserver.AddNetMsgProcessor(1326, OnRefreshTransformID);
-        NetObserver.AddNetMsgProcessor(1301, OnGetCoolDown);
-        NetObserver.AddNetMsgProcessor(1299, OnUpdateCoolDown);
+        NetObserver.AddNetMsgProcessor(GameMsgType.OP_NotifyRolePtInfo, OnRefreshPt);
+        NetObserver.AddNetMsgProcessor(GameMsgType.OP_NotifyRolePtBindInfo, OnRefreshPtBind);
+        NetObserver.AddNetMsgProcessor(GameMsgType.OP_RefreshMoneyInfoNotify, OnRefreshMoney);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_RefreshItem, OnRefreshItem);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_ItemColumn, OnRefreshItemColumn);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_ChangeEquipItemFail, OnChangeEquipItemFail);
+        NetObserver.AddNetMsgProcessor(GameMsgType.OP_ChangeFuShenRes, OnRefreshTransformID);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_GetCoolDown, OnGetCoolDown);
+        NetObserver.AddNetMsgProcessor(GameMsgType.OP_CoolDownNotify, OnUpdateCoolDown);
     }
 
     public override void OnShowWnd(WndData wndData) {

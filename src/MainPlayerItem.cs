@@ -13,9 +13,9 @@ public class MainPlayerItem : PlayerItem
     #region mono-behaviours
     void Awake()
     {
-        NetObserver.AddNetMsgProcessor(1291, new NetMsgProcessor(OnRefreshItem));
-        NetObserver.AddNetMsgProcessor(1306, new NetMsgProcessor(OnRefreshItemColumn));
-        NetObserver.AddNetMsgProcessor(1293, new NetMsgProcessor(OnUseItemFailed));
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_RefreshItem, new NetMsgProcessor(OnRefreshItem));
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_ItemColumn, new NetMsgProcessor(OnRefreshItemColumn));
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_UseItemFailed, new NetMsgProcessor(OnUseItemFailed));
     }
 
     void Update()

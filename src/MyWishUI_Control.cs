@@ -19,9 +19,9 @@ public class MyWishUI_Control : UIWnd
 	void Start () 
     {
         // 从收藏室删除成功监听事件
-        NetObserver.AddNetMsgProcessor(1291, OnRemoveDesireSuc);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_RefreshItem, OnRemoveDesireSuc);
         // 从收藏室删除失败监听事件
-        NetObserver.AddNetMsgProcessor(4872, OnRemoveDesireFail);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_MALL_REMOVE_DESIRE_FAIL, OnRemoveDesireFail);
 	}
 
     /// <summary>

@@ -268,14 +268,14 @@ public class UIMallControl : UIWnd
 	/// </summary>
 	private void RegisterMsg()
 	{
-		NetObserver.AddNetMsgProcessor(1309, OnRefreshPt);
-		NetObserver.AddNetMsgProcessor(1315, OnRefreshMoney);
-		NetObserver.AddNetMsgProcessor(1418, OnRefreshPtBind);
-		NetObserver.AddNetMsgProcessor(4875, OnGetGoodsResult);
-		NetObserver.AddNetMsgProcessor(4877, OnBuyResult);
-		NetObserver.AddNetMsgProcessor(1357, OnGetFirstReChargeGift);
-		NetObserver.AddNetMsgProcessor(4888, OnEnterMallRemaind);
-		NetObserver.AddNetMsgProcessor(6737, OnCanSocialShareFirst);
+		NetObserver.AddNetMsgProcessor(GameMsgType.OP_NotifyRolePtInfo, OnRefreshPt);
+		NetObserver.AddNetMsgProcessor(GameMsgType.OP_RefreshMoneyInfoNotify, OnRefreshMoney);
+		NetObserver.AddNetMsgProcessor(GameMsgType.OP_NotifyRolePtBindInfo, OnRefreshPtBind);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_MALL_GETGOODSRESULT, OnGetGoodsResult);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_MALL_BUYRESULT, OnBuyResult);
+		NetObserver.AddNetMsgProcessor(GameMsgType.OP_NotifyFinFirstChargeGift, OnGetFirstReChargeGift);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_MALL_EnterMallRes, OnEnterMallRemaind);
+		NetObserver.AddNetMsgProcessor(GameMsgType.OP_QQ_qzone_Weixin_First_Res, OnCanSocialShareFirst);
 	}
 
 	public override void OnShowWnd(WndData wndData)
