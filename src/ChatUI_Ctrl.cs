@@ -132,18 +132,18 @@ public class ChatUI_Ctrl : UIWnd
 
 	private void Start()
 	{
-		NetObserver.AddNetMsgProcessor(776, new NetMsgProcessor(this.OnRecvChat));
-		NetObserver.AddNetMsgProcessor(778, new NetMsgProcessor(this.OnRecvWhisper));
-		NetObserver.AddNetMsgProcessor(2327, new NetMsgProcessor(this.OnUpdateFriendResult));
-		NetObserver.AddNetMsgProcessor(2325, new NetMsgProcessor(this.OnUpdateFriendResult));
-		NetObserver.AddNetMsgProcessor(2320, new NetMsgProcessor(this.OnUpdateFriendResult));
-		NetObserver.AddNetMsgProcessor(2332, new NetMsgProcessor(this.OnUpdateFriendResult));
-		NetObserver.AddNetMsgProcessor(2331, new NetMsgProcessor(this.OnUpdateFriendResult));
-		NetObserver.AddNetMsgProcessor(2333, new NetMsgProcessor(this.OnUpdateFriendResult));
-		NetObserver.AddNetMsgProcessor(2334, new NetMsgProcessor(this.OnUpdateFriendResult));
-		NetObserver.AddNetMsgProcessor(2335, new NetMsgProcessor(this.OnTempPlayerSuc));
-		NetObserver.AddNetMsgProcessor(2336, new NetMsgProcessor(this.OnTempPlayerFail));
-		NetObserver.AddNetMsgProcessor(2, new NetMsgProcessor(this.OnDisconnect));
+		NetObserver.AddNetMsgProcessor(GameMsgType.OP_NotifyChat, new NetMsgProcessor(this.OnRecvChat));
+		NetObserver.AddNetMsgProcessor(GameMsgType.OP_NotifyWhisperChat, new NetMsgProcessor(this.OnRecvWhisper));
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_ADDBLACKLISTSUCCESS, new NetMsgProcessor(this.OnUpdateFriendResult));
+		NetObserver.AddNetMsgProcessor(GameMsgType.OP_FriendRemoveSucRes, new NetMsgProcessor(this.OnUpdateFriendResult));
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_ACCEPTAPPLICATIONSUCCESS, new NetMsgProcessor(this.OnUpdateFriendResult));
+		NetObserver.AddNetMsgProcessor(GameMsgType.OP_NotityHasBeenAcceptedMsg, new NetMsgProcessor(this.OnUpdateFriendResult));
+		NetObserver.AddNetMsgProcessor(GameMsgType.OP_NotifyUpdateFriendInfo, new NetMsgProcessor(this.OnUpdateFriendResult));
+		NetObserver.AddNetMsgProcessor(GameMsgType.OP_NotifyFriendRemove, new NetMsgProcessor(this.OnUpdateFriendResult));
+		NetObserver.AddNetMsgProcessor(GameMsgType.OP_NotifyBlackRemove, new NetMsgProcessor(this.OnUpdateFriendResult));
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_GetTempListPlayerInfoSuc, new NetMsgProcessor(this.OnTempPlayerSuc));
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_GetTempListPlayerInfoFail, new NetMsgProcessor(this.OnTempPlayerFail));
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_SYSTEM_DISCONNECT, new NetMsgProcessor(this.OnDisconnect));
 		// Captures the input's original line width and the name label's x offset from the input.
 		// ChangeSendInput derives every later layout from these base values, so they must be read
 		// before any channel switch changes them.

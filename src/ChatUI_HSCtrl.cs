@@ -69,8 +69,8 @@ public class ChatUI_HSCtrl : NetMonoBehaviour {
 
 	void Start()
 	{
-		NetObserver.AddNetMsgProcessor (776, new NetMsgProcessor(this.OnRecvChat));
-		NetObserver.AddNetMsgProcessor (778, new NetMsgProcessor (this.OnRecvWhisper));
+		NetObserver.AddNetMsgProcessor (GameMsgType.OP_NotifyChat, new NetMsgProcessor(this.OnRecvChat));
+		NetObserver.AddNetMsgProcessor (GameMsgType.OP_NotifyWhisperChat, new NetMsgProcessor (this.OnRecvWhisper));
 
 		// Snapshot of the shrunk layout, taken before any zoom, so that shrinking back in
 		// OnZoomClickEvent can restore it exactly.

@@ -132,25 +132,25 @@ public class FriendUI_Ctrl : UIWnd
         #region 接受网络消息
         // All of these messages redraw whichever tab is current from the data already in
         // FriendData.
-        NetObserver.AddNetMsgProcessor(2327, OnUpdateCurFriendResult);
-		NetObserver.AddNetMsgProcessor(2325, OnUpdateCurFriendResult);
-		NetObserver.AddNetMsgProcessor(2329, OnUpdateCurFriendResult);
-		NetObserver.AddNetMsgProcessor(2320, OnUpdateCurFriendResult);
-		NetObserver.AddNetMsgProcessor(2337, OnUpdateCurFriendResult);
-		NetObserver.AddNetMsgProcessor(2338, OnUpdateCurFriendResult);
-		NetObserver.AddNetMsgProcessor(2332, OnUpdateCurFriendResult);
-		NetObserver.AddNetMsgProcessor(2331, OnUpdateCurFriendResult);
-		NetObserver.AddNetMsgProcessor(2333, OnUpdateCurFriendResult);
-		NetObserver.AddNetMsgProcessor(2334, OnUpdateCurFriendResult);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_ADDBLACKLISTSUCCESS, OnUpdateCurFriendResult);
+		NetObserver.AddNetMsgProcessor(GameMsgType.OP_FriendRemoveSucRes, OnUpdateCurFriendResult);
+		NetObserver.AddNetMsgProcessor(GameMsgType.OP_BlackListRemoveSucRes, OnUpdateCurFriendResult);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_ACCEPTAPPLICATIONSUCCESS, OnUpdateCurFriendResult);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_GetBlackListOnlineInfoSuc, OnUpdateCurFriendResult);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_GetBlackListOnlineInfoFail, OnUpdateCurFriendResult);
+		NetObserver.AddNetMsgProcessor(GameMsgType.OP_NotityHasBeenAcceptedMsg, OnUpdateCurFriendResult);
+		NetObserver.AddNetMsgProcessor(GameMsgType.OP_NotifyUpdateFriendInfo, OnUpdateCurFriendResult);
+		NetObserver.AddNetMsgProcessor(GameMsgType.OP_NotifyFriendRemove, OnUpdateCurFriendResult);
+		NetObserver.AddNetMsgProcessor(GameMsgType.OP_NotifyBlackRemove, OnUpdateCurFriendResult);
 
-		NetObserver.AddNetMsgProcessor(2335, OnTempPlayerSuc);
-		NetObserver.AddNetMsgProcessor(2336, OnTempPlayerFail);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_GetTempListPlayerInfoSuc, OnTempPlayerSuc);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_GetTempListPlayerInfoFail, OnTempPlayerFail);
 
-		NetObserver.AddNetMsgProcessor(2340, OnFindPlayerResult);
-		NetObserver.AddNetMsgProcessor(2341, OnFindPlayerFail);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_FindPlayerResult, OnFindPlayerResult);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_FindPlayerFail, OnFindPlayerFail);
 
 		//获取附近玩家结果
-		NetObserver.AddNetMsgProcessor(1413, OnGetNearbyPlayers);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_NearbyPlayers, OnGetNearbyPlayers);
         #endregion
     }
 

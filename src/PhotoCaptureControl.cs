@@ -72,8 +72,8 @@ public class PhotoCaptureControl : NetMonoBehaviour
 		}
 		
 		// Both messages only refresh the share reward display.
-		NetObserver.AddNetMsgProcessor( 6737, OnSocialShare );
-		NetObserver.AddNetMsgProcessor( 6734, OnSocialShare );
+		NetObserver.AddNetMsgProcessor( GameMsgType.OP_QQ_qzone_Weixin_First_Res, OnSocialShare );
+		NetObserver.AddNetMsgProcessor( GameMsgType.OP_GroupMailShareNotify, OnSocialShare );
     }
 
     /// <summary>
