@@ -213,20 +213,20 @@ public class AmusementUI_Control : UIWnd
 		// Network handlers are registered in Start and the "ShowAllUI" listener is removed in
 		// OnDestroyEx; only that listener is unregistered in the shown code.
 		NetObserver.AddNetMsgProcessor(7436, OnQuitRoomFail);
-		NetObserver.AddNetMsgProcessor(7438, OnRefreshRoomInfo);
+		NetObserver.AddNetMsgProcessor(GameMsgType.OP_SetPlaygroundInfoNotify, OnRefreshRoomInfo);
 		NetObserver.AddNetMsgProcessor(7439, OnChangeInfoFail);
 		NetObserver.AddNetMsgProcessor(7441, OnKickPlayerFail);
-		NetObserver.AddNetMsgProcessor(7446, OnRefreshRoomHost);
+		NetObserver.AddNetMsgProcessor(GameMsgType.OP_NotifyPlaygroundHost, OnRefreshRoomHost);
 		NetObserver.AddNetMsgProcessor(7445, OnChangeHostFail);
 		NetObserver.AddNetMsgProcessor(7448, OnInvitePlayerSuc);
 		NetObserver.AddNetMsgProcessor(7449, OnInvitePlayerFail);
-		NetObserver.AddNetMsgProcessor(7442, OnPlayerEnter);
-		NetObserver.AddNetMsgProcessor(7443, OnPlayerQuit);
+		NetObserver.AddNetMsgProcessor(GameMsgType.OP_NotifyRoleJoinPlayground, OnPlayerEnter);
+		NetObserver.AddNetMsgProcessor(GameMsgType.S2C_QuitAmusementPlayer, OnPlayerQuit);
 		NetObserver.AddNetMsgProcessor(7455, OnDoActionFail);
-		NetObserver.AddNetMsgProcessor(7454, OnDoActionSuc);
-		NetObserver.AddNetMsgProcessor(7456, OnAmusementEvent);
-		NetObserver.AddNetMsgProcessor(7460, OnSyncRoleTimeEggInfo);
-		NetObserver.AddNetMsgProcessor(1348, OnChangeName);
+		NetObserver.AddNetMsgProcessor(GameMsgType.S2C_DoActionSuc, OnDoActionSuc);
+		NetObserver.AddNetMsgProcessor(GameMsgType.OP_PlaygroundEvent, OnAmusementEvent);
+		NetObserver.AddNetMsgProcessor(GameMsgType.OP_CSNotifySumRoomLuckyPkgInfor, OnSyncRoleTimeEggInfo);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_ChangeRoleNameResult, OnChangeName);
 		Messenger<bool>.AddListener("ShowAllUI", OnShowAllUI);
 	}
 

@@ -82,9 +82,9 @@ public class CTranditionalMatch : CMatchBase
     private void RegistTranditionalMsg()
     {
         // Both of the last two message ids end the room through the same handler.
-        NetObserver.AddNetMsgProcessor( 5177, OnSyncRoundMark );
-        NetObserver.AddNetMsgProcessor( 5144, OnRoomEnd );
-        NetObserver.AddNetMsgProcessor( 8226, OnRoomEnd );
+        NetObserver.AddNetMsgProcessor( GameMsgType.S2C_SyncRoundMark, OnSyncRoundMark );
+        NetObserver.AddNetMsgProcessor( GameMsgType.S2C_EndRoom, OnRoomEnd );
+        NetObserver.AddNetMsgProcessor( GameMsgType.S2C_GuanKaEndRoom, OnRoomEnd );
     }
 
     private void SetMatchEvent()

@@ -76,10 +76,10 @@ public class ConstellationUI_Control : UIWnd
     void Start()
     {
         // Registers handlers for server failure and match-success messages by message id.
-        NetObserver.AddNetMsgProcessor(7468, OnMatchFail);
-        NetObserver.AddNetMsgProcessor(5127, OnCreateRoomFail);
-        NetObserver.AddNetMsgProcessor(7433, OnEnterRoomFail);
-        NetObserver.AddNetMsgProcessor(7467, OnConstellationMatchSuc);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_ConstellationMatchFail, OnMatchFail);
+        NetObserver.AddNetMsgProcessor(GameMsgType.SC_CREATE_ROOM_FAIL, OnCreateRoomFail);
+        NetObserver.AddNetMsgProcessor(GameMsgType.S2C_EnterAmusementRoomFail, OnEnterRoomFail);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_ConstellationMatchSuc, OnConstellationMatchSuc);
 	}
 
     public void ShowMatchSucUI()

@@ -43,7 +43,7 @@ public class LiveRoomAuditionScore_Ctrl : UIWnd
 	{
         // Handlers for the list response and the viewer's own score, registered once.
         NetObserver.AddNetMsgProcessor(7714, OnSearchResponse);
-		NetObserver.AddNetMsgProcessor(7720, OnGetMyScore);
+		NetObserver.AddNetMsgProcessor(GameMsgType.OP_GetMyAuditionScoreSuc, OnGetMyScore);
 	}
 	
 	public override void OnShowWnd(WndData wndData)

@@ -31,7 +31,7 @@ public class MusicChooseUI_Control : UIWnd
 	// private:
 	private void Start()
 	{
-		NetObserver.AddNetMsgProcessor(5168, OnChangeMusicInfoSuc);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_ChangeMusicInfoSuc, OnChangeMusicInfoSuc);
 	}
 
 	// public:

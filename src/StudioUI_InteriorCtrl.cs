@@ -129,24 +129,24 @@ public class StudioUI_InteriorCtrl : UIWnd
         NetObserver.AddNetMsgProcessor((ushort)7172,OnCloseStudioFail);
         NetObserver.AddNetMsgProcessor((ushort)7184, OnInviteStudioPlayerSuc);
         NetObserver.AddNetMsgProcessor((ushort)7185, OnInviteStudioPlayerFail);
-        NetObserver.AddNetMsgProcessor((ushort)7178, OnEnterPlayer);
-        NetObserver.AddNetMsgProcessor((ushort)7182, OnQuitPlayer);
-        NetObserver.AddNetMsgProcessor((ushort)7195, OnNotifyPlayerState);
-        NetObserver.AddNetMsgProcessor((ushort)7199, OnNotifyChangeStudioState);
-        NetObserver.AddNetMsgProcessor((ushort)7208, OnNotifyStudioSoonClose);
+        NetObserver.AddNetMsgProcessor(GameMsgType.OP_Class_s_ZhushouRoom_NotifyEnter_c, OnEnterPlayer);
+        NetObserver.AddNetMsgProcessor(GameMsgType.OP_Class_s_ZhushouRoomQuit_Notify_c, OnQuitPlayer);
+        NetObserver.AddNetMsgProcessor(GameMsgType.OP_Class_s_ZhushouRoomSellState_Notify_c, OnNotifyPlayerState);
+        NetObserver.AddNetMsgProcessor(GameMsgType.OP_Class_s_ZhushouRoomChangeState_Notify_c, OnNotifyChangeStudioState);
+        NetObserver.AddNetMsgProcessor(GameMsgType.OP_Class_s_ZhushouRoomLastMinute_PreQuit_c, OnNotifyStudioSoonClose);
         NetObserver.AddNetMsgProcessor((ushort)7190, OnKickOutPlayerSuc);
         NetObserver.AddNetMsgProcessor((ushort)7191, OnKickOutPlayerFail);
         NetObserver.AddNetMsgProcessor((ushort)7205, OnChangeCurtainSuc);
         NetObserver.AddNetMsgProcessor((ushort)7206, OnChangeCurtainFail);
         NetObserver.AddNetMsgProcessor((ushort)7207, OnNotifyChangeCurtain);
-        NetObserver.AddNetMsgProcessor((ushort)7201, OnChangeMovementSuc);
+        NetObserver.AddNetMsgProcessor(GameMsgType.OP_Class_s_ZhushouRoomChangeMemberActive_Suc_c, OnChangeMovementSuc);
         NetObserver.AddNetMsgProcessor((ushort)7202, OnChangeMovementFail);
         NetObserver.AddNetMsgProcessor((ushort)7203, OnNotifyChangeMovement);
         NetObserver.AddNetMsgProcessor((ushort)7193, OnChangePlayerStateSuc);
         NetObserver.AddNetMsgProcessor((ushort)7194, OnChangePlayerStateFail);
-        NetObserver.AddNetMsgProcessor((ushort)7197, OnChangeStateSuc);
+        NetObserver.AddNetMsgProcessor(GameMsgType.OP_Class_s_ZhushouRoomChangeState_Suc_c, OnChangeStateSuc);
         NetObserver.AddNetMsgProcessor((ushort)7198, OnChangeStateFail);
-        NetObserver.AddNetMsgProcessor((ushort)7214, OnRenewSuc);
+        NetObserver.AddNetMsgProcessor(GameMsgType.OP_Class_s_ZhushouRoomExtend_Suc_c, OnRenewSuc);
         NetObserver.AddNetMsgProcessor((ushort)7215, OnRenewFail);
     }
 

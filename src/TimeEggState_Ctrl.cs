@@ -73,7 +73,7 @@ public class TimeEggState_Ctrl : UIWnd
 	{
 		// The handler is registered in Start, so a reply that arrives before the first frame is
 		// not handled.
-		NetObserver.AddNetMsgProcessor(7459, new NetMsgProcessor(this.OnQueryTimeEggReward));
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_QueryTimeEggReward, new NetMsgProcessor(this.OnQueryTimeEggReward));
 	}
 
 	private void OnClickBtnClose()
