@@ -222,7 +222,7 @@ public partial class MainLogic : NetMonoBehaviour
         NetObserver.AddNetMsgProcessor(GameMsgType.OP_Ntf_AddWeddingRoomPlayer, EnterWeddingPlayer);
         // Raw opcode for a player leaving the wedding room; it has to match the server value
         // exactly.
-        NetObserver.AddNetMsgProcessor(5419, QuitWeddingPlayer);
+        NetObserver.AddNetMsgProcessor(GameMsgType.SC_QuitWeddingPlayer, QuitWeddingPlayer);
         NetObserver.AddNetMsgProcessor(GameMsgType.OP_Ntf_BeKickOutWeddingRoom, KickWeddingPlayerSuc);
         NetObserver.AddNetMsgProcessor(GameMsgType.OP_Ntf_ChangeWeddingRoomPass, ChangeWeddingRoomPwd);
         NetObserver.AddNetMsgProcessor(GameMsgType.OP_SetWeddingRoomPlayerTypeRes, SetWeddingPlayerType);
@@ -238,7 +238,7 @@ public partial class MainLogic : NetMonoBehaviour
         NetObserver.AddNetMsgProcessor(GameMsgType.OP_OpenPackageRes, OnOpenPackageResult);
         NetObserver.AddNetMsgProcessor(GameMsgType.OP_RcvLvAward, OnLevelUpReward);
         // VIP info update, registered by raw opcode number.
-        NetObserver.AddNetMsgProcessor(6155, OnUpdateVIPInfo);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_UPDATE_VIP_INFO, OnUpdateVIPInfo);
         NetObserver.AddNetMsgProcessor(GameMsgType.OP_RcvRoomRewards, OnGetRoomEndReward);
         NetObserver.AddNetMsgProcessor(GameMsgType.OP_GetFestivalFreeGiftRes, OnGetFestivalFreeGift);
         NetObserver.AddNetMsgProcessor(GameMsgType.OP_GetMyWishInfoRes, OnGetFestivalWish);

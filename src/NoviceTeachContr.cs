@@ -16,7 +16,7 @@ public class NoviceTeachContr : UIWnd
         m_behaviour = CSceneBehaviour.Current.GetComponent<NoviceTeachSceneBehaviour>();
 		if(m_behaviour != null)
 		    m_behaviour.Target 					=	gameObject;
-        NetObserver.AddNetMsgProcessor(1403, OnSelcetFaceResult);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MsG_S2C_SelectFaceRes, OnSelcetFaceResult);
 	}
 
 	void OnDestroy(){

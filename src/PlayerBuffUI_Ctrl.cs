@@ -40,8 +40,8 @@ public class PlayerBuffUI_Ctrl : UIWnd
     void Start()
     {
         // Both handlers are registered once on Start, not on each showing.
-        NetObserver.AddNetMsgProcessor(1415, OnGetAllBuff);
-        NetObserver.AddNetMsgProcessor(1417, OnApplyTransform);
+        NetObserver.AddNetMsgProcessor(GameMsgType.OP_GetActivityBuffInfoRes, OnGetAllBuff);
+        NetObserver.AddNetMsgProcessor(GameMsgType.OP_DeleteBuffNotify, OnApplyTransform);
     }
     void Init()
     {

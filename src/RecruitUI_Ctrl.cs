@@ -24,7 +24,7 @@ public class RecruitUI_Ctrl : UIWnd
 
         // Message 6710 reports that an inviter reward was claimed; the handler refreshes the
         // matching reward tier.
-        NetObserver.AddNetMsgProcessor(6710, OnGetInvitationRewardSuc);
+        NetObserver.AddNetMsgProcessor(GameMsgType.OP_GetInvitationRewardRes, OnGetInvitationRewardSuc);
     }
 
     public override void OnShowWnd(WndData wndData)

@@ -37,7 +37,7 @@ public class RewardUI_UpLevelControl : NetMonoBehaviour
     void Start()
     {
         // Registers for server message 1317, which is handled as a level refresh.
-        NetObserver.AddNetMsgProcessor(1317, new NetMsgProcessor(OnRefreshLevel));
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_REFRESH_LEVEL, new NetMsgProcessor(OnRefreshLevel));
         m_ParticlePrefb.transform.localScale = Vector3.one;
         m_HideObject.SetActive(false);
     }

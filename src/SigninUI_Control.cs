@@ -28,9 +28,9 @@ public class SigninUI_Control : UIWnd
     {
         // Message IDs for the sign-in, make-up sign-in and gift-pack results. This registers on
         // every Start, and nothing shown here removes the handlers.
-        NetObserver.AddNetMsgProcessor(6406, OnGetSigninRes);
-        NetObserver.AddNetMsgProcessor(6407, OnGetReSigninRes);
-        NetObserver.AddNetMsgProcessor(6408, OnGetRewardRes);
+        NetObserver.AddNetMsgProcessor(GameMsgType.OP_CheckInSystem_Do, OnGetSigninRes);
+        NetObserver.AddNetMsgProcessor(GameMsgType.OP_CheckInSystem_ReDo, OnGetReSigninRes);
+        NetObserver.AddNetMsgProcessor(GameMsgType.OP_CheckInSystem_GetReward, OnGetRewardRes);
     }
 
     public override void OnShowWnd(WndData wndData)

@@ -81,8 +81,8 @@ public class UIGameSetting_Control : NetMonoBehaviour
     /// </summary>
     private void Awake()
     {
-        NetObserver.AddNetMsgProcessor(1371, (NetMsgProcessor)OnOptionSettingSuc);
-        NetObserver.AddNetMsgProcessor(1372, (NetMsgProcessor)OnOptionSettingFail);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_OptionSettingSuc, OnOptionSettingSuc);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_OptionSettingFail, OnOptionSettingFail);
     }
 	
     /// <summary>

@@ -50,7 +50,7 @@ public class VIPUI_Control : UIWnd
 	// 注册消息
 	private void RegisterMsg()
 	{
-		NetObserver.AddNetMsgProcessor( 6155, new NetMsgProcessor(OnUpdateVIPInfo) );
+		NetObserver.AddNetMsgProcessor( GameMsgType.MSG_UPDATE_VIP_INFO, new NetMsgProcessor(OnUpdateVIPInfo) );
 		NetObserver.AddNetMsgProcessor( 6158, new NetMsgProcessor(OnGetVIPExpRewardSuc) );
 	}
 

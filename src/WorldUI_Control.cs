@@ -178,21 +178,21 @@ public class WorldUI_Control : UIWnd
 	/// </summary>
 	private void Start()
 	{
-		NetObserver.AddNetMsgProcessor(6659, OnGetRewardSuc);
-		NetObserver.AddNetMsgProcessor(6668, OnUpdateOnlineTimeInfo);
-		NetObserver.AddNetMsgProcessor(6663, OnUpdateExtraExpIcon);
-		NetObserver.AddNetMsgProcessor(1357, OnGetFirstReChargeGift);
-		NetObserver.AddNetMsgProcessor(6699, ShowPuzzleBtn);
-		NetObserver.AddNetMsgProcessor(1549, OnSendFresherQuest);
-		NetObserver.AddNetMsgProcessor(6718, ShowRecompenState);
-		NetObserver.AddNetMsgProcessor(6720, ShowRecompenState);
-		NetObserver.AddNetMsgProcessor(6721, OnGetRecompenstateFail);
-		NetObserver.AddNetMsgProcessor(7460, OnSyncRoleTimeEggInfo);
-		NetObserver.AddNetMsgProcessor(6713, OnGetFresherRewardSuc);
-		NetObserver.AddNetMsgProcessor(1360, OnFirstPaymentStateChange);
-		NetObserver.AddNetMsgProcessor(1413, OnGetNearbyPlayers);
-		NetObserver.AddNetMsgProcessor(1551, OnGetFresherQuestRewardSuc);
-		NetObserver.AddNetMsgProcessor(1553, OnUnRewardFresherQuest);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_GetOnlineRewardSuc, OnGetRewardSuc);
+		NetObserver.AddNetMsgProcessor(GameMsgType.GM_UPDATE_ONLINE_REWARD_INFO, OnUpdateOnlineTimeInfo);
+		NetObserver.AddNetMsgProcessor(GameMsgType.GM_UPDATE_EXTRA_EXP_ACTIVITY_STATE, OnUpdateExtraExpIcon);
+		NetObserver.AddNetMsgProcessor(GameMsgType.OP_NotifyFinFirstChargeGift, OnGetFirstReChargeGift);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_SyncPuzzleData, ShowPuzzleBtn);
+		NetObserver.AddNetMsgProcessor(GameMsgType.OP_GetFresherQuestRes, OnSendFresherQuest);
+		NetObserver.AddNetMsgProcessor(GameMsgType.OP_Dispatch_returnAwardInfo, ShowRecompenState);
+		NetObserver.AddNetMsgProcessor(GameMsgType.OP_Activity_Get_returnAwardInfo_Response, ShowRecompenState);
+		NetObserver.AddNetMsgProcessor(GameMsgType.OP_Access_returnAward_ResponseFail, OnGetRecompenstateFail);
+		NetObserver.AddNetMsgProcessor(GameMsgType.OP_CSNotifySumRoomLuckyPkgInfor, OnSyncRoleTimeEggInfo);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_GetFresherRewardSuc, OnGetFresherRewardSuc);
+		NetObserver.AddNetMsgProcessor(GameMsgType.OP_NotifyChangeFirstRechargeGiftDisplayState, OnFirstPaymentStateChange);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_NearbyPlayers, OnGetNearbyPlayers);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_GetFresherQuestRewardSuc, OnGetFresherQuestRewardSuc);
+		NetObserver.AddNetMsgProcessor(GameMsgType.OP_NotifyUnRewardFresherQuest, OnUnRewardFresherQuest);
 	}
 
 	private void Update()
