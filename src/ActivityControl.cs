@@ -35,11 +35,11 @@ public class ActivityControl : UIWnd {
     }
 
     private void RegisterNetProcessor() {
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_UpdateAnnouncement, OnGetNewAnnounce);
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_AnnoucementUpdated, OnGetOldAnnounce);
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_GetFirstChargeRewardSuc, OnGetFirstReChargeGift);
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_GetAllActivitiesInfoSuc, OnGetActiveDataSuc);
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_GetAllActivitiesInfoFail, OnGetActiveDataFail);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_UpdateAnnouncement, OnGetNewAnnounce);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_AnnoucementUpdated, OnGetOldAnnounce);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_GetFirstChargeRewardSuc, OnGetFirstReChargeGift);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_GetAllActivitiesInfoSuc, OnGetActiveDataSuc);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_GetAllActivitiesInfoFail, OnGetActiveDataFail);
     }
 
     public void RequestAnnounce() {

@@ -34,14 +34,14 @@ public class ActivityXuliangUI_Control : UIWnd
     {
         // net
 
-        NetObserver.AddNetMsgProcessor((ushort)GameMsgType.ID_S2C_GetFestivalGiftSuc, OnGetGiftSuc);
-        NetObserver.AddNetMsgProcessor((ushort)GameMsgType.ID_S2C_GetFestivalGiftFail, OnGetGiftFail);
-        NetObserver.AddNetMsgProcessor((ushort)GameMsgType.ID_S2C_FestivalWishSuc, OnWishSuc);
-        NetObserver.AddNetMsgProcessor((ushort)GameMsgType.ID_S2C_FestivalWishFail, OnWishFail);
-        NetObserver.AddNetMsgProcessor((ushort)GameMsgType.ID_S2C_CreateStudioFail, OnStudioCreateFail);
-        NetObserver.AddNetMsgProcessor((ushort)GameMsgType.ID_S2C_TryEnterMyStudioFail, OnTryEnterMyStudioFail);
-        NetObserver.AddNetMsgProcessor((ushort)GameMsgType.ID_S2C_RequestEncounterMatchSuc, OnEncounterMatchSuc);
-        NetObserver.AddNetMsgProcessor((ushort)GameMsgType.ID_S2C_RequestEncounterMatchFail, OnEncounterMatchFail);
+        NetObserver.AddNetMsgProcessor(GameMsgType.ID_S2C_GetFestivalGiftSuc, OnGetGiftSuc);
+        NetObserver.AddNetMsgProcessor(GameMsgType.ID_S2C_GetFestivalGiftFail, OnGetGiftFail);
+        NetObserver.AddNetMsgProcessor(GameMsgType.ID_S2C_FestivalWishSuc, OnWishSuc);
+        NetObserver.AddNetMsgProcessor(GameMsgType.ID_S2C_FestivalWishFail, OnWishFail);
+        NetObserver.AddNetMsgProcessor(GameMsgType.ID_S2C_CreateStudioFail, OnStudioCreateFail);
+        NetObserver.AddNetMsgProcessor(GameMsgType.ID_S2C_TryEnterMyStudioFail, OnTryEnterMyStudioFail);
+        NetObserver.AddNetMsgProcessor(GameMsgType.ID_S2C_RequestEncounterMatchSuc, OnEncounterMatchSuc);
+        NetObserver.AddNetMsgProcessor(GameMsgType.ID_S2C_RequestEncounterMatchFail, OnEncounterMatchFail);
     }
 
     public override void OnShowWnd(WndData wndData)

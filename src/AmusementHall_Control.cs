@@ -94,10 +94,10 @@ public class AmusementHall_Control : UIWnd
 	{
 		// Handlers are registered once in Start, so replies are only processed after this
 		// component has started.
-		NetObserver.AddNetMsgProcessor((uint)GameMsgType.S2C_RequestAmusementRoomListRes, OnSearchResponse);
-		NetObserver.AddNetMsgProcessor((uint)GameMsgType.S2C_RequestCreateAmusementRoomFail, OnCreateFail);
-		NetObserver.AddNetMsgProcessor((uint)GameMsgType.S2C_RequestAmusementRoomPwd, OnRequestPwd);
-		NetObserver.AddNetMsgProcessor((uint)GameMsgType.S2C_EnterAmusementRoomFail, OnEnterRoomFail);
+		NetObserver.AddNetMsgProcessor(GameMsgType.S2C_RequestAmusementRoomListRes, OnSearchResponse);
+		NetObserver.AddNetMsgProcessor(GameMsgType.S2C_RequestCreateAmusementRoomFail, OnCreateFail);
+		NetObserver.AddNetMsgProcessor(GameMsgType.S2C_RequestAmusementRoomPwd, OnRequestPwd);
+		NetObserver.AddNetMsgProcessor(GameMsgType.S2C_EnterAmusementRoomFail, OnEnterRoomFail);
 	}
 
 	void OnClickCreateBtn()

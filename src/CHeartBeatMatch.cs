@@ -158,13 +158,13 @@ public class CHeartBeatMatch : CMatchBase
 
     private void RegistHeartBeatModelMsg()
     {
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.S2C_SyncRoundMark, new NetMsgProcessor(OnSyncRoundMark));
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.S2C_RoomEnd, new NetMsgProcessor(OnRoomEnd));
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.S2C_SyncEffectState, new NetMsgProcessor(OnEffectState));
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.S2C_StartSelect, new NetMsgProcessor(OnStartSelectTime));
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.S2C_EndSelect, new NetMsgProcessor(OnEndSelectTime));
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.S2C_SelectPartner, new NetMsgProcessor(OnSelectPartner));
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.S2C_RefreshHeartBeatMark, new NetMsgProcessor(OnRefreshHeartBeatMark));
+        NetObserver.AddNetMsgProcessor(GameMsgType.S2C_SyncRoundMark, new NetMsgProcessor(OnSyncRoundMark));
+        NetObserver.AddNetMsgProcessor(GameMsgType.S2C_RoomEnd, new NetMsgProcessor(OnRoomEnd));
+        NetObserver.AddNetMsgProcessor(GameMsgType.S2C_SyncEffectState, new NetMsgProcessor(OnEffectState));
+        NetObserver.AddNetMsgProcessor(GameMsgType.S2C_StartSelect, new NetMsgProcessor(OnStartSelectTime));
+        NetObserver.AddNetMsgProcessor(GameMsgType.S2C_EndSelect, new NetMsgProcessor(OnEndSelectTime));
+        NetObserver.AddNetMsgProcessor(GameMsgType.S2C_SelectPartner, new NetMsgProcessor(OnSelectPartner));
+        NetObserver.AddNetMsgProcessor(GameMsgType.S2C_RefreshHeartBeatMark, new NetMsgProcessor(OnRefreshHeartBeatMark));
     }
 
     private void SetMatchEvent()

@@ -213,10 +213,10 @@ public class COsuMatch : CMatchBase {
     }
 
     private void RegistOsuMsg() {
-        NetObserver.AddNetMsgProcessor((ushort)GameMsgType.GAME_S2C_SyncRoundMark, OnSyncRoundMark);
-        NetObserver.AddNetMsgProcessor((ushort)GameMsgType.MSG_S2C_ROOM_END, OnRoomEnd);
-        NetObserver.AddNetMsgProcessor((ushort)GameMsgType.GAME_S2C_SyncEffectState, OnEffectState);
-        NetObserver.AddNetMsgProcessor((ushort)GameMsgType.MSG_OSU_S2C_ROOM_END, OnRoomEnd);
+        NetObserver.AddNetMsgProcessor(GameMsgType.GAME_S2C_SyncRoundMark, OnSyncRoundMark);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_ROOM_END, OnRoomEnd);
+        NetObserver.AddNetMsgProcessor(GameMsgType.GAME_S2C_SyncEffectState, OnEffectState);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_OSU_S2C_ROOM_END, OnRoomEnd);
     }
 
     /// <summary>

@@ -90,10 +90,10 @@ public class CRhythmMatch : CMatchBase
     #region 消息
     private void RegistRhythmMsg()
     {
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.S2C_SyncRoundMark, new NetMsgProcessor(OnSyncRoundMark));
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.S2C_EndRoom, new NetMsgProcessor(OnRoomEnd));
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.S2C_SyncEffectState, new NetMsgProcessor(OnEffectState));
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.S2C_GuanKaEndRoom, new NetMsgProcessor(OnRoomEnd));
+        NetObserver.AddNetMsgProcessor(GameMsgType.S2C_SyncRoundMark, new NetMsgProcessor(OnSyncRoundMark));
+        NetObserver.AddNetMsgProcessor(GameMsgType.S2C_EndRoom, new NetMsgProcessor(OnRoomEnd));
+        NetObserver.AddNetMsgProcessor(GameMsgType.S2C_SyncEffectState, new NetMsgProcessor(OnEffectState));
+        NetObserver.AddNetMsgProcessor(GameMsgType.S2C_GuanKaEndRoom, new NetMsgProcessor(OnRoomEnd));
     }
 
     private void OnSyncRoundMark(GameMsgBase msgbase)

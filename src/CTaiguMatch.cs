@@ -62,9 +62,9 @@ public class CTaiguMatch : CMatchBase
     {
         base.OnAwake();
         mResult.InitOsuResult();
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.S2C_SyncRoundMark, new NetMsgProcessor(OnSyncRoundMark));
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.S2C_EndRoom, new NetMsgProcessor(OnRoomEnd));
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.S2C_SyncEffectState, new NetMsgProcessor(OnEffectState));
+        NetObserver.AddNetMsgProcessor(GameMsgType.S2C_SyncRoundMark, new NetMsgProcessor(OnSyncRoundMark));
+        NetObserver.AddNetMsgProcessor(GameMsgType.S2C_EndRoom, new NetMsgProcessor(OnRoomEnd));
+        NetObserver.AddNetMsgProcessor(GameMsgType.S2C_SyncEffectState, new NetMsgProcessor(OnEffectState));
     }
 
     public override void OnUpdate()

@@ -47,7 +47,7 @@ public class ChatBubble : NetMonoBehaviour
     {
         // Registered on the client-to-server chat command id while the cast below expects
         // GameMsg_S2C_Chat, so both must keep describing the same message.
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.GAMEMSG_C2S_CHAT, OnRecvChat);
+        NetObserver.AddNetMsgProcessor(GameMsgType.GAMEMSG_C2S_CHAT, OnRecvChat);
         // The content item stays hidden until a message arrives and is hidden again by
         // OnWaitingContinue.
         m_ChatItem.gameObject.SetActive(false);

@@ -57,8 +57,8 @@ public class CoupleUI_AcceptControl : UIWnd {
     }
     void Start()
     {
-        NetObserver.AddNetMsgProcessor((ushort)GameMsgType.MSG_S2C_AcceptCoupleRequestSuc, new NetMsgProcessor(OnAcceptSuc));
-        NetObserver.AddNetMsgProcessor((ushort)GameMsgType.MSG_S2C_AcceptCoupleRequestFail, new NetMsgProcessor(OnAcceptFail));
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_AcceptCoupleRequestSuc, new NetMsgProcessor(OnAcceptSuc));
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_AcceptCoupleRequestFail, new NetMsgProcessor(OnAcceptFail));
     }
 
     //点击查看

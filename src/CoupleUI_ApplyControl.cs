@@ -23,8 +23,8 @@ public class CoupleUI_ApplyControl : UIWnd
 
     void Start()
     {
-        NetObserver.AddNetMsgProcessor((ushort)GameMsgType.MSG_S2C_SendCoupleApplySuc, new NetMsgProcessor(OnSendApplySuc));
-        NetObserver.AddNetMsgProcessor((ushort)GameMsgType.MSG_S2C_SendCoupleApplyFail, new NetMsgProcessor(OnSendApplyFail));
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_SendCoupleApplySuc, new NetMsgProcessor(OnSendApplySuc));
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_SendCoupleApplyFail, new NetMsgProcessor(OnSendApplyFail));
     }
 
     //点击查看

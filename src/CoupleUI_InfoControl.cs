@@ -46,12 +46,12 @@ public class CoupleUI_InfoControl : UIWnd
 
     void Start()
     {
-        NetObserver.AddNetMsgProcessor((ushort)GameMsgType.MSG_S2C_BeSeparatedByMate, new NetMsgProcessor(NotifyBeSeparated));
-        NetObserver.AddNetMsgProcessor((ushort)GameMsgType.MSG_S2C_RefreshSelfSparation, new NetMsgProcessor(NotifyBeSeparated));
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_BeSeparatedByMate, new NetMsgProcessor(NotifyBeSeparated));
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_RefreshSelfSparation, new NetMsgProcessor(NotifyBeSeparated));
 
-        NetObserver.AddNetMsgProcessor((ushort)GameMsgType.MSG_S2C_CoupleAddIntimacySuc, new NetMsgProcessor(RefreshCoupleIntimacy));
-        NetObserver.AddNetMsgProcessor((ushort)GameMsgType.MSG_S2C_CoupleReduceIntimacy, new NetMsgProcessor(RefreshCoupleIntimacy));
-        NetObserver.AddNetMsgProcessor((ushort)GameMsgType.MSG_S2C_RefreshCoupleName, new NetMsgProcessor(RefreshCoupleName));
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_CoupleAddIntimacySuc, new NetMsgProcessor(RefreshCoupleIntimacy));
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_CoupleReduceIntimacy, new NetMsgProcessor(RefreshCoupleIntimacy));
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_RefreshCoupleName, new NetMsgProcessor(RefreshCoupleName));
     }
 
 

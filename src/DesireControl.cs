@@ -52,7 +52,7 @@ public class DesireControl : UIWnd
     {
         // Registered in Start and never removed here, so the handler stays registered while the
         // window is hidden.
-        NetObserver.AddNetMsgProcessor((ushort)GameMsgType.MSG_S2C_MALL_DESIRERESULT, OnDesireResult);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_MALL_DESIRERESULT, OnDesireResult);
     }   
     #endregion
 

@@ -36,7 +36,7 @@ public class GoodsAskForBy : UIWnd
     }
     void Start()
     {
-        NetObserver.AddNetMsgProcessor((ushort)GameMsgType.MSG_S2C_MALL_BEASKED_SENDRESULT, OnBeAskedSendResult);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_MALL_BEASKED_SENDRESULT, OnBeAskedSendResult);
     }
 
     void InitWnd(GameMsg_S2C_MallMallBeAskedFor msg)

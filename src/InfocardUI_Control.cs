@@ -99,13 +99,13 @@ public class InfocardUI_Control : UIWnd
     void Start()
     {
         // Handlers are registered in Start with no matching removal in this class.
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_MALL_GETSOMEGOODSRESULT, OnGetSomeGoodsResult);
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_SENDFRIENDDESIRESUCCESS, OnGetSendWishSuc);
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_SENDFRIENDDESIREFAIL, OnGetSendWishFail);
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_SENDFRIENDAPPLYSUCCESS, OnSendFriendApplySuc);
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_ACCEPTAPPLICATIONSUCCESS, OnAcceptFriendSuc);
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_ADDBLACKLISTSUCCESS, OnBlackListAddSucc);
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_SendSimpleDanceGroupInfo, GetSimpleGroupInfo);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_MALL_GETSOMEGOODSRESULT, OnGetSomeGoodsResult);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_SENDFRIENDDESIRESUCCESS, OnGetSendWishSuc);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_SENDFRIENDDESIREFAIL, OnGetSendWishFail);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_SENDFRIENDAPPLYSUCCESS, OnSendFriendApplySuc);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_ACCEPTAPPLICATIONSUCCESS, OnAcceptFriendSuc);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_ADDBLACKLISTSUCCESS, OnBlackListAddSucc);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_SendSimpleDanceGroupInfo, GetSimpleGroupInfo);
     }
 
     public override void OnShowWnd(WndData wndData)

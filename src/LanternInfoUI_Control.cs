@@ -42,12 +42,12 @@ public class LanternInfoUI_Control : NetMonoBehaviour
     {
         // Handlers are registered once in Start, so replies that arrive before this object first
         // starts are not shown here.
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_GetStarRewardSuc, OnGetStarRewardSuc);
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_GetStarRewardFail, OnGetStarRewardFail);
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_RubLanternSuc, OnRubLanternRewardSuc);
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_RubLanternFail, OnRubLanternRewardFail);
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_BuyCrystalSuc, OnBuyCrystalSuc);
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_CrystalRecover, OnCrystalRecover);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_GetStarRewardSuc, OnGetStarRewardSuc);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_GetStarRewardFail, OnGetStarRewardFail);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_RubLanternSuc, OnRubLanternRewardSuc);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_RubLanternFail, OnRubLanternRewardFail);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_BuyCrystalSuc, OnBuyCrystalSuc);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_CrystalRecover, OnCrystalRecover);
     }
 
     // Update is called once per frame

@@ -52,7 +52,7 @@ public class LanternInviteUI_Control : UIWnd
     // Use this for initialization
 	void Start () 
     {
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_AnswerLanternRequestFail, OnAnswerLanternRequestFail);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_AnswerLanternRequestFail, OnAnswerLanternRequestFail);
 	}
 	
 	// Update is called once per frame

@@ -43,7 +43,7 @@ public class LanternPropUI_Control : UIWnd
     // Use this for initialization
     void Start()
     {
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_EnterStageFail, OnEnterStageFail);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_EnterStageFail, OnEnterStageFail);
     }
 
     public void UsePropItem(ushort itemid)

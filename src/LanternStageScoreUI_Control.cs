@@ -55,9 +55,9 @@ public class LanternStageScoreUI_Control : UIWnd
 
 	private void Start()
 	{
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_RepeatLanternStageSuc, OnSkipStageSuc);
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_RepeatLanternStageFail, OnSkipStageFail);
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_EnterStageFail, OnEnterStageFail);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_RepeatLanternStageSuc, OnSkipStageSuc);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_RepeatLanternStageFail, OnSkipStageFail);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_EnterStageFail, OnEnterStageFail);
 	}
 
 	/// <summary>

@@ -31,8 +31,8 @@ public class LanternStroyUI_Control : UIWnd
 	
 	private void Start()
 	{
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_SendInstanceZoneInfo, OnGetInstanceZoneInfo);
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_SendInstanceZoneInfoFail, OnGetInstanceZoneInfoFail);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_SendInstanceZoneInfo, OnGetInstanceZoneInfo);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_SendInstanceZoneInfoFail, OnGetInstanceZoneInfoFail);
 	}
 	
 	public override void OnShowWnd(WndData wndData)

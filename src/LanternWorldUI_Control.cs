@@ -45,10 +45,10 @@ public class LanternWorldUI_Control : UIWnd
 
 	private void Start()
 	{
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_SendInstanceZoneInfo, OnGetInstanceZoneInfo);
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_SendInstanceZoneInfoFail, OnGetInstanceZoneInfoFail);
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_RequestLanternStoryRes, OnGetLanternStory);
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_RequestLanternStoryFail, OnGetLanternStoryFail);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_SendInstanceZoneInfo, OnGetInstanceZoneInfo);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_SendInstanceZoneInfoFail, OnGetInstanceZoneInfoFail);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_RequestLanternStoryRes, OnGetLanternStory);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_RequestLanternStoryFail, OnGetLanternStoryFail);
 	}
 
 	public void OpenStarDust()

@@ -60,11 +60,11 @@ public class LiveLobbyUI_Ctrl : UIWnd
     {
         // Handlers are registered once in Start, not on each show, so hiding and reshowing the
         // window does not add duplicate handlers.
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.GET_LIVEROOM_LIST_RES, OnSearchResponse);
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.ENTER_LIVELOBBY_RESDATA, this.OnSetRoomInfo);
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.CREATE_LIVEROOM_FAIL, OnCreateLiveRoomFail);
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.ENTER_LIVEROOM_FAIL, OnEnterLiveRoomFail);
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.LIVEROOM_JOIN_AUDITION_FAIL, OnJoinAuditionFail);
+        NetObserver.AddNetMsgProcessor(GameMsgType.GET_LIVEROOM_LIST_RES, OnSearchResponse);
+        NetObserver.AddNetMsgProcessor(GameMsgType.ENTER_LIVELOBBY_RESDATA, this.OnSetRoomInfo);
+        NetObserver.AddNetMsgProcessor(GameMsgType.CREATE_LIVEROOM_FAIL, OnCreateLiveRoomFail);
+        NetObserver.AddNetMsgProcessor(GameMsgType.ENTER_LIVEROOM_FAIL, OnEnterLiveRoomFail);
+        NetObserver.AddNetMsgProcessor(GameMsgType.LIVEROOM_JOIN_AUDITION_FAIL, OnJoinAuditionFail);
     }
 
     public override void OnShowWnd(WndData wndData)

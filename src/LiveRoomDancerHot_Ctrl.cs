@@ -35,7 +35,7 @@ public class LiveRoomDancerHot_Ctrl : UIWnd
     {
         // The reply handler is registered once in Start, so replies that arrive before the window
         // has started are not handled.
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.S2C_GETLIVEHOTLIST, OnSearchResponse);
+        NetObserver.AddNetMsgProcessor(GameMsgType.S2C_GETLIVEHOTLIST, OnSearchResponse);
     }
     #endregion
 

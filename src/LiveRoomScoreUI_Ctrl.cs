@@ -30,7 +30,7 @@ public class LiveRoomScoreUI_Ctrl : UIWnd
     void Start()
     {
         // The handler is registered once, in Start.
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.S2C_GETLIVESCORELIST, OnSearchResponse);
+        NetObserver.AddNetMsgProcessor(GameMsgType.S2C_GETLIVESCORELIST, OnSearchResponse);
     }
     #endregion
 

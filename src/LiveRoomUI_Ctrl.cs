@@ -74,25 +74,25 @@ public class LiveRoomUI_Ctrl : UIWnd
         m_audioSourceRoom.hideFlags = HideFlags.HideAndDontSave;
         // Three different messages (update success, update fail and the general info update) all
         // go to OnUpdateInfo. Each one triggers the same full redraw from RoomData.
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.S2C_LiveRoomEnterPlayer,       new NetMsgProcessor(OnPlayerEnterLiveRoom));
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.S2C_LiveRoomUpdateStateSuc,    new NetMsgProcessor(OnUpdateInfo));
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.S2C_LiveRoomUpdateStateFail,    new NetMsgProcessor(OnUpdateInfo));
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.S2C_ChangeRoleRoomStateSuc,    new NetMsgProcessor(OnChangePlayerStateSuc));
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.S2C_ChangeMusicInfoSuc,        new NetMsgProcessor(OnChangeStageInfoSuc));
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.S2C_ChangeMusicInfoFail,       new NetMsgProcessor(OnChangeStageInfoFail));
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.S2C_QuitLiveRoomFail,          new NetMsgProcessor(OnQuitLiveRoomFail));
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.S2C_KickPlayerFail,            new NetMsgProcessor(OnKickPlayerFail));
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.S2C_StartRoomFail,             new NetMsgProcessor(OnStartRoomFail));
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.S2C_CloseLiveRoomSuc,          new NetMsgProcessor(OnCloseLiveRoomSuc));
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.S2C_CloseLiveRoomFail,         new NetMsgProcessor(OnCloseLiveRoomFail));
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.S2C_SetDefaultClothStateRes,   new NetMsgProcessor(OnSetDefaultClothState));
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.S2C_UpdateLiveRoomDancerSuc,   new NetMsgProcessor(OnUpdateLiveRoomDancerSuc));
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.S2C_UpdateLiveRoomDancerFail,  new NetMsgProcessor(OnUpdateLiveRoomDancerFail));
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.S2C_SetDancerToAudienceFail,   new NetMsgProcessor(OnSetDancerToAudienceFail));
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.S2C_LiveRoomUpdateInfo,        new NetMsgProcessor(OnUpdateInfo));
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.S2C_OpenVoteFail,              new NetMsgProcessor(OnUpdateVoteStateFail));
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.S2C_VoteSuc,                   new NetMsgProcessor(OnVoteSuc));
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.S2C_VoteFail,                  new NetMsgProcessor(OnVoteFail));
+        NetObserver.AddNetMsgProcessor(GameMsgType.S2C_LiveRoomEnterPlayer,       new NetMsgProcessor(OnPlayerEnterLiveRoom));
+        NetObserver.AddNetMsgProcessor(GameMsgType.S2C_LiveRoomUpdateStateSuc,    new NetMsgProcessor(OnUpdateInfo));
+        NetObserver.AddNetMsgProcessor(GameMsgType.S2C_LiveRoomUpdateStateFail,    new NetMsgProcessor(OnUpdateInfo));
+        NetObserver.AddNetMsgProcessor(GameMsgType.S2C_ChangeRoleRoomStateSuc,    new NetMsgProcessor(OnChangePlayerStateSuc));
+        NetObserver.AddNetMsgProcessor(GameMsgType.S2C_ChangeMusicInfoSuc,        new NetMsgProcessor(OnChangeStageInfoSuc));
+        NetObserver.AddNetMsgProcessor(GameMsgType.S2C_ChangeMusicInfoFail,       new NetMsgProcessor(OnChangeStageInfoFail));
+        NetObserver.AddNetMsgProcessor(GameMsgType.S2C_QuitLiveRoomFail,          new NetMsgProcessor(OnQuitLiveRoomFail));
+        NetObserver.AddNetMsgProcessor(GameMsgType.S2C_KickPlayerFail,            new NetMsgProcessor(OnKickPlayerFail));
+        NetObserver.AddNetMsgProcessor(GameMsgType.S2C_StartRoomFail,             new NetMsgProcessor(OnStartRoomFail));
+        NetObserver.AddNetMsgProcessor(GameMsgType.S2C_CloseLiveRoomSuc,          new NetMsgProcessor(OnCloseLiveRoomSuc));
+        NetObserver.AddNetMsgProcessor(GameMsgType.S2C_CloseLiveRoomFail,         new NetMsgProcessor(OnCloseLiveRoomFail));
+        NetObserver.AddNetMsgProcessor(GameMsgType.S2C_SetDefaultClothStateRes,   new NetMsgProcessor(OnSetDefaultClothState));
+        NetObserver.AddNetMsgProcessor(GameMsgType.S2C_UpdateLiveRoomDancerSuc,   new NetMsgProcessor(OnUpdateLiveRoomDancerSuc));
+        NetObserver.AddNetMsgProcessor(GameMsgType.S2C_UpdateLiveRoomDancerFail,  new NetMsgProcessor(OnUpdateLiveRoomDancerFail));
+        NetObserver.AddNetMsgProcessor(GameMsgType.S2C_SetDancerToAudienceFail,   new NetMsgProcessor(OnSetDancerToAudienceFail));
+        NetObserver.AddNetMsgProcessor(GameMsgType.S2C_LiveRoomUpdateInfo,        new NetMsgProcessor(OnUpdateInfo));
+        NetObserver.AddNetMsgProcessor(GameMsgType.S2C_OpenVoteFail,              new NetMsgProcessor(OnUpdateVoteStateFail));
+        NetObserver.AddNetMsgProcessor(GameMsgType.S2C_VoteSuc,                   new NetMsgProcessor(OnVoteSuc));
+        NetObserver.AddNetMsgProcessor(GameMsgType.S2C_VoteFail,                  new NetMsgProcessor(OnVoteFail));
     }
 
     //-----------------------------------------------

@@ -48,7 +48,7 @@ public class Loading_StageCtrl : NetMonoBehaviour
         m_stageItemList.Add(m_StageItem3);
         m_stageItemList.Add(m_StageItem4);
 
-        NetObserver.AddNetMsgProcessor((ushort)GameMsgType.MsgLoadingStartRoomProgress, new NetMsgProcessor(OnGetProcessorResult));
+        NetObserver.AddNetMsgProcessor(GameMsgType.MsgLoadingStartRoomProgress, new NetMsgProcessor(OnGetProcessorResult));
 
         gameObject.SetActive(false);
     }

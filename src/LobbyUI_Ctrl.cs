@@ -72,10 +72,10 @@ public class LobbyUI_Ctrl : UIWnd
 	/// </summary>
 	private void Start()
 	{
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.SC_SEARCH_ROOM, OnSearchResponse);
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.SC_CREATE_ROOM_FAIL, OnCreateRoomFail);
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.SC_ENTERROOM_FAIL, OnEnterRoomFail);
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.SC_ROOM_REQUIREPWD, OnRoomRequirePwd);
+		NetObserver.AddNetMsgProcessor(GameMsgType.SC_SEARCH_ROOM, OnSearchResponse);
+		NetObserver.AddNetMsgProcessor(GameMsgType.SC_CREATE_ROOM_FAIL, OnCreateRoomFail);
+		NetObserver.AddNetMsgProcessor(GameMsgType.SC_ENTERROOM_FAIL, OnEnterRoomFail);
+		NetObserver.AddNetMsgProcessor(GameMsgType.SC_ROOM_REQUIREPWD, OnRoomRequirePwd);
 	}
 	/// <summary>
 	/// Sub dialogs are closed first so a reopened lobby never shows a dialog left open last time.

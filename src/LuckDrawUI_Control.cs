@@ -85,22 +85,22 @@ public class LuckDrawUI_Control : UIWnd
 
 	void Start()
 	{
-		NetObserver.AddNetMsgProcessor((ushort)GameMsgType.MSG_S2C_SyncLuckDrawRes,
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_SyncLuckDrawRes,
 			new NetMsgProcessor(OnShowLuckDrawInfo));
 
-		NetObserver.AddNetMsgProcessor((ushort)GameMsgType.MSG_S2C_SyncLuckExchangeRes,
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_SyncLuckExchangeRes,
 			new NetMsgProcessor(OnShowLuckExchangeInfo));
 
-		NetObserver.AddNetMsgProcessor((ushort)GameMsgType.MSG_S2C_DoLuckDrawSuc,
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_DoLuckDrawSuc,
 			new NetMsgProcessor(OnGetLuckDrawRewardSuc));
 
-		NetObserver.AddNetMsgProcessor((ushort)GameMsgType.MSG_S2C_DoLuckDrawFail,
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_DoLuckDrawFail,
 			new NetMsgProcessor(OnGetLuckDrawRewardFail));
 
-		NetObserver.AddNetMsgProcessor((ushort)GameMsgType.MSG_S2C_DoLuckExchangeSuc,
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_DoLuckExchangeSuc,
 			new NetMsgProcessor(OnGetExchangeRewardSuc));
 
-		NetObserver.AddNetMsgProcessor((ushort)GameMsgType.MSG_S2C_DoLuckExchangeFail,
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_DoLuckExchangeFail,
 			new NetMsgProcessor(OnGetExchangeRewardFail));
 	}
 

@@ -95,9 +95,9 @@ public class MailUI_Ctrl : UIWnd
 	{	
 		// Handlers are registered once in Start, not in OnShowWnd, so reopening the window does
 		// not add them a second time.
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_GETMAILBOX, new NetMsgProcessor(OnGetMailListResult));
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_GETMAILINFO, new NetMsgProcessor(OnGetMailInfo));
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_GETMAILITEM, new NetMsgProcessor(OnGetMailItem));
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_GETMAILBOX, new NetMsgProcessor(OnGetMailListResult));
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_GETMAILINFO, new NetMsgProcessor(OnGetMailInfo));
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_GETMAILITEM, new NetMsgProcessor(OnGetMailItem));
 	}
 	
 	private void ClearCurMailDetail()

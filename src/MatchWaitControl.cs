@@ -80,7 +80,7 @@ public class MatchWaitControl : NetMonoBehaviour
                 NetObserver.AddNetMsgProcessor((ushort)type, new NetMsgProcessor(OnMsgResponse));
             }
             // The constellation failure message also ends the wait, whatever types were passed in.
-            NetObserver.AddNetMsgProcessor((ushort)GameMsgType.MSG_S2C_ConstellationFail, new NetMsgProcessor(OnMsgResponse));
+            NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_ConstellationFail, new NetMsgProcessor(OnMsgResponse));
             m_bAreaShow = true;
             m_fCountdown = 0f;
             m_ShowArea.SetActive(true);

@@ -85,7 +85,7 @@ public class MsgWaitControl : NetMonoBehaviour
 			}
 
 			// MsgWaitOptionsResult also ends any wait.
-			NetObserver.AddNetMsgProcessor((ushort)GameMsgType.MsgWaitOptionsResult, OnMsgResponse);
+			NetObserver.AddNetMsgProcessor(GameMsgType.MsgWaitOptionsResult, OnMsgResponse);
 
 			m_bAreaShow = true;
 

@@ -239,48 +239,48 @@ public class MyDanceGroupUI_Control : UIWnd
     /// </summary>
     private void Start()
     {
-        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_ExitDanceGroupResult, OnQuitGroupRes);
-        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_DismissDanceGroupResult, OnDismissGroupRes);
-        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_CancelDismissDanceGroupResult, OnCancelDismissGroupRes);
-        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_UpdateDanceGroupColorResult, OnChangeNameColorRes);
-        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_UpdateDanceGroupBadgeResult, OnChangeLogoRes);
-        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_UpdateDanceGroupTitleNameResult, OnChangePosTitleRes);
-        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_UpdateDanceGroupProfileResult, OnChangeIntroRes);
-        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_UpdateDanceGroupAnnouncementResult, OnChangeBriefRes);
-        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_ChangeDanceGroupTitleResult, OnChangePosRes);
-        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_KickOutDanceGroupMemberResult, OnKickOutRes);
-        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_ChangeDanceGroupLeaderResult, OnChangeLeaderRes);
-        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_ReplyRequestEnterDanceGroupResult, OnGetApplyRes);
-        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_RequestChangeDanceGroupNameResult, OnChangeNameRes);
-        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_RequestContributeResult, OnContributeRes);
-        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_RequestUpgradeGroupResult, OnUpgradeRes);
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_S2C_ExitDanceGroupResult, OnQuitGroupRes);
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_S2C_DismissDanceGroupResult, OnDismissGroupRes);
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_S2C_CancelDismissDanceGroupResult, OnCancelDismissGroupRes);
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_S2C_UpdateDanceGroupColorResult, OnChangeNameColorRes);
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_S2C_UpdateDanceGroupBadgeResult, OnChangeLogoRes);
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_S2C_UpdateDanceGroupTitleNameResult, OnChangePosTitleRes);
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_S2C_UpdateDanceGroupProfileResult, OnChangeIntroRes);
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_S2C_UpdateDanceGroupAnnouncementResult, OnChangeBriefRes);
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_S2C_ChangeDanceGroupTitleResult, OnChangePosRes);
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_S2C_KickOutDanceGroupMemberResult, OnKickOutRes);
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_S2C_ChangeDanceGroupLeaderResult, OnChangeLeaderRes);
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_S2C_ReplyRequestEnterDanceGroupResult, OnGetApplyRes);
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_S2C_RequestChangeDanceGroupNameResult, OnChangeNameRes);
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_S2C_RequestContributeResult, OnContributeRes);
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_S2C_RequestUpgradeGroupResult, OnUpgradeRes);
         // Both deletion and dismissal of the group close this window.
-        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_DeleteDanceGroup, DanceGroupRemoved);
-        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_DismissDanceGroup, DanceGroupRemoved);
-        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_UpdateDanceGroup, UpdateMyDanceGroupInfo);
-        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_GetDanceGroupMemberListResult, UpdateGroupMemberList);
-        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_UpdateDanceGroupMember, UpdateGroupMemberListInfo);
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_S2C_DeleteDanceGroup, DanceGroupRemoved);
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_S2C_DismissDanceGroup, DanceGroupRemoved);
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_S2C_UpdateDanceGroup, UpdateMyDanceGroupInfo);
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_S2C_GetDanceGroupMemberListResult, UpdateGroupMemberList);
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_S2C_UpdateDanceGroupMember, UpdateGroupMemberListInfo);
         // The apply-list reply is routed through the member-list refresh, not the apply-list
         // refresh.
-        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_GetDanceGroupApplyMemberList, UpdateGroupMemberList);
-        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_UpdateDanceGroupApplyMember, UpdateApplyMemberList);
-        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_NotifyRemoveDanceGroupApplyMember, UpdateApplyMemberList);
-        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_UpdateDanceGroupAnnouncement, UpdateDanceGroupAnnounce);
-        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_UpdateDanceGroupProfile, UpdateDanceGroupProfile);
-        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_SelectDanceGroupTuanhuiResult, SelectDanceGroupTuanhuiResult);
-        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_UnlockDanceGroupTuanhuiResult, UnlockDanceGroupTuanhuiResult);
-        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_SaveDanceGroupTuanhuiResult, SaveDanceGroupTuanhuiResult);
-        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_DanceGroupActivityStarGetInfoResult, DanceGroupActivityStarGetInfo);
-        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_DanceGroupActivityStarGetPowerInfoResult, DanceGroupActivityStarGetPowerInfo);
-        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_DanceGroupActivityStarAddPowerResult, DanceGroupActivityAddPower);
-        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_DanceGroupActivityStarAddPowerMCoin2MoneyResult, DanceGroupActivityAddPowerMCoin2MoneyResult);
-        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_DanceGroupActivityStarAddPowerNotify, DanceGroupActivityAddPowerNotify);
-        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_DanceGroupActivityStarOpenPacketResult, DanceGroupActivityStarOpenPacketResult);
-        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_DanceGroupActivityReset, DanceGroupActivityReset);
-        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_DanceGroupShopGetInfoResult, DanceGroupShopGetInfoResult);
-        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_DanceGroupShopExchangeResult, DanceGroupShopExchangeResult);
-        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_DanceGroupGetRecordsResult, DanceGroupGetRecordsResult);
-        NetObserver.AddNetMsgProcessor((uint)GameMsgType.Msg_S2C_ReplyRequestListEnterDanceGroupResult, OnGetListApplyRes);
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_S2C_GetDanceGroupApplyMemberList, UpdateGroupMemberList);
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_S2C_UpdateDanceGroupApplyMember, UpdateApplyMemberList);
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_S2C_NotifyRemoveDanceGroupApplyMember, UpdateApplyMemberList);
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_S2C_UpdateDanceGroupAnnouncement, UpdateDanceGroupAnnounce);
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_S2C_UpdateDanceGroupProfile, UpdateDanceGroupProfile);
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_S2C_SelectDanceGroupTuanhuiResult, SelectDanceGroupTuanhuiResult);
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_S2C_UnlockDanceGroupTuanhuiResult, UnlockDanceGroupTuanhuiResult);
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_S2C_SaveDanceGroupTuanhuiResult, SaveDanceGroupTuanhuiResult);
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_S2C_DanceGroupActivityStarGetInfoResult, DanceGroupActivityStarGetInfo);
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_S2C_DanceGroupActivityStarGetPowerInfoResult, DanceGroupActivityStarGetPowerInfo);
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_S2C_DanceGroupActivityStarAddPowerResult, DanceGroupActivityAddPower);
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_S2C_DanceGroupActivityStarAddPowerMCoin2MoneyResult, DanceGroupActivityAddPowerMCoin2MoneyResult);
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_S2C_DanceGroupActivityStarAddPowerNotify, DanceGroupActivityAddPowerNotify);
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_S2C_DanceGroupActivityStarOpenPacketResult, DanceGroupActivityStarOpenPacketResult);
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_S2C_DanceGroupActivityReset, DanceGroupActivityReset);
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_S2C_DanceGroupShopGetInfoResult, DanceGroupShopGetInfoResult);
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_S2C_DanceGroupShopExchangeResult, DanceGroupShopExchangeResult);
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_S2C_DanceGroupGetRecordsResult, DanceGroupGetRecordsResult);
+        NetObserver.AddNetMsgProcessor(GameMsgType.Msg_S2C_ReplyRequestListEnterDanceGroupResult, OnGetListApplyRes);
     }
 
     /// <summary>

@@ -65,31 +65,31 @@ public class PersonalBoard_Control : NetMonoBehaviour
     {
         // Handlers are added here but never removed in this class, so they outlive disable and act
         // on whatever state the panel was last left in.
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_CHANGE_ROLE_NAME, OnChangeName);
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_CHANGE_ROLE_SIGNATURE, OnChangeSignature);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_CHANGE_ROLE_NAME, OnChangeName);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_CHANGE_ROLE_SIGNATURE, OnChangeSignature);
 
         // 处理升级相关的
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_REFRESH_LEVEL, OnRefreshLevel);
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_REFRESH_EXP, OnRefreshExp);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_REFRESH_LEVEL, OnRefreshLevel);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_REFRESH_EXP, OnRefreshExp);
 
         // 处理基因更新
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_ADD_GENE, OnAddGene);
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_DELETE_GENE, OnDelGene);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_ADD_GENE, OnAddGene);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_DELETE_GENE, OnDelGene);
 
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_CHANGE_DANCEGROUP_NAME, OnChangeDanceGroup);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_CHANGE_DANCEGROUP_NAME, OnChangeDanceGroup);
 
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_COUPLE_GET_COUPLE_INFO_REPLAY, OnGetCoupleReply);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_COUPLE_GET_COUPLE_INFO_REPLAY, OnGetCoupleReply);
 
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_COUPLE_LETTER_NOTIFY_BE_SEPARATED, NotifyBeSeparated);
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_COUPLE_LETTER_NOTIFY_BE_SEPARATED_NOT_CARE, NotifyBeSeparated);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_COUPLE_LETTER_NOTIFY_BE_SEPARATED, NotifyBeSeparated);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_COUPLE_LETTER_NOTIFY_BE_SEPARATED_NOT_CARE, NotifyBeSeparated);
 
         // VIP会员信息变更
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_UPDATE_VIP_INFO, OnUpdateVIPInfo);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_UPDATE_VIP_INFO, OnUpdateVIPInfo);
         // 邮件数
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_MAIL_LIST_COUNT, OnUpdateMailCount);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_MAIL_LIST_COUNT, OnUpdateMailCount);
 
         // 经验加成信息
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_PLAYER_INFO, OnUpdateExtraExpInfo);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_PLAYER_INFO, OnUpdateExtraExpInfo);
     }
 
     void Update()

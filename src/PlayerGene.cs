@@ -28,9 +28,9 @@ public class PlayerGene : NetMonoBehaviour
     {
         // These handlers receive gene messages for any role; each one acts only when the role ID
         // matches its owner.
-        NetObserver.AddNetMsgProcessor((ushort)GameMsgType.GameMsg_S2C_AddGene, OnAddGene);
-        NetObserver.AddNetMsgProcessor((ushort)GameMsgType.GameMsg_S2C_DelGene, OnDelGene);
-        NetObserver.AddNetMsgProcessor((ushort)GameMsgType.GameMsg_S2C_ResetGene, OnResetGene);
+        NetObserver.AddNetMsgProcessor(GameMsgType.GameMsg_S2C_AddGene, OnAddGene);
+        NetObserver.AddNetMsgProcessor(GameMsgType.GameMsg_S2C_DelGene, OnDelGene);
+        NetObserver.AddNetMsgProcessor(GameMsgType.GameMsg_S2C_ResetGene, OnResetGene);
 
     }
 

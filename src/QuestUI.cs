@@ -52,10 +52,10 @@ public class QuestUI_Ctrl : UIWnd
     {
         // Handlers are registered once in Start. Replies that arrive while the window is hidden
         // still reach these methods.
-        NetObserver.AddNetMsgProcessor((uint)GameMsgType._GameMsg_S2C_GetQuestList, new NetMsgProcessor(OnMsgGetQuestList));
-        NetObserver.AddNetMsgProcessor((uint)GameMsgType._GameMsg_S2C_AcceptQuestResult, new NetMsgProcessor(OnAcceptQuestResult));
+        NetObserver.AddNetMsgProcessor(GameMsgType._GameMsg_S2C_GetQuestList, new NetMsgProcessor(OnMsgGetQuestList));
+        NetObserver.AddNetMsgProcessor(GameMsgType._GameMsg_S2C_AcceptQuestResult, new NetMsgProcessor(OnAcceptQuestResult));
 
-        NetObserver.AddNetMsgProcessor((uint)GameMsgType._GameMsg_S2C_GetQuestRewardResult, new NetMsgProcessor(OnGetQuestRewardResult));
+        NetObserver.AddNetMsgProcessor(GameMsgType._GameMsg_S2C_GetQuestRewardResult, new NetMsgProcessor(OnGetQuestRewardResult));
     }
 
     // 进来的时候

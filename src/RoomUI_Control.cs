@@ -75,46 +75,46 @@ public class RoomUI_Control : UIWnd
 		m_audioSourceRoom.hideFlags = HideFlags.HideAndDontSave;
 
 		// Every server reply handled on this screen is registered once, on Start.
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_QuitRoomFail, OnQuitRoomFail);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_QuitRoomFail, OnQuitRoomFail);
 
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_StartRoomFail, OnStartRoomFail);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_StartRoomFail, OnStartRoomFail);
 
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_EnterPlayer, OnPlayerEnterRoom);
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_QuitPlayer, OnPlayerQuitRoom);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_EnterPlayer, OnPlayerEnterRoom);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_QuitPlayer, OnPlayerQuitRoom);
 
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_ChangeRoomInfoSuc, OnChangeRoomInfoSuc);
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_ChangeRoomInfoFail, OnChangeRoomInfoFail);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_ChangeRoomInfoSuc, OnChangeRoomInfoSuc);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_ChangeRoomInfoFail, OnChangeRoomInfoFail);
 
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_ChangeMusicInfoSuc, OnChangeStageInfoSuc);
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_ChangeMusicInfoFail, OnChangeStageInfoFail);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_ChangeMusicInfoSuc, OnChangeStageInfoSuc);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_ChangeMusicInfoFail, OnChangeStageInfoFail);
 
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_ChangeRoleRoomTypeSuc, OnChangePlayerTypeSuc);
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_ChangeRoleRoomTypeFail, OnChangePlayerTypeFail);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_ChangeRoleRoomTypeSuc, OnChangePlayerTypeSuc);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_ChangeRoleRoomTypeFail, OnChangePlayerTypeFail);
 
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_ChangeRoleRoomStateSuc, OnChangePlayerStateSuc);
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_ChangeRoleRoomStateFail, OnChangePlayerStateFail);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_ChangeRoleRoomStateSuc, OnChangePlayerStateSuc);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_ChangeRoleRoomStateFail, OnChangePlayerStateFail);
 
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_ChangeRoomPosStateSuc, OnChangeRoomPosStateSuc);
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_ChangeRoomPosStateFail, OnChangeRoomPosStateFail);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_ChangeRoomPosStateSuc, OnChangeRoomPosStateSuc);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_ChangeRoomPosStateFail, OnChangeRoomPosStateFail);
 
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_GetInviteeListSuc, OnGetInviteListSuc);
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_GetInviteeListFail, OnGetInviteListFail);
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_InvitePlayerSuc, OnInvitePlayerSuc);
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_InvitePlayerFail, OnInvitePlayerFail);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_GetInviteeListSuc, OnGetInviteListSuc);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_GetInviteeListFail, OnGetInviteListFail);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_InvitePlayerSuc, OnInvitePlayerSuc);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_InvitePlayerFail, OnInvitePlayerFail);
 
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_PromoteRoomHostSuc, OnSetHostSuc);
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_PromoteRoomHostFail, OnSetHostFail);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_PromoteRoomHostSuc, OnSetHostSuc);
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_PromoteRoomHostFail, OnSetHostFail);
 		
 		// 房间队伍相关
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_SwitchRoomTeamModeSuc,		OnSwitchRoomTeamModeSuc);				// 选择编队模式成功
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_SwitchRoomTeamModeFail,		OnSwitchRoomTeamModeFail);				// 选择编队模式失败
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_JoinRoomTeamSuc,			OnJoinRoomTeamSuc);						// 加入队伍成功
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_JoinRoomTeamFail,			OnJoinRoomTeamFail);					// 加入队伍失败
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_UpdateRoleRoomTeamInfo,	OnUpdateRoleRoomTeamInfo);				// 更新角色队伍信息
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_UpdateWholeRoomTeamInfo,	OnUpdateWholeRoomTeamInfo);				// 更新整个房间的队伍信息
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_KickPlayerFail, OnKickPlayerFail);			// 请离房间失败
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_SwitchRoomTeamModeSuc,		OnSwitchRoomTeamModeSuc);				// 选择编队模式成功
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_SwitchRoomTeamModeFail,		OnSwitchRoomTeamModeFail);				// 选择编队模式失败
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_JoinRoomTeamSuc,			OnJoinRoomTeamSuc);						// 加入队伍成功
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_JoinRoomTeamFail,			OnJoinRoomTeamFail);					// 加入队伍失败
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_UpdateRoleRoomTeamInfo,	OnUpdateRoleRoomTeamInfo);				// 更新角色队伍信息
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_UpdateWholeRoomTeamInfo,	OnUpdateWholeRoomTeamInfo);				// 更新整个房间的队伍信息
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_KickPlayerFail, OnKickPlayerFail);			// 请离房间失败
 		
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_ChangeRoomColorSuc, OnChangeRoomColor);			// 更改房间颜色成功
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_ChangeRoomColorSuc, OnChangeRoomColor);			// 更改房间颜色成功
 	}
 
     /// <summary>

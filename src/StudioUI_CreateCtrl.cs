@@ -24,11 +24,11 @@ public class StudioUI_CreateCtrl : UIWnd
     /// </summary>
     void Start()
     {
-        NetObserver.AddNetMsgProcessor((ushort)GameMsgType.MSG_S2C_CreateStudioFail, OnStudioCreateFail);
-        NetObserver.AddNetMsgProcessor((ushort)GameMsgType.MSG_S2C_TryEnterMyStudioFail, OnTryEnterMyStudioFail);
-        NetObserver.AddNetMsgProcessor((ushort)GameMsgType.MSG_S2C_GetMyStudioInfoSuc, OnGetMyStudioInfoSuc);
-        NetObserver.AddNetMsgProcessor((ushort)GameMsgType.MSG_S2C_GetMyStudioInfoFail, OnGetMyStudioInfoFail);
-        NetObserver.AddNetMsgProcessor((ushort)GameMsgType.MSG_S2C_StudioCloseNotification, OnStudioCloseNotification);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_CreateStudioFail, OnStudioCreateFail);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_TryEnterMyStudioFail, OnTryEnterMyStudioFail);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_GetMyStudioInfoSuc, OnGetMyStudioInfoSuc);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_GetMyStudioInfoFail, OnGetMyStudioInfoFail);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_StudioCloseNotification, OnStudioCloseNotification);
     }
 
     //创建失败

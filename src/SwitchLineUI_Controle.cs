@@ -14,7 +14,7 @@ public class SwitchLineUI_Controle : UIWnd
     {
         // The line list is filled only by this response handler; registering it in Start lets the
         // reply arrive after the request sent on show.
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_Account_S2C_GetGameServersInfoRes, OnGetAllLineInfo);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_Account_S2C_GetGameServersInfoRes, OnGetAllLineInfo);
     }
 
     public override void OnShowWnd(WndData wndData)

@@ -23,8 +23,8 @@ public class ThirdLoginControl : NetMonoBehaviour
     {
         // Server replies are registered before the platform login request below, so a fast reply
         // is not missed.
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_ACCOUNT_LoginResult, this.OnRoleLoginRes);
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_RequireCreateRole, this.OnRequireRole);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_ACCOUNT_LoginResult, this.OnRoleLoginRes);
+        NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_RequireCreateRole, this.OnRequireRole);
 
         // Asks the native layer for third-party login as soon as this object starts.
         GetThirdLoginUI();

@@ -44,8 +44,8 @@ public class TimeEggSetting_Ctrl : UIWnd
 
 	void Start()
 	{
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.S2C_DoActionSuc, OnDoActionSuc);
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.S2C_QuitAmusementPlayer, OnPlayerQuitAmusement);
+		NetObserver.AddNetMsgProcessor(GameMsgType.S2C_DoActionSuc, OnDoActionSuc);
+		NetObserver.AddNetMsgProcessor(GameMsgType.S2C_QuitAmusementPlayer, OnPlayerQuitAmusement);
 	}
 
 	public override void OnShowWnd(WndData wndData)

@@ -48,11 +48,11 @@ public class UI_EncounterStart_Ctrl : UIWnd
 
 	private void Start()
 	{
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.S2C_SEND_ENCOUNTER_TAKE_PHOTO_SUC, new NetMsgProcessor(OnTakePhotoSuc));
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.S2C_SEND_ENCOUNTER_TAKE_PHOTO_FAIL, new NetMsgProcessor(OnTakePhotoFail));
+		NetObserver.AddNetMsgProcessor(GameMsgType.S2C_SEND_ENCOUNTER_TAKE_PHOTO_SUC, new NetMsgProcessor(OnTakePhotoSuc));
+		NetObserver.AddNetMsgProcessor(GameMsgType.S2C_SEND_ENCOUNTER_TAKE_PHOTO_FAIL, new NetMsgProcessor(OnTakePhotoFail));
 
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.NETWORK_FAIL, new NetMsgProcessor(OnDisconnect));
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.S2C_RELOGIN, new NetMsgProcessor(OnDisconnect));
+		NetObserver.AddNetMsgProcessor(GameMsgType.NETWORK_FAIL, new NetMsgProcessor(OnDisconnect));
+		NetObserver.AddNetMsgProcessor(GameMsgType.S2C_RELOGIN, new NetMsgProcessor(OnDisconnect));
 	}
 
 	private void OnDisconnect(GameMsgBase msg)

@@ -106,24 +106,24 @@ public class WeddingRoomUI_Control : UIWnd
 
     void Start()
     {
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.SC_StartWeddingFail, OnStartWeddingFail);
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.SC_AutoStartMarryFail, OnAutoWeddingFail);
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.SC_QuitWeddingRoomFail, OnQuitRoomFail);
+        NetObserver.AddNetMsgProcessor(GameMsgType.SC_StartWeddingFail, OnStartWeddingFail);
+        NetObserver.AddNetMsgProcessor(GameMsgType.SC_AutoStartMarryFail, OnAutoWeddingFail);
+        NetObserver.AddNetMsgProcessor(GameMsgType.SC_QuitWeddingRoomFail, OnQuitRoomFail);
 
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.SC_EnterWeddingPlayer, OnPlayerEnter);
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.SC_QuitWeddingPlayer, OnPlayerQuit);
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.SC_ChangeWeddingRoomPwdSuc, OnChangePwdSuc);
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.SC_ChangeWeddingRoomPwdFail, OnChangePwdFail);
+        NetObserver.AddNetMsgProcessor(GameMsgType.SC_EnterWeddingPlayer, OnPlayerEnter);
+        NetObserver.AddNetMsgProcessor(GameMsgType.SC_QuitWeddingPlayer, OnPlayerQuit);
+        NetObserver.AddNetMsgProcessor(GameMsgType.SC_ChangeWeddingRoomPwdSuc, OnChangePwdSuc);
+        NetObserver.AddNetMsgProcessor(GameMsgType.SC_ChangeWeddingRoomPwdFail, OnChangePwdFail);
 
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.SC_SetWeddingPlayerTypeSuc, OnSetPlayerType);
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.SC_SetWeddingPlayerTypeFail, OnSetPlayerTypeFail);
+        NetObserver.AddNetMsgProcessor(GameMsgType.SC_SetWeddingPlayerTypeSuc, OnSetPlayerType);
+        NetObserver.AddNetMsgProcessor(GameMsgType.SC_SetWeddingPlayerTypeFail, OnSetPlayerTypeFail);
         // The update and the success message share one handler, since both just redraw the guest
         // list.
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.SC_UpdateWeddingPlayerType, OnSetPlayerType);
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.SC_KickWeddingPlayerSuc, OnKickPlayerSuc);
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.SC_KickWeddingPlayerFail, OnKickPlayerFail);
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.SC_WeddingRoomStateChange, WeddingRoomStateChange);
-        NetObserver.AddNetMsgProcessor((int)GameMsgType.SC_ChangeName, OnChangeName);
+        NetObserver.AddNetMsgProcessor(GameMsgType.SC_UpdateWeddingPlayerType, OnSetPlayerType);
+        NetObserver.AddNetMsgProcessor(GameMsgType.SC_KickWeddingPlayerSuc, OnKickPlayerSuc);
+        NetObserver.AddNetMsgProcessor(GameMsgType.SC_KickWeddingPlayerFail, OnKickPlayerFail);
+        NetObserver.AddNetMsgProcessor(GameMsgType.SC_WeddingRoomStateChange, WeddingRoomStateChange);
+        NetObserver.AddNetMsgProcessor(GameMsgType.SC_ChangeName, OnChangeName);
     }
 
     void Update()

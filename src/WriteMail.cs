@@ -46,7 +46,7 @@ public class WriteMail : UIWnd
 	
 	void Start()
 	{
-		NetObserver.AddNetMsgProcessor((int)GameMsgType.MSG_S2C_SENDMAIL, new NetMsgProcessor(OnSendMail));
+		NetObserver.AddNetMsgProcessor(GameMsgType.MSG_S2C_SENDMAIL, new NetMsgProcessor(OnSendMail));
 	}
 	
 	void Update()
