@@ -12,7 +12,7 @@ public class GameMsg_S2C_SelectPartner : GameMsgBase
 	/// <summary>
 	/// Message ids in this file are matched by the server; each class must keep its own id.
 	/// </summary>
-	public GameMsg_S2C_SelectPartner() : base( 5197 )
+	public GameMsg_S2C_SelectPartner() : base( (int)GameMsgType.S2C_SelectPartner )
 	{
 	}
 	
@@ -61,7 +61,7 @@ public class GameMsg_S2C_UpdateHeartBeatMark : GameMsgBase
 	public List<HeartBeatMarkInfo> m_HeartBeatMarkInfo = new List<HeartBeatMarkInfo>();
 	
 	public GameMsg_S2C_UpdateHeartBeatMark()
-		: base(5200)
+		: base((int)GameMsgType.S2C_RefreshHeartBeatMark)
 	{
     }
 	
@@ -95,7 +95,7 @@ public class GameMsg_S2C_ChangeRoomColor : GameMsgBase
 	public byte mRoomColor;
 	
 	public GameMsg_S2C_ChangeRoomColor()
-		: base(5201)
+		: base((int)GameMsgType.MSG_S2C_ChangeRoomColorSuc)
 	{
     }
 	
@@ -134,7 +134,7 @@ public class GameMsg_S2C_SocialShare: GameMsgBase
 {
 	public string m_strTip = string.Empty;
 	
-	public GameMsg_S2C_SocialShare() : base( 6734 )
+	public GameMsg_S2C_SocialShare() : base( (int)GameMsgType.OP_GroupMailShareNotify )
 	{
 	}
 
@@ -189,7 +189,7 @@ public class GameMsg_S2C_ActivitySocialShare : GameMsgBase
 	public byte						m_nUIFlag;
 	public string m_strTip = string.Empty;
 
-	public GameMsg_S2C_ActivitySocialShare() : base( 6736 )
+	public GameMsg_S2C_ActivitySocialShare() : base( (int)GameMsgType.OP_QQTencentgroupWeixingroup_Res )
 	{
 	}
 
@@ -216,7 +216,7 @@ public class GameMsg_S2C_CanSocialShareFirst : GameMsgBase
 	public byte						m_nUIFlag;
 	public bool m_bCanDoFirstShare = false;
 
-	public GameMsg_S2C_CanSocialShareFirst() : base( 6737 )
+	public GameMsg_S2C_CanSocialShareFirst() : base( (int)GameMsgType.OP_QQ_qzone_Weixin_First_Res )
 	{
 	}
 
@@ -328,7 +328,7 @@ public class GameMsg_S2C_GetCheckInInfoResult : GameMsgBase
     public List<CheckInPackage> m_CheckInPackage = new List<CheckInPackage>();
     public List<byte> m_listGift = new List<byte>();
 
-    public GameMsg_S2C_GetCheckInInfoResult() : base( 6405 )
+    public GameMsg_S2C_GetCheckInInfoResult() : base( (int)GameMsgType.MSG_S2C_GetCheckInInfoResult )
     {
     }
 
@@ -397,7 +397,7 @@ public class GameMsg_S2C_CheckResult : GameMsgBase
     public int m_nDay;
     public RewardItemElem m_nDailyItem;
     public byte m_nResult;
-    public GameMsg_S2C_CheckResult() : base( 6406 )
+    public GameMsg_S2C_CheckResult() : base( (int)GameMsgType.OP_CheckInSystem_Do )
     {
         m_nDay = 0;
         m_nDailyItem = new RewardItemElem();
@@ -422,7 +422,7 @@ public class GameMsg_S2C_GetCheckInRewardResult : GameMsgBase
 {
     public byte m_nDay;
     public byte m_nResult;
-    public GameMsg_S2C_GetCheckInRewardResult() : base( 6408 )
+    public GameMsg_S2C_GetCheckInRewardResult() : base( (int)GameMsgType.OP_CheckInSystem_GetReward )
     {
         m_nDay = 0;
         m_nResult = 0;
@@ -445,7 +445,7 @@ public class GameMsg_S2C_RecheckResult : GameMsgBase
     public int m_nDay=0;
 	public RewardItemElem m_nDailyItem;
     public byte m_nResult;
-    public GameMsg_S2C_RecheckResult() : base( 6407 )
+    public GameMsg_S2C_RecheckResult() : base( (int)GameMsgType.OP_CheckInSystem_ReDo )
     {
         m_nDay = 0;
         m_nDailyItem = new RewardItemElem();
@@ -712,7 +712,7 @@ public class GameMsg_C2S_CreateStudio : GameMsgBase
 public class GameMsg_S2C_CreateStudioFail : GameMsgBase
 {
     public byte m_ErrorType;
-    public GameMsg_S2C_CreateStudioFail() : base(7170)
+    public GameMsg_S2C_CreateStudioFail() : base((int)GameMsgType.MSG_S2C_CreateStudioFail)
     {
     }
 
@@ -791,7 +791,7 @@ public class GameMsg_C2S_TryEnterMyStudio : GameMsgBase
 public class GameMsg_S2C_TryEnterMyStudioFail : GameMsgBase
 {
     public byte m_ErrorType;
-    public GameMsg_S2C_TryEnterMyStudioFail() : base(7174)
+    public GameMsg_S2C_TryEnterMyStudioFail() : base((int)GameMsgType.MSG_S2C_TryEnterMyStudioFail)
     {
     }
 
@@ -813,7 +813,7 @@ public class GameMsg_S2C_TryEnterMyStudioFail : GameMsgBase
 public class GameMsg_S2C_EnterStudioSuc : GameMsgBase
 {
     public StudioMsgInfo m_StudioMsgInfo = new StudioMsgInfo();
-    public GameMsg_S2C_EnterStudioSuc() : base(7176)
+    public GameMsg_S2C_EnterStudioSuc() : base((int)GameMsgType.OP_Class_s_ZhushouRoomEnter_Suc_c)
     {
     }
 
@@ -834,7 +834,7 @@ public class GameMsg_S2C_EnterStudioSuc : GameMsgBase
 public class GameMsg_S2C_EnterStudioPlayer : GameMsgBase
 {
     public StudioMsgPlayer m_PlayerInfo = new StudioMsgPlayer();
-    public GameMsg_S2C_EnterStudioPlayer() : base(7178)
+    public GameMsg_S2C_EnterStudioPlayer() : base((int)GameMsgType.OP_Class_s_ZhushouRoom_NotifyEnter_c)
     {
     }
 
@@ -872,7 +872,7 @@ public class GameMsg_C2S_QuitStudio : GameMsgBase
 public class GameMsg_S2C_QuitStudioSuc : GameMsgBase
 {
     public uint m_nRoleID;
-    public GameMsg_S2C_QuitStudioSuc() : base(7180)
+    public GameMsg_S2C_QuitStudioSuc() : base((int)GameMsgType.OP_Class_s_ZhushouRoomQuit_Suc_c)
     {
     }
 
@@ -915,7 +915,7 @@ public class GameMsg_S2C_QuitStudioFail : GameMsgBase
 public class GameMsg_S2C_QuitStudioPlayer : GameMsgBase
 {
     public uint m_QuitPlayerId;
-    public GameMsg_S2C_QuitStudioPlayer() : base(7182)
+    public GameMsg_S2C_QuitStudioPlayer() : base((int)GameMsgType.OP_Class_s_ZhushouRoomQuit_Notify_c)
     {
     }
 
@@ -1015,7 +1015,7 @@ public class GameMsg_S2C_InviteeStudioNotice : GameMsgBase
     public uint m_nInviterId;
     public string m_strInviterName=string.Empty;
 
-    public GameMsg_S2C_InviteeStudioNotice() : base(7186)
+    public GameMsg_S2C_InviteeStudioNotice() : base((int)GameMsgType.OP_Class_s_OnInvitedMsgArrvied_c)
     {
     }
 
@@ -1062,7 +1062,7 @@ public class GameMsg_C2S_InviteeStudioResponse : GameMsgBase
 public class GameMsg_S2C_InviteeStudioResponseFail : GameMsgBase
 {
     public byte m_ErrorType;
-    public GameMsg_S2C_InviteeStudioResponseFail() : base(7188)
+    public GameMsg_S2C_InviteeStudioResponseFail() : base((int)GameMsgType.OP_Class_s_OnInvitedMsgFailed_c)
     {
     }
     public override bool doDecode(NetReadBuffer DataIn)
@@ -1211,7 +1211,7 @@ public class GameMsg_S2C_NotifyStudioPlayerState : GameMsgBase
     public uint m_nRoleID;
     public byte m_nRoleState;
     public GameMsg_S2C_NotifyStudioPlayerState()
-        : base(7195)
+        : base((int)GameMsgType.OP_Class_s_ZhushouRoomSellState_Notify_c)
     {
     }
 
@@ -1254,7 +1254,7 @@ public class GameMsg_S2C_StudioChangeStateSuc : GameMsgBase
 {
     public byte m_StudioState;
     public GameMsg_S2C_StudioChangeStateSuc()
-        : base(7197)
+        : base((int)GameMsgType.OP_Class_s_ZhushouRoomChangeState_Suc_c)
     {
     }
 
@@ -1300,7 +1300,7 @@ public class GameMsg_S2C_NotifyChangeStudioState : GameMsgBase
 {
     public byte m_StudioState;
     public GameMsg_S2C_NotifyChangeStudioState()
-        : base(7199)
+        : base((int)GameMsgType.OP_Class_s_ZhushouRoomChangeState_Notify_c)
     {
     }
 
@@ -1342,7 +1342,7 @@ public class GameMsg_S2C_ChangeMovementSuc : GameMsgBase
 {
     public byte m_bMovementID;
     public GameMsg_S2C_ChangeMovementSuc()
-        : base(7201)
+        : base((int)GameMsgType.OP_Class_s_ZhushouRoomChangeMemberActive_Suc_c)
     {
     }
 
@@ -1499,7 +1499,7 @@ public class GameMsg_S2C_NotifyStudioSoonClose : GameMsgBase
     public Int32 m_Time;
     public byte m_NotifyType;
     public GameMsg_S2C_NotifyStudioSoonClose()
-        : base(7208)
+        : base((int)GameMsgType.OP_Class_s_ZhushouRoomLastMinute_PreQuit_c)
     {
     }
 

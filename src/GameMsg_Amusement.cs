@@ -43,7 +43,7 @@ public class GameMsg_S2C_RequestAmusementRoomListRes : GameMsgBase
 	public ushort m_nTotalCount;
 	public List<AmusementRoomBrief> m_RoomInfoList = new List<AmusementRoomBrief>();
 	
-	public GameMsg_S2C_RequestAmusementRoomListRes() : base( 7426 )
+	public GameMsg_S2C_RequestAmusementRoomListRes() : base( (int)GameMsgType.S2C_RequestAmusementRoomListRes )
 	{
 	}
 	
@@ -92,7 +92,7 @@ public class GameMsg_S2C_RequestCreateAmusementRoomSuc : GameMsgBase
 {
 	public AmusementRoomInfo m_RoomInfo;
 	
-	public GameMsg_S2C_RequestCreateAmusementRoomSuc() : base( 7428 )
+	public GameMsg_S2C_RequestCreateAmusementRoomSuc() : base( (int)GameMsgType.OP_EnterPlaygroundSucc )
 	{
 	}
 	
@@ -113,7 +113,7 @@ public class GameMsg_S2C_RequestCreateAmusementRoomFail : GameMsgBase
 {
 	public string m_strError = string.Empty;
 	
-	public GameMsg_S2C_RequestCreateAmusementRoomFail() : base( 7429 )
+	public GameMsg_S2C_RequestCreateAmusementRoomFail() : base( (int)GameMsgType.S2C_RequestCreateAmusementRoomFail )
 	{
 	}
 	
@@ -148,7 +148,7 @@ public class GameMsg_S2C_RequestAmusementRoomPwd : GameMsgBase
 {
 	public uint m_RoomId;
 	
-	public GameMsg_S2C_RequestAmusementRoomPwd() : base( 7431 )
+	public GameMsg_S2C_RequestAmusementRoomPwd() : base( (int)GameMsgType.S2C_RequestAmusementRoomPwd )
 	{
 	}
 	
@@ -185,7 +185,7 @@ public class GameMsg_S2C_EnterAmusementRoomFail : GameMsgBase
 {
 	public string m_strError = string.Empty;
 	
-	public GameMsg_S2C_EnterAmusementRoomFail() : base( 7433 )
+	public GameMsg_S2C_EnterAmusementRoomFail() : base( (int)GameMsgType.S2C_EnterAmusementRoomFail )
 	{
 	}
 	
@@ -219,7 +219,7 @@ public class GameMsg_S2C_QuitAmusementRoomSuc : GameMsgBase
 	public uint m_KickerID;
 	public RoomQuitToOther m_HallId;
 	
-	public GameMsg_S2C_QuitAmusementRoomSuc() : base( 7435 )
+	public GameMsg_S2C_QuitAmusementRoomSuc() : base( (int)GameMsgType.OP_PlaygroundPreQuitRoom )
 	{
 	}
 	
@@ -280,7 +280,7 @@ public class GameMsg_S2C_ChangeAmusementRoomInfoSuc : GameMsgBase
 	public string m_NewPwd = string.Empty;
 	public bool m_HasPwd;
 	
-	public GameMsg_S2C_ChangeAmusementRoomInfoSuc() : base( 7438 )
+	public GameMsg_S2C_ChangeAmusementRoomInfoSuc() : base( (int)GameMsgType.OP_SetPlaygroundInfoNotify )
 	{
 	}
 	
@@ -357,7 +357,7 @@ public class GameMsg_S2C_EnterAmusementPlayer : GameMsgBase
 {
 	public AmusementPlayer m_PlayerInfo;
 	
-	public GameMsg_S2C_EnterAmusementPlayer() : base( 7442 )
+	public GameMsg_S2C_EnterAmusementPlayer() : base( (int)GameMsgType.OP_NotifyRoleJoinPlayground )
 	{
 	}
 	
@@ -380,7 +380,7 @@ public class GameMsg_S2C_QuitAmusementPlayer : GameMsgBase
 	public uint m_NewHostId;
 	public string m_Passward = string.Empty;
 	
-	public GameMsg_S2C_QuitAmusementPlayer() : base( 7443 )
+	public GameMsg_S2C_QuitAmusementPlayer() : base( (int)GameMsgType.S2C_QuitAmusementPlayer )
 	{
 	}
 	
@@ -439,7 +439,7 @@ public class GameMsg_S2C_ChangeAmusementRoomHostSuc : GameMsgBase
 	public uint m_NewHostID;
 	public string m_RoomPwd = string.Empty;
 	
-	public GameMsg_S2C_ChangeAmusementRoomHostSuc() : base( 7446 )
+	public GameMsg_S2C_ChangeAmusementRoomHostSuc() : base( (int)GameMsgType.OP_NotifyPlaygroundHost )
 	{
 	}
 	
@@ -522,7 +522,7 @@ public class GameMsg_S2C_AmusementInviteNotice : GameMsgBase
 	public bool m_bIsVIP;
 	public ushort m_nVIPLevel;
 	
-	public GameMsg_S2C_AmusementInviteNotice() : base( 7450 )
+	public GameMsg_S2C_AmusementInviteNotice() : base( (int)GameMsgType.OP_InvitationPlaygroundPlayer )
 	{
 	}
 	
@@ -564,7 +564,7 @@ public class GameMsg_S2C_AmusementInviteResponseFail : GameMsgBase
 {
 	public string m_strError = string.Empty;
 	
-	public GameMsg_S2C_AmusementInviteResponseFail() : base( 7452 )
+	public GameMsg_S2C_AmusementInviteResponseFail() : base( (int)GameMsgType.OP_ResponseInvitationPlaygroundPlayerFail )
 	{
 	}
 	
@@ -602,7 +602,7 @@ public class GameMsg_S2C_DoAmusementActionSuc : GameMsgBase
 	public byte m_ActionType;
 	public AmusementActionParam m_Param;
 	
-	public GameMsg_S2C_DoAmusementActionSuc() : base( 7454 )
+	public GameMsg_S2C_DoAmusementActionSuc() : base( (int)GameMsgType.S2C_DoActionSuc )
 	{
 	}
 	
@@ -659,7 +659,7 @@ public class GameMsg_S2C_AmusementEventNotic : GameMsgBase
 	public byte m_EventID;
 	public AmusementEventParam m_Param;
 	
-	public GameMsg_S2C_AmusementEventNotic() : base( 7456 )
+	public GameMsg_S2C_AmusementEventNotic() : base( (int)GameMsgType.OP_PlaygroundEvent )
 	{
 	}
 	

@@ -7,7 +7,7 @@ public class GameMsg_S2C_GetConstellationMatchInfoRes : GameMsgBase
 	public uint m_nLeftOpenTime;
 	public ushort m_nMinRoleLevel;
 	
-	public GameMsg_S2C_GetConstellationMatchInfoRes() : base( 7461 )
+	public GameMsg_S2C_GetConstellationMatchInfoRes() : base( (int)GameMsgType.OP_GetConstellationMatchInfo )
 	{
 	}
 	
@@ -45,7 +45,7 @@ public class GameMsg_S2C_EnterConstellationLobbySuc : GameMsgBase
 	public ushort m_nLeftUseCount;
 	public List<ConstellationCardInfo> m_listCard = new List<ConstellationCardInfo>();
 	
-	public GameMsg_S2C_EnterConstellationLobbySuc() : base( 7463 )
+	public GameMsg_S2C_EnterConstellationLobbySuc() : base( (int)GameMsgType.MSG_S2C_EnterConstellationLobbySuc )
 	{
 	}
 	
@@ -77,7 +77,7 @@ public class GameMsg_S2C_EnterConstellationLobbyFail : GameMsgBase
 	public int m_nWillOpenTime;
 	public ushort m_nMaxUseCount;
 	
-	public GameMsg_S2C_EnterConstellationLobbyFail() : base( 7464 )
+	public GameMsg_S2C_EnterConstellationLobbyFail() : base( (int)GameMsgType.MSG_S2C_EnterConstellationLobbyFail )
 	{
 	}
 	
@@ -127,7 +127,7 @@ public class GameMsg_S2C_ConstellationMatchSuc : GameMsgBase
 	public ConstellationMatchSucInfo m_cMatchSucInfo;
 	public List<ConstellationQuestionInfo> questionInfos = new List<ConstellationQuestionInfo>();
 	
-	public GameMsg_S2C_ConstellationMatchSuc() : base( 7467 )
+	public GameMsg_S2C_ConstellationMatchSuc() : base( (int)GameMsgType.MSG_S2C_ConstellationMatchSuc )
 	{
 	}
 	
@@ -155,7 +155,7 @@ public class GameMsg_S2C_ConstellationMatchFail : GameMsgBase
 {
 	public string m_strError = string.Empty;
 	
-	public GameMsg_S2C_ConstellationMatchFail() : base( 7468 )
+	public GameMsg_S2C_ConstellationMatchFail() : base( (int)GameMsgType.MSG_S2C_ConstellationMatchFail )
 	{
 	}
 	

@@ -17,7 +17,7 @@ public class GameMsg_S2C_RequestEncounterMatchSuc : GameMsgBase
 {
 	public EncounterRoomWholeInfo m_RoomInfo;
 	
-	public GameMsg_S2C_RequestEncounterMatchSuc() : base( 7471 )
+	public GameMsg_S2C_RequestEncounterMatchSuc() : base( (int)GameMsgType.ID_S2C_RequestEncounterMatchSuc )
 	{
 	}
 	
@@ -38,7 +38,7 @@ public class GameMsg_S2C_RequestEncounterMatchFail : GameMsgBase
 {
 	public string m_strError = string.Empty;
 	
-	public GameMsg_S2C_RequestEncounterMatchFail() : base( 7472 )
+	public GameMsg_S2C_RequestEncounterMatchFail() : base( (int)GameMsgType.ID_S2C_RequestEncounterMatchFail )
 	{
 	}
 	
@@ -109,7 +109,7 @@ public class GameMsg_S2C_SendEncounterTakePhotoSuc : GameMsgBase
 {
 	public int m_PhotoIndex;
 	
-	public GameMsg_S2C_SendEncounterTakePhotoSuc() : base( 7477 )
+	public GameMsg_S2C_SendEncounterTakePhotoSuc() : base( (int)GameMsgType.S2C_SEND_ENCOUNTER_TAKE_PHOTO_SUC )
 	{
 	}
 	
@@ -129,7 +129,7 @@ public class GameMsg_S2C_SendEncounterTakePhotoFail : GameMsgBase
 {
 	public string m_strError = string.Empty;
 	
-	public GameMsg_S2C_SendEncounterTakePhotoFail() : base( 7478 )
+	public GameMsg_S2C_SendEncounterTakePhotoFail() : base( (int)GameMsgType.S2C_SEND_ENCOUNTER_TAKE_PHOTO_FAIL )
 	{
 	}
 	
@@ -162,7 +162,7 @@ public class GameMsg_S2C_GetEncounterReward : GameMsgBase
 	public List<EncounterPhotoInfo> m_EncounterPhotoInfoList = new List<EncounterPhotoInfo>();
 	public List<RewardItemElem> m_RewardList = new List<RewardItemElem>();
 	
-	public GameMsg_S2C_GetEncounterReward() : base( 7480 )
+	public GameMsg_S2C_GetEncounterReward() : base( (int)GameMsgType.OP_UGCEncounterGameGetRewardRes )
 	{
 	}
 	

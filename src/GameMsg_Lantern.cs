@@ -22,7 +22,7 @@ public class GameMsg_S2C_GetStarRewardSuc : GameMsgBase
 	public int m_Money;
 	public List<RewardItemElem> m_RewardList = new List<RewardItemElem>();
 	
-	public GameMsg_S2C_GetStarRewardSuc() : base( 8205 )
+	public GameMsg_S2C_GetStarRewardSuc() : base( (int)GameMsgType.MSG_S2C_GetStarRewardSuc )
 	{
 	}
 	
@@ -50,7 +50,7 @@ public class GameMsg_S2C_GetStarRewardFail : GameMsgBase
 {
 	public string m_strError = string.Empty;
 	
-	public GameMsg_S2C_GetStarRewardFail() : base( 8206 )
+	public GameMsg_S2C_GetStarRewardFail() : base( (int)GameMsgType.MSG_S2C_GetStarRewardFail )
 	{
 	}
 	
@@ -84,7 +84,7 @@ public class GameMsg_S2C_RubLanternSuc : GameMsgBase
 	public int m_Money;
 	public List<RewardItemElem> m_RewardList = new List<RewardItemElem>();
 	
-	public GameMsg_S2C_RubLanternSuc() : base( 8208 )
+	public GameMsg_S2C_RubLanternSuc() : base( (int)GameMsgType.MSG_S2C_RubLanternSuc )
 	{
 	}
 	
@@ -112,7 +112,7 @@ public class GameMsg_S2C_RubLanternFail : GameMsgBase
 {
 	public string m_strError = string.Empty;
 	
-	public GameMsg_S2C_RubLanternFail() : base( 8209 )
+	public GameMsg_S2C_RubLanternFail() : base( (int)GameMsgType.MSG_S2C_RubLanternFail )
 	{
 	}
 	
@@ -147,7 +147,7 @@ public class GameMsg_S2C_BuyCrystalSuc : GameMsgBase
 {
 	public ushort m_CurCrystal;
 	
-	public GameMsg_S2C_BuyCrystalSuc() : base( 8217 )
+	public GameMsg_S2C_BuyCrystalSuc() : base( (int)GameMsgType.MSG_S2C_BuyCrystalSuc )
 	{
 	}
 	

@@ -5,7 +5,7 @@ public class GameMsg_S2C_LiveRoomEnterPlayer : GameMsgBase
 {
 	public RoomPlayerInfo m_PlayerInfo;
 	
-	public GameMsg_S2C_LiveRoomEnterPlayer() : base( 7691 )
+	public GameMsg_S2C_LiveRoomEnterPlayer() : base( (int)GameMsgType.S2C_LiveRoomEnterPlayer )
 	{
 	}
 	
@@ -26,7 +26,7 @@ public class GameMsg_S2C_LiveRoomEnterAudience : GameMsgBase
 {
 	public RoomPlayerInfo m_PlayerInfo;
 	
-	public GameMsg_S2C_LiveRoomEnterAudience() : base( 7692 )
+	public GameMsg_S2C_LiveRoomEnterAudience() : base( (int)GameMsgType.OP_Notify_EnterLiveAudRoom )
 	{
 	}
 	
@@ -67,7 +67,7 @@ public class GameMsg_S2C_QuitLiveRoomSuc : GameMsgBase
 	public byte m_RoleRoomType;
 	public byte m_nRolePos;
 	
-	public GameMsg_S2C_QuitLiveRoomSuc() : base( 7694 )
+	public GameMsg_S2C_QuitLiveRoomSuc() : base( (int)GameMsgType.OP_Notify_QCLiveAudRoom )
 	{
 	}
 	
@@ -92,7 +92,7 @@ public class GameMsg_S2C_QuitLiveRoomFail : GameMsgBase
 {
 	public string m_strError = string.Empty;
 	
-	public GameMsg_S2C_QuitLiveRoomFail() : base( 7695 )
+	public GameMsg_S2C_QuitLiveRoomFail() : base( (int)GameMsgType.S2C_QuitLiveRoomFail )
 	{
 	}
 	
@@ -124,7 +124,7 @@ public class GameMsg_S2C_CloseLiveRoomSuc : GameMsgBase
 {
 	public uint m_nCountDownTime;
 	
-	public GameMsg_S2C_CloseLiveRoomSuc() : base( 7697 )
+	public GameMsg_S2C_CloseLiveRoomSuc() : base( (int)GameMsgType.S2C_CloseLiveRoomSuc )
 	{
 	}
 	
@@ -144,7 +144,7 @@ public class GameMsg_S2C_CloseLiveRoomFail : GameMsgBase
 {
 	public string m_strError = string.Empty;
 	
-	public GameMsg_S2C_CloseLiveRoomFail() : base( 7698 )
+	public GameMsg_S2C_CloseLiveRoomFail() : base( (int)GameMsgType.S2C_CloseLiveRoomFail )
 	{
 	}
 	
@@ -180,7 +180,7 @@ public class GameMsg_S2C_SetDefaultClothStateRes : GameMsgBase
 	public string m_strError = string.Empty;
 	public bool m_bUseDefaultCloth;
 	
-	public GameMsg_S2C_SetDefaultClothStateRes() : base( 7700 )
+	public GameMsg_S2C_SetDefaultClothStateRes() : base( (int)GameMsgType.S2C_SetDefaultClothStateRes )
 	{
 	}
 	
@@ -218,7 +218,7 @@ public class GameMsg_S2C_GetLiveRoomScoreListRes : GameMsgBase
 	public ushort m_nTotalCount;
 	public List<LiveRoomScoreInfo> mLiveRoomScoreList = new List<LiveRoomScoreInfo>();
 	
-	public GameMsg_S2C_GetLiveRoomScoreListRes() : base( 7702 )
+	public GameMsg_S2C_GetLiveRoomScoreListRes() : base( (int)GameMsgType.S2C_GETLIVESCORELIST )
 	{
 	}
 	
@@ -268,7 +268,7 @@ public class GameMsg_S2C_UpdateLiveRoomDancerSuc : GameMsgBase
 	public bool mIsOperator;
 	public List<RoomPlayerInfo> mAudienceList = new List<RoomPlayerInfo>();
 	
-	public GameMsg_S2C_UpdateLiveRoomDancerSuc() : base( 7704 )
+	public GameMsg_S2C_UpdateLiveRoomDancerSuc() : base( (int)GameMsgType.S2C_UpdateLiveRoomDancerSuc )
 	{
 	}
 	
@@ -303,7 +303,7 @@ public class GameMsg_S2C_UpdateLiveRoomDancerFail : GameMsgBase
 {
 	public string m_strError = string.Empty;
 	
-	public GameMsg_S2C_UpdateLiveRoomDancerFail() : base( 7705 )
+	public GameMsg_S2C_UpdateLiveRoomDancerFail() : base( (int)GameMsgType.S2C_UpdateLiveRoomDancerFail )
 	{
 	}
 	
@@ -338,7 +338,7 @@ public class GameMsg_S2C_SetDancerToAudienceFail : GameMsgBase
 {
 	public string m_strError = string.Empty;
 	
-	public GameMsg_S2C_SetDancerToAudienceFail() : base( 7707 )
+	public GameMsg_S2C_SetDancerToAudienceFail() : base( (int)GameMsgType.S2C_SetDancerToAudienceFail )
 	{
 	}
 	
@@ -373,7 +373,7 @@ public class GameMsg_S2C_OpenVoteSuc : GameMsgBase
 {
 	public bool m_OpenVote;
 	
-	public GameMsg_S2C_OpenVoteSuc() : base( 7709 )
+	public GameMsg_S2C_OpenVoteSuc() : base( (int)GameMsgType.OP_UpdateVoteStateSuc )
 	{
 	}
 	
@@ -393,7 +393,7 @@ public class GameMsg_S2C_OpenVoteFail : GameMsgBase
 {
 	public string m_strError = string.Empty;
 	
-	public GameMsg_S2C_OpenVoteFail() : base( 7710 )
+	public GameMsg_S2C_OpenVoteFail() : base( (int)GameMsgType.S2C_OpenVoteFail )
 	{
 	}
 	
@@ -458,7 +458,7 @@ public class GameMsg_C2S_Vote : GameMsgBase
 
 public class GameMsg_S2C_VoteSuc : GameMsgBase
 {
-	public GameMsg_S2C_VoteSuc() : base( 7716 )
+	public GameMsg_S2C_VoteSuc() : base( (int)GameMsgType.S2C_VoteSuc )
 	{
 	}
 	
@@ -477,7 +477,7 @@ public class GameMsg_S2C_VoteFail : GameMsgBase
 {
 	public string m_strError = string.Empty;
 	
-	public GameMsg_S2C_VoteFail() : base( 7717 )
+	public GameMsg_S2C_VoteFail() : base( (int)GameMsgType.S2C_VoteFail )
 	{
 	}
 	
@@ -536,7 +536,7 @@ public class GameMsg_S2C_GetMyAuditionScore : GameMsgBase
 	public uint m_Score;
 	public uint m_ScoreRefreshTime;
 	
-	public GameMsg_S2C_GetMyAuditionScore() : base( 7720 )
+	public GameMsg_S2C_GetMyAuditionScore() : base( (int)GameMsgType.OP_GetMyAuditionScoreSuc )
 	{
 	}
 	
@@ -572,7 +572,7 @@ public class GameMsg_S2C_LiveRoomJoinAutitionFail : GameMsgBase
 {
 	public string m_strError = string.Empty;
 	
-	public GameMsg_S2C_LiveRoomJoinAutitionFail() : base( 7722 )
+	public GameMsg_S2C_LiveRoomJoinAutitionFail() : base( (int)GameMsgType.LIVEROOM_JOIN_AUDITION_FAIL )
 	{
 	}
 	
@@ -610,7 +610,7 @@ public class GameMsg_S2C_LiveRoomPrepareAudition : GameMsgBase
 	public string m_strCheckKey = string.Empty;
 	public byte[] m_szStage;
 	
-	public GameMsg_S2C_LiveRoomPrepareAudition() : base( 7724 )
+	public GameMsg_S2C_LiveRoomPrepareAudition() : base( (int)GameMsgType.OP_LiveLobbyAutoMatchSuc )
 	{
 	}
 	
@@ -638,7 +638,7 @@ public class GameMsg_S2C_SyncMyAuditionScore : GameMsgBase
 	public uint m_TotalScore;
 	public uint m_PerScore;
 	
-	public GameMsg_S2C_SyncMyAuditionScore() : base( 7725 )
+	public GameMsg_S2C_SyncMyAuditionScore() : base( (int)GameMsgType.OP_SyncMyAuditionScoreNotify )
 	{
 	}
 	

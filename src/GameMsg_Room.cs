@@ -50,7 +50,7 @@ public class GameMsg_S2C_GetRoomListRes : GameMsgBase
 	public ushort m_nTotalCount;
 	public List<RoomBriefInfo> m_RoomInfoList = new List<RoomBriefInfo>();
 	
-	public GameMsg_S2C_GetRoomListRes() : base( 5124 )
+	public GameMsg_S2C_GetRoomListRes() : base( (int)GameMsgType.SC_SEARCH_ROOM )
 	{
 	}
 	
@@ -99,7 +99,7 @@ public class GameMsg_S2C_CreateRoomSuc : GameMsgBase
 {
 	public RoomWholeInfo m_RoomInfo;
 	
-	public GameMsg_S2C_CreateRoomSuc() : base( 5126 )
+	public GameMsg_S2C_CreateRoomSuc() : base( (int)GameMsgType.OP_CreateAudRoomRes )
 	{
 	}
 	
@@ -120,7 +120,7 @@ public class GameMsg_S2C_CreateRoomFail : GameMsgBase
 {
 	public string m_strError = string.Empty;
 	
-	public GameMsg_S2C_CreateRoomFail() : base( 5127 )
+	public GameMsg_S2C_CreateRoomFail() : base( (int)GameMsgType.SC_CREATE_ROOM_FAIL )
 	{
 	}
 	
@@ -159,7 +159,7 @@ public class GameMsg_S2C_RoomRequriePwd : GameMsgBase
 {
 	public uint m_nRoomID;
 	
-	public GameMsg_S2C_RoomRequriePwd() : base( 5129 )
+	public GameMsg_S2C_RoomRequriePwd() : base( (int)GameMsgType.SC_ROOM_REQUIREPWD )
 	{
 	}
 	
@@ -198,7 +198,7 @@ public class GameMsg_S2C_EnterRoomFail : GameMsgBase
 {
 	public string m_strError = string.Empty;
 	
-	public GameMsg_S2C_EnterRoomFail() : base( 5131 )
+	public GameMsg_S2C_EnterRoomFail() : base( (int)GameMsgType.SC_ENTERROOM_FAIL )
 	{
 	}
 	
@@ -253,7 +253,7 @@ public class GameMsg_S2C_PrepareMatch : GameMsgBase
 	public string m_strCheckKey = string.Empty;
 	public byte[] m_szStage;
 	
-	public GameMsg_S2C_PrepareMatch() : base( 5134 )
+	public GameMsg_S2C_PrepareMatch() : base( (int)GameMsgType.OP_AutoMatchSucRes )
 	{
 	}
 	
@@ -297,7 +297,7 @@ public class GameMsg_S2C_QuitRoomSuc : GameMsgBase
 	public byte m_nQuitTo;
 	public uint m_nRoleIDKicked;
 	
-	public GameMsg_S2C_QuitRoomSuc() : base( 5136 )
+	public GameMsg_S2C_QuitRoomSuc() : base( (int)GameMsgType.OP_QuitRoomNotify )
 	{
 	}
 	
@@ -319,7 +319,7 @@ public class GameMsg_S2C_QuitRoomFail : GameMsgBase
 {
 	public string m_strError = string.Empty;
 	
-	public GameMsg_S2C_QuitRoomFail() : base( 5137 )
+	public GameMsg_S2C_QuitRoomFail() : base( (int)GameMsgType.MSG_S2C_QuitRoomFail )
 	{
 	}
 	
@@ -350,7 +350,7 @@ public class GameMsg_S2C_EndRoomSuc : GameMsgBase
 	public List<RoleTeamMarkInfo> m_szDanceTeamMark = new List<RoleTeamMarkInfo>();
 	public List<HeartBeatMarkInfo> m_HeartBeatMarkInfo = new List<HeartBeatMarkInfo>();
 	
-	public GameMsg_S2C_EndRoomSuc() : base( 5144 )
+	public GameMsg_S2C_EndRoomSuc() : base( (int)GameMsgType.S2C_EndRoom )
 	{
 	}
 	
@@ -452,7 +452,7 @@ public class GameMsg_S2C_KickPlayerFail : GameMsgBase
 {
 	public string m_strError = string.Empty;
 	
-	public GameMsg_S2C_KickPlayerFail() : base( 5146 )
+	public GameMsg_S2C_KickPlayerFail() : base( (int)GameMsgType.MSG_S2C_KickPlayerFail )
 	{
 	}
 	
@@ -472,7 +472,7 @@ public class GameMsg_S2C_EnterPlayer : GameMsgBase
 {
 	public RoomPlayerInfo m_PlayerInfo;
 	
-	public GameMsg_S2C_EnterPlayer() : base( 5147 )
+	public GameMsg_S2C_EnterPlayer() : base( (int)GameMsgType.MSG_S2C_EnterPlayer )
 	{
 	}
 	
@@ -498,7 +498,7 @@ public class GameMsg_S2C_QuitPlayer : GameMsgBase
 	public byte m_nHostRoomState;
 	public string m_strRoomPwd = string.Empty;
 	
-	public GameMsg_S2C_QuitPlayer() : base( 5148 )
+	public GameMsg_S2C_QuitPlayer() : base( (int)GameMsgType.MSG_S2C_QuitPlayer )
 	{
 	}
 	
@@ -528,7 +528,7 @@ public class GameMsg_S2C_QuitMany : GameMsgBase
 	public byte m_nHostRoomState;
 	public string m_strRoomPwd = string.Empty;
 	
-	public GameMsg_S2C_QuitMany() : base( 5149 )
+	public GameMsg_S2C_QuitMany() : base( (int)GameMsgType.OP_QuitRoomSuccess )
 	{
 	}
 	
@@ -569,7 +569,7 @@ public class GameMsg_S2C_GetInviteeListSuc : GameMsgBase
 {
 	public List<InviteePlayerInfo> m_InviteeInfoList = new List<InviteePlayerInfo>();
 	
-	public GameMsg_S2C_GetInviteeListSuc() : base( 5151 )
+	public GameMsg_S2C_GetInviteeListSuc() : base( (int)GameMsgType.MSG_S2C_GetInviteeListSuc )
 	{
 	}
 	
@@ -595,7 +595,7 @@ public class GameMsg_S2C_GetInviteeListFail : GameMsgBase
 {
 	public string m_strError = string.Empty;
 	
-	public GameMsg_S2C_GetInviteeListFail() : base( 5152 )
+	public GameMsg_S2C_GetInviteeListFail() : base( (int)GameMsgType.MSG_S2C_GetInviteeListFail )
 	{
 	}
 	
@@ -634,7 +634,7 @@ public class GameMsg_C2S_InvitePlayer : GameMsgBase
 
 public class GameMsg_S2C_InvitePlayerSuc : GameMsgBase
 {
-	public GameMsg_S2C_InvitePlayerSuc() : base( 5154 )
+	public GameMsg_S2C_InvitePlayerSuc() : base( (int)GameMsgType.MSG_S2C_InvitePlayerSuc )
 	{
 	}
 	
@@ -653,7 +653,7 @@ public class GameMsg_S2C_InvitePlayerFail : GameMsgBase
 {
 	public string m_strError = string.Empty;
 	
-	public GameMsg_S2C_InvitePlayerFail() : base( 5155 )
+	public GameMsg_S2C_InvitePlayerFail() : base( (int)GameMsgType.MSG_S2C_InvitePlayerFail )
 	{
 	}
 	
@@ -673,7 +673,7 @@ public class GameMsg_S2C_InviteeFail : GameMsgBase
 {
 	public string m_strError = string.Empty;
 	
-	public GameMsg_S2C_InviteeFail() : base( 5157 )
+	public GameMsg_S2C_InviteeFail() : base( (int)GameMsgType.OP_InviteResponseFailNotify )
 	{
 	}
 	
@@ -698,7 +698,7 @@ public class GameMsg_S2C_InviteeNotice : GameMsgBase
 	public bool m_bIsVIP;
 	public ushort m_nVIPLevel;
 	
-	public GameMsg_S2C_InviteeNotice() : base( 5158 )
+	public GameMsg_S2C_InviteeNotice() : base( (int)GameMsgType.OP_InviteRequestNotify )
 	{
 	}
 	
@@ -744,7 +744,7 @@ public class GameMsg_S2C_ChangeRoomPosStateSuc : GameMsgBase
 	public byte m_nRoleRoomPos;
 	public byte m_nRoomPosState;
 	
-	public GameMsg_S2C_ChangeRoomPosStateSuc() : base( 5162 )
+	public GameMsg_S2C_ChangeRoomPosStateSuc() : base( (int)GameMsgType.MSG_S2C_ChangeRoomPosStateSuc )
 	{
 	}
 	
@@ -766,7 +766,7 @@ public class GameMsg_S2C_ChangeRoomPosStateFail : GameMsgBase
 {
 	public string m_strError = string.Empty;
 	
-	public GameMsg_S2C_ChangeRoomPosStateFail() : base( 5163 )
+	public GameMsg_S2C_ChangeRoomPosStateFail() : base( (int)GameMsgType.MSG_S2C_ChangeRoomPosStateFail )
 	{
 	}
 	
@@ -805,7 +805,7 @@ public class GameMsg_S2C_ChangeRoomInfoSuc : GameMsgBase
 	public string m_strRoomPwd = string.Empty;
 	public bool m_bHasPwd;
 	
-	public GameMsg_S2C_ChangeRoomInfoSuc() : base( 5165 )
+	public GameMsg_S2C_ChangeRoomInfoSuc() : base( (int)GameMsgType.MSG_S2C_ChangeRoomInfoSuc )
 	{
 	}
 	
@@ -827,7 +827,7 @@ public class GameMsg_S2C_ChangeRoomInfoFail : GameMsgBase
 {
 	public string m_strError = string.Empty;
 	
-	public GameMsg_S2C_ChangeRoomInfoFail() : base( 5166 )
+	public GameMsg_S2C_ChangeRoomInfoFail() : base( (int)GameMsgType.MSG_S2C_ChangeRoomInfoFail )
 	{
 	}
 	
@@ -873,7 +873,7 @@ public class GameMsg_S2C_ChangeMusicInfoSuc : GameMsgBase
 	public byte m_nMode;
 	public byte m_nLevel;
 	
-	public GameMsg_S2C_ChangeMusicInfoSuc() : base( 5168 )
+	public GameMsg_S2C_ChangeMusicInfoSuc() : base( (int)GameMsgType.MSG_S2C_ChangeMusicInfoSuc )
 	{
 	}
 	
@@ -896,7 +896,7 @@ public class GameMsg_S2C_ChangeMusicInfoFail : GameMsgBase
 {
 	public string m_strError = string.Empty;
 	
-	public GameMsg_S2C_ChangeMusicInfoFail() : base( 5169 )
+	public GameMsg_S2C_ChangeMusicInfoFail() : base( (int)GameMsgType.MSG_S2C_ChangeMusicInfoFail )
 	{
 	}
 	
@@ -936,7 +936,7 @@ public class GameMsg_S2C_ChangeRoleRoomTypeSuc : GameMsgBase
 	public byte m_nRoleRoomState;
 	public byte m_nRoleTeamColor;
 	
-	public GameMsg_S2C_ChangeRoleRoomTypeSuc() : base( 5171 )
+	public GameMsg_S2C_ChangeRoleRoomTypeSuc() : base( (int)GameMsgType.MSG_S2C_ChangeRoleRoomTypeSuc )
 	{
 	}
 	
@@ -961,7 +961,7 @@ public class GameMsg_S2C_ChangeRoleRoomTypeFail : GameMsgBase
 {
 	public string m_strError = string.Empty;
 	
-	public GameMsg_S2C_ChangeRoleRoomTypeFail() : base( 5172 )
+	public GameMsg_S2C_ChangeRoleRoomTypeFail() : base( (int)GameMsgType.MSG_S2C_ChangeRoleRoomTypeFail )
 	{
 	}
 	
@@ -1000,7 +1000,7 @@ public class GameMsg_S2C_ChangeRoleRoomStateSuc : GameMsgBase
 	public byte m_nRoleRoomPos;
 	public byte m_nRoleRoomState;
 	
-	public GameMsg_S2C_ChangeRoleRoomStateSuc() : base( 5174 )
+	public GameMsg_S2C_ChangeRoleRoomStateSuc() : base( (int)GameMsgType.MSG_S2C_ChangeRoleRoomStateSuc )
 	{
 	}
 	
@@ -1022,7 +1022,7 @@ public class GameMsg_S2C_ChangeRoleRoomStateFail : GameMsgBase
 {
 	public string m_strError = string.Empty;
 	
-	public GameMsg_S2C_ChangeRoleRoomStateFail() : base( 5175 )
+	public GameMsg_S2C_ChangeRoleRoomStateFail() : base( (int)GameMsgType.MSG_S2C_ChangeRoleRoomStateFail )
 	{
 	}
 	
@@ -1075,7 +1075,7 @@ public class GameMsg_S2C_SyncRoundMark : GameMsgBase
 	public byte m_nRank;
 	public int m_nSpecial;
 	
-	public GameMsg_S2C_SyncRoundMark() : base( 5177 )
+	public GameMsg_S2C_SyncRoundMark() : base( (int)GameMsgType.S2C_SyncRoundMark )
 	{
 	}
 	
@@ -1131,7 +1131,7 @@ public class GameMsg_S2C_PromoteRoomOwnerFail : GameMsgBase
 {
 	public string m_strError = string.Empty;
 	
-	public GameMsg_S2C_PromoteRoomOwnerFail() : base( 5180 )
+	public GameMsg_S2C_PromoteRoomOwnerFail() : base( (int)GameMsgType.MSG_S2C_PromoteRoomHostFail )
 	{
 	}
 	
@@ -1157,7 +1157,7 @@ public class GameMsg_S2C_PromoteRoomOwnerSuc : GameMsgBase
 	public byte m_nNewHostState;
 	public string m_strRoomPwd = string.Empty;
 	
-	public GameMsg_S2C_PromoteRoomOwnerSuc() : base( 5181 )
+	public GameMsg_S2C_PromoteRoomOwnerSuc() : base( (int)GameMsgType.MSG_S2C_PromoteRoomHostSuc )
 	{
 	}
 	
@@ -1217,7 +1217,7 @@ public class GameMsg_S2C_SyncEffectState : GameMsgBase
 	public uint m_nMark;
 	public int m_nSpecial;
 	
-	public GameMsg_S2C_SyncEffectState() : base( 5183 )
+	public GameMsg_S2C_SyncEffectState() : base( (int)GameMsgType.S2C_SyncEffectState )
 	{
 	}
 	
@@ -1256,7 +1256,7 @@ public class GameMsg_S2C_LoadingStartRoomProgress : GameMsgBase
 	public uint m_nRoleID;
 	public byte m_nRate;
 	
-	public GameMsg_S2C_LoadingStartRoomProgress() : base( 5185 )
+	public GameMsg_S2C_LoadingStartRoomProgress() : base( (int)GameMsgType.MsgLoadingStartRoomProgress )
 	{
 	}
 	
@@ -1277,7 +1277,7 @@ public class GameMsg_S2C_RoomReward : GameMsgBase
 {
 	public List<RewardItemElem> m_RewardList = new List<RewardItemElem>();
 	
-	public GameMsg_S2C_RoomReward() : base( 5186 )
+	public GameMsg_S2C_RoomReward() : base( (int)GameMsgType.OP_RcvRoomRewards )
 	{
 	}
 	
@@ -1320,7 +1320,7 @@ public class GameMsg_S2C_SwitchRoomTeamModeSuc : GameMsgBase
 {
 	public byte m_TeamType;
 	
-	public GameMsg_S2C_SwitchRoomTeamModeSuc() : base( 5188 )
+	public GameMsg_S2C_SwitchRoomTeamModeSuc() : base( (int)GameMsgType.MSG_S2C_SwitchRoomTeamModeSuc )
 	{
 	}
 	
@@ -1340,7 +1340,7 @@ public class GameMsg_S2C_SwitchRoomTeamModeFail : GameMsgBase
 {
 	public byte m_ErrorType;
 	
-	public GameMsg_S2C_SwitchRoomTeamModeFail() : base( 5189 )
+	public GameMsg_S2C_SwitchRoomTeamModeFail() : base( (int)GameMsgType.MSG_S2C_SwitchRoomTeamModeFail )
 	{
 	}
 	
@@ -1375,7 +1375,7 @@ public class GameMsg_S2C_JoinRoomTeamSuc : GameMsgBase
 {
 	public byte m_TeamType;
 	
-	public GameMsg_S2C_JoinRoomTeamSuc() : base( 5191 )
+	public GameMsg_S2C_JoinRoomTeamSuc() : base( (int)GameMsgType.MSG_S2C_JoinRoomTeamSuc )
 	{
 	}
 	
@@ -1395,7 +1395,7 @@ public class GameMsg_S2C_JoinRoomTeamFail : GameMsgBase
 {
 	public byte m_ErrorType;
 	
-	public GameMsg_S2C_JoinRoomTeamFail() : base( 5192 )
+	public GameMsg_S2C_JoinRoomTeamFail() : base( (int)GameMsgType.MSG_S2C_JoinRoomTeamFail )
 	{
 	}
 	
@@ -1415,7 +1415,7 @@ public class GameMsg_S2C_UpdateRoleRoomTeamInfo : GameMsgBase
 {
 	public RoleRoomTeamInfo m_RoleTeamInfo;
 	
-	public GameMsg_S2C_UpdateRoleRoomTeamInfo() : base( 5193 )
+	public GameMsg_S2C_UpdateRoleRoomTeamInfo() : base( (int)GameMsgType.MSG_S2C_UpdateRoleRoomTeamInfo )
 	{
 	}
 	
@@ -1437,7 +1437,7 @@ public class GameMsg_S2C_UpdateWholeRoomTeamInfo : GameMsgBase
 	public byte m_RoomDanceMode;
 	public List<RoleRoomTeamInfo> m_ListRoleRoomTeamInfo = new List<RoleRoomTeamInfo>();
 	
-	public GameMsg_S2C_UpdateWholeRoomTeamInfo() : base( 5194 )
+	public GameMsg_S2C_UpdateWholeRoomTeamInfo() : base( (int)GameMsgType.MSG_S2C_UpdateWholeRoomTeamInfo )
 	{
 	}
 	
@@ -1462,7 +1462,7 @@ public class GameMsg_S2C_UpdateWholeRoomTeamInfo : GameMsgBase
 
 public class GameMsg_S2C_BeginToSelectPartner : GameMsgBase
 {
-	public GameMsg_S2C_BeginToSelectPartner() : base( 5195 )
+	public GameMsg_S2C_BeginToSelectPartner() : base( (int)GameMsgType.S2C_StartSelect )
 	{
 	}
 	
@@ -1481,7 +1481,7 @@ public class GameMsg_S2C_EndToSelectPartner : GameMsgBase
 {
 	public List<HeartBeatTeamInfo> m_HBTeamInfo = new List<HeartBeatTeamInfo>();
 	
-	public GameMsg_S2C_EndToSelectPartner() : base( 5196 )
+	public GameMsg_S2C_EndToSelectPartner() : base( (int)GameMsgType.S2C_EndSelect )
 	{
 	}
 	
@@ -1526,7 +1526,7 @@ public class GameMsg_S2C_HeartBeatMakeFriend : GameMsgBase
 	public bool m_PartnerIsVIP;
 	public ushort m_PartnerVIPLev;
 	
-	public GameMsg_S2C_HeartBeatMakeFriend() : base( 2342 )
+	public GameMsg_S2C_HeartBeatMakeFriend() : base( (int)GameMsgType.OP_MakeFriendHeartBeatFail )
 	{
 	}
 	

@@ -4,7 +4,7 @@
 public class GameMsg_S2C_AnswerLanternRequestFail : GameMsgBase
 {
 	public string m_strError = string.Empty;
-	public GameMsg_S2C_AnswerLanternRequestFail() : base(8212)
+	public GameMsg_S2C_AnswerLanternRequestFail() : base((int)GameMsgType.MSG_S2C_AnswerLanternRequestFail)
 	{
 	}
 	public override bool doDecode(NetReadBuffer DataIn)

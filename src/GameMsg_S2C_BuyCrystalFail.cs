@@ -4,7 +4,7 @@
 public class GameMsg_S2C_BuyCrystalFail : GameMsgBase
 {
 	public string m_strError = string.Empty;
-	public GameMsg_S2C_BuyCrystalFail() : base(8218)
+	public GameMsg_S2C_BuyCrystalFail() : base((int)GameMsgType.BuyCrystalFail)
 	{
 	}
 	public override bool doDecode(NetReadBuffer DataIn)

@@ -4,7 +4,7 @@
 public class GameMsg_S2C_CreateLiveRoomFail : GameMsgBase
 {
 	public string mErrorString = string.Empty;
-	public GameMsg_S2C_CreateLiveRoomFail() : base(7688)
+	public GameMsg_S2C_CreateLiveRoomFail() : base((int)GameMsgType.CREATE_LIVEROOM_FAIL)
 	{
 	}
 	public override bool doDecode(NetReadBuffer DataIn)

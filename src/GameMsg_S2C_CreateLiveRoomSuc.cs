@@ -4,7 +4,7 @@
 public class GameMsg_S2C_CreateLiveRoomSuc : GameMsgBase
 {
 	public LiveRoomWholeInfo m_RoomInfo = new LiveRoomWholeInfo();
-	public GameMsg_S2C_CreateLiveRoomSuc() : base(7687)
+	public GameMsg_S2C_CreateLiveRoomSuc() : base((int)GameMsgType.OP_Ans_CreateLiveRoomSuccess)
 	{
 	}
 	public override bool doDecode(NetReadBuffer DataIn)

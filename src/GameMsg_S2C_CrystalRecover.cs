@@ -5,7 +5,7 @@ public class GameMsg_S2C_CrystalRecover : GameMsgBase
 {
 	public ushort m_CurCrystal;
 	public float m_Countdown;
-	public GameMsg_S2C_CrystalRecover() : base(8219)
+	public GameMsg_S2C_CrystalRecover() : base((int)GameMsgType.MSG_S2C_CrystalRecover)
 	{
 	}
 	public override bool doDecode(NetReadBuffer DataIn)

@@ -10,7 +10,7 @@ public class GameMsg_S2C_EnterLiveLobbyRes : GameMsgBase
 	public List<ushort> m_MaleDefaultCloth = new List<ushort>();
 	public List<ushort> m_FemaleDefaultCloth = new List<ushort>();
 	public string m_strError = string.Empty;
-	public GameMsg_S2C_EnterLiveLobbyRes() : base(7682)
+	public GameMsg_S2C_EnterLiveLobbyRes() : base((int)GameMsgType.ENTER_LIVELOBBY_RESDATA)
 	{
 	}
 	public override bool doDecode(NetReadBuffer DataIn)

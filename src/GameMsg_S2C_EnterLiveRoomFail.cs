@@ -4,7 +4,7 @@
 public class GameMsg_S2C_EnterLiveRoomFail : GameMsgBase
 {
 	public string mErrorString = string.Empty;
-	public GameMsg_S2C_EnterLiveRoomFail() : base(7690)
+	public GameMsg_S2C_EnterLiveRoomFail() : base((int)GameMsgType.ENTER_LIVEROOM_FAIL)
 	{
 	}
 	public override bool doDecode(NetReadBuffer DataIn)

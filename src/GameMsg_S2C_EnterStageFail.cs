@@ -5,7 +5,7 @@ public class GameMsg_S2C_EnterStageFail : GameMsgBase
 {
 	public byte m_ErrorType;
 	public string m_strError = string.Empty;
-	public GameMsg_S2C_EnterStageFail() : base(8225)
+	public GameMsg_S2C_EnterStageFail() : base((int)GameMsgType.MSG_S2C_EnterStageFail)
 	{
 	}
 	public override bool doDecode(NetReadBuffer DataIn)

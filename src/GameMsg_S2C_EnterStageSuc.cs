@@ -9,7 +9,7 @@ public class GameMsg_S2C_EnterStageSuc : GameMsgBase
 	public ushort m_StarDustCount;
 	public LanternRoomInfo m_RoomInfo = new LanternRoomInfo();
 	public string m_strCheckKey = string.Empty;
-	public GameMsg_S2C_EnterStageSuc() : base(8224)
+	public GameMsg_S2C_EnterStageSuc() : base((int)GameMsgType.MSG_S2C_EnterStageSuc)
 	{
 	}
 	public override bool doDecode(NetReadBuffer DataIn)

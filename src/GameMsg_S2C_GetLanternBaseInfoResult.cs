@@ -18,7 +18,7 @@ public class GameMsg_S2C_GetLanternBaseInfoResult : GameMsgBase
 	public List<LanternCrystalTradeInfo> m_CrystalTradeList = new List<LanternCrystalTradeInfo>();
 	public List<ushort> m_StageHelpPropList = new List<ushort>();
 	public List<LanternInstanceZoneBriefInfo> m_InstanceZoneList = new List<LanternInstanceZoneBriefInfo>();
-	public GameMsg_S2C_GetLanternBaseInfoResult() : base(8194)
+	public GameMsg_S2C_GetLanternBaseInfoResult() : base((int)GameMsgType.MSG_S2C_GetLanternBaseInfoResult)
 	{
 	}
 	public override bool doDecode(NetReadBuffer DataIn)

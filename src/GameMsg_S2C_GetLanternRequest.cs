@@ -10,7 +10,7 @@ public class GameMsg_S2C_GetLanternRequest : GameMsgBase
 	public string m_InviterName = string.Empty;
 	public bool m_IsVIP;
 	public ushort m_VIPLevel;
-	public GameMsg_S2C_GetLanternRequest() : base(8210)
+	public GameMsg_S2C_GetLanternRequest() : base((int)GameMsgType.OP_Get_Boss_Request_Responce)
 	{
 	}
 	public override bool doDecode(NetReadBuffer DataIn)

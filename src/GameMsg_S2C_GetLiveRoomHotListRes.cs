@@ -5,7 +5,7 @@ public class GameMsg_S2C_GetLiveRoomHotListRes : GameMsgBase
 	public ushort m_nCurPage;
 	public ushort m_nTotalCount;
 	public List<LiveRoomHotInfo> mLiveRoomHotList = new List<LiveRoomHotInfo>();
-	public GameMsg_S2C_GetLiveRoomHotListRes() : base(7712)
+	public GameMsg_S2C_GetLiveRoomHotListRes() : base((int)GameMsgType.S2C_GETLIVEHOTLIST)
 	{
 	}
 	public override bool doDecode(NetReadBuffer DataIn)

@@ -7,7 +7,7 @@ public class GameMsg_S2C_GetLiveRoomListRes : GameMsgBase
 	public ushort m_nCurPage;
 	public ushort m_nTotalCount;
 	public List<LiveRoomBriefInfo> m_RoomInfoList = new List<LiveRoomBriefInfo>();
-	public GameMsg_S2C_GetLiveRoomListRes() : base(7685)
+	public GameMsg_S2C_GetLiveRoomListRes() : base((int)GameMsgType.GET_LIVEROOM_LIST_RES)
 	{
 	}
 	public override bool doDecode(NetReadBuffer DataIn)

@@ -16,7 +16,7 @@ public class GameMsg_S2C_LanternStageEnd : GameMsgBase
 	public List<uint> m_NpcScore = new List<uint>();
 	public List<LanternTargetInfo> m_TargetInfo = new List<LanternTargetInfo>();
 	public List<RewardItemElem> m_RewardList = new List<RewardItemElem>();
-	public GameMsg_S2C_LanternStageEnd() : base(8226)
+	public GameMsg_S2C_LanternStageEnd() : base((int)GameMsgType.OP_Dispatch_Stage_Win_Notify)
 	{
 	}
 	public override bool doDecode(NetReadBuffer DataIn)

@@ -7,7 +7,7 @@ public class GameMsg_S2C_RefreshMyLanternRank : GameMsgBase
 	public ushort m_MyRank;
 	public byte m_MyBestZone;
 	public byte m_MyBestStage;
-	public GameMsg_S2C_RefreshMyLanternRank() : base(8215)
+	public GameMsg_S2C_RefreshMyLanternRank() : base((int)GameMsgType.OP_Refresh_Lantern_Rank_Notify)
 	{
 	}
 	public override bool doDecode(NetReadBuffer DataIn)

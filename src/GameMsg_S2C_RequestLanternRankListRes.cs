@@ -11,7 +11,7 @@ public class GameMsg_S2C_RequestLanternRankListRes : GameMsgBase
 	public ushort m_MyRank;
 	public byte m_MyBestZone;
 	public byte m_MyBestStage;
-	public GameMsg_S2C_RequestLanternRankListRes() : base(8214)
+	public GameMsg_S2C_RequestLanternRankListRes() : base((int)GameMsgType.OP_Get_Lantern_Rank_Responce)
 	{
 	}
 	public override bool doDecode(NetReadBuffer DataIn)

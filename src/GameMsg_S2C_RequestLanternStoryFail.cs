@@ -7,7 +7,7 @@ public class GameMsg_S2C_RequestLanternStoryFail : GameMsgBase
 	public byte m_ZoneID;
 	public byte m_StageID;
 	public string m_strError = string.Empty;
-	public GameMsg_S2C_RequestLanternStoryFail() : base(8197)
+	public GameMsg_S2C_RequestLanternStoryFail() : base((int)GameMsgType.MSG_S2C_RequestLanternStoryFail)
 	{
 	}
 	public override bool doDecode(NetReadBuffer DataIn)

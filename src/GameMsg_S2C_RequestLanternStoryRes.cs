@@ -10,7 +10,7 @@ public class GameMsg_S2C_RequestLanternStoryRes : GameMsgBase
 	public byte m_StageID;
 	public List<byte> m_NpcList = new List<byte>();
 	public List<LanternStroyInfo> m_LineList = new List<LanternStroyInfo>();
-	public GameMsg_S2C_RequestLanternStoryRes() : base(8196)
+	public GameMsg_S2C_RequestLanternStoryRes() : base((int)GameMsgType.MSG_S2C_RequestLanternStoryRes)
 	{
 	}
 	public override bool doDecode(NetReadBuffer DataIn)

@@ -4,7 +4,7 @@
 public class GameMsg_S2C_SendInstanceZoneInfo : GameMsgBase
 {
 	public LanternInstanceZoneCompleteInfo m_ZoneInfo = new LanternInstanceZoneCompleteInfo();
-	public GameMsg_S2C_SendInstanceZoneInfo() : base(8199)
+	public GameMsg_S2C_SendInstanceZoneInfo() : base((int)GameMsgType.MSG_S2C_SendInstanceZoneInfo)
 	{
 	}
 	public override bool doDecode(NetReadBuffer DataIn)

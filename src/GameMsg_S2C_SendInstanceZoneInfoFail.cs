@@ -4,7 +4,7 @@
 public class GameMsg_S2C_SendInstanceZoneInfoFail : GameMsgBase
 {
 	public string m_strError = string.Empty;
-	public GameMsg_S2C_SendInstanceZoneInfoFail() : base(8200)
+	public GameMsg_S2C_SendInstanceZoneInfoFail() : base((int)GameMsgType.MSG_S2C_SendInstanceZoneInfoFail)
 	{
 	}
 	public override bool doDecode(NetReadBuffer DataIn)

@@ -4,7 +4,7 @@
 public class GameMsg_S2C_SendZoneStageInfo : GameMsgBase
 {
 	public LanternZoneStageCompleteInfo m_StageInfo = new LanternZoneStageCompleteInfo();
-	public GameMsg_S2C_SendZoneStageInfo() : base(8202)
+	public GameMsg_S2C_SendZoneStageInfo() : base((int)GameMsgType.MSG_S2C_SendZoneStageInfo)
 	{
 	}
 	public override bool doDecode(NetReadBuffer DataIn)

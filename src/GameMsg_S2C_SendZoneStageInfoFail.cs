@@ -4,7 +4,7 @@
 public class GameMsg_S2C_SendZoneStageInfoFail : GameMsgBase
 {
 	public string m_strError = string.Empty;
-	public GameMsg_S2C_SendZoneStageInfoFail() : base(8203)
+	public GameMsg_S2C_SendZoneStageInfoFail() : base((int)GameMsgType.MSG_S2C_SendZoneStageInfoFail)
 	{
 	}
 	public override bool doDecode(NetReadBuffer DataIn)

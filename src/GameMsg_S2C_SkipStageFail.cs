@@ -4,7 +4,7 @@
 public class GameMsg_S2C_SkipStageFail : GameMsgBase
 {
 	public string m_strError = string.Empty;
-	public GameMsg_S2C_SkipStageFail() : base(8222)
+	public GameMsg_S2C_SkipStageFail() : base((int)GameMsgType.MSG_S2C_RepeatLanternStageFail)
 	{
 	}
 	public override bool doDecode(NetReadBuffer DataIn)

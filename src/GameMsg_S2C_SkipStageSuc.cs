@@ -5,7 +5,7 @@ public class GameMsg_S2C_SkipStageSuc : GameMsgBase
 {
 	public byte m_NewActivedZone;
 	public byte m_NewActivedStage;
-	public GameMsg_S2C_SkipStageSuc() : base(8221)
+	public GameMsg_S2C_SkipStageSuc() : base((int)GameMsgType.OP_Request_Boss_Skip_Responce)
 	{
 	}
 	public override bool doDecode(NetReadBuffer DataIn)

@@ -4,7 +4,7 @@ public class GameMsg_S2C_KickWeddingPlayerFail : GameMsgBase
     public string m_Error = string.Empty;
 
     public GameMsg_S2C_KickWeddingPlayerFail()
-        : base(5431)
+        : base((int)GameMsgType.SC_KickWeddingPlayerFail)
     {
     }
 
@@ -30,7 +30,7 @@ public class GameMsg_S2C_WeddingRoomStateChanged : GameMsgBase
     public bool m_IsValid;
 
     public GameMsg_S2C_WeddingRoomStateChanged()
-        : base(5432)
+        : base((int)GameMsgType.SC_WeddingRoomStateChange)
     {
     }
 

@@ -5,7 +5,7 @@ public class GameMsg_S2C_GetMyStudioInfoSuc : GameMsgBase
 {
 	public byte m_StudioThemeID;
 	
-	public GameMsg_S2C_GetMyStudioInfoSuc() : base( 7210 )
+	public GameMsg_S2C_GetMyStudioInfoSuc() : base( (int)GameMsgType.MSG_S2C_GetMyStudioInfoSuc )
 	{
 	}
 	
@@ -23,7 +23,7 @@ public class GameMsg_S2C_GetMyStudioInfoSuc : GameMsgBase
 
 public class GameMsg_S2C_GetMyStudioInfoFail : GameMsgBase
 {
-	public GameMsg_S2C_GetMyStudioInfoFail() : base( 7211 )
+	public GameMsg_S2C_GetMyStudioInfoFail() : base( (int)GameMsgType.MSG_S2C_GetMyStudioInfoFail )
 	{
 	}
 	
@@ -42,7 +42,7 @@ public class GameMsg_S2C_StudioClosedNotification : GameMsgBase
 {
 	public byte m_CloseType;
 	
-	public GameMsg_S2C_StudioClosedNotification() : base( 7212 )
+	public GameMsg_S2C_StudioClosedNotification() : base( (int)GameMsgType.MSG_S2C_StudioCloseNotification )
 	{
 	}
 	
@@ -74,7 +74,7 @@ public class GameMsg_S2C_StudioRenewSuc : GameMsgBase
 {
 	public uint m_Time;
 	
-	public GameMsg_S2C_StudioRenewSuc() : base( 7214 )
+	public GameMsg_S2C_StudioRenewSuc() : base( (int)GameMsgType.OP_Class_s_ZhushouRoomExtend_Suc_c )
 	{
 	}
 	

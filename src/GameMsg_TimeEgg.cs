@@ -61,7 +61,7 @@ public class GameMsg_S2C_SyncRoleTimeEggInfo : GameMsgBase
 	public string m_strEggTitle = string.Empty;
 	public string m_strEggContent = string.Empty;
 
-	public GameMsg_S2C_SyncRoleTimeEggInfo() : base( 7460 )
+	public GameMsg_S2C_SyncRoleTimeEggInfo() : base( (int)GameMsgType.OP_CSNotifySumRoomLuckyPkgInfor )
 	{
 	}
 

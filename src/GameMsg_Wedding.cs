@@ -22,7 +22,7 @@ public class GameMsg_S2C_RequestWeddingRoomListRes : GameMsgBase
 	public ushort m_nTotalCount;
 	public List<WeddingRoomBriefInfo> m_RoomInfoList = new List<WeddingRoomBriefInfo>();
 	
-	public GameMsg_S2C_RequestWeddingRoomListRes() : base( 5405 )
+	public GameMsg_S2C_RequestWeddingRoomListRes() : base( (int)GameMsgType.MSG_S2C_RequestWeddingRoomListRes )
 	{
 	}
 	
@@ -70,7 +70,7 @@ public class GameMsg_S2C_RequestCreateWeddingRoomFail : GameMsgBase
 	public byte m_ErrorType;
 	public string m_strError = string.Empty;
 	
-	public GameMsg_S2C_RequestCreateWeddingRoomFail() : base( 5407 )
+	public GameMsg_S2C_RequestCreateWeddingRoomFail() : base( (int)GameMsgType.MSG_S2C_RequestCreateWeddingRoomFail )
 	{
 	}
 	
@@ -108,7 +108,7 @@ public class GameMsg_S2C_TryEnterWeddingRoomFail : GameMsgBase
 	public string m_strError = string.Empty;
 	public uint m_RoomId;
 	
-	public GameMsg_S2C_TryEnterWeddingRoomFail() : base( 5409 )
+	public GameMsg_S2C_TryEnterWeddingRoomFail() : base( (int)GameMsgType.MSG_S2C_TryEnterWeddingRoomFail )
 	{
 	}
 	
@@ -147,7 +147,7 @@ public class GameMsg_S2C_EnterWeddingRoomSuc : GameMsgBase
 {
 	public WeddingRoomWholeInfo m_RoomInfo;
 	
-	public GameMsg_S2C_EnterWeddingRoomSuc() : base( 5411 )
+	public GameMsg_S2C_EnterWeddingRoomSuc() : base( (int)GameMsgType.OP_EnterWeddingRoomRes )
 	{
 	}
 	
@@ -168,7 +168,7 @@ public class GameMsg_S2C_EnterWeddingRoomFail : GameMsgBase
 {
 	public string m_strError = string.Empty;
 	
-	public GameMsg_S2C_EnterWeddingRoomFail() : base( 5412 )
+	public GameMsg_S2C_EnterWeddingRoomFail() : base( (int)GameMsgType.MSG_S2C_RequestEnterWeddingRoomFail )
 	{
 	}
 	
@@ -200,7 +200,7 @@ public class GameMsg_S2C_RequestEnterMyOwnWeddingRoomFail : GameMsgBase
 {
 	public string m_strError = string.Empty;
 	
-	public GameMsg_S2C_RequestEnterMyOwnWeddingRoomFail() : base( 5414 )
+	public GameMsg_S2C_RequestEnterMyOwnWeddingRoomFail() : base( (int)GameMsgType.MSG_S2C_RequestEnterMyOwnWeddingRoomFail )
 	{
 	}
 	
@@ -249,7 +249,7 @@ public class GameMsg_S2C_QuitWeddingRoomFail : GameMsgBase
 {
 	public string m_Error = string.Empty;
 	
-	public GameMsg_S2C_QuitWeddingRoomFail() : base( 5417 )
+	public GameMsg_S2C_QuitWeddingRoomFail() : base( (int)GameMsgType.SC_QuitWeddingRoomFail )
 	{
 	}
 	
@@ -269,7 +269,7 @@ public class GameMsg_S2C_EnterWeddingPlayer : GameMsgBase
 {
 	public WeddingRoomPlayer m_PlayerInfo;
 	
-	public GameMsg_S2C_EnterWeddingPlayer() : base( 5418 )
+	public GameMsg_S2C_EnterWeddingPlayer() : base( (int)GameMsgType.SC_EnterWeddingPlayer )
 	{
 	}
 	
@@ -290,7 +290,7 @@ public class GameMsg_S2C_QuitWeddingPlayer : GameMsgBase
 {
 	public uint m_QuitPlayerId;
 	
-	public GameMsg_S2C_QuitWeddingPlayer() : base( 5419 )
+	public GameMsg_S2C_QuitWeddingPlayer() : base( (int)GameMsgType.SC_QuitWeddingPlayer )
 	{
 	}
 	
@@ -325,7 +325,7 @@ public class GameMsg_S2C_ChangeWeddingRoomPwdSuc : GameMsgBase
 {
 	public string m_NewPwd = string.Empty;
 	
-	public GameMsg_S2C_ChangeWeddingRoomPwdSuc() : base( 5421 )
+	public GameMsg_S2C_ChangeWeddingRoomPwdSuc() : base( (int)GameMsgType.SC_ChangeWeddingRoomPwdSuc )
 	{
 	}
 	
@@ -345,7 +345,7 @@ public class GameMsg_S2C_ChangeWeddingRoomPwdFail : GameMsgBase
 {
 	public string m_Error = string.Empty;
 	
-	public GameMsg_S2C_ChangeWeddingRoomPwdFail() : base( 5422 )
+	public GameMsg_S2C_ChangeWeddingRoomPwdFail() : base( (int)GameMsgType.SC_ChangeWeddingRoomPwdFail )
 	{
 	}
 	
@@ -383,7 +383,7 @@ public class GameMsg_S2C_SetWeddingPlayerTypeSuc : GameMsgBase
 	public uint m_RoleId;
 	public byte m_PlayerType;
 	
-	public GameMsg_S2C_SetWeddingPlayerTypeSuc() : base( 5424 )
+	public GameMsg_S2C_SetWeddingPlayerTypeSuc() : base( (int)GameMsgType.SC_SetWeddingPlayerTypeSuc )
 	{
 	}
 	
@@ -404,7 +404,7 @@ public class GameMsg_S2C_SetWeddingPlayerTypeFail : GameMsgBase
 {
 	public string m_Error = string.Empty;
 	
-	public GameMsg_S2C_SetWeddingPlayerTypeFail() : base( 5425 )
+	public GameMsg_S2C_SetWeddingPlayerTypeFail() : base( (int)GameMsgType.SC_SetWeddingPlayerTypeFail )
 	{
 	}
 	
@@ -425,7 +425,7 @@ public class GameMsg_S2C_NotifyChangeWeddingPlayerType : GameMsgBase
 	public uint m_RoleId;
 	public byte m_PlayerType;
 	
-	public GameMsg_S2C_NotifyChangeWeddingPlayerType() : base( 5426 )
+	public GameMsg_S2C_NotifyChangeWeddingPlayerType() : base( (int)GameMsgType.SC_UpdateWeddingPlayerType )
 	{
 	}
 	
@@ -448,7 +448,7 @@ public class GameMsg_S2C_NotifyWeddingPerpare : GameMsgBase
 	public string m_strLineName = string.Empty;
 	public uint m_RoomId;
 	
-	public GameMsg_S2C_NotifyWeddingPerpare() : base( 5427 )
+	public GameMsg_S2C_NotifyWeddingPerpare() : base( (int)GameMsgType.OP_WeddingRoomInfoCoupleRes )
 	{
 	}
 	
@@ -471,7 +471,7 @@ public class GameMsg_S2C_AutoStartWeddingFail : GameMsgBase
 	public byte m_ErrorType;
 	public string m_Error = string.Empty;
 	
-	public GameMsg_S2C_AutoStartWeddingFail() : base( 5428 )
+	public GameMsg_S2C_AutoStartWeddingFail() : base( (int)GameMsgType.SC_AutoStartMarryFail )
 	{
 	}
 	
@@ -507,7 +507,7 @@ public class GameMsg_S2C_KickWeddingPlayerSuc : GameMsgBase
 {
 	public uint m_RoleId;
 	
-	public GameMsg_S2C_KickWeddingPlayerSuc() : base( 5430 )
+	public GameMsg_S2C_KickWeddingPlayerSuc() : base( (int)GameMsgType.SC_KickWeddingPlayerSuc )
 	{
 	}
 	
