@@ -61,7 +61,7 @@ public class GameMsg_S2C_Chat : GameMsgBase
 	public bool m_bIsVoice;
 	public byte m_nHornType;
 
-	public GameMsg_S2C_Chat() : base( 776 )
+	public GameMsg_S2C_Chat() : base( (int)GameMsgType.OP_NotifyChat )
 	{
 	}
 
@@ -102,7 +102,7 @@ public class GameMsg_S2C_Chat_Private2Self : GameMsgBase
 	public bool m_bIsVip;
 	public ushort m_nVipLev;
 
-	public GameMsg_S2C_Chat_Private2Self() : base( 778 )
+	public GameMsg_S2C_Chat_Private2Self() : base( (int)GameMsgType.OP_NotifyWhisperChat )
 	{
 	}
 

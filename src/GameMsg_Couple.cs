@@ -18,7 +18,7 @@ public class GameMsg_C2S_SendCoupleApply : GameMsgBase
 
 public class GameMsg_S2C_SendCoupleApplySuc : GameMsgBase
 {
-	public GameMsg_S2C_SendCoupleApplySuc() : base( 5378 )
+	public GameMsg_S2C_SendCoupleApplySuc() : base( (int)GameMsgType.MSG_S2C_SendCoupleApplySuc )
 	{
 	}
 	
@@ -38,7 +38,7 @@ public class GameMsg_S2C_SendCoupleApplyFail : GameMsgBase
 	public byte m_ErrorType;
 	public string m_Error = string.Empty;
 	
-	public GameMsg_S2C_SendCoupleApplyFail() : base( 5379 )
+	public GameMsg_S2C_SendCoupleApplyFail() : base( (int)GameMsgType.MSG_S2C_SendCoupleApplyFail )
 	{
 	}
 	
@@ -60,7 +60,7 @@ public class GameMsg_S2C_GetCoupleApply : GameMsgBase
 	public uint m_RoleId;
 	public string m_RoleName = string.Empty;
 	
-	public GameMsg_S2C_GetCoupleApply() : base( 5380 )
+	public GameMsg_S2C_GetCoupleApply() : base( (int)GameMsgType.OP_GetCoupleApplyNotify )
 	{
 	}
 	
@@ -98,7 +98,7 @@ public class GameMsg_S2C_AcceptCoupleRequestSuc : GameMsgBase
 	public string m_RoleName = string.Empty;
 	public uint m_CoupleDate;
 	
-	public GameMsg_S2C_AcceptCoupleRequestSuc() : base( 5382 )
+	public GameMsg_S2C_AcceptCoupleRequestSuc() : base( (int)GameMsgType.MSG_S2C_AcceptCoupleRequestSuc )
 	{
 	}
 	
@@ -120,7 +120,7 @@ public class GameMsg_S2C_AcceptCoupleRequestFail : GameMsgBase
 {
 	public string m_strError = string.Empty;
 	
-	public GameMsg_S2C_AcceptCoupleRequestFail() : base( 5383 )
+	public GameMsg_S2C_AcceptCoupleRequestFail() : base( (int)GameMsgType.MSG_S2C_AcceptCoupleRequestFail )
 	{
 	}
 	
@@ -161,7 +161,7 @@ public class GameMsg_S2C_GetCoupleReply : GameMsgBase
 	public string m_Reason = string.Empty;
 	public uint m_CoupleDate;
 	
-	public GameMsg_S2C_GetCoupleReply() : base( 5385 )
+	public GameMsg_S2C_GetCoupleReply() : base( (int)GameMsgType.OP_GetCoupleApplyReplyNotify )
 	{
 	}
 	
@@ -198,7 +198,7 @@ public class GameMsg_C2S_RequestSeparate : GameMsgBase
 
 public class GameMsg_S2C_RequestSeparateSuc : GameMsgBase
 {
-	public GameMsg_S2C_RequestSeparateSuc() : base( 5387 )
+	public GameMsg_S2C_RequestSeparateSuc() : base( (int)GameMsgType.MSG_S2C_RequestSeparateSuc )
 	{
 	}
 	
@@ -217,7 +217,7 @@ public class GameMsg_S2C_RequestSeparateFail : GameMsgBase
 {
 	public string m_Error = string.Empty;
 	
-	public GameMsg_S2C_RequestSeparateFail() : base( 5388 )
+	public GameMsg_S2C_RequestSeparateFail() : base( (int)GameMsgType.MSG_S2C_RequestSeparateFail )
 	{
 	}
 	
@@ -235,7 +235,7 @@ public class GameMsg_S2C_RequestSeparateFail : GameMsgBase
 
 public class GameMsg_S2C_NotifyBeSeparated : GameMsgBase
 {
-	public GameMsg_S2C_NotifyBeSeparated() : base( 5389 )
+	public GameMsg_S2C_NotifyBeSeparated() : base( (int)GameMsgType.MSG_COUPLE_LETTER_NOTIFY_BE_SEPARATED )
 	{
 	}
 	
@@ -267,7 +267,7 @@ public class GameMsg_S2C_RequestStartWeddingFail : GameMsgBase
 	public byte m_ErrorType;
 	public string m_Error = string.Empty;
 	
-	public GameMsg_S2C_RequestStartWeddingFail() : base( 5391 )
+	public GameMsg_S2C_RequestStartWeddingFail() : base( (int)GameMsgType.SC_StartWeddingFail )
 	{
 	}
 	
@@ -290,7 +290,7 @@ public class GameMsg_S2C_NotifyWeddingStart : GameMsgBase
 	public uint m_Brideid;
 	public uint m_WeddingDate;
 	
-	public GameMsg_S2C_NotifyWeddingStart() : base( 5392 )
+	public GameMsg_S2C_NotifyWeddingStart() : base( (int)GameMsgType.OP_Ntf_WeddingRoomStartWedding )
 	{
 	}
 	
@@ -325,7 +325,7 @@ public class GameMsg_C2S_RequestDivorce : GameMsgBase
 
 public class GameMsg_S2C_RequestDivorceSuc : GameMsgBase
 {
-	public GameMsg_S2C_RequestDivorceSuc() : base( 5394 )
+	public GameMsg_S2C_RequestDivorceSuc() : base( (int)GameMsgType.MSG_S2C_RequestDivorceSuc )
 	{
 	}
 	
@@ -350,7 +350,7 @@ public class GameMsg_S2C_RequestDivorceFail : GameMsgBase
 	public byte m_ErrorType;
 	public string m_Error = string.Empty;
 	
-	public GameMsg_S2C_RequestDivorceFail() : base( 5395 )
+	public GameMsg_S2C_RequestDivorceFail() : base( (int)GameMsgType.MSG_S2C_RequestDivorceFail )
 	{
 	}
 	
@@ -369,7 +369,7 @@ public class GameMsg_S2C_RequestDivorceFail : GameMsgBase
 
 public class GameMsg_S2C_NotifyBeDivorced : GameMsgBase
 {
-	public GameMsg_S2C_NotifyBeDivorced() : base( 5396 )
+	public GameMsg_S2C_NotifyBeDivorced() : base( (int)GameMsgType.OP_Ntf_CoupleRemoved )
 	{
 	}
 	
@@ -388,7 +388,7 @@ public class GameMsg_S2C_UpdateCoupleIntimacy : GameMsgBase
 {
 	public uint m_NewIntimacy;
 	
-	public GameMsg_S2C_UpdateCoupleIntimacy() : base( 5397 )
+	public GameMsg_S2C_UpdateCoupleIntimacy() : base( (int)GameMsgType.OP_Ntf_CoupleIntimacyChanged )
 	{
 	}
 	
@@ -409,7 +409,7 @@ public class GameMsg_S2C_UpdateCoupleTitle : GameMsgBase
 	public byte m_NewTitle;
 	public uint m_NewIntimacy;
 	
-	public GameMsg_S2C_UpdateCoupleTitle() : base( 5398 )
+	public GameMsg_S2C_UpdateCoupleTitle() : base( (int)GameMsgType.OP_Ntf_CoupleTitleChanged )
 	{
 	}
 	
@@ -430,7 +430,7 @@ public class GameMsg_S2C_UpdateCoupleName : GameMsgBase
 {
 	public string m_NewName = string.Empty;
 	
-	public GameMsg_S2C_UpdateCoupleName() : base( 5399 )
+	public GameMsg_S2C_UpdateCoupleName() : base( (int)GameMsgType.OP_Ntf_CoupleNameChanged )
 	{
 	}
 	

@@ -474,7 +474,7 @@ public class GameMsg_S2C_CreateDanceGroupResult : GameMsgBase
 
 	public ushort m_nResult;
 	
-	public GameMsg_S2C_CreateDanceGroupResult() : base( 6942 )
+	public GameMsg_S2C_CreateDanceGroupResult() : base( (int)GameMsgType.MSG_S2C_CreateDanceGroupResult )
 	{
 	}
 	
@@ -499,7 +499,7 @@ public class GameMsg_S2C_RequestEnterDanceGroupResult : GameMsgBase
 
 	public ushort m_nResult;
 	
-	public GameMsg_S2C_RequestEnterDanceGroupResult() : base( 6943 )
+	public GameMsg_S2C_RequestEnterDanceGroupResult() : base( (int)GameMsgType.MSG_S2C_RequestEnterDanceGroupResult )
 	{
 	}
 	
@@ -524,7 +524,7 @@ public class GameMsg_S2C_CancelRequestEnterDanceGroupResult : GameMsgBase
 
 	public ushort m_nResult;
 	
-	public GameMsg_S2C_CancelRequestEnterDanceGroupResult() : base( 6944 )
+	public GameMsg_S2C_CancelRequestEnterDanceGroupResult() : base( (int)GameMsgType.MSG_S2C_CancelRequestEnterDanceGroupResult )
 	{
 	}
 	
@@ -544,7 +544,7 @@ public class GameMsg_S2C_EnterDanceGroupSuccess : GameMsgBase
 {
 	public uint m_nGroupID;
 	
-	public GameMsg_S2C_EnterDanceGroupSuccess() : base( 6945 )
+	public GameMsg_S2C_EnterDanceGroupSuccess() : base( (int)GameMsgType.MSG_S2C_EnterDanceGroupResult )
 	{
 	}
 	
@@ -569,7 +569,7 @@ public class GameMsg_S2C_GetDanceGroupInfoResult : GameMsgBase
 
 	public ushort m_nResult;
 	
-	public GameMsg_S2C_GetDanceGroupInfoResult() : base( 6946 )
+	public GameMsg_S2C_GetDanceGroupInfoResult() : base( (int)GameMsgType.MSG_S2C_SendDanceGroupInfoResult )
 	{
 	}
 	
@@ -591,7 +591,7 @@ public class GameMsg_S2C_SendDanceGroupInfo : GameMsgBase
 	public List<DanceGroupMember> m_DanceGroupMemberList = new List<DanceGroupMember>();
 	public List<ApplyMemberInfo> m_ApplyMemberList = new List<ApplyMemberInfo>();
 	
-	public GameMsg_S2C_SendDanceGroupInfo() : base( 6947 )
+	public GameMsg_S2C_SendDanceGroupInfo() : base( (int)GameMsgType.MSG_S2C_SendDanceGroupInfo )
 	{
 	}
 	
@@ -626,7 +626,7 @@ public class GameMsg_S2C_SendSimpleDanceGroupInfo : GameMsgBase
 {
 	public DanceGroupInfo m_GroupInfo;
 	
-	public GameMsg_S2C_SendSimpleDanceGroupInfo() : base( 6948 )
+	public GameMsg_S2C_SendSimpleDanceGroupInfo() : base( (int)GameMsgType.MSG_S2C_SendSimpleDanceGroupInfo )
 	{
 	}
 	
@@ -648,7 +648,7 @@ public class GameMsg_S2C_SendDanceGroupInfoList : GameMsgBase
 	public uint m_nTotal;
 	public List<DanceGroupInfo> m_GroupInfoList = new List<DanceGroupInfo>();
 	
-	public GameMsg_S2C_SendDanceGroupInfoList() : base( 6949 )
+	public GameMsg_S2C_SendDanceGroupInfoList() : base( (int)GameMsgType.MSG_S2C_SendDanceGroupInfoList )
 	{
 	}
 	
@@ -680,7 +680,7 @@ public class GameMsg_S2C_ExitDanceGroupResult : GameMsgBase
 
 	public ushort m_nResult;
 	
-	public GameMsg_S2C_ExitDanceGroupResult() : base( 6950 )
+	public GameMsg_S2C_ExitDanceGroupResult() : base( (int)GameMsgType.MSG_S2C_ExitDanceGroupResult )
 	{
 	}
 	
@@ -700,7 +700,7 @@ public class GameMsg_S2C_ChangeDanceGroupLeaderResult : GameMsgBase
 {
 	public ushort m_nResult;
 	
-	public GameMsg_S2C_ChangeDanceGroupLeaderResult() : base( 6951 )
+	public GameMsg_S2C_ChangeDanceGroupLeaderResult() : base( (int)GameMsgType.Msg_S2C_ChangeDanceGroupLeaderResult )
 	{
 	}
 	
@@ -720,7 +720,7 @@ public class GameMsg_S2C_DismissDanceGroupResult : GameMsgBase
 {
 	public ushort m_nResult;
 	
-	public GameMsg_S2C_DismissDanceGroupResult() : base( 6952 )
+	public GameMsg_S2C_DismissDanceGroupResult() : base( (int)GameMsgType.Msg_S2C_DismissDanceGroupResult )
 	{
 	}
 	
@@ -740,7 +740,7 @@ public class GameMsg_S2C_CancelDismissDanceGroupResult : GameMsgBase
 {
 	public ushort m_nResult;
 	
-	public GameMsg_S2C_CancelDismissDanceGroupResult() : base( 6953 )
+	public GameMsg_S2C_CancelDismissDanceGroupResult() : base( (int)GameMsgType.Msg_S2C_CancelDismissDanceGroupResult )
 	{
 	}
 	
@@ -760,7 +760,7 @@ public class GameMsg_S2C_ChangeDanceGroupTitleResult : GameMsgBase
 {
 	public ushort m_nResult;
 	
-	public GameMsg_S2C_ChangeDanceGroupTitleResult() : base( 6954 )
+	public GameMsg_S2C_ChangeDanceGroupTitleResult() : base( (int)GameMsgType.Msg_S2C_ChangeDanceGroupTitleResult )
 	{
 	}
 	
@@ -780,7 +780,7 @@ public class GameMsg_S2C_KickOutDanceGroupMemberResult : GameMsgBase
 {
 	public ushort m_nResult;
 	
-	public GameMsg_S2C_KickOutDanceGroupMemberResult() : base( 6955 )
+	public GameMsg_S2C_KickOutDanceGroupMemberResult() : base( (int)GameMsgType.Msg_S2C_KickOutDanceGroupMemberResult )
 	{
 	}
 	
@@ -798,7 +798,7 @@ public class GameMsg_S2C_KickOutDanceGroupMemberResult : GameMsgBase
 
 public class GameMsg_S2C_KickedOutDanceGroup : GameMsgBase
 {
-	public GameMsg_S2C_KickedOutDanceGroup() : base( 6956 )
+	public GameMsg_S2C_KickedOutDanceGroup() : base( (int)GameMsgType.MSG_S2C_BeRemovedFromDanceGroup )
 	{
 	}
 	
@@ -817,7 +817,7 @@ public class GameMsg_S2C_UpdateDanceGroupColorResult : GameMsgBase
 {
 	public ushort m_nResult;
 	
-	public GameMsg_S2C_UpdateDanceGroupColorResult() : base( 6957 )
+	public GameMsg_S2C_UpdateDanceGroupColorResult() : base( (int)GameMsgType.Msg_S2C_UpdateDanceGroupColorResult )
 	{
 	}
 	
@@ -837,7 +837,7 @@ public class GameMsg_S2C_UpdateDanceGroupBadgeResult : GameMsgBase
 {
 	public ushort m_nResult;
 	
-	public GameMsg_S2C_UpdateDanceGroupBadgeResult() : base( 6958 )
+	public GameMsg_S2C_UpdateDanceGroupBadgeResult() : base( (int)GameMsgType.Msg_S2C_UpdateDanceGroupBadgeResult )
 	{
 	}
 	
@@ -857,7 +857,7 @@ public class GameMsg_S2C_UpdateDanceGroupTitleNameResult : GameMsgBase
 {
 	public ushort m_nResult;
 	
-	public GameMsg_S2C_UpdateDanceGroupTitleNameResult() : base( 6959 )
+	public GameMsg_S2C_UpdateDanceGroupTitleNameResult() : base( (int)GameMsgType.Msg_S2C_UpdateDanceGroupTitleNameResult )
 	{
 	}
 	
@@ -877,7 +877,7 @@ public class GameMsg_S2C_UpdateDanceGroupProfileResult : GameMsgBase
 {
 	public ushort m_nResult;
 	
-	public GameMsg_S2C_UpdateDanceGroupProfileResult() : base( 6960 )
+	public GameMsg_S2C_UpdateDanceGroupProfileResult() : base( (int)GameMsgType.Msg_S2C_UpdateDanceGroupProfileResult )
 	{
 	}
 	
@@ -897,7 +897,7 @@ public class GameMsg_S2C_UpdateDanceGroupAnnouncementResult : GameMsgBase
 {
 	public ushort m_nResult;
 	
-	public GameMsg_S2C_UpdateDanceGroupAnnouncementResult() : base( 6961 )
+	public GameMsg_S2C_UpdateDanceGroupAnnouncementResult() : base( (int)GameMsgType.Msg_S2C_UpdateDanceGroupAnnouncementResult )
 	{
 	}
 	
@@ -915,7 +915,7 @@ public class GameMsg_S2C_UpdateDanceGroupAnnouncementResult : GameMsgBase
 
 public class GameMsg_S2C_DanceGroupRemoved : GameMsgBase
 {
-	public GameMsg_S2C_DanceGroupRemoved() : base( 6962 )
+	public GameMsg_S2C_DanceGroupRemoved() : base( (int)GameMsgType.OP_NotifyRemoveDanceGroup )
 	{
 	}
 	
@@ -934,7 +934,7 @@ public class GameMsg_S2C_UpdateDanceGroupBaseInfo : GameMsgBase
 {
 	public MyDanceGroupInfo m_MyGroupInfo;
 	
-	public GameMsg_S2C_UpdateDanceGroupBaseInfo() : base( 6963 )
+	public GameMsg_S2C_UpdateDanceGroupBaseInfo() : base( (int)GameMsgType.Msg_S2C_UpdateDanceGroup )
 	{
 	}
 	
@@ -955,7 +955,7 @@ public class GameMsg_S2C_AddDanceGroupMember : GameMsgBase
 {
 	public DanceGroupMember m_MemberInfo;
 	
-	public GameMsg_S2C_AddDanceGroupMember() : base( 6964 )
+	public GameMsg_S2C_AddDanceGroupMember() : base( (int)GameMsgType.OP_NotifyAddDanceGroupMember )
 	{
 	}
 	
@@ -976,7 +976,7 @@ public class GameMsg_S2C_UpdateDanceGroupMember : GameMsgBase
 {
 	public DanceGroupMember m_MemberInfo;
 	
-	public GameMsg_S2C_UpdateDanceGroupMember() : base( 6965 )
+	public GameMsg_S2C_UpdateDanceGroupMember() : base( (int)GameMsgType.Msg_S2C_UpdateDanceGroupMember )
 	{
 	}
 	
@@ -997,7 +997,7 @@ public class GameMsg_S2C_RemoveDanceGroupMember : GameMsgBase
 {
 	public uint m_nRoleID;
 	
-	public GameMsg_S2C_RemoveDanceGroupMember() : base( 6966 )
+	public GameMsg_S2C_RemoveDanceGroupMember() : base( (int)GameMsgType.OP_NotifyRemoveDanceGroupMember )
 	{
 	}
 	
@@ -1017,7 +1017,7 @@ public class GameMsg_S2C_NotifyRequestEnterDanceGroup : GameMsgBase
 {
 	public ApplyMemberInfo m_ApplyInfo;
 	
-	public GameMsg_S2C_NotifyRequestEnterDanceGroup() : base( 6967 )
+	public GameMsg_S2C_NotifyRequestEnterDanceGroup() : base( (int)GameMsgType.OP_NotifyUpdateApplyMember )
 	{
 	}
 	
@@ -1038,7 +1038,7 @@ public class GameMsg_S2C_NotifyRemoveRequestEnter : GameMsgBase
 {
 	public uint m_nRoleID;
 	
-	public GameMsg_S2C_NotifyRemoveRequestEnter() : base( 6968 )
+	public GameMsg_S2C_NotifyRemoveRequestEnter() : base( (int)GameMsgType.OP_NotifyRemoveApplyMember )
 	{
 	}
 	
@@ -1059,7 +1059,7 @@ public class GameMsg_S2C_ChangeDanceGroupName : GameMsgBase
 	public uint m_nRoleID;
 	public string m_strDanceGroup = string.Empty;
 	
-	public GameMsg_S2C_ChangeDanceGroupName() : base( 6969 )
+	public GameMsg_S2C_ChangeDanceGroupName() : base( (int)GameMsgType.MSG_CHANGE_DANCEGROUP_NAME )
 	{
 	}
 	
@@ -1097,7 +1097,7 @@ public class GameMsg_S2C_ReplyRequestEnterDanceGroupResult : GameMsgBase
 {
 	public ushort m_nResult;
 	
-	public GameMsg_S2C_ReplyRequestEnterDanceGroupResult() : base( 6971 )
+	public GameMsg_S2C_ReplyRequestEnterDanceGroupResult() : base( (int)GameMsgType.Msg_S2C_ReplyRequestEnterDanceGroupResult )
 	{
 	}
 	
@@ -1118,7 +1118,7 @@ public class GameMsg_S2C_ReplyRequestListEnterDanceGroupResult : GameMsgBase
 	public bool m_bAllow;
 	public ushort m_nAllowCount;
 	
-	public GameMsg_S2C_ReplyRequestListEnterDanceGroupResult() : base( 6972 )
+	public GameMsg_S2C_ReplyRequestListEnterDanceGroupResult() : base( (int)GameMsgType.MSG_S2C_ReplyRequestListEnterDanceGroupResult )
 	{
 	}
 	
@@ -1141,7 +1141,7 @@ public class GameMsg_S2C_SelectDanceGroupTuanhuiResult : GameMsgBase
 	public List<ushort> m_idList = new List<ushort>();
 	public List<bool> m_stateList = new List<bool>();
 	
-	public GameMsg_S2C_SelectDanceGroupTuanhuiResult() : base( 6973 )
+	public GameMsg_S2C_SelectDanceGroupTuanhuiResult() : base( (int)GameMsgType.Msg_S2C_SelectDanceGroupTuanhuiResult )
 	{
 	}
 	
@@ -1173,7 +1173,7 @@ public class GameMsg_S2C_UnlockDanceGroupTuanhuiResult : GameMsgBase
 	public ushort m_nType;
 	public ushort m_nLockId;
 	
-	public GameMsg_S2C_UnlockDanceGroupTuanhuiResult() : base( 6974 )
+	public GameMsg_S2C_UnlockDanceGroupTuanhuiResult() : base( (int)GameMsgType.Msg_S2C_UnlockDanceGroupTuanhuiResult )
 	{
 	}
 	
@@ -1195,7 +1195,7 @@ public class GameMsg_S2C_SaveDanceGroupTuanhuiResult : GameMsgBase
 {
 	public ushort m_nErrorCode;
 	
-	public GameMsg_S2C_SaveDanceGroupTuanhuiResult() : base( 6975 )
+	public GameMsg_S2C_SaveDanceGroupTuanhuiResult() : base( (int)GameMsgType.Msg_S2C_SaveDanceGroupTuanhuiResult )
 	{
 	}
 	
@@ -1216,7 +1216,7 @@ public class GameMsg_S2C_DanceGroupActivityStarGetInfoResult : GameMsgBase
 	public ushort m_nErrorCode;
 	public DanceGroupActivityInfo m_activityInfo;
 	
-	public GameMsg_S2C_DanceGroupActivityStarGetInfoResult() : base( 6976 )
+	public GameMsg_S2C_DanceGroupActivityStarGetInfoResult() : base( (int)GameMsgType.Msg_S2C_DanceGroupActivityStarGetInfoResult )
 	{
 	}
 	
@@ -1288,7 +1288,7 @@ public class GameMg_S2C_DanceGroupActivityAddPowerResult : GameMsgBase
 	public ushort m_nStarLevel;
 	public uint m_nCurrentPowerValue;
 	
-	public GameMg_S2C_DanceGroupActivityAddPowerResult() : base( 6978 )
+	public GameMg_S2C_DanceGroupActivityAddPowerResult() : base( (int)GameMsgType.Msg_S2C_DanceGroupActivityStarAddPowerResult )
 	{
 	}
 	
@@ -1311,7 +1311,7 @@ public class GameMsg_S2C_DanceGroupActivityStarAddPowerMCoin2MoneyResult : GameM
 {
 	public ushort m_nErrorCode;
 	
-	public GameMsg_S2C_DanceGroupActivityStarAddPowerMCoin2MoneyResult() : base( 6979 )
+	public GameMsg_S2C_DanceGroupActivityStarAddPowerMCoin2MoneyResult() : base( (int)GameMsgType.Msg_S2C_DanceGroupActivityStarAddPowerMCoin2MoneyResult )
 	{
 	}
 	
@@ -1333,7 +1333,7 @@ public class GameMsg_S2C_DanceGroupActivityStarAddPowerNotify : GameMsgBase
 	public ushort m_nStarLevel;
 	public uint m_nCurrentValue;
 	
-	public GameMsg_S2C_DanceGroupActivityStarAddPowerNotify() : base( 6980 )
+	public GameMsg_S2C_DanceGroupActivityStarAddPowerNotify() : base( (int)GameMsgType.Msg_S2C_DanceGroupActivityStarAddPowerNotify )
 	{
 	}
 	
@@ -1356,7 +1356,7 @@ public class GameMsg_S2C_DanceGroupActivityStarOpenPacketResult : GameMsgBase
 	public ushort m_nErrorCode;
 	public ushort m_nStarLevel;
 	
-	public GameMsg_S2C_DanceGroupActivityStarOpenPacketResult() : base( 6981 )
+	public GameMsg_S2C_DanceGroupActivityStarOpenPacketResult() : base( (int)GameMsgType.Msg_S2C_DanceGroupActivityStarOpenPacketResult )
 	{
 	}
 	
@@ -1375,7 +1375,7 @@ public class GameMsg_S2C_DanceGroupActivityStarOpenPacketResult : GameMsgBase
 
 public class GameMsg_S2C_DanceGroupActivityReset : GameMsgBase
 {
-	public GameMsg_S2C_DanceGroupActivityReset() : base( 6982 )
+	public GameMsg_S2C_DanceGroupActivityReset() : base( (int)GameMsgType.Msg_S2C_DanceGroupActivityReset )
 	{
 	}
 	
@@ -1395,7 +1395,7 @@ public class GameMsg_S2C_DanceGroupShopGetInfoResult : GameMsgBase
 	public ushort m_nErrorCode;
 	public Dictionary<ushort, DanceGroupShopItemInfo> m_shopItemList;
 	
-	public GameMsg_S2C_DanceGroupShopGetInfoResult() : base( 6983 )
+	public GameMsg_S2C_DanceGroupShopGetInfoResult() : base( (int)GameMsgType.Msg_S2C_DanceGroupShopGetInfoResult )
 	{
 	}
 	
@@ -1425,7 +1425,7 @@ public class GameMsg_S2C_DanceGroupShopExchangeResult : GameMsgBase
 	public ushort m_nId;
 	public ushort m_nUseCount;
 	
-	public GameMsg_S2C_DanceGroupShopExchangeResult() : base( 6984 )
+	public GameMsg_S2C_DanceGroupShopExchangeResult() : base( (int)GameMsgType.Msg_S2C_DanceGroupShopExchangeResult )
 	{
 	}
 	
@@ -1448,7 +1448,7 @@ public class GameMsg_S2C_DanceGroupGetRecrodsResult : GameMsgBase
 	public ushort m_nErrorCode;
 	public List<DanceGroupRecordInfo> m_recordList = new List<DanceGroupRecordInfo>();
 	
-	public GameMsg_S2C_DanceGroupGetRecrodsResult() : base( 6985 )
+	public GameMsg_S2C_DanceGroupGetRecrodsResult() : base( (int)GameMsgType.Msg_S2C_DanceGroupGetRecordsResult )
 	{
 	}
 	
@@ -1475,7 +1475,7 @@ public class GameMsg_S2C_DanceGroupAddRecrodsNotify : GameMsgBase
 {
 	public DanceGroupRecordInfo m_recordInfo;
 	
-	public GameMsg_S2C_DanceGroupAddRecrodsNotify() : base( 6986 )
+	public GameMsg_S2C_DanceGroupAddRecrodsNotify() : base( (int)GameMsgType.OP_DanceGroupAddRecordsNotify )
 	{
 	}
 	
@@ -1496,7 +1496,7 @@ public class GameMsg_S2C_DanceGroupChangeDayNotify : GameMsgBase
 {
 	public List<DanceGroupRecordInfo> m_recordList = new List<DanceGroupRecordInfo>();
 	
-	public GameMsg_S2C_DanceGroupChangeDayNotify() : base( 6987 )
+	public GameMsg_S2C_DanceGroupChangeDayNotify() : base( (int)GameMsgType.OP_DanceGroupChangeDayNotify )
 	{
 	}
 	
@@ -1522,7 +1522,7 @@ public class GameMsg_S2C_DanceGroupBeRefuseRefresh : GameMsgBase
 {
 	public DanceGroupInfo m_GroupInfo;
 	
-	public GameMsg_S2C_DanceGroupBeRefuseRefresh() : base( 6988 )
+	public GameMsg_S2C_DanceGroupBeRefuseRefresh() : base( (int)GameMsgType.MSG_S2C_DanceGroupBeRefuseRefresh )
 	{
 	}
 	
@@ -1543,7 +1543,7 @@ public class GameMsg_S2C_RequestContributeResult : GameMsgBase
 {
 	public ushort m_nResult;
 	
-	public GameMsg_S2C_RequestContributeResult() : base( 6991 )
+	public GameMsg_S2C_RequestContributeResult() : base( (int)GameMsgType.Msg_S2C_RequestContributeResult )
 	{
 	}
 	
@@ -1567,7 +1567,7 @@ public class GameMsg_S2C_RequestUpgradeGroupResult : GameMsgBase
 	public uint m_nNewMaxResB;
 	public uint m_nNewMaxResC;
 	
-	public GameMsg_S2C_RequestUpgradeGroupResult() : base( 6992 )
+	public GameMsg_S2C_RequestUpgradeGroupResult() : base( (int)GameMsgType.Msg_S2C_RequestUpgradeGroupResult )
 	{
 	}
 	
@@ -1593,7 +1593,7 @@ public class GameMsg_S2C_RequestChangeDanceGroupNameResult : GameMsgBase
 	public string m_strNewName = string.Empty;
 	public uint m_nCdTime;
 	
-	public GameMsg_S2C_RequestChangeDanceGroupNameResult() : base( 6994 )
+	public GameMsg_S2C_RequestChangeDanceGroupNameResult() : base( (int)GameMsgType.Msg_S2C_RequestChangeDanceGroupNameResult )
 	{
 	}
 	
@@ -1615,7 +1615,7 @@ public class GameMsg_S2C_UpdateDanceGroupAnnounce : GameMsgBase
 {
 	public string m_NewAnnounce = string.Empty;
 	
-	public GameMsg_S2C_UpdateDanceGroupAnnounce() : base( 6995 )
+	public GameMsg_S2C_UpdateDanceGroupAnnounce() : base( (int)GameMsgType.Msg_S2C_UpdateDanceGroupAnnouncement )
 	{
 	}
 	
@@ -1635,7 +1635,7 @@ public class GameMsg_S2C_UpdateDanceGroupProfile : GameMsgBase
 {
 	public string m_NewProfile = string.Empty;
 	
-	public GameMsg_S2C_UpdateDanceGroupProfile() : base( 6996 )
+	public GameMsg_S2C_UpdateDanceGroupProfile() : base( (int)GameMsgType.Msg_S2C_UpdateDanceGroupProfile )
 	{
 	}
 	
@@ -1660,7 +1660,7 @@ public class GameMsg_S2C_DanceGroupInfo : GameMsgBase
 	public List<DanceGroupMember> m_DanceGroupMemberList = new List<DanceGroupMember>();
 	public DanceGroupActivityInfo m_DGActivityInfo;
 	
-	public GameMsg_S2C_DanceGroupInfo() : base( 6997 )
+	public GameMsg_S2C_DanceGroupInfo() : base( (int)GameMsgType.OP_DanceGroupInfoRes )
 	{
 	}
 	

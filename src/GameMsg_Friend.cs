@@ -230,7 +230,7 @@ public class GameMsg_S2C_FriendApplication : GameMsgBase
 {
 	public FriendMsgInfo m_FriendInfo = new FriendMsgInfo();
 
-	public GameMsg_S2C_FriendApplication() : base( 2316 )
+	public GameMsg_S2C_FriendApplication() : base( (int)GameMsgType.OP_FriendApplicationNotify )
 	{
 	}
 
@@ -253,7 +253,7 @@ public class GameMsg_S2C_SendFriendApplySuc : GameMsgBase
 {
 	public string m_strName = string.Empty;
 
-	public GameMsg_S2C_SendFriendApplySuc() : base( 2317 )
+	public GameMsg_S2C_SendFriendApplySuc() : base( (int)GameMsgType.MSG_S2C_SENDFRIENDAPPLYSUCCESS )
 	{
 	}
 
@@ -273,7 +273,7 @@ public class GameMsg_S2C_SendFriendApplyFail : GameMsgBase
 {
 	public string m_strError = string.Empty;
 
-	public GameMsg_S2C_SendFriendApplyFail() : base( 2318 )
+	public GameMsg_S2C_SendFriendApplyFail() : base( (int)GameMsgType.OP_SendFriendApplyFailRes )
 	{
 	}
 
@@ -293,7 +293,7 @@ public class GameMsg_S2C_AddBlackFriendFail : GameMsgBase
 {
 	public string m_strError = string.Empty;
 
-	public GameMsg_S2C_AddBlackFriendFail() : base( 2319 )
+	public GameMsg_S2C_AddBlackFriendFail() : base( (int)GameMsgType.OP_BlackListAddFailNotify )
 	{
 	}
 
@@ -316,7 +316,7 @@ public class GameMsg_S2C_AcceptApplicationSuc : GameMsgBase
 {
 	public FriendMsgInfo m_FriendInfo = new FriendMsgInfo();
 
-	public GameMsg_S2C_AcceptApplicationSuc() : base( 2320 )
+	public GameMsg_S2C_AcceptApplicationSuc() : base( (int)GameMsgType.MSG_S2C_ACCEPTAPPLICATIONSUCCESS )
 	{
 	}
 
@@ -336,7 +336,7 @@ public class GameMsg_S2C_AcceptApplicationFail : GameMsgBase
 {
 	public string m_strError = string.Empty;
 
-	public GameMsg_S2C_AcceptApplicationFail() : base( 2321 )
+	public GameMsg_S2C_AcceptApplicationFail() : base( (int)GameMsgType.OP_AcceptFriendFail )
 	{
 	}
 
@@ -354,7 +354,7 @@ public class GameMsg_S2C_AcceptApplicationFail : GameMsgBase
 
 public class GameMsg_S2C_RefuseApplicaionSuc : GameMsgBase
 {
-	public GameMsg_S2C_RefuseApplicaionSuc() : base( 2322 )
+	public GameMsg_S2C_RefuseApplicaionSuc() : base( (int)GameMsgType.OP_FriendRefuseSucRes )
 	{
 	}
 
@@ -368,7 +368,7 @@ public class GameMsg_S2C_RefuseApplicaionFail : GameMsgBase
 {
 	public string m_strError = string.Empty;
 
-	public GameMsg_S2C_RefuseApplicaionFail() : base( 2323 )
+	public GameMsg_S2C_RefuseApplicaionFail() : base( (int)GameMsgType.OP_FriendRefuseFailRes )
 	{
 	}
 
@@ -391,7 +391,7 @@ public class GameMsg_S2C_GetFrindInfoListResult : GameMsgBase
 {
 	public List<FriendMsgOnlineInfo> m_FriendList = new List<FriendMsgOnlineInfo>();
 
-	public GameMsg_S2C_GetFrindInfoListResult() : base( 2324 )
+	public GameMsg_S2C_GetFrindInfoListResult() : base( (int)GameMsgType.OP_GetfriendOnLineRes )
 	{
 	}
 
@@ -417,7 +417,7 @@ public class GameMsg_S2C_RemoveFriendSuc : GameMsgBase
 {
 	public uint m_nRoleId;
 
-	public GameMsg_S2C_RemoveFriendSuc() : base( 2325 )
+	public GameMsg_S2C_RemoveFriendSuc() : base( (int)GameMsgType.OP_FriendRemoveSucRes )
 	{
 	}
 
@@ -437,7 +437,7 @@ public class GameMsg_S2C_RemoveFriendFail : GameMsgBase
 {
 	public string m_strError = string.Empty;
 
-	public GameMsg_S2C_RemoveFriendFail() : base( 2326 )
+	public GameMsg_S2C_RemoveFriendFail() : base( (int)GameMsgType.OP_FriendRemoveFailRes )
 	{
 	}
 
@@ -460,7 +460,7 @@ public class GameMsg_S2C_AddBlackListSuc : GameMsgBase
 {
 	public FriendMsgInfo m_FriendInfo = new FriendMsgInfo();
 
-	public GameMsg_S2C_AddBlackListSuc() : base( 2327 )
+	public GameMsg_S2C_AddBlackListSuc() : base( (int)GameMsgType.MSG_S2C_ADDBLACKLISTSUCCESS )
 	{
 	}
 
@@ -480,7 +480,7 @@ public class GameMsg_S2C_AddBlackListFail : GameMsgBase
 {
 	public string m_strError = string.Empty;
 
-	public GameMsg_S2C_AddBlackListFail() : base( 2328 )
+	public GameMsg_S2C_AddBlackListFail() : base( (int)GameMsgType.OP_BlackListAddFailRes )
 	{
 	}
 
@@ -500,7 +500,7 @@ public class GameMsg_S2C_RemoveBlackListSuc : GameMsgBase
 {
 	public uint m_nRoleId;
 
-	public GameMsg_S2C_RemoveBlackListSuc() : base( 2329 )
+	public GameMsg_S2C_RemoveBlackListSuc() : base( (int)GameMsgType.OP_BlackListRemoveSucRes )
 	{
 	}
 
@@ -520,7 +520,7 @@ public class GameMsg_S2C_RemoveBlackListFail : GameMsgBase
 {
 	public string m_strError = string.Empty;
 
-	public GameMsg_S2C_RemoveBlackListFail() : base( 2330 )
+	public GameMsg_S2C_RemoveBlackListFail() : base( (int)GameMsgType.OP_BlackListRemoveFailRes )
 	{
 	}
 
@@ -543,7 +543,7 @@ public class GameMsg_S2C_UpdateFriendInfo : GameMsgBase
 {
 	public FriendMsgOnlineInfo m_FriendInfo = new FriendMsgOnlineInfo();
 
-	public GameMsg_S2C_UpdateFriendInfo() : base( 2331 )
+	public GameMsg_S2C_UpdateFriendInfo() : base( (int)GameMsgType.OP_NotifyUpdateFriendInfo )
 	{
 	}
 
@@ -566,7 +566,7 @@ public class GameMsg_S2C_NotifyHasBeenAccepted : GameMsgBase
 {
 	public FriendMsgInfo m_FriendInfo = new FriendMsgInfo();
 
-	public GameMsg_S2C_NotifyHasBeenAccepted() : base( 2332 )
+	public GameMsg_S2C_NotifyHasBeenAccepted() : base( (int)GameMsgType.OP_NotityHasBeenAcceptedMsg )
 	{
 	}
 
@@ -589,7 +589,7 @@ public class GameMsg_S2C_HasBeenRemovedFriend : GameMsgBase
 {
 	public uint m_nRoleId;
 
-	public GameMsg_S2C_HasBeenRemovedFriend() : base( 2333 )
+	public GameMsg_S2C_HasBeenRemovedFriend() : base( (int)GameMsgType.OP_NotifyFriendRemove )
 	{
 	}
 
@@ -612,7 +612,7 @@ public class GameMsg_S2C_HasBeenRemovedBlackList : GameMsgBase
 {
 	public uint m_nRoleId;
 
-	public GameMsg_S2C_HasBeenRemovedBlackList() : base( 2334 )
+	public GameMsg_S2C_HasBeenRemovedBlackList() : base( (int)GameMsgType.OP_NotifyBlackRemove )
 	{
 	}
 
@@ -637,7 +637,7 @@ public class GameMsg_S2C_GetTempListPlayerOnlineInfoSuc : GameMsgBase
 	public ushort m_Count;
 	public List<FriendMsgOnlineInfo> list = new List<FriendMsgOnlineInfo>();
 
-	public GameMsg_S2C_GetTempListPlayerOnlineInfoSuc() : base( 2335 )
+	public GameMsg_S2C_GetTempListPlayerOnlineInfoSuc() : base( (int)GameMsgType.MSG_S2C_GetTempListPlayerInfoSuc )
 	{
 	}
 
@@ -664,7 +664,7 @@ public class GameMsg_S2C_GetTempListPlayerOnlineInfoFail : GameMsgBase
 {
 	public byte m_nListType;
 
-	public GameMsg_S2C_GetTempListPlayerOnlineInfoFail() : base( 2336 )
+	public GameMsg_S2C_GetTempListPlayerOnlineInfoFail() : base( (int)GameMsgType.MSG_S2C_GetTempListPlayerInfoFail )
 	{
 	}
 
@@ -688,7 +688,7 @@ public class GameMsg_S2C_GetBlackListOnlineInfoSuc : GameMsgBase
 	public ushort m_Count;
 	public List<FriendMsgOnlineInfo> list = new List<FriendMsgOnlineInfo>();
 
-	public GameMsg_S2C_GetBlackListOnlineInfoSuc() : base( 2337 )
+	public GameMsg_S2C_GetBlackListOnlineInfoSuc() : base( (int)GameMsgType.MSG_S2C_GetBlackListOnlineInfoSuc )
 	{
 	}
 
@@ -712,7 +712,7 @@ public class GameMsg_S2C_GetBlackListOnlineInfoSuc : GameMsgBase
 
 public class GameMsg_S2C_GetBlackOnlineInfoFai : GameMsgBase
 {
-	public GameMsg_S2C_GetBlackOnlineInfoFai() : base( 2338 )
+	public GameMsg_S2C_GetBlackOnlineInfoFai() : base( (int)GameMsgType.MSG_S2C_GetBlackListOnlineInfoFail )
 	{
 	}
 
@@ -729,7 +729,7 @@ public class GameMsg_S2C_FindPlayerResult : GameMsgBase
 {
 	public List<PlayerInfo> list = new List<PlayerInfo>();
 
-	public GameMsg_S2C_FindPlayerResult() : base( 2340 )
+	public GameMsg_S2C_FindPlayerResult() : base( (int)GameMsgType.MSG_S2C_FindPlayerResult )
 	{
 	}
 
@@ -759,7 +759,7 @@ public class GameMsg_S2C_FindPlayerFail : GameMsgBase
 	public string m_strError = string.Empty;
 	public int m_coolTime;
 
-	public GameMsg_S2C_FindPlayerFail() : base( 2341 )
+	public GameMsg_S2C_FindPlayerFail() : base( (int)GameMsgType.MSG_S2C_FindPlayerFail )
 	{
 	}
 
@@ -784,7 +784,7 @@ public class GameMsg_S2C_NearbyPlayers : GameMsgBase
 	public byte m_LBSGetInfoType;
 	public List<NearbyPlayer> m_NearbyPlayers = new List<NearbyPlayer>();
 
-	public GameMsg_S2C_NearbyPlayers() : base( 1413 )
+	public GameMsg_S2C_NearbyPlayers() : base( (int)GameMsgType.MSG_S2C_NearbyPlayers )
 	{
 	}
 
@@ -815,7 +815,7 @@ public class GameMsg_S2C_SendFriendDesireSec : GameMsgBase
 	public uint m_nRoleID;
 	public ushort m_nItemID;
 
-	public GameMsg_S2C_SendFriendDesireSec() : base( 4883 )
+	public GameMsg_S2C_SendFriendDesireSec() : base( (int)GameMsgType.MSG_S2C_SENDFRIENDDESIRESUCCESS )
 	{
 	}
 
@@ -836,7 +836,7 @@ public class GameMsg_S2C_SendFriendDesireFail : GameMsgBase
 {
 	public string m_strError = string.Empty;
 
-	public GameMsg_S2C_SendFriendDesireFail() : base( 4884 )
+	public GameMsg_S2C_SendFriendDesireFail() : base( (int)GameMsgType.MSG_S2C_SENDFRIENDDESIREFAIL )
 	{
 	}
 
@@ -961,7 +961,7 @@ public class GameMsg_S2C_BlackList : GameMsgBase
 {
 	public List<FriendInfo> m_BlackList = new List<FriendInfo>();
 
-	public GameMsg_S2C_BlackList() : base( 2339 )
+	public GameMsg_S2C_BlackList() : base( (int)GameMsgType.OP_GetBlackListRes )
 	{
 	}
 

@@ -33,7 +33,7 @@ public class GameMsg_S2C_GetMailBox : GameMsgBase
     public XQHashtable aMailMap = new XQHashtable();
 
     public GameMsg_S2C_GetMailBox()
-        : base(4614)
+        : base((int)GameMsgType.MSG_S2C_GETMAILBOX)
     {
     }
 
@@ -115,7 +115,7 @@ public class GameMsg_S2C_GetMailInfo : GameMsgBase
     public MailInfo aMailInfo = new MailInfo();
 
     public GameMsg_S2C_GetMailInfo()
-        : base(4615)
+        : base((int)GameMsgType.MSG_S2C_GETMAILINFO)
     {
         nResult = 0;
     }
@@ -190,7 +190,7 @@ public class GameMsg_S2C_SendMail : GameMsgBase
     public byte nResult;
 
     public GameMsg_S2C_SendMail()
-        : base(4616)
+        : base((int)GameMsgType.MSG_S2C_SENDMAIL)
     {
         nResult = 0;
     }
@@ -310,7 +310,7 @@ public class GameMsg_S2C_GetMailItem : GameMsgBase
     public string strErr;
 
     public GameMsg_S2C_GetMailItem()
-        : base(4618)
+        : base((int)GameMsgType.MSG_S2C_GETMAILITEM)
     {
         nResult = 0;
         strErr = string.Empty;
@@ -366,7 +366,7 @@ public class GameMsg_S2C_UnReadMail : GameMsgBase
     public ushort m_nMailCount; // 未领取的邮件数
 
     public GameMsg_S2C_UnReadMail()
-        : base(4620)
+        : base((int)GameMsgType.OP_NotifySumMailInfor)
     {
     }
 

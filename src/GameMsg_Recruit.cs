@@ -21,7 +21,7 @@ public class GameMsg_C2S_BindInvitationCode : GameMsgBase
 
 public class GameMsg_S2C_BindInvitationCodeSuc : GameMsgBase
 {
-	public GameMsg_S2C_BindInvitationCodeSuc() : base( 6704 )
+	public GameMsg_S2C_BindInvitationCodeSuc() : base( (int)GameMsgType.Msg_MSG_BindInvitationInfoSuc )
 	{
 	}
 
@@ -35,7 +35,7 @@ public class GameMsg_S2C_BindInvitationCodeFail : GameMsgBase
 {
 	public string m_strError = string.Empty;
 
-	public GameMsg_S2C_BindInvitationCodeFail() : base( 6705 )
+	public GameMsg_S2C_BindInvitationCodeFail() : base( (int)GameMsgType.OP_FailedBindInvitationInfoRes )
 	{
 	}
 
@@ -72,7 +72,7 @@ public class GameMsg_S2C_GetInvitationInviterInfoSuc : GameMsgBase
 	public List<BindInvCodeRewardInfo> m_AccumulateRewardList = new List<BindInvCodeRewardInfo>();
 	public string m_AniName = string.Empty;
 
-	public GameMsg_S2C_GetInvitationInviterInfoSuc() : base( 6707 )
+	public GameMsg_S2C_GetInvitationInviterInfoSuc() : base( (int)GameMsgType.MSG_S2C_GetInvitationInviterInfoSuc )
 	{
 	}
 
@@ -102,7 +102,7 @@ public class GameMsg_S2C_GetInvitationInviterInfoFail : GameMsgBase
 {
 	public string m_strError = string.Empty;
 
-	public GameMsg_S2C_GetInvitationInviterInfoFail() : base( 6708 )
+	public GameMsg_S2C_GetInvitationInviterInfoFail() : base( (int)GameMsgType.MSG_S2C_GetInvitationInviterInfoFail )
 	{
 	}
 
@@ -144,7 +144,7 @@ public class GameMsg_S2C_GetInvitationInviterRewardSuc : GameMsgBase
 	public byte m_nLevel;
 	public int m_Cmulation;
 
-	public GameMsg_S2C_GetInvitationInviterRewardSuc() : base( 6710 )
+	public GameMsg_S2C_GetInvitationInviterRewardSuc() : base( (int)GameMsgType.OP_GetInvitationRewardRes )
 	{
 	}
 
@@ -166,7 +166,7 @@ public class GameMsg_S2C_GetInvitationInviterRewardFail : GameMsgBase
 {
 	public string m_strError = string.Empty;
 
-	public GameMsg_S2C_GetInvitationInviterRewardFail() : base( 6711 )
+	public GameMsg_S2C_GetInvitationInviterRewardFail() : base( (int)GameMsgType.OP_FailedGetInvitationRewardRes )
 	{
 	}
 
