@@ -513,7 +513,7 @@ public class GameMsg_S2C_GetFresherQuestRewardSuc : GameMsgBase
     public ushort m_nQuestID;
 
     public GameMsg_S2C_GetFresherQuestRewardSuc()
-        : base(1551)
+        : base((int)GameMsgType.MSG_S2C_GetFresherQuestRewardSuc)
     {
     }
 
@@ -534,7 +534,7 @@ public class GameMsg_S2C_GetFresherQuestRewardFail : GameMsgBase
     public string m_strError = string.Empty;
 
     public GameMsg_S2C_GetFresherQuestRewardFail()
-        : base(1552)
+        : base((int)GameMsgType.MSG_S2C_GetFresherQuestRewardFail)
     {
     }
 
@@ -560,7 +560,7 @@ public class GameMsg_S2C_UnRewardFresherQuest : GameMsgBase
     public byte m_nQuestState;
 
     public GameMsg_S2C_UnRewardFresherQuest()
-        : base(1553)
+        : base((int)GameMsgType.OP_NotifyUnRewardFresherQuest)
     {
     }
 
@@ -589,7 +589,7 @@ public class GameMsg_S2C_SendFresherQuest : GameMsgBase
     public List<CFresherQuestDoc> mListQuestDoc = new List<CFresherQuestDoc>();
 
     public GameMsg_S2C_SendFresherQuest()
-        : base(1549)
+        : base((int)GameMsgType.OP_GetFresherQuestRes)
     {
     }
 

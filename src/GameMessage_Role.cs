@@ -241,7 +241,7 @@ public class GameMsg_S2C_AskPlayInfo : GameMsgBase
     public PlayerCardInfo pPlayerCardInfo = new PlayerCardInfo();
 
     public GameMsg_S2C_AskPlayInfo()
-        : base(1308)
+        : base((int)GameMsgType.MSG_S2C_GetRoleInfo)
     {
     }
 
@@ -337,7 +337,7 @@ public class GameMsg_S2C_CreateRoleSuc : GameMsgBase
     Dictionary<string, byte[]> m_Packets = new Dictionary<string, byte[]>();
 
     public GameMsg_S2C_CreateRoleSuc()
-        : base(1282)
+        : base((int)GameMsgType.MSG_S2C_CreateRoleSuc)
     {
     }
 
@@ -378,7 +378,7 @@ public class GameMsg_S2C_CreateRoleFail : GameMsgBase
     public string m_strError = string.Empty;
 
     public GameMsg_S2C_CreateRoleFail()
-        : base(1283)
+        : base((int)GameMsgType.MSG_S2C_CreateRoleFail)
     {
     }
 
@@ -419,7 +419,7 @@ public class GameMsg_S2C_RefreshPt : GameMsgBase
     public uint nPt;
 
     public GameMsg_S2C_RefreshPt()
-        : base(1309)
+        : base((int)GameMsgType.OP_NotifyRolePtInfo)
     {
     }
 
@@ -441,7 +441,7 @@ public class GameMsg_S2C_RefreshPtBind : GameMsgBase
     public uint nPtBind;
 
     public GameMsg_S2C_RefreshPtBind()
-        : base(1418)
+        : base((int)GameMsgType.OP_NotifyRolePtBindInfo)
     {
     }
 
@@ -463,7 +463,7 @@ public class GameMsg_S2C_RefreshMoney : GameMsgBase
     public uint nMoney;
 
     public GameMsg_S2C_RefreshMoney()
-        : base(1315)
+        : base((int)GameMsgType.OP_RefreshMoneyInfoNotify)
     {
     }
 
@@ -485,7 +485,7 @@ public class GameMsg_S2C_RefreshChange : GameMsgBase
     public int nChange;
 
     public GameMsg_S2C_RefreshChange()
-        : base(1310)
+        : base((int)GameMsgType.OP_NotityRoleAttr)
     {
     }
 
@@ -507,7 +507,7 @@ public class GameMsg_S2C_RefreshExp : GameMsgBase
     public uint nExp;
 
     public GameMsg_S2C_RefreshExp()
-        : base(1316)
+        : base((int)GameMsgType.MSG_REFRESH_EXP)
     {
     }
 
@@ -530,7 +530,7 @@ public class GameMsg_S2C_RefreshLevel : GameMsgBase
     public uint nExp;
 
     public GameMsg_S2C_RefreshLevel()
-        : base(1317)
+        : base((int)GameMsgType.MSG_REFRESH_LEVEL)
     {
     }
 
@@ -566,7 +566,7 @@ public class GameMsg_S2C_RefreshTransformID : GameMsgBase
     public int m_TransformID;
 
     public GameMsg_S2C_RefreshTransformID()
-        : base(1326)
+        : base((int)GameMsgType.OP_ChangeFuShenRes)
     {
     }
 

@@ -37,7 +37,7 @@ public class GameMsg_LoginResult : GameMsgBase
 	public byte nResult;
 	public string m_strError = string.Empty;
 
-	public GameMsg_LoginResult() : base( 258 )
+	public GameMsg_LoginResult() : base( (int)GameMsgType.MSG_ACCOUNT_LoginResult )
 	{
 	}
 
@@ -82,7 +82,7 @@ public class GameMsg_S2C_CreateAccountRes : GameMsgBase
 	public byte m_nRes;
 	public string m_strError = string.Empty;
 
-	public GameMsg_S2C_CreateAccountRes() : base( 271 )
+	public GameMsg_S2C_CreateAccountRes() : base( (int)GameMsgType.MSG_ACCOUNT_CreateAccountRes )
 	{
 	}
 
@@ -154,7 +154,7 @@ public class GameMsg_Account_S2C_GetGameServersInfoRes : GameMsgBase
 	public ushort m_nCount;
 	public List<CGameServerInfo> m_listGameServersInfo = new List<CGameServerInfo>();
 
-	public GameMsg_Account_S2C_GetGameServersInfoRes() : base( 279 )
+	public GameMsg_Account_S2C_GetGameServersInfoRes() : base( (int)GameMsgType.MSG_Account_S2C_GetGameServersInfoRes )
 	{
 	}
 
@@ -202,7 +202,7 @@ public class GameMsg_S2C_SwitchLineRes : GameMsgBase
 {
 	public byte m_Res;
 
-	public GameMsg_S2C_SwitchLineRes() : base( 1285 )
+	public GameMsg_S2C_SwitchLineRes() : base( (int)GameMsgType.MSG_S2C_SwitchLineRes )
 	{
 	}
 
@@ -223,7 +223,7 @@ public class GameMsg_S2C_SwitchLineRes : GameMsgBase
 /// </summary>
 public class GameMsg_HeartBeatRequest : GameMsgBase
 {
-	public GameMsg_HeartBeatRequest() : base( 275 )
+	public GameMsg_HeartBeatRequest() : base( (int)GameMsgType.OP_HeartBeatRequest )
 	{
 	}
 
@@ -268,7 +268,7 @@ public class GameMsg_S2C_AntiAddictionTip : GameMsgBase
 {
 	public string m_strTipText = string.Empty;
 
-	public GameMsg_S2C_AntiAddictionTip() : base( 1392 )
+	public GameMsg_S2C_AntiAddictionTip() : base( (int)GameMsgType.OP_FCMIsOnlineForTooLongTimeNotify )
 	{
 	}
 

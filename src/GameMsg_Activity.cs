@@ -10,7 +10,7 @@ public class GameMsg_S2C_GetFestivalGiftSuc : GameMsgBase
 	public int m_GiftMoney;
 	public List<RewardItemElem> m_GiftList = new List<RewardItemElem>();
 
-	public GameMsg_S2C_GetFestivalGiftSuc() : base( 6687 )
+	public GameMsg_S2C_GetFestivalGiftSuc() : base( (int)GameMsgType.MSG_S2C_GetFestivalGiftSuc )
 	{
 	}
 
@@ -38,7 +38,7 @@ public class GameMsg_S2C_GetFestivalGiftFail : GameMsgBase
 {
 	public byte m_ErrorType;
 
-	public GameMsg_S2C_GetFestivalGiftFail() : base( 6688 )
+	public GameMsg_S2C_GetFestivalGiftFail() : base( (int)GameMsgType.MSG_S2C_GetFestivalGiftFail )
 	{
 	}
 
@@ -77,7 +77,7 @@ public class GameMsg_S2C_FestivalWishSuc : GameMsgBase
 	public ushort m_NextCount;
 	public ushort m_NextCard;
 
-	public GameMsg_S2C_FestivalWishSuc() : base( 6690 )
+	public GameMsg_S2C_FestivalWishSuc() : base( (int)GameMsgType.MSG_S2C_FestivalWishSuc )
 	{
 	}
 
@@ -115,7 +115,7 @@ public class GameMsg_S2C_FestivalWishFail : GameMsgBase
 {
 	public byte m_ErrorType;
 
-	public GameMsg_S2C_FestivalWishFail() : base( 6691 )
+	public GameMsg_S2C_FestivalWishFail() : base( (int)GameMsgType.MSG_S2C_FestivalWishFail )
 	{
 	}
 
@@ -153,7 +153,7 @@ public class GameMsg_S2C_GetFestivalBlessRewardSuc : GameMsgBase
 {
 	public byte m_Index;
 
-	public GameMsg_S2C_GetFestivalBlessRewardSuc() : base( 6693 )
+	public GameMsg_S2C_GetFestivalBlessRewardSuc() : base( (int)GameMsgType.MSG_S2C_GetFestivalBlessRewardSuc )
 	{
 	}
 
@@ -173,7 +173,7 @@ public class GameMsg_S2C_GetFestivalBlessRewardFail : GameMsgBase
 {
 	public byte m_ErrorType;
 
-	public GameMsg_S2C_GetFestivalBlessRewardFail() : base( 6694 )
+	public GameMsg_S2C_GetFestivalBlessRewardFail() : base( (int)GameMsgType.MSG_S2C_GetFestivalBlessRewardFail )
 	{
 	}
 
@@ -217,7 +217,7 @@ public class GameMsg_S2C_BlessFriendSuc : GameMsgBase
 	public int m_RewardMoney;
 	public List<RewardItemElem> m_RewardList = new List<RewardItemElem>();
 
-	public GameMsg_S2C_BlessFriendSuc() : base( 6696 )
+	public GameMsg_S2C_BlessFriendSuc() : base( (int)GameMsgType.MSG_S2C_BlessFriendSuc )
 	{
 	}
 
@@ -244,7 +244,7 @@ public class GameMsg_S2C_BlessFriendFail : GameMsgBase
 {
 	public byte m_ErrorType;
 
-	public GameMsg_S2C_BlessFriendFail() : base( 6697 )
+	public GameMsg_S2C_BlessFriendFail() : base( (int)GameMsgType.MSG_S2C_BlessFriendFail )
 	{
 	}
 
@@ -268,7 +268,7 @@ public class GameMsg_S2C_GetBlessFromFriend : GameMsgBase
 	public string m_FriendName = string.Empty;
 	public byte m_BlessType;
 
-	public GameMsg_S2C_GetBlessFromFriend() : base( 6698 )
+	public GameMsg_S2C_GetBlessFromFriend() : base( (int)GameMsgType.MSG_S2C_GetFestivalBless )
 	{
 	}
 
@@ -307,7 +307,7 @@ public class GameMsg_S2C_GetFresherRewardSuc : GameMsgBase
 {
 	public byte m_nID;
 
-	public GameMsg_S2C_GetFresherRewardSuc() : base( 6713 )
+	public GameMsg_S2C_GetFresherRewardSuc() : base( (int)GameMsgType.MSG_S2C_GetFresherRewardSuc )
 	{
 	}
 
@@ -327,7 +327,7 @@ public class GameMsg_S2C_GetFresherRewardFail : GameMsgBase
 {
 	public string m_strError = string.Empty;
 
-	public GameMsg_S2C_GetFresherRewardFail() : base( 6714 )
+	public GameMsg_S2C_GetFresherRewardFail() : base( (int)GameMsgType.MSG_S2C_GetFresherRewardFail )
 	{
 	}
 
@@ -345,7 +345,7 @@ public class GameMsg_S2C_GetFresherRewardFail : GameMsgBase
 
 public class GameMsg_S2C_GetFresherAllSignReward : GameMsgBase
 {
-	public GameMsg_S2C_GetFresherAllSignReward() : base( 6715 )
+	public GameMsg_S2C_GetFresherAllSignReward() : base( (int)GameMsgType.MSG_S2C_SignFresherAllReward )
 	{
 	}
 
@@ -372,7 +372,7 @@ public class GameMsg_S2C_GetExtraActivityInfoSuc : GameMsgBase
 {
 	public byte m_AmuseSceneID;
 
-	public GameMsg_S2C_GetExtraActivityInfoSuc() : base( 6717 )
+	public GameMsg_S2C_GetExtraActivityInfoSuc() : base( (int)GameMsgType.OP_Ntf_ActivityExtraData )
 	{
 	}
 
@@ -390,7 +390,7 @@ public class GameMsg_S2C_GetExtraActivityInfoSuc : GameMsgBase
 
 public class GameMsg_S2C_SyncRecompenstateData : GameMsgBase
 {
-	public GameMsg_S2C_SyncRecompenstateData() : base( 6718 )
+	public GameMsg_S2C_SyncRecompenstateData() : base( (int)GameMsgType.OP_Dispatch_returnAwardInfo )
 	{
 	}
 
@@ -420,7 +420,7 @@ public class GameMsg_S2C_GetRecompenstateSuc : GameMsgBase
 	public int m_nMoney;
 	public List<RewardItemElem> mListReward = new List<RewardItemElem>();
 
-	public GameMsg_S2C_GetRecompenstateSuc() : base( 6720 )
+	public GameMsg_S2C_GetRecompenstateSuc() : base( (int)GameMsgType.OP_Activity_Get_returnAwardInfo_Response )
 	{
 	}
 
@@ -449,7 +449,7 @@ public class GameMsg_S2C_GetRecompenstateFail : GameMsgBase
 {
 	public string m_strError = string.Empty;
 
-	public GameMsg_S2C_GetRecompenstateFail() : base( 6721 )
+	public GameMsg_S2C_GetRecompenstateFail() : base( (int)GameMsgType.OP_Access_returnAward_ResponseFail )
 	{
 	}
 
@@ -474,7 +474,7 @@ public class GameMsg_S2C_FinishedFirstPayment : GameMsgBase
 	public int m_Mcoin;
 	public List<RewardItemElem> m_listRewards = new List<RewardItemElem>();
 
-	public GameMsg_S2C_FinishedFirstPayment() : base( 1357 )
+	public GameMsg_S2C_FinishedFirstPayment() : base( (int)GameMsgType.OP_NotifyFinFirstChargeGift )
 	{
 	}
 
@@ -516,7 +516,7 @@ public class GameMsg_S2C_GetFirstPaymentRewardsRes : GameMsgBase
 	public List<ChargeRuleMsg> m_RuleList = new List<ChargeRuleMsg>();
 	public List<RewardItemElem> m_listRewards = new List<RewardItemElem>();
 
-	public GameMsg_S2C_GetFirstPaymentRewardsRes() : base( 1359 )
+	public GameMsg_S2C_GetFirstPaymentRewardsRes() : base( (int)GameMsgType.MSG_S2C_GetFirstPaymentRewardsRes )
 	{
 	}
 
@@ -552,7 +552,7 @@ public class GameMsg_S2C_FirstPaymentStateChange : GameMsgBase
 {
 	public bool m_bFirstPaymentRewardsIsOpen;
 
-	public GameMsg_S2C_FirstPaymentStateChange() : base( 1360 )
+	public GameMsg_S2C_FirstPaymentStateChange() : base( (int)GameMsgType.OP_NotifyChangeFirstRechargeGiftDisplayState )
 	{
 	}
 

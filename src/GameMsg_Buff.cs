@@ -18,7 +18,7 @@ public class GameMsg_S2C_GetAllBuff : GameMsgBase
 {
 	public List<BuffInfo> m_ListBuffData = new List<BuffInfo>();
 
-	public GameMsg_S2C_GetAllBuff() : base( 1415 )
+	public GameMsg_S2C_GetAllBuff() : base( (int)GameMsgType.OP_GetActivityBuffInfoRes )
 	{
 	}
 
@@ -66,7 +66,7 @@ public class GameMsg_S2C_UnApplyBuff : GameMsgBase
 	public string m_strError = string.Empty;
 	public ushort m_GeneId;
 
-	public GameMsg_S2C_UnApplyBuff() : base( 1417 )
+	public GameMsg_S2C_UnApplyBuff() : base( (int)GameMsgType.OP_DeleteBuffNotify )
 	{
 	}
 
@@ -91,7 +91,7 @@ public class GameMsg_S2C_AddGene : GameMsgBase
 	public uint m_nRoleID;
 	public GeneData m_GeneData = new GeneData();
 
-	public GameMsg_S2C_AddGene() : base( 1327 )
+	public GameMsg_S2C_AddGene() : base( (int)GameMsgType.GameMsg_S2C_AddGene )
 	{
 	}
 
@@ -116,7 +116,7 @@ public class GameMsg_S2C_DelGene : GameMsgBase
 	public uint m_nRoleID;
 	public ushort m_nGeneID;
 
-	public GameMsg_S2C_DelGene() : base( 1328 )
+	public GameMsg_S2C_DelGene() : base( (int)GameMsgType.GameMsg_S2C_DelGene )
 	{
 	}
 
@@ -142,7 +142,7 @@ public class GameMsg_S2C_ResetGene : GameMsgBase
 	public ushort m_nGeneID;
 	public int m_nParam2;
 
-	public GameMsg_S2C_ResetGene() : base( 1329 )
+	public GameMsg_S2C_ResetGene() : base( (int)GameMsgType.GameMsg_S2C_ResetGene )
 	{
 	}
 
@@ -177,7 +177,7 @@ public class GameMsg_S2C_GetCoolDown : GameMsgBase
 {
 	public List<CoolDownInfo> m_ListCoolDownData = new List<CoolDownInfo>();
 
-	public GameMsg_S2C_GetCoolDown() : base( 1301 )
+	public GameMsg_S2C_GetCoolDown() : base( (int)GameMsgType.MSG_S2C_GetCoolDown )
 	{
 	}
 
@@ -206,7 +206,7 @@ public class GameMsg_S2C_UpdateCoolDown : GameMsgBase
 {
 	public CoolDownInfo m_ItemCoolDown = new CoolDownInfo();
 
-	public GameMsg_S2C_UpdateCoolDown() : base( 1299 )
+	public GameMsg_S2C_UpdateCoolDown() : base( (int)GameMsgType.OP_CoolDownNotify )
 	{
 	}
 

@@ -27,7 +27,7 @@ public class GameMsg_S2C_SelectFaceRes : GameMsgBase
 	public byte m_result;
 	public List<RewardItemElem> allRewarldItems = new List<RewardItemElem>();
 
-	public GameMsg_S2C_SelectFaceRes() : base( 1403 )
+	public GameMsg_S2C_SelectFaceRes() : base( (int)GameMsgType.MsG_S2C_SelectFaceRes )
 	{
 	}
 
@@ -92,7 +92,7 @@ public class GameMsg_C2S_CompleteProcGuide : GameMsgBase
 
 public class GameMsg_S2C_CompleteProcGuideSec : GameMsgBase
 {
-	public GameMsg_S2C_CompleteProcGuideSec() : base( 1368 )
+	public GameMsg_S2C_CompleteProcGuideSec() : base( (int)GameMsgType.OP_Ans_UploadProcedureGuideProceSucc )
 	{
 	}
 
@@ -114,7 +114,7 @@ public class GameMsg_C2S_CompleteTeachGuide : GameMsgBase
 
 public class GameMsg_S2C_CompleteTeachGuideSec : GameMsgBase
 {
-	public GameMsg_S2C_CompleteTeachGuideSec() : base( 1366 )
+	public GameMsg_S2C_CompleteTeachGuideSec() : base( (int)GameMsgType.OP_Ans_UploadTeachGuideProceSucc )
 	{
 	}
 

@@ -33,7 +33,7 @@ public class GameMsg_S2C_UseItemFailed : GameMsgBase
 {
 	public byte m_nErrorCode;
 
-	public GameMsg_S2C_UseItemFailed() : base( 1293 )
+	public GameMsg_S2C_UseItemFailed() : base( (int)GameMsgType.MSG_S2C_UseItemFailed )
 	{
 	}
 
@@ -96,7 +96,7 @@ public class GameMsg_S2C_ItemColumn : GameMsgBase
 	public ushort nTotalGridNum;
 	public string szError = string.Empty;
 
-	public GameMsg_S2C_ItemColumn() : base( 1306 )
+	public GameMsg_S2C_ItemColumn() : base( (int)GameMsgType.MSG_S2C_ItemColumn )
 	{
 	}
 
@@ -158,7 +158,7 @@ public class GameMSG_S2C_OpenBoxResult : GameMsgBase
 {
 	public List<RewardItemElem> m_ItemList = new List<RewardItemElem>();
 
-	public GameMSG_S2C_OpenBoxResult() : base( 1378 )
+	public GameMSG_S2C_OpenBoxResult() : base( (int)GameMsgType.OP_OpenBoxRes )
 	{
 	}
 
@@ -188,7 +188,7 @@ public class GameMSG_S2C_OpenPackageResult : GameMsgBase
 	public int m_Money;
 	public List<RewardItemElem> m_ItemList = new List<RewardItemElem>();
 
-	public GameMSG_S2C_OpenPackageResult() : base( 1379 )
+	public GameMSG_S2C_OpenPackageResult() : base( (int)GameMsgType.OP_OpenPackageRes )
 	{
 	}
 
@@ -220,7 +220,7 @@ public class GameMSG_S2C_ChangeEquipItemFail : GameMsgBase
 	public ushort m_nIndex;
 	public byte m_nError;
 
-	public GameMSG_S2C_ChangeEquipItemFail() : base( 1380 )
+	public GameMSG_S2C_ChangeEquipItemFail() : base( (int)GameMsgType.MSG_S2C_ChangeEquipItemFail )
 	{
 	}
 
@@ -246,7 +246,7 @@ public class GameMsg_S2C_SimulateBoxItem : GameMsgBase
 	public List<RewardItemElem> m_ItemList = new List<RewardItemElem>();
 	public List<int> m_ItemCount = new List<int>();
 
-	public GameMsg_S2C_SimulateBoxItem() : base( 1373 )
+	public GameMsg_S2C_SimulateBoxItem() : base( (int)GameMsgType.OP_RemindBoxRet )
 	{
 	}
 
@@ -280,7 +280,7 @@ public class GameMsg_S2C_SynExtendItemBinData : GameMsgBase
 {
 	public byte[] m_szExtendItemBinData = new byte[0];
 
-	public GameMsg_S2C_SynExtendItemBinData() : base( 1391 )
+	public GameMsg_S2C_SynExtendItemBinData() : base( (int)GameMsgType.OP_GetItemStaticBinDataNotify )
 	{
 	}
 
@@ -556,7 +556,7 @@ public class GameMsg_S2C_RefreshItem : GameMsgBase
 	public ushort nIndex;
 	public CItemBase m_aItem;
 
-	public GameMsg_S2C_RefreshItem() : base( 1291 )
+	public GameMsg_S2C_RefreshItem() : base( (int)GameMsgType.MSG_S2C_RefreshItem )
 	{
 	}
 

@@ -26,7 +26,7 @@ public class GameMsg_S2C_SyncLuckDrawRes : GameMsgBase
     public UInt16 m_CoinCount = 0;          // 抽卡时需要货币ID（赠点）
     public List<LuckDrawItem> m_LuckDrawList = new List<LuckDrawItem>();
     public GameMsg_S2C_SyncLuckDrawRes()
-        : base(1382)
+        : base((int)GameMsgType.MSG_S2C_SyncLuckDrawRes)
     {
     }
 
@@ -83,7 +83,7 @@ public class GameMsg_S2C_SyncLuckExchangeRes : GameMsgBase
     public UInt16 m_ExchangeId = 0;  // 兑换道具的ID（兑换物品时需要的图标ID）
     public List<LuckExchangeItem> m_LuckExchangeList = new List<LuckExchangeItem>();  // 兑换列表
     public GameMsg_S2C_SyncLuckExchangeRes()
-        : base(1387)
+        : base((int)GameMsgType.MSG_S2C_SyncLuckExchangeRes)
     {
     }
 
@@ -154,7 +154,7 @@ public class GameMsg_S2C_DoLuckDrawSuc : GameMsgBase
 {
     public byte m_FreeChance = 0;   // 剩余幸运抽奖次数
     public List<RewardItem> m_listRewardItems = new List<RewardItem>();
-    public GameMsg_S2C_DoLuckDrawSuc() : base(1384)
+    public GameMsg_S2C_DoLuckDrawSuc() : base((int)GameMsgType.MSG_S2C_DoLuckDrawSuc)
     {
     }
 
@@ -185,7 +185,7 @@ public class GameMsg_S2C_DoLuckDrawFail : GameMsgBase
     public byte m_FreeChance = 0;  // 剩余幸运抽奖次数
     public byte m_ErrorType = 0;   // 错误类型
     public GameMsg_S2C_DoLuckDrawFail()
-        : base(1385)
+        : base((int)GameMsgType.MSG_S2C_DoLuckDrawFail)
     {
     }
 
@@ -224,7 +224,7 @@ public class GameMsg_C2S_DoLuckExchange : GameMsgBase
 public class GameMsg_S2C_DoLuckExchangeSuc : GameMsgBase
 {
     public GameMsg_S2C_DoLuckExchangeSuc()
-        : base(1389)
+        : base((int)GameMsgType.MSG_S2C_DoLuckExchangeSuc)
     {
     }
 
@@ -249,7 +249,7 @@ public class GameMsg_S2C_DoLuckExchangeFail : GameMsgBase
     public string m_strError = string.Empty;
 
     public GameMsg_S2C_DoLuckExchangeFail()
-        : base(1390)
+        : base((int)GameMsgType.MSG_S2C_DoLuckExchangeFail)
     {
     }
 

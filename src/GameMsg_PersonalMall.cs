@@ -38,7 +38,7 @@ public class GameMsg_S2C_MallGoodsInfo : GameMsgBase
     public XQHashtable aGoodMap = new XQHashtable();
 
     public GameMsg_S2C_MallGoodsInfo()
-        : base(4875)
+        : base((int)GameMsgType.MSG_S2C_MALL_GETGOODSRESULT)
     {
         nGoodType = 0;
     }
@@ -87,7 +87,7 @@ public class GameMsg_S2C_AllMallGoodsInfo : GameMsgBase
     public XQHashtable aGoodMap = new XQHashtable();
 
     public GameMsg_S2C_AllMallGoodsInfo()
-        : base(4889)
+        : base((int)GameMsgType.OP_GetAllGoods)
     {
     }
 
@@ -163,7 +163,7 @@ public class GameMsg_S2C_MallSomeGoodsResult : GameMsgBase
     public XQHashtable aGoodMap = new XQHashtable();
 
     public GameMsg_S2C_MallSomeGoodsResult()
-        : base(4876)
+        : base((int)GameMsgType.MSG_S2C_MALL_GETSOMEGOODSRESULT)
     {
     }
 
@@ -269,7 +269,7 @@ public class GameMsg_S2C_MallMallBuyResult : GameMsgBase
     public string strReturn;    // 返回信息
     
     public GameMsg_S2C_MallMallBuyResult()
-        : base(4877)
+        : base((int)GameMsgType.MSG_S2C_MALL_BUYRESULT)
     {
         nBuyFromType = 0;
         nResult = 0;
@@ -367,7 +367,7 @@ public class GameMsg_S2C_MallMallSendResult : GameMsgBase
     public string strReturn;    // 返回信息
 
     public GameMsg_S2C_MallMallSendResult()
-        : base(4878)
+        : base((int)GameMsgType.MSG_S2C_MALL_SENDRESULT)
     {
         nResult = 0;
         strReturn = string.Empty;
@@ -537,7 +537,7 @@ public class GameMsg_S2C_MallMallAskForResult : GameMsgBase
     public string strReturn;                    // 返回信息
     
     public GameMsg_S2C_MallMallAskForResult()
-        : base(4879)
+        : base((int)GameMsgType.MSG_S2C_MALL_ASKFORRESULT)
     {
         nResult = 0;
         strReturn = string.Empty;

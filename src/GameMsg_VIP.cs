@@ -65,7 +65,7 @@ public class GameMsg_S2C_UpdateVIPInfo : GameMsgBase
 {
 	public CVIPInfo m_vipInfo = new CVIPInfo();
 
-	public GameMsg_S2C_UpdateVIPInfo() : base( 6155 )
+	public GameMsg_S2C_UpdateVIPInfo() : base( (int)GameMsgType.MSG_UPDATE_VIP_INFO )
 	{
 	}
 
@@ -88,7 +88,7 @@ public class GameMSG_S2C_LevelUpReward : GameMsgBase
 {
 	public ushort m_nVIPLevel;
 
-	public GameMSG_S2C_LevelUpReward() : base( 6156 )
+	public GameMSG_S2C_LevelUpReward() : base( (int)GameMsgType.OP_RcvLvAward )
 	{
 	}
 
@@ -156,7 +156,7 @@ public class GameMsg_S2C_UCVIPStateSuc : GameMsgBase
 {
 	public List<UCVIPInfoMsg> ucvipMsgs = new List<UCVIPInfoMsg>();
 
-	public GameMsg_S2C_UCVIPStateSuc() : base( 7938 )
+	public GameMsg_S2C_UCVIPStateSuc() : base( (int)GameMsgType.OP_GetUCVipStateSuc )
 	{
 	}
 
@@ -182,7 +182,7 @@ public class GameMsg_S2C_UCVIPStateFail : GameMsgBase
 {
 	public string errorStr = string.Empty;
 
-	public GameMsg_S2C_UCVIPStateFail() : base( 7939 )
+	public GameMsg_S2C_UCVIPStateFail() : base( (int)GameMsgType.OP_GetUCVipStateFail )
 	{
 	}
 

@@ -50,7 +50,7 @@ public class GameMsg_S2C_RequireCreateRole : GameMsgBase
     public List<string> m_LoadingAD = new List<string>();
     
     public GameMsg_S2C_RequireCreateRole()
-        : base(1346)
+        : base((int)GameMsgType.MSG_S2C_RequireCreateRole)
     {
     }
 
