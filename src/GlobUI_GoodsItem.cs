@@ -69,14 +69,7 @@ public class GlobUI_GoodsItem : MonoBehaviour
     public void InitMoney(int money)
     {
         m_InfoChange = true;
-        if (m_CurItemInfo != null)
-        {
-            if (enabled && gameObject.activeInHierarchy)
-            {
-                UIAtlasLoader.ReleaseUIAtlas(m_CurItemInfo.m_strAtlas);
-            }
-            m_CurItemInfo = null;
-        }
+        ClearCurItem();
         SetIcon(m_DefaultAtlas, "jinquan");
         SetName(SystemTips.GetTipsContent("Goods_Gold"));
         // A zero or negative amount shows no count text.
@@ -97,6 +90,7 @@ public class GlobUI_GoodsItem : MonoBehaviour
     public void InitMcoin(int mcoin)
     {
         m_InfoChange = true;
+        ClearCurItem();
         SetIcon(CommonUI.AtlasTexture3, "Mbpink");
         SetName(SystemTips.GetTipsContent("Goods_MbindCoin"));
         if (mcoin > 0)
@@ -116,6 +110,7 @@ public class GlobUI_GoodsItem : MonoBehaviour
     public void InitMoney(int money, bool bshowName)
     {
         m_InfoChange = true;
+        ClearCurItem();
         SetIcon(m_DefaultAtlas, "jinquan");
         if (bshowName)
         { SetName(SystemTips.GetTipsContent("Goods_Gold")); }
@@ -385,6 +380,22 @@ public class GlobUI_GoodsItem : MonoBehaviour
         }
     }
     
+    /// <summary>
+    /// The item shown before is forgotten, so OnEnable does not load its icon again; its atlas is
+    /// released here unless OnDisable already released it.
+    /// </summary>
+    private void ClearCurItem()
+    {
+        if (m_CurItemInfo != null)
+        {
+            if (enabled && gameObject.activeInHierarchy)
+            {
+                UIAtlasLoader.ReleaseUIAtlas(m_CurItemInfo.m_strAtlas);
+            }
+            m_CurItemInfo = null;
+        }
+    }
+
     private void OnDownPackageCallBk()
     {
         GlobalFunc.ShowDownloadPackage();
