@@ -321,7 +321,7 @@ public class LiveRoomUI_Ctrl : UIWnd
         MainLogic.SendMsg(new GameMsg_C2S_ChangeRoleRoomState
         {
             m_RoomType = (byte)RoomData.RoomType,
-            m_nRoleRoomState = ready ? (byte)RoleRoomState.Wait : (byte)RoleRoomState.Ready,
+            m_nRoleRoomState = ready ? (byte)RoleRoomState.Ready : (byte)RoleRoomState.Wait,
         });
     }
 
