@@ -483,6 +483,23 @@ public class LeisureTests
 	}
 
 	[Fact]
+	public void ALiveRoomDancerTurnsReadyAndBackWithTheReadyButton()
+	{
+		m_Game.ClickWorld("OnLivingRoomClick", UIFlag.UI_LiveLobby);
+		EnterLiveRoom(64, RoleRoomType.Dancer);
+		foreach (RoleRoomState state in new[] { RoleRoomState.Ready, RoleRoomState.Wait })
+		{
+			int nFrom = Count;
+			LiveRoomUI_Ctrl.roomcontrol.gameObject.SendMessage("OnClickReadyBtn");
+			NetReadBuffer req = m_Game.WaitRequest(new GameMsg_C2S_ChangeRoleRoomState().getMsgType(), nFrom).Reader();
+			req.GetByte();
+			Assert.Equal((byte)state, req.GetByte());
+			m_Game.Reply(new GameMsg_S2C_ChangeRoleRoomStateSuc().getMsgType(), w => { w.PutByte((byte)RoleRoomType.Dancer); w.PutByte(1); w.PutByte((byte)state); });
+		}
+		LeaveLiveRoom();
+	}
+
+	[Fact]
 	public void AGameMasterCreatesALiveRoomForADanceGroup()
 	{
 		m_Game.ClickWorld("OnLivingRoomClick", UIFlag.UI_LiveLobby);
@@ -616,14 +633,18 @@ public class LeisureTests
 	/// <summary>
 	/// The server puts the player in the live room as audience, watching Ann dance.
 	/// </summary>
-	private void EnterLiveRoom(uint nRoomID)
+	private void EnterLiveRoom(uint nRoomID, RoleRoomType eSelf = RoleRoomType.Audience)
 	{
 		m_Game.Reply(new GameMsg_S2C_CreateLiveRoomSuc().getMsgType(), w =>
 		{
 			w.PutUInt(nRoomID); w.PutString("Stage"); w.PutByte((byte)CreateRoomType.Personal); w.PutByte(0); w.PutByte(1); w.PutShort(1);
-			w.PutByte((byte)SongMode.Rhythm); w.PutByte(1); w.PutBool(true); w.PutBool(false); w.PutByte((byte)RoleRoomType.Audience);
-			w.PutUShort(1);
+			w.PutByte((byte)SongMode.Rhythm); w.PutByte(1); w.PutBool(true); w.PutBool(false); w.PutByte((byte)eSelf);
+			w.PutUShort((ushort)(eSelf == RoleRoomType.Dancer ? 2 : 1));
 			PutRoomPlayer(w, OtherID, "Ann", RoleRoomType.Dancer, 0);
+			if (eSelf == RoleRoomType.Dancer)
+			{
+				PutRoomPlayer(w, GameFixture.RoleID, "Tess", RoleRoomType.Dancer, 1);
+			}
 			w.PutUShort(0);
 			w.PutBool(false);
 		});
