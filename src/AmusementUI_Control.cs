@@ -547,6 +547,10 @@ public class AmusementUI_Control : UIWnd
 				{
 					m_Invite.InitDeviceInviteAllList();
 				}
+				else if( sceneitem.InviteType == 2 )
+				{
+					m_Invite.InitDeviceInviteSameSexList();
+				}
 				else if( sceneitem.InviteType == 3 )
 				{
 					m_Invite.InitDeviceInviteDiffSexList();

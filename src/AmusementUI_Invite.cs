@@ -104,6 +104,31 @@ public class AmusementUI_Invite : MonoBehaviour
         m_InviteList.SetInviteList(roleList, 1, false);
     }
     //-------------------------------------------------
+    public void InitDeviceInviteSameSexList()
+    {
+        m_InviteType = InviteType.Device;
+        m_State.gameObject.SetActive(false);
+        m_Level.gameObject.SetActive(false);
+        m_RoleIDList.Clear();
+        List<FriendInfo> roleList = new List<FriendInfo>();
+        foreach (NewPlayer role in AmusementData.m_PlayerList)
+        {
+            // Only players of the main player's sex are listed.
+            if (!role.IsMainRole && (role.RoleAttr.IsBoy == NewPlayer.MainPlayer.RoleAttr.IsBoy))
+            {
+                FriendInfo info = new FriendInfo();
+                info.m_nRoleID = role.RoleAttr.RoleID;
+                info.m_strRoleName = role.RoleAttr.RoleName;
+                info.m_nLev = role.RoleAttr.Level;
+                info.m_nSex = role.RoleAttr.IsBoy ? (byte)1 : (byte)2;
+                info.m_bIsVIP = role.RoleAttr.IsVIP;
+                info.m_nVIPLevel = role.RoleAttr.VIPLevel;
+                roleList.Add(info);
+            }
+        }
+        m_InviteList.SetInviteList(roleList, 1, false);
+    }
+    //-------------------------------------------------
     public void InitDeviceInviteTimeEggList()
     {
         m_InviteType = InviteType.Device;

@@ -95,7 +95,8 @@ public class LeisureTests
 			w.PutUShort(2);
 			PutAmusementPlayer(w, GameFixture.RoleID, "Tess", true, 2);
 			PutAmusementPlayer(w, OtherID, "Tom", false, 1);
-			w.PutUShort(0); w.PutUShort(0); w.PutUShort(0);
+			w.PutUShort(1); w.PutByte(2); w.PutByte(2);
+			w.PutUShort(0); w.PutUShort(0);
 		});
 		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_AmusementRoom)));
 		Assert.Equal(41u, AmusementData.m_RoomId);
@@ -174,6 +175,14 @@ public class LeisureTests
 		UIImageButton propose = Field<UIImageButton>(amuse, "m_RequestCoupleBtn");
 		Assert.True(propose.gameObject.activeSelf);
 		Assert.True(propose.isEnabled);
+		m_Game.Reply(nActionSuc, w => { w.PutByte((byte)AmuseActionType.StopUseItem); w.PutUInt(GameFixture.RoleID); });
+
+		// The swing seat invites players of the player's own sex, which Tom is not.
+		m_Game.Reply(nActionSuc, w => { w.PutByte(1); w.PutUInt(GameFixture.RoleID); w.PutByte(2); w.PutByte(0); w.PutInt(0); w.PutBool(false); w.PutUShort(0); });
+		amuse.gameObject.SendMessage("OnClickInviteBtn");
+		m_Game.Frames(1);
+		Assert.Empty(amuse.GetComponentsInChildren<AmusementUI_InviteItem>());
+		Field<AmusementUI_Invite>(amuse, "m_Invite").gameObject.SendMessage("OnClickCloseInvite");
 		m_Game.Reply(nActionSuc, w => { w.PutByte((byte)AmuseActionType.StopUseItem); w.PutUInt(GameFixture.RoleID); });
 
 		nFrom = Count;
