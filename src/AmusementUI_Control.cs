@@ -85,6 +85,8 @@ public class AmusementUI_Control : UIWnd
 
         PhotoCaptureControl.DettachPhotoCapture();
 
+        JoystickControl.Singletion.CancelMoveCallBack(OnJoystickMoved);
+
 		base.OnHideWnd();
 	}
 

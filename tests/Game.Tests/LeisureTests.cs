@@ -206,6 +206,8 @@ public class LeisureTests
 		m_Game.Reply(new GameMsg_S2C_QuitAmusementRoomSuc().getMsgType(), w => { w.PutByte(0); w.PutUInt(0); w.PutByte((byte)RoomQuitToOther.AmusementHall); });
 		Assert.True(m_Game.RunUntil(() => UIMgr.IsUIShowing(UIFlag.UI_AmusementHall)));
 		Assert.Equal(0u, AmusementData.m_RoomId);
+		// The closed park no longer answers the joystick.
+		Assert.DoesNotContain(amuse, JoystickControl.Singletion.onMoved?.GetInvocationList().Select(d => d.Target) ?? new object[0]);
 		UIMgr.GetUIWnd(UIFlag.UI_AmusementHall).gameObject.SendMessage("OnClickBackBtn");
 		BackToWorld();
 	}
