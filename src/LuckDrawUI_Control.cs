@@ -334,11 +334,12 @@ public class LuckDrawUI_Control : UIWnd
     }
 
 	/// <summary>
-	/// Handles both the first data sync and a sync sent in place of a draw result.
+	/// Handles both the first data sync and a sync sent in place of a draw result; with no draw in
+	/// flight it sets the wheel up as an opening does.
 	/// </summary>
 	void OnShowLuckDrawInfo(GameMsgBase msg)
 	{
-		SetLuckDrawInfo(m_CurDrawType);
+		SetLuckDrawInfo(m_CurDrawType == LuckDrawType.None ? LuckDrawType.Once : m_CurDrawType);
 	}
 
 	void OnShowLuckExchangeInfo(GameMsgBase msg)

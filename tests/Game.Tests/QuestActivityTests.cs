@@ -500,6 +500,7 @@ public class QuestActivityTests
 		m_Game.Reply(new GameMsg_S2C_SyncLuckDrawRes().getMsgType(), sync);
 		LuckDrawUI_Control wnd = (LuckDrawUI_Control)UIMgr.GetUIWnd(UIFlag.UI_LuckDraw);
 		Assert.Equal(SystemTips.GetTipsContent("LuckDraw_FreeChance", new string[] { string.Empty, "1" }), Field<UILabel>(wnd, "m_FreeChance").text);
+		Assert.True(Field<bool>(wnd, "m_IsFree"));
 
 		nFrom = m_Game.Server.Requests.Count;
 		wnd.gameObject.SendMessage("OnClickStartBtn");
