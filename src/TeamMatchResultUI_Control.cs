@@ -86,11 +86,10 @@ public class TeamMatchResultUI_Control : MonoBehaviour
 
         RoomTeamColor currentTeamColor = RoomTeamColor.NONE; 
 
-        // Marks the local team's box with the highest-scoring team's color minus one. This reads
-        // teamInfo[0] only when the list has an entry.
-        if (teamInfo.Count > 0)
+        // Marks the local player's team box, at its color minus one; an audience has no team.
+        if (RoomData.Me.TeamColor != RoomTeamColor.NONE)
         {
-            mOwnGo.transform.localPosition = mOwnPos[(int)(teamInfo[0].m_eRoomTeamColor - 1)];
+            mOwnGo.transform.localPosition = mOwnPos[(int)(RoomData.Me.TeamColor - 1)];
         }
 
         // When the server reported only one team, the missing team is added with a score of 0 so

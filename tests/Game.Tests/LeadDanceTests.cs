@@ -156,6 +156,8 @@ public class LeadDanceTests
 		{
 			UILabel[] teamScores = Field<UILabel[]>(UIMgr.GetUIWnd(UIFlag.UI_Score), "mTeamMatchResultCtrl/mLabelTeamScore");
 			Assert.Equal(new[] { "300", "500" }, teamScores.Select(l => l.text));
+			// The player's own red team is marked, though blue won.
+			Assert.Equal(new Vector3(-200, 0, 0), Field<GameObject>(UIMgr.GetUIWnd(UIFlag.UI_Score), "mTeamMatchResultCtrl/mOwnGo").transform.localPosition);
 		}
 		m_Room.LeaveScore();
 	}
