@@ -99,9 +99,8 @@ public class RoomUI_Invite : MonoBehaviour
 			this.m_RandomList.SetActive(isShowRandom);
 			this.m_FriendList.SetActive(!isShowRandom);
 			this.m_InviteType = RoomUI_Invite.InviteType.Lobby;
-			// Choices from the other tab are not carried over. Switching tabs starts an empty
-			// selection while the item checkboxes are left as they are.
-			this.m_InviteRandomIdList.Clear();
+			// Each tab keeps its own choices, as its rows keep their checkboxes, so switching
+			// tabs clears neither.
 			this.m_State.gameObject.SetActive(false);
 		}
 	}
@@ -113,7 +112,6 @@ public class RoomUI_Invite : MonoBehaviour
 			this.m_FriendList.SetActive(isShowFriend);
 			this.m_RandomList.SetActive(!isShowFriend);
 			this.m_InviteType = RoomUI_Invite.InviteType.Friend;
-			this.m_InviteFriendIdList.Clear();
 			this.m_State.gameObject.SetActive(true);
 		}
 	}

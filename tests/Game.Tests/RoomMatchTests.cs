@@ -184,6 +184,9 @@ public class RoomMatchTests
 		{
 			Field<UIMultiCheckbox>(row, "m_ChooseRadio").gameObject.SendMessage("OnClick");
 		}
+		// A look at the friend tab leaves the ticked lobby players chosen.
+		panel.gameObject.SendMessage("OnClickFriend", true);
+		panel.gameObject.SendMessage("OnClickRandom", true);
 		panel.gameObject.SendMessage("OnClickInviteTick");
 		NetReadBuffer invite = m_Game.WaitRequest(new GameMsg_C2S_InvitePlayer().getMsgType(), nFrom).Reader();
 		Assert.Equal(1, invite.GetByte());
