@@ -27,6 +27,7 @@ public class TimeEggBtn_Ctrl : MonoBehaviour
 
 	public void Init()
 	{
+		RemoveEvent();
 		m_EggInfo = null;
 		if (m_UIType == TimeEggData.TimeEggLocation.Room)
 		{
@@ -78,8 +79,8 @@ public class TimeEggBtn_Ctrl : MonoBehaviour
 			transform.localPosition = m_PosHideTime;
 		}
 
-		// The caller is expected to have removed any earlier subscription first, as RefreshTime
-		// does, so the same handler is not added twice.
+		// AddEvent drops an earlier subscription to the same egg first (OnEnable may have added
+		// it), so the handler is attached only once.
 		AddEvent();
 	}
 
@@ -152,6 +153,7 @@ public class TimeEggBtn_Ctrl : MonoBehaviour
 	{
 		if (m_EggInfo != null)
 		{
+			m_EggInfo.OnFinish -= RefreshTime;
 			m_EggInfo.OnFinish += RefreshTime;
 		}
 	}

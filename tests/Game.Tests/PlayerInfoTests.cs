@@ -467,6 +467,10 @@ public class PlayerInfoTests
 		Assert.Single(TimeEggData.GetTimeEggList());
 		TimeEggBtn_Ctrl egg = Field<TimeEggBtn_Ctrl>(UIMgr.GetUIWnd(UIFlag.UI_World), "m_TimeEggCtrl");
 		Assert.True(Field<GameObject>(egg, "m_TimeGrid").activeSelf);
+		// The world shown again ticks the button once a second, not twice.
+		UIMgr.HideUI(UIFlag.UI_World);
+		m_Game.Show<UIWnd>(UIFlag.UI_World);
+		Assert.Single(TimeEggData.GetTimeEggList()[0].OnFinish.GetInvocationList());
 		TimeEggData.DestroyData();
 
 		int nFrom = m_Game.Server.Requests.Count;
