@@ -130,7 +130,9 @@ public class PlayerAmusementStyle : PlayerStyle
 
 	private void StopSceneAnimation()
 	{
+		// An action clip still loading would add itself under the name the scene clip now holds.
 		StopCoroutine("AddSceneAnimation");
+		StopCoroutine("AddActionAnimation");
 		if (OwnerAni != null && OwnerAni.GetClip(m_ActionAniName) != null)
 		{
 			OwnerAni.Stop(m_ActionAniName);
@@ -155,6 +157,7 @@ public class PlayerAmusementStyle : PlayerStyle
 	private void StopActionAnimation()
 	{
 		StopCoroutine("AddActionAnimation");
+		StopCoroutine("AddSceneAnimation");
 		if (OwnerAni != null && OwnerAni.GetClip(m_ActionAniName) != null)
 		{
 			OwnerAni.Stop(m_ActionAniName);
